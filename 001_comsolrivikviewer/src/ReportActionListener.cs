@@ -1,0 +1,33 @@
+using java.awt.@event;
+using java.lang;
+using java.util;
+
+namespace com.solrivik.viewer
+{
+	internal sealed class ReportActionListener : Object, EventListener, ActionListener
+	{
+		private DocumentView view;
+
+		internal ReportActionListener(DocumentView view)
+		{
+			this.view = view;
+		}
+
+		/// <summary>
+		/// Work is deferred: a PendingUpdate is queued rather than updating the view directly in
+		/// the event handler.
+		/// </summary>
+		public void actionPerformed(ActionEvent e)
+		{
+			DocumentView.n(view).a((Runnable)new PendingUpdate(this));
+		}
+
+		/// <summary>
+		/// Lets PendingUpdate reach the view held by this listener.
+		/// </summary>
+		internal static DocumentView GetViewer(ReportActionListener listener)
+		{
+			return listener.view;
+		}
+	}
+}

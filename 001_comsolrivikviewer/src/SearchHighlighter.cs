@@ -1,0 +1,206 @@
+using IKVM.Runtime;
+using com.solrivik.viewer.i18n;
+using java.awt.geom;
+using java.awt;
+using java.util;
+using javax.swing;
+using Math = java.lang.Math;
+namespace com.solrivik.viewer
+{
+    /// <summary>
+    /// Runnable that rebuilds the search highlight areas for the page of the first hit and scrolls
+    /// the view so the first matching run is centred.
+    /// </summary>
+    public class SearchHighlighter : java.lang.Object, java.lang.Runnable
+    {
+        private readonly SearchHit[] hits;
+        private static readonly object syncLock = new java.lang.Object();
+        private readonly DocumentView view;
+        /// <summary>
+        /// Sentinel equal to int.MaxValue, meaning no scroll target has been found yet.
+        /// </summary>
+        private const int NotSet = 2147483647;
+
+        internal SearchHighlighter(DocumentView view, SearchHit[] hits)
+            : base()
+        {
+            this.view = view;
+            this.hits = hits;
+        }
+
+        public virtual void run()
+        {
+            try
+            {
+                // The lock is static, so highlighting passes from every instance run one at a
+                // time.
+                lock (syncLock)
+                {
+                    view.v(false);
+                    float zoom = view.GetZoomFactor();
+                    JScrollBar verticalBar = view.getVerticalScrollBar();
+                    JScrollBar horizontalBar = view.getHorizontalScrollBar();
+                    int tabIndex = view.bU().GetNavigationView().GetNavigationTabIndex(SearchView.TAB_SEARCH);
+                    if (tabIndex == -1)
+                    {
+                        return;
+                    }
+
+                    SwingSearchView searchView = (SwingSearchView)view.bU().cE().GetNavigationTab(tabIndex);
+                    // Stops when the search tab now holds a different hit array, so a stale pass
+                    // cannot overwrite newer results.
+                    if (searchView != null && hits != searchView.cR())
+                    {
+                        return;
+                    }
+
+                    view.A(true);
+                    ArrayList layers = view.bQ();
+                    // Every layer's highlight area and highlighted runs are cleared before any new
+                    // ones are added, even when hits is null.
+                    for (int i = 0; i < layers.size(); i++)
+                    {
+                        PageLayer layer = (PageLayer)layers.get(i);
+                        layer.a(new Area());
+                        layer.bi().clear();
+                    }
+
+                    if (hits != null)
+                    {
+                        // Only the first hit's page is highlighted; hits on other pages are
+                        // skipped by the page check below. An empty array would throw here.
+                        int page = hits[0].PageNumber;
+                        PageLayer pageLayer = view.a(page, layers);
+                        if (pageLayer != null && hits != null)
+                        {
+                            view.b(page, false);
+                            try
+                            {
+                                pageLayer.bc();
+                            }
+                            catch (java.lang.InterruptedException)
+                            {
+                                ViewerUtils.Debug(Localizer.w("error.interrupted_text_selection"));
+                            }
+
+                            // Both stay at NotSet until the first matching run, so only that run
+                            // drives scrolling.
+                            int scrollY = NotSet;
+                            int scrollX = NotSet;
+                            if (pageLayer.bf() == null)
+                            {
+                                return;
+                            }
+
+                            Iterator runs = pageLayer.bf().cT.iterator();
+                            while (runs.hasNext())
+                            {
+                                TextRun run = (TextRun)runs.next();
+                                if (run.aK != page)
+                                {
+                                    continue;
+                                }
+
+                                for (int i = 0; i < hits.Length; i++)
+                                {
+                                    // A hit is tied to a run by exact equality of the run's x and
+                                    // y.
+                                    if (hits[i].x != run.x || hits[i].y != run.y)
+                                    {
+                                        continue;
+                                    }
+
+                                    Area area = new Area(run.GetLogicalHighlightShape(hits[i].startIndex, hits[i].endIndex));
+                                    // Substring takes a length, so endIndex must not be less than
+                                    // startIndex and must lie within run.cw.
+                                    TextRun highlighted = new TextRun(run.Q(), (AffineTransform)run.GetTransform().clone(), run.x, run.y, run.aK, run.cw.Substring(hits[i].startIndex, hits[i].endIndex - hits[i].startIndex), run.cv, run.P());
+                                    AffineTransform transform = AffineTransform.getTranslateInstance(run.x * zoom, run.y * zoom);
+                                    // The 15f factor appears again when bounds are divided by 15
+                                    // below; changing one without the other would misplace the
+                                    // scroll target.
+                                    transform.scale(zoom * 15f, zoom * 15f);
+                                    area.transform(transform);
+                                    // cv holds the run's rotation in degrees; zero means unrotated
+                                    // text, which needs no rotation.
+                                    if (run.cv != 0)
+                                    {
+                                        Rectangle bounds = new Rectangle();
+                                        bounds.width = ByteCodeHelper.f2i(run.GetAdvance() * zoom);
+                                        if (bounds.width == 0)
+                                        {
+                                            // Width and height are clamped to at least 1 so a
+                                            // zero-size run still gets a pivot.
+                                            bounds.width = 1;
+                                        }
+                                        bounds.height = ByteCodeHelper.f2i(run.GetAscent() * zoom);
+                                        if (bounds.height == 0)
+                                        {
+                                            bounds.height = 1;
+                                        }
+                                        bounds.x = ByteCodeHelper.f2i(run.x * zoom);
+                                        bounds.y = ByteCodeHelper.f2i(run.y * zoom - bounds.height + run.GetDescent());
+                                        float centerX = bounds.x;
+                                        if (run.cv == 180)
+                                        {
+                                            // For 180 degrees the pivot moves to mid-width, e.g. x
+                                            // 100 and width 40 give a pivot x of 120.
+                                            centerX = (float)(centerX + bounds.width / 2d);
+                                        }
+                                        float centerY = bounds.y + bounds.height - run.GetDescent();
+                                        // Negative angle: 90 degrees becomes -PI/2 around the
+                                        // pivot.
+                                        AffineTransform rotation = AffineTransform.getRotateInstance(-(float)run.cv / 180f * Math.PI, centerX, centerY);
+                                        area.transform(rotation);
+                                    }
+
+                                    if (scrollY == NotSet)
+                                    {
+                                        // Vertical offset that centres the match: its top minus
+                                        // half the visible height plus half its height.
+                                        int offset = area.getBounds().y / 15 - view.cf().getVisibleRect().height / 2 + area.getBounds().height / 15 / 2;
+                                        if (view.bG())
+                                        {
+                                            scrollY = Math.min(view.D(page) + offset, verticalBar.getMaximum());
+                                        }
+                                        else
+                                        {
+                                            scrollY = Math.min(offset, verticalBar.getMaximum());
+                                        }
+                                        int left = area.getBounds().x / 15;
+                                        int columns = view.bI();
+                                        // When the column count is -1, column 0 is used; otherwise
+                                        // e.g. page 5 with 2 columns lands in column 0.
+                                        int column = columns == -1 ? 0 : (page - 1) % columns;
+                                        scrollX = left + column * view.cn().width - view.cf().getVisibleRect().width / 2 + area.getBounds().width / 15 / 2;
+                                    }
+
+                                    pageLayer.bi().add(highlighted);
+                                    pageLayer.bh().add(area);
+                                }
+                            }
+
+                            if (scrollY != NotSet)
+                            {
+                                Rectangle visible = view.cf().getVisibleRect();
+                                // Moves the visible rectangle by the same amount as the scroll so
+                                // it matches the new viewport.
+                                visible.translate(scrollX - horizontalBar.getValue(), scrollY - verticalBar.getValue());
+                                view.b(view.c(scrollX, scrollY), false);
+                                view.b(visible);
+                            }
+                        }
+
+                        view.y(false);
+                    }
+
+                    view.A(false);
+                    view.ci();
+                }
+            }
+            finally
+            {
+                view.v(true);
+            }
+        }
+    }
+}

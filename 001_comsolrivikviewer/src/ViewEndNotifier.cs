@@ -1,0 +1,30 @@
+using java.lang;
+using javax.swing;
+
+namespace com.solrivik.viewer
+{
+	/// <summary>
+	/// Runs as a Runnable and fires "ViewIsAtEndOfReport" only when the end-of-report state
+	/// actually changes, then stores the new state so repeats stay silent.
+	/// </summary>
+	internal sealed class ViewEndNotifier : Object, Runnable
+	{
+		private DocumentView view;
+
+		internal ViewEndNotifier(DocumentView view)
+		{
+			this.view = view;
+		}
+
+		public void run()
+		{
+			bool wasAtEnd = DocumentView.s(view);
+			bool isAtEnd = view.cs();
+			if (wasAtEnd != isAtEnd)
+			{
+				((JComponent)view.bU()).firePropertyChange("ViewIsAtEndOfReport", wasAtEnd, isAtEnd);
+				DocumentView.d(view, isAtEnd);
+			}
+		}
+	}
+}
