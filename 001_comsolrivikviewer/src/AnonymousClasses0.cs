@@ -8,21 +8,21 @@ namespace com.solrivik.viewer {
         // Fields
         private readonly java.lang.ClassLoader classLoader;
 
-        private readonly u owner;
+        private readonly PrivilegedLoaderHost owner;
 
         // Methods
-        internal LoaderPrivilegedAction(u owner, java.lang.ClassLoader classLoader)
+        internal LoaderPrivilegedAction(PrivilegedLoaderHost owner, java.lang.ClassLoader classLoader)
           : base() {
             this.owner = owner;
             this.classLoader = classLoader;
         }
 
         /// <summary>
-        /// Calls u.sm.wb() before creating the u.sm for the captured class loader.
+        /// Initializes UiClassRewritingLoader before creating one for the captured class loader.
         /// </summary>
         public object run() {
-            u.sm.wb();
-            return new u.sm(this.classLoader);
+            PrivilegedLoaderHost.UiClassRewritingLoader.EnsureInitialized();
+            return new PrivilegedLoaderHost.UiClassRewritingLoader(this.classLoader);
         }
     }
 
@@ -99,7 +99,7 @@ namespace com.solrivik.viewer {
                 {
                     if (required)
                     {
-                        throw new ViewerException(Localizer.w("error.export.unexpected_end"));
+                        throw new ViewerException(Localizer.GetString("error.export.unexpected_end"));
                     }
                     return false;
                 }
@@ -141,7 +141,7 @@ namespace com.solrivik.viewer {
             }
             catch (Exception e)
             {
-                ShowError(new ViewerException(Localizer.w("export.inApplicationFailed"), e));
+                ShowError(new ViewerException(Localizer.GetString("export.inApplicationFailed"), e));
             }
         }
 
@@ -172,7 +172,7 @@ namespace com.solrivik.viewer {
                 // buffer as text.
                 if (length > 512)
                 {
-                    throw new ViewerException(0, Localizer.w("error.export.data_wrong"), format, null, null, null, 0, System.Text.Encoding.Default.GetString(this.buffer, 0, this.limit));
+                    throw new ViewerException(0, Localizer.GetString("error.export.data_wrong"), format, null, null, null, 0, System.Text.Encoding.Default.GetString(this.buffer, 0, this.limit));
                 }
                 this.position += 4;
                 this.EnsureAvailable(length, true);
@@ -239,7 +239,7 @@ namespace com.solrivik.viewer {
             string prefix = basePath.EndsWith(java.io.File.separator, StringComparison.Ordinal) ? basePath : basePath + java.io.File.separator;
             if (!targetPath.StartsWith(prefix, StringComparison.Ordinal))
             {
-                throw new ViewerException(Localizer.w("error.export.data_wrong"));
+                throw new ViewerException(Localizer.GetString("error.export.data_wrong"));
             }
         }
 
@@ -256,7 +256,7 @@ namespace com.solrivik.viewer {
                 // it cannot be deleted, the export fails.
                 if (!directory.delete())
                 {
-                    throw new java.lang.RuntimeException("\n" + Localizer.w("error.export.cannot_delete") + " " + path);
+                    throw new java.lang.RuntimeException("\n" + Localizer.GetString("error.export.cannot_delete") + " " + path);
                 }
                 directory.mkdirs();
             }
@@ -318,7 +318,7 @@ namespace com.solrivik.viewer {
                     }
                     output.close();
                 }
-                this.SetStatusMessage(Localizer.w("export.finished"), false);
+                this.SetStatusMessage(Localizer.GetString("export.finished"), false);
                 // Status 2 marks success. It is set before the optional open, so a failed open is
                 // shown as an error but does not change the status.
                 Status = 2;
@@ -335,12 +335,12 @@ namespace com.solrivik.viewer {
                 if (Status == 3)
                 {
                     ViewerUtils.Log("Export: Export canceled by user");
-                    this.SetStatusMessage(Localizer.w("export.canceled"), false);
+                    this.SetStatusMessage(Localizer.GetString("export.canceled"), false);
                 }
                 else
                 {
                     ShowError(e);
-                    this.SetStatusMessage(Localizer.w("export.failed"), true);
+                    this.SetStatusMessage(Localizer.GetString("export.failed"), true);
                     Status = 4;
                 }
             }

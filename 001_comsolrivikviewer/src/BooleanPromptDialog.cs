@@ -14,14 +14,14 @@ namespace com.solrivik.viewer {
         public static void InitializeStatics() {
         }
 
-        [LineNumberTable((byte[])new byte[]{159, 160, 107, 108})]
+        [LineNumberTable(new byte[]{159, 160, 107, 108})]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BooleanPromptDialog(JDialog dialog, PromptData promptData) : base(dialog, promptData, false) {
             // Read-only, so a value can only come from the listed options.
             this.GetEditor().SetEditable(false);
         }
 
-        [LineNumberTable((byte[])new byte[]{159, 169, 98, 130, 142, 110, 148, 141, 136, 118, 98, 140, 117, 98, 204, 105, 110, 148, 141, 236, 39, 233, 93, 112, 159, 1, 112, 191, 1})]
+        [LineNumberTable(new byte[]{159, 169, 98, 130, 142, 110, 148, 141, 136, 118, 98, 140, 117, 98, 204, 105, 110, 148, 141, 236, 39, 233, 93, 112, 159, 1, 112, 191, 1})]
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal override void SetValues(Vector vector) {
             int trueFound = 0;

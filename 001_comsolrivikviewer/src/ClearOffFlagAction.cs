@@ -15,10 +15,10 @@ namespace com.solrivik.viewer
 		public void actionPerformed(java.awt.@event.ActionEvent e)
 		{
 			// Clears the flag and repaints only when it is set, avoiding a repaint for every call.
-			if (((javax.swing.JComponent) AutoCompleteBox.b(box)).getClientProperty(AutoCompleteBox.M()) != null)
+			if (((javax.swing.JComponent) AutoCompleteBox.GetSearchField(box)).getClientProperty(AutoCompleteBox.GetSelectionSummaryTemplate()) != null)
 			{
-				((javax.swing.JComponent) AutoCompleteBox.b(box)).putClientProperty(AutoCompleteBox.M(), null);
-				((java.awt.Component) AutoCompleteBox.b(box)).repaint();
+				((javax.swing.JComponent) AutoCompleteBox.GetSearchField(box)).putClientProperty(AutoCompleteBox.GetSelectionSummaryTemplate(), null);
+				((java.awt.Component) AutoCompleteBox.GetSearchField(box)).repaint();
 			}
 		}
 	}

@@ -18,7 +18,7 @@ namespace com.solrivik.viewer
 
 		public void run()
 		{
-			((javax.swing.JComponent) AutoCompleteBox.e(box)).putClientProperty("KEY_OFF_LISTENER", null);
+			((javax.swing.JComponent) AutoCompleteBox.GetSelectAllCheckBox(box)).putClientProperty("KEY_OFF_LISTENER", null);
 		}
 	}
 }

@@ -6,9 +6,9 @@ namespace com.solrivik.viewer
     internal sealed class ComboBoxRefresher : java.lang.Object, java.lang.Runnable
     {
         private readonly int value;
-        private readonly ComboBoxPanel panel;
+        private readonly DateRangePanel panel;
 
-        internal ComboBoxRefresher(ComboBoxPanel panel, int value)
+        internal ComboBoxRefresher(DateRangePanel panel, int value)
         {
             this.panel = panel;
             this.value = value;
@@ -16,9 +16,9 @@ namespace com.solrivik.viewer
 
         public void run()
         {
-            lock (ComboBoxPanel.GetLock(this.panel))
+            lock (DateRangePanel.GetListener(this.panel))
             {
-                JComboBox comboBox = ComboBoxPanel.GetComboBox(this.panel);
+                JComboBox comboBox = DateRangePanel.GetWeekCombo(this.panel);
                 // Read the selection and popup state before setModel, since replacing the model
                 // resets both; the old index is restored below.
                 int selectedIndex = comboBox.getSelectedIndex();

@@ -52,6 +52,17 @@ namespace com.solrivik.viewer
 			return control.dateWindow;
 		}
 
+		/// <summary>
+		/// A prompt panel for date, time and date-time prompts: the editor plus a button that
+		/// opens a DateWindow below itself (see DateSelectAction).
+		/// </summary>
+		public DateControl(JDialog dialog, PromptData promptData, bool b)
+			: base(dialog, promptData, b)
+		{
+			selectButton = ViewerWidgets.CreateButton(new DateSelectAction(this, com.solrivik.viewer.i18n.Localizer.PromptOpenCalendar, "date.gif", promptData.GetType(), dialog));
+			add(selectButton, "East");
+		}
+
 		[HideFromJava]
 		static DateControl()
 		{

@@ -136,7 +136,7 @@ namespace com.solrivik.viewer
 					TypedPromptValue.EnsureValueTypeLoaded();
 					selectedValue = new TypedPromptValue(date, "", promptType);
 				}
-				control.GetEditor().b(selectedValue);
+				control.GetEditor().SetValue(selectedValue);
 				control.GetTitle();
 			}
 		}

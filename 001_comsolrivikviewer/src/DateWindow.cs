@@ -13,6 +13,13 @@ namespace com.solrivik.viewer
     [Serializable]
     public class DateWindow : JDialog
     {
+        /// <summary>
+        /// Empty on purpose: calling it makes sure the class is initialized before a window is built.
+        /// </summary>
+        public static void InitializeStatics()
+        {
+        }
+
         private JPanel closePanel;
         private JLabel[] dayLabels;
         private JLabel[] weekdayLabels;
@@ -508,7 +515,7 @@ namespace com.solrivik.viewer
 
                 this.todayLabel.setBounds(0, 180, 210, 20);
                 this.todayLabel.setText(new StringBuffer()
-                    .append(Localizer.w("prompt.today"))
+                    .append(Localizer.GetString("prompt.today"))
                     .append(" ")
                     .append(DateFormat.getDateInstance(3).format(this.today)).ToString());
                 ((JComponent)this.todayLabel).setForeground(Color.RED);
@@ -577,7 +584,7 @@ namespace com.solrivik.viewer
                 if (!this.showDate)
                 {
                     this.nowLabel.setBounds(0, i3 + 20, 210, 20);
-                    this.nowLabel.setText(Localizer.w("prompt.now"));
+                    this.nowLabel.setText(Localizer.GetString("prompt.now"));
                     ((JComponent)this.nowLabel).setFont(this.nowLabel.getFont().deriveFont((int)0));
                     ((JComponent)this.nowLabel).setForeground(Color.RED);
                     this.nowLabel.setHorizontalAlignment(0);
@@ -612,7 +619,7 @@ namespace com.solrivik.viewer
             this.weekdayLabels = new JLabel[7];
             this.previousButton = new JButton("<");
             this.nextButton = new JButton(">");
-            this.okButton = new JButton(Localizer.w("ok"));
+            this.okButton = new JButton(Localizer.GetString("ok"));
             this.monthLabel = new JLabel();
             this.yearLabel = new JLabel();
             this.monthComboBox = new JComboBox();
@@ -642,7 +649,7 @@ namespace com.solrivik.viewer
             this.weekdayLabels = new JLabel[7];
             this.previousButton = new JButton("<");
             this.nextButton = new JButton(">");
-            this.okButton = new JButton(Localizer.w("ok"));
+            this.okButton = new JButton(Localizer.GetString("ok"));
             this.monthLabel = new JLabel();
             this.yearLabel = new JLabel();
             this.monthComboBox = new JComboBox();

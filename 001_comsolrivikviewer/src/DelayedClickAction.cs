@@ -19,14 +19,14 @@ namespace com.solrivik.viewer
 		{
 			// Does nothing while the suggestion popup is hidden, so a late timer or relay cannot
 			// pick an entry.
-			if (box.F().isVisible())
+			if (box.GetDropDownPopup().isVisible())
 			{
-				java.awt.Point location = AutoCompleteBox.a(box).indexToLocation(AutoCompleteBox.a(box).getSelectedIndex());
+				java.awt.Point location = AutoCompleteBox.GetList(box).indexToLocation(AutoCompleteBox.GetList(box).getSelectedIndex());
 				if (location != null)
 				{
 					// Same synthetic press as for Enter or Space: MOUSE_PRESSED (501) at the
 					// selected cell, so click handling stays in one place.
-					clickHandler.mousePressed(new java.awt.@event.MouseEvent(AutoCompleteBox.a(box), 501, java.lang.System.currentTimeMillis(), 0, location.x, location.y, 1, false, 1));
+					clickHandler.mousePressed(new java.awt.@event.MouseEvent(AutoCompleteBox.GetList(box), 501, java.lang.System.currentTimeMillis(), 0, location.x, location.y, 1, false, 1));
 				}
 			}
 		}

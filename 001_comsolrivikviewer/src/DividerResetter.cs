@@ -15,7 +15,7 @@ namespace com.solrivik.viewer
 		public void run()
 		{
 			// An int argument sets an absolute pixel location, not a proportion.
-			global::com.solrivik.viewer.SwingReportView.GetSplitPane(reportView).setDividerLocation(10);
+			global::com.solrivik.viewer.SwingReportView.AccessSplitPane(reportView).setDividerLocation(10);
 		}
 	}
 }

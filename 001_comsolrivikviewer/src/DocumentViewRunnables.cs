@@ -20,6 +20,14 @@ namespace com.solrivik.viewer
 		{
 			this.view = view;
 		}
+
+		/// <summary>
+		/// Applies the automatic zoom again, once the page size is known.
+		/// </summary>
+		public void run()
+		{
+			this.view.SetAutomaticZoomType(DocumentView.GetAutomaticZoomTypeOf(this.view));
+		}
 	}
 	/// <summary>
 	/// Re-applies the page viewport whenever it is run. The view stays referenced until then.

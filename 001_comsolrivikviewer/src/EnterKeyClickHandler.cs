@@ -23,12 +23,12 @@ namespace com.solrivik.viewer
 				{
 					// indexToLocation returns null when nothing is selected (index -1), which the
 					// null check below catches.
-					java.awt.Point location = AutoCompleteBox.a(box).indexToLocation(AutoCompleteBox.a(box).getSelectedIndex());
+					java.awt.Point location = AutoCompleteBox.GetList(box).indexToLocation(AutoCompleteBox.GetList(box).getSelectedIndex());
 					if (location != null)
 					{
 						// Reuses the list's click logic with a synthetic MOUSE_PRESSED (id 501) at
 						// the selected cell's top-left corner.
-						clickHandler.mousePressed(new java.awt.@event.MouseEvent(AutoCompleteBox.a(box), 501, java.lang.System.currentTimeMillis(), 0, location.x, location.y, 1, false, 1));
+						clickHandler.mousePressed(new java.awt.@event.MouseEvent(AutoCompleteBox.GetList(box), 501, java.lang.System.currentTimeMillis(), 0, location.x, location.y, 1, false, 1));
 					}
 				}
 			}

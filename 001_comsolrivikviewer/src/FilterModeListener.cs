@@ -15,13 +15,13 @@ namespace com.solrivik.viewer
 		public void itemStateChanged(java.awt.@event.ItemEvent e)
 		{
 			bool selected = e.getStateChange() == 1;
-			// The renderer depends on whether the toggle is on, and the button from e() is only
+			// The renderer depends on whether the toggle is on, and the select-all box is only
 			// enabled in that state.
-			AutoCompleteBox.a(box).setCellRenderer(!selected ? AutoCompleteBox.d(box) : AutoCompleteBox.c(box));
-			((javax.swing.AbstractButton) AutoCompleteBox.e(box)).setEnabled(selected);
-			AutoCompleteBox.f(box);
-			AutoCompleteBox.g(box);
-			((java.awt.Component) AutoCompleteBox.a(box)).repaint();
+			AutoCompleteBox.GetList(box).setCellRenderer(!selected ? AutoCompleteBox.GetLabelRenderer(box) : AutoCompleteBox.GetItemRenderer(box));
+			((javax.swing.AbstractButton) AutoCompleteBox.GetSelectAllCheckBox(box)).setEnabled(selected);
+			AutoCompleteBox.RefreshSelectAllState(box);
+			AutoCompleteBox.RefreshSummaryText(box);
+			((java.awt.Component) AutoCompleteBox.GetList(box)).repaint();
 		}
 	}
 }

@@ -81,11 +81,11 @@ namespace com.solrivik.viewer
 				}
 				catch (FontFormatException ex)
 				{
-					throw new ViewerException(new StringBuffer().append(Localizer.w("error.font.could_not_create_font")).append(" ").append(this.fontInfo.id).toString(), ex);
+					throw new ViewerException(new StringBuffer().append(Localizer.GetString("error.font.could_not_create_font")).append(" ").append(this.fontInfo.id).toString(), ex);
 				}
 				catch (IOException ex)
 				{
-					throw new ViewerException(new StringBuffer().append(Localizer.w("error.font.could_not_create_font")).append(" ").append(this.fontInfo.id).toString(), ex);
+					throw new ViewerException(new StringBuffer().append(Localizer.GetString("error.font.could_not_create_font")).append(" ").append(this.fontInfo.id).toString(), ex);
 				}
 				break;
 			}

@@ -53,7 +53,7 @@ namespace com.solrivik.viewer
                 // it.
                 if (!java.lang.Thread.currentThread().isInterrupted())
                 {
-                    ViewerException error = ViewerException.CreateViewerExceptionWithMessage(Localizer.w("error.grouptree.data_could_not_be_read"), cause);
+                    ViewerException error = ViewerException.CreateViewerExceptionWithMessage(Localizer.GetString("error.grouptree.data_could_not_be_read"), cause);
                     java.lang.Throwable.instancehelper_initCause(error, cause);
                     this.groupView.ShowError(error);
                 }
@@ -98,7 +98,7 @@ namespace com.solrivik.viewer
                         // aborts the whole tree with an error.
                         if (nodeToken != 91)
                         {
-                            string str = Localizer.w("error.grouptree.grouptreenode_expected");
+                            string str = Localizer.GetString("error.grouptree.grouptreenode_expected");
                             throw new ViewerException(str);
                         }
                         this.tokenSize = ReadInt();

@@ -43,7 +43,7 @@ namespace com.solrivik.viewer
 			Dimension dimension = null;
 			if (groupTreeIndex != -1)
 			{
-				dimension = ((Component)navigationView).getSize();
+				dimension = ((java.awt.Component)navigationView).getSize();
 				// Hide-when-empty stays set from the removal until the replacement tab is added.
 				SwingNavigationView.SetHideWhenEmpty(navigationView, true);
 				navigationView.RemoveNavigationTab(groupTreeIndex);

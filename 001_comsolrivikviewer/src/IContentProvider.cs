@@ -8,6 +8,6 @@ namespace com.solrivik.viewer
 	public interface IContentProvider
 	{
 		[Throws(new string[] { "java.lang.Exception" })]
-		DateRangeOption GetContent();
+		RangePromptValue GetContent();
 	}
 }

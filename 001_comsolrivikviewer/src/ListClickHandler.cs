@@ -11,24 +11,24 @@ namespace com.solrivik.viewer
 
 		public override void mousePressed(java.awt.@event.MouseEvent e)
 		{
-			int index = AutoCompleteBox.a(box).locationToIndex(e.getPoint());
+			int index = AutoCompleteBox.GetList(box).locationToIndex(e.getPoint());
 			// locationToIndex gives -1 for an empty list, so such presses do nothing.
 			if (index != -1)
 			{
-				AutoCompleteBox.SuggestItem item = (AutoCompleteBox.SuggestItem) AutoCompleteBox.a(box).getModel().getElementAt(index);
-				// When K() is true a click toggles the entry's tick and leaves the popup open;
+				AutoCompleteBox.SuggestItem item = (AutoCompleteBox.SuggestItem) AutoCompleteBox.GetList(box).getModel().getElementAt(index);
+				// When multiple selection is on a click toggles the entry's tick and leaves the popup open;
 				// otherwise it closes the popup and copies the entry's text into the field.
-				if (box.K())
+				if (box.IsMultiSelectEnabled())
 				{
-					AutoCompleteBox.SuggestItem.a(item, !AutoCompleteBox.SuggestItem.a(item));
-					AutoCompleteBox.g(box);
-					AutoCompleteBox.f(box);
-					((java.awt.Component) AutoCompleteBox.a(box)).repaint();
+					AutoCompleteBox.SuggestItem.SetSelected(item, !AutoCompleteBox.SuggestItem.IsSelected(item));
+					AutoCompleteBox.RefreshSummaryText(box);
+					AutoCompleteBox.RefreshSelectAllState(box);
+					((java.awt.Component) AutoCompleteBox.GetList(box)).repaint();
 				}
 				else
 				{
 					box.SetPopupVisible(false);
-					((javax.swing.text.JTextComponent) AutoCompleteBox.b(box)).setText(item.toString());
+					((javax.swing.text.JTextComponent) AutoCompleteBox.GetSearchField(box)).setText(item.toString());
 				}
 			}
 		}

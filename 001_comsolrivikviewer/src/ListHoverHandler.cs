@@ -13,11 +13,11 @@ namespace com.solrivik.viewer
 		{
 			// Hovering moves the list selection, so Enter or Space then picks the entry under the
 			// pointer.
-			int index = AutoCompleteBox.a(box).locationToIndex(e.getPoint());
+			int index = AutoCompleteBox.GetList(box).locationToIndex(e.getPoint());
 			if (index != -1)
 			{
-				AutoCompleteBox.a(box).setSelectedIndex(index);
-				((java.awt.Component) AutoCompleteBox.a(box)).repaint();
+				AutoCompleteBox.GetList(box).setSelectedIndex(index);
+				((java.awt.Component) AutoCompleteBox.GetList(box)).repaint();
 			}
 		}
 	}

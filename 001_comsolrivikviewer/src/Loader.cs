@@ -21,7 +21,7 @@ namespace com.solrivik.viewer
 				try
 				{
 					double version = java.lang.Double.valueOf(versionString).doubleValue();
-					ViewerUtils.K(version > 2.1);
+					ViewerUtils.SetProtocolOutdated(version > 2.1);
 				}
 				catch (NumberFormatException ex)
 				{
@@ -139,7 +139,7 @@ namespace com.solrivik.viewer
 				bool present = this.ReadInt() == 1;
 				if (present)
 				{
-					prompts[i] = new PromptData(this.ReadString(), this.ReadString(), this.ReadString(), this.ReadStringArray(), this.ReadStringArray(), this.ReadInt(), this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadString(), this.ReadString(), this.ReadString());
+					prompts[i] = new PromptData(this.ReadString(), this.ReadString(), this.ReadString(), this.ReadString(), this.ReadStringArray(), this.ReadStringArray(), this.ReadInt(), this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadInt() == 1, this.ReadString(), this.ReadString(), this.ReadString());
 					prompts[i].CascadingParent = this.ReadString();
 					prompts[i].DisplayName = this.ReadString();
 				}
@@ -251,7 +251,7 @@ namespace com.solrivik.viewer
 				i++;
 			}
 			stringBuffer.append(' ');
-			stringBuffer.append(new java.lang.String(bytes, start, length));
+			stringBuffer.append(java.lang.String.newhelper(bytes, start, length));
 			stringBuffer.append('\n');
 		}
 
@@ -278,7 +278,7 @@ namespace com.solrivik.viewer
 				{
 					text = "<no data received>";
 				}
-				throw new ViewerException(0, Localizer.w("error.data_received"), null, null, null, null, 0, text);
+				throw new ViewerException(0, Localizer.GetString("error.data_received"), null, null, null, null, 0, text);
 			}
 			int headerLength = this.Read4ByteInt();
 			if (headerLength != this.data.Length)

@@ -17,7 +17,7 @@ internal sealed class NavigationKeyFilter : KeyAdapter
         // Page Down, Page Up, Down and Up (AWT codes 34, 33, 40, 38) are consumed whenever ca() is
         // false; otherwise they pass on.
         if ((e.getKeyCode() == 34 || e.getKeyCode() == 33 || e.getKeyCode() == 40 || e.getKeyCode() == 38)
-            && !SwingSearchView.GetNavigationView(searchView).aW().GetCore().ca())
+            && !SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().ca())
         {
             e.consume();
             return;

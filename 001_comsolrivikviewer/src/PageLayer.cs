@@ -888,7 +888,7 @@ namespace com.solrivik.viewer
 			152, 135, 232, 69, 110, 231, 70, 168,
 			100, 137, 110, 127, 3, 191, 36, 103
 		}), MethodImpl(MethodImplOptions.NoInlining)]
-		public override void paintComponent(Graphics g)
+		protected override void paintComponent(Graphics g)
 		{
 			// Listeners registered on the default Toolkit under "VIEWER_PAGE_VIEW" get the
 			// controller's zoom on every paint.

@@ -49,7 +49,7 @@ namespace com.solrivik.viewer {
                 DocumentView.SetCurrentPage(this.view, 1);
             }
 
-            lock (DocumentView.GetReportViewOf(this.view).cD()) {
+            lock (DocumentView.GetReportViewOf(this.view).GetSwingReportViewer()) {
                 ((global::javax.swing.JComponent)this.view.GetReportView()).firePropertyChange("CurrentPage", -1, DocumentView.GetCurrentPageOf(this.view));
             }
 

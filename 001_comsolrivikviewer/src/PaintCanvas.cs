@@ -324,7 +324,7 @@ namespace com.solrivik.viewer
 			// Only the upper bound is checked; a negative index reaches the list itself.
 			if (index >= list.size())
 			{
-				string message = new global::java.lang.StringBuffer().append(global::com.solrivik.viewer.i18n.Localizer.w("error.index_out_of_bounds")).append(" ").append(index).append(" >= ").append(list.size()).append(" (").append(kind).append(")").toString();
+				string message = new global::java.lang.StringBuffer().append(global::com.solrivik.viewer.i18n.Localizer.GetString("error.index_out_of_bounds")).append(" ").append(index).append(" >= ").append(list.size()).append(" (").append(kind).append(")").toString();
 				throw new global::com.solrivik.viewer.ViewerException(message);
 			}
 		}
@@ -803,9 +803,9 @@ namespace com.solrivik.viewer
 			{
 				return;
 			}
-			int arcWidth = adornment.l;
-			int arcHeight = adornment.m;
-			int lineWidth = adornment.k;
+			int arcWidth = adornment.ellipseWidth;
+			int arcHeight = adornment.ellipseHeight;
+			int lineWidth = adornment.lineWidth;
 			global::java.awt.geom.RoundRectangle2D.Float box = new global::java.awt.geom.RoundRectangle2D.Float((float)x, (float)y, (float)width, (float)height, (float)arcWidth, (float)arcHeight);
 			if (this.IsVisible(this.fillPaint))
 			{
@@ -820,18 +820,18 @@ namespace com.solrivik.viewer
 			// box 2 widths further out.
 			if ((arcWidth | arcHeight) != 0)
 			{
-				if (adornment.i != LineStyleNone)
+				if (adornment.topStyle != LineStyleNone)
 				{
 					this.graphics.setPaint(this.strokePaint);
-					this.ApplyLineStyle(adornment.i, lineWidth, true);
+					this.ApplyLineStyle(adornment.topStyle, lineWidth, true);
 					this.graphics.draw(box);
-					if (adornment.i == LineStyleDouble)
+					if (adornment.topStyle == LineStyleDouble)
 					{
 						box = new global::java.awt.geom.RoundRectangle2D.Float((float)(x - 2 * lineWidth), (float)(y - 2 * lineWidth), (float)(width + 4 * lineWidth), (float)(height + 4 * lineWidth), (float)(arcWidth + 4 * lineWidth), (float)(arcHeight + 4 * lineWidth));
 						this.graphics.draw(box);
 					}
 				}
-				if (adornment.n != 0)
+				if (adornment.shadow != 0)
 				{
 					this.DrawShadow(box, lineWidth);
 				}
@@ -847,32 +847,32 @@ namespace com.solrivik.viewer
 			int outerBottom = bottom;
 			// Each side's double line moves only that edge outward by 2 widths; the shadow then
 			// follows the outer edges.
-			if (adornment.i == LineStyleDouble)
+			if (adornment.topStyle == LineStyleDouble)
 			{
 				outerTop -= 2 * lineWidth;
 			}
-			if (adornment.h == LineStyleDouble)
+			if (adornment.rightStyle == LineStyleDouble)
 			{
 				outerRight += 2 * lineWidth;
 			}
-			if (adornment.j == LineStyleDouble)
+			if (adornment.bottomStyle == LineStyleDouble)
 			{
 				outerBottom += 2 * lineWidth;
 			}
-			if (adornment.g == LineStyleDouble)
+			if (adornment.leftStyle == LineStyleDouble)
 			{
 				outerLeft -= 2 * lineWidth;
 			}
-			if (adornment.n != 0)
+			if (adornment.shadow != 0)
 			{
 				this.DrawShadow(new global::java.awt.geom.RoundRectangle2D.Float((float)outerLeft, (float)outerTop, (float)(outerRight - outerLeft), (float)(outerBottom - outerTop), 0f, 0f), lineWidth);
 			}
 			this.graphics.setPaint(this.strokePaint);
 			// When all four sides match, one rectangle is drawn instead of four lines, so the dash
 			// pattern runs on unbroken at the corners.
-			if (adornment.i != LineStyleNone && adornment.i == adornment.h && adornment.i == adornment.g && adornment.i == adornment.j)
+			if (adornment.topStyle != LineStyleNone && adornment.topStyle == adornment.rightStyle && adornment.topStyle == adornment.leftStyle && adornment.topStyle == adornment.bottomStyle)
 			{
-				this.ApplyLineStyle(adornment.i, lineWidth, true);
+				this.ApplyLineStyle(adornment.topStyle, lineWidth, true);
 				((global::java.awt.Graphics)this.graphics).drawRect(left, top, right - left, bottom - top);
 				if (top != outerTop)
 				{
@@ -881,36 +881,36 @@ namespace com.solrivik.viewer
 			}
 			else
 			{
-				if (adornment.i != LineStyleNone)
+				if (adornment.topStyle != LineStyleNone)
 				{
-					this.ApplyLineStyle(adornment.i, lineWidth, true);
+					this.ApplyLineStyle(adornment.topStyle, lineWidth, true);
 					((global::java.awt.Graphics)this.graphics).drawLine(left, top, right, top);
 					if (top != outerTop)
 					{
 						((global::java.awt.Graphics)this.graphics).drawLine(outerLeft, outerTop, outerRight, outerTop);
 					}
 				}
-				if (adornment.h != LineStyleNone)
+				if (adornment.rightStyle != LineStyleNone)
 				{
-					this.ApplyLineStyle(adornment.h, lineWidth, true);
+					this.ApplyLineStyle(adornment.rightStyle, lineWidth, true);
 					((global::java.awt.Graphics)this.graphics).drawLine(right, top, right, bottom);
 					if (right != outerRight)
 					{
 						((global::java.awt.Graphics)this.graphics).drawLine(outerRight, outerTop, outerRight, outerBottom);
 					}
 				}
-				if (adornment.j != LineStyleNone)
+				if (adornment.bottomStyle != LineStyleNone)
 				{
-					this.ApplyLineStyle(adornment.j, lineWidth, true);
+					this.ApplyLineStyle(adornment.bottomStyle, lineWidth, true);
 					((global::java.awt.Graphics)this.graphics).drawLine(left, bottom, right, bottom);
 					if (bottom != outerBottom)
 					{
 						((global::java.awt.Graphics)this.graphics).drawLine(outerLeft, outerBottom, outerRight, outerBottom);
 					}
 				}
-				if (adornment.g != LineStyleNone)
+				if (adornment.leftStyle != LineStyleNone)
 				{
-					this.ApplyLineStyle(adornment.g, lineWidth, true);
+					this.ApplyLineStyle(adornment.leftStyle, lineWidth, true);
 					((global::java.awt.Graphics)this.graphics).drawLine(left, top, left, bottom);
 					if (left != outerLeft)
 					{

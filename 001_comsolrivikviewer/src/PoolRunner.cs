@@ -24,9 +24,9 @@ namespace com.solrivik.viewer
         {
             // Walks from the last index down to zero, so the last registered action runs first; an
             // empty array runs nothing. The array is fetched again on every pass, never cached.
-            for (int i = ActionPool.a(this.pool).Length - 1; i >= 0; i--)
+            for (int i = ActionPool.GetViewerActions(this.pool).Length - 1; i >= 0; i--)
             {
-                ActionPool.a(this.pool)[i].z();
+                ActionPool.GetViewerActions(this.pool)[i].UpdateActiveState();
             }
         }
     }

@@ -22,7 +22,7 @@ namespace com.solrivik.viewer
 			TextKeyHandler.GetBox(keyHandler).SetPopupVisible(showPopup);
 			if (showPopup)
 			{
-				((javax.swing.JComponent) AutoCompleteBox.b(TextKeyHandler.GetBox(keyHandler))).requestFocusInWindow();
+				((javax.swing.JComponent) AutoCompleteBox.GetSearchField(TextKeyHandler.GetBox(keyHandler))).requestFocusInWindow();
 			}
 		}
 	}

@@ -30,20 +30,20 @@ namespace com.solrivik.viewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void run()
 		{
-			ReportViewer reportViewer = action.b.GetReportViewer();
+			ReportViewer reportViewer = action.View.GetReportViewer();
 			java.awt.Cursor cursor = reportViewer.GetComponent().getCursor();
 			// Cursor type 3 is the AWT wait cursor; the pointer captured just before is what the
 			// finally block restores.
 			reportViewer.GetComponent().setCursor(java.awt.Cursor.getPredefinedCursor(3));
 			try
 			{
-				reportViewer.ViewerContext.Print(action.b);
+				reportViewer.ViewerContext.Print(action.View);
 			}
 			catch (System.Exception exception)
 			{
 				// Maps the CLR exception to its Java form before it is passed to ShowError.
 				System.Exception thrown = ByteCodeHelper.MapException<System.Exception>(exception, ByteCodeHelper.MapFlags.None);
-				reportViewer.ViewerContext.ShowError(thrown, action.b);
+				reportViewer.ViewerContext.ShowError(thrown, action.View);
 			}
 			finally
 			{

@@ -13,7 +13,7 @@ namespace com.solrivik.viewer
 	/// </summary>
 	[SourceFile("SourceFile")]
 	[Implements(new string[] { "java.awt.print.Printable" })]
-	public class PrinterJobProgress : ViewerTask, java.awt.print.Printable
+	public class PrinterJobProgress : ProgressTask, java.awt.print.Printable
 	{
 		
 		[Modifiers(Modifiers.Private | Modifiers.Final)]

@@ -76,6 +76,10 @@ namespace com.solrivik.viewer
 			{
 			}
 
+			public static void EnsureInitialized()
+			{
+			}
+
 			[LineNumberTable(new byte[]
 			{
 				47, 117, 117, 173, 127, 9, 100, 149, 155, 127,

@@ -23,7 +23,7 @@ namespace com.solrivik.viewer
 			// ShowError only prints the stack trace.
 			if (rv != null)
 			{
-				rv.GetReportViewer().GetProgressPool().a(this);
+				rv.GetReportViewer().GetProgressPool().RegisterProgress(this);
 				this.component = rv.GetComponent();
 				this.viewerContext = rv.GetReportViewer().ViewerContext;
 			}

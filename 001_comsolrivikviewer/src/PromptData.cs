@@ -188,17 +188,17 @@ namespace com.solrivik.viewer
                 value = calendar;
             }
 
-            if (value is DateRangeOption)
+            if (value is RangePromptValue)
             {
-                return (DateRangeOption) value;
+                return (RangePromptValue) value;
             }
 
             if (value is Range)
             {
-                return new DateRangeOption((Range) value, type);
+                return new RangePromptValue((Range) value, type);
             }
 
-            return new DateRangeBound(value, GetDescription(), type);
+            return new TypedPromptValue(value, GetDescription(), type);
         }
 
         // Reads up to count integers from text like "DATE(2020,3,15)". Parentheses, commas and
@@ -283,7 +283,7 @@ namespace com.solrivik.viewer
                     while (iterator.hasNext())
                     {
                         PromptValue promptValue = (PromptValue) iterator.next();
-                        if (promptValue is DateRangeBound)
+                        if (promptValue is TypedPromptValue)
                         {
                             setValues = promptValue;
                             break;
@@ -296,7 +296,7 @@ namespace com.solrivik.viewer
                     while (iterator.hasNext())
                     {
                         PromptValue promptValue = (PromptValue) iterator.next();
-                        if (promptValue is DateRangeOption)
+                        if (promptValue is RangePromptValue)
                         {
                             setValues = promptValue;
                             break;
@@ -320,7 +320,7 @@ namespace com.solrivik.viewer
             }
             else if (isDiscrete)
             {
-                setValues = new DateRangeBound(type);
+                setValues = new TypedPromptValue(type);
             }
             else if (isRange)
             {
@@ -331,12 +331,12 @@ namespace com.solrivik.viewer
                 }
                 else
                 {
-                    setValues = new DateRangeOption(type);
+                    setValues = new RangePromptValue(type);
                 }
             }
             else
             {
-                setValues = new ListPromptValue(type);
+                setValues = new PromptValueList(type);
             }
         }
 
@@ -389,13 +389,13 @@ namespace com.solrivik.viewer
         // a list every item is checked, stopping at the first failure.
         internal virtual bool IsValueValid(PromptValue value)
         {
-            if (value is DateRangeOption)
+            if (value is RangePromptValue)
             {
-                DateRangeOption range = (DateRangeOption) value;
-                return IsValueValid((PromptValue) range.aB()) && IsValueValid((PromptValue) range.aA());
+                RangePromptValue range = (RangePromptValue) value;
+                return IsValueValid((PromptValue) range.GetStart()) && IsValueValid((PromptValue) range.GetEnd());
             }
 
-            if (value is ListPromptValue && value.GetValue() != null)
+            if (value is PromptValueList && value.GetValue() != null)
             {
                 bool valid = true;
                 Vector values = (Vector) value.GetValue();
@@ -549,7 +549,7 @@ namespace com.solrivik.viewer
 
                 if (isDiscrete)
                 {
-                    DateRangeBound bound = new DateRangeBound(null, desc, type);
+                    TypedPromptValue bound = new TypedPromptValue(null, desc, type);
                     bound.OnlyDescription = descOnly;
                     return bound;
                 }
@@ -561,12 +561,12 @@ namespace com.solrivik.viewer
                         return null;
                     }
 
-                    DateRangeOption emptyRange = new DateRangeOption(type);
+                    RangePromptValue emptyRange = new RangePromptValue(type);
                     emptyRange.OnlyDescription = descOnly;
                     return emptyRange;
                 }
 
-                ListPromptValue list = new ListPromptValue(type);
+                PromptValueList list = new PromptValueList(type);
                 list.OnlyDescription = descOnly;
                 return list;
             }
@@ -584,7 +584,7 @@ namespace com.solrivik.viewer
                     bool inSingleQuote = false;
                     bool excludeLower = false;
                     string text = "";
-                    DateRangeOption range = null;
+                    RangePromptValue range = null;
                     string token = "";
                     try
                     {
@@ -617,10 +617,10 @@ namespace com.solrivik.viewer
                                     // error is logged, and parsing falls through to the plain
                                     // string case below.
                                     token = tokenizer.nextToken();
-                                    range = new DateRangeOption(type);
-                                    range.k(!excludeLower);
-                                    range.j(!"_".Equals(token));
-                                    range.f(new DateRangeBound(text, "", type));
+                                    range = new RangePromptValue(type);
+                                    range.SetStartExclusive(!excludeLower);
+                                    range.SetEndExclusive(!"_".Equals(token));
+                                    range.SetStart(new TypedPromptValue(text, "", type));
                                     text = "";
                                 }
                                 else
@@ -674,7 +674,7 @@ namespace com.solrivik.viewer
                     // parsed as a single string value below.
                     if (range != null)
                     {
-                        range.e(new DateRangeBound(text, "", type));
+                        range.SetEnd(new TypedPromptValue(text, "", type));
                         if (desc != null)
                         {
                             range.Description = desc;
@@ -692,25 +692,25 @@ namespace com.solrivik.viewer
                     int toIndex = value.IndexOf("to", System.StringComparison.Ordinal);
                     if (toIndex != -1)
                     {
-                        DateRangeOption range = new DateRangeOption(type);
+                        RangePromptValue range = new RangePromptValue(type);
                         if (desc != null)
                         {
                             range.Description = desc;
                         }
 
                         range.OnlyDescription = descOnly;
-                        range.k(value[toIndex - 1] != '_');
-                        range.j(value[toIndex + 2] != '_');
-                        range.f((DateRangeBound) ParsePromptValue(
-                            value.Substring(0, toIndex - (range.az() ? 0 : 1)), ""));
-                        range.e((DateRangeBound) ParsePromptValue(
-                            value.Substring(toIndex + (!range.ay() ? 3 : 2)), ""));
+                        range.SetStartExclusive(value[toIndex - 1] != '_');
+                        range.SetEndExclusive(value[toIndex + 2] != '_');
+                        range.SetStart((TypedPromptValue) ParsePromptValue(
+                            value.Substring(0, toIndex - (range.IsStartExclusive() ? 0 : 1)), ""));
+                        range.SetEnd((TypedPromptValue) ParsePromptValue(
+                            value.Substring(toIndex + (!range.IsEndExclusive() ? 3 : 2)), ""));
                         return range;
                     }
                 }
             }
 
-            PromptValue promptValue = new DateRangeBound(type);
+            PromptValue promptValue = new TypedPromptValue(type);
             switch (type)
             {
                 case 6:
@@ -721,23 +721,23 @@ namespace com.solrivik.viewer
                         // gives positive infinity and '>' gives negative infinity.
                         if ("'<'".Equals(value.Trim()))
                         {
-                            promptValue = new DateRangeBound(new Double(double.PositiveInfinity), desc, type);
+                            promptValue = new TypedPromptValue(new Double(double.PositiveInfinity), desc, type);
                             break;
                         }
 
                         if ("'>'".Equals(value.Trim()))
                         {
-                            promptValue = new DateRangeBound(new Double(double.NegativeInfinity), desc, type);
+                            promptValue = new TypedPromptValue(new Double(double.NegativeInfinity), desc, type);
                             break;
                         }
                     }
 
                     // Non-numeric text throws NumberFormatException, which extends
                     // IllegalArgumentException, so InitDefaultValues skips such defaults.
-                    promptValue = new DateRangeBound(new Double(value.Trim()), desc, type);
+                    promptValue = new TypedPromptValue(new Double(value.Trim()), desc, type);
                     break;
                 case 8:
-                    promptValue = new DateRangeBound(Boolean.valueOf(value), desc, type);
+                    promptValue = new TypedPromptValue(Boolean.valueOf(value), desc, type);
                     break;
                 case 9:
                 {
@@ -747,13 +747,13 @@ namespace com.solrivik.viewer
                     // Calendar months are 0-based. "DATE(2020,3,15)" becomes March 15, 2020.
                     // clear() first removes the current time-of-day fields.
                     calendar.set(parts[0], parts[1] - 1, parts[2]);
-                    promptValue = new DateRangeBound(calendar, desc, type);
+                    promptValue = new TypedPromptValue(calendar, desc, type);
                     break;
                 }
                 case 10:
                 {
                     int[] parts = ParseIntTokens(value, "TIME", 3);
-                    promptValue = new DateRangeBound(new Time(parts[0], parts[1], parts[2]), desc, type);
+                    promptValue = new TypedPromptValue(new Time(parts[0], parts[1], parts[2]), desc, type);
                     break;
                 }
                 case 15:
@@ -762,7 +762,7 @@ namespace com.solrivik.viewer
                     Calendar calendar = Calendar.getInstance();
                     calendar.clear();
                     calendar.set(parts[0], parts[1] - 1, parts[2], parts[3], parts[4], parts[5]);
-                    promptValue = new DateRangeBound(calendar, desc, type);
+                    promptValue = new TypedPromptValue(calendar, desc, type);
                     break;
                 }
                 case 11:
@@ -781,11 +781,11 @@ namespace com.solrivik.viewer
                         }
                     }
 
-                    promptValue = new DateRangeBound(text, desc, type);
+                    promptValue = new TypedPromptValue(text, desc, type);
                     break;
                 }
                 case 14:
-                    promptValue = new DateRangeBound(value, desc, type);
+                    promptValue = new TypedPromptValue(value, desc, type);
                     break;
             }
 
@@ -796,7 +796,7 @@ namespace com.solrivik.viewer
         // Parses a list such as "[1,2,3]" or "['a,b','c']". Commas inside quotes or parentheses do
         // not split items. Each item ends at "," or "]", and that delimiter is dropped from the
         // text. Text after the last delimiter is ignored.
-        private ListPromptValue ParseArrayValue(string value)
+        private PromptValueList ParseArrayValue(string value)
         {
             if (value.StartsWith("[", System.StringComparison.Ordinal))
             {
@@ -855,7 +855,7 @@ namespace com.solrivik.viewer
                 }
             }
 
-            return new ListPromptValue(vector, null, type);
+            return new PromptValueList(vector, null, type);
         }
 
         // The copy gets its own default list, but the bounds, setValues and defaultDescs are
@@ -915,7 +915,7 @@ namespace com.solrivik.viewer
                     values.add(ToPromptValue(iterator.next()));
                 }
 
-                setValues = new ListPromptValue(values, GetDescription(), type);
+                setValues = new PromptValueList(values, GetDescription(), type);
             }
             else
             {
@@ -1024,15 +1024,15 @@ namespace com.solrivik.viewer
         {
             if (type == 11)
             {
-                return "\n" + com.solrivik.viewer.i18n.Localizer.w("prompt.minString") + ": " +
+                return "\n" + com.solrivik.viewer.i18n.Localizer.GetString("prompt.minString") + ": " +
                        PromptValue.GetValueStringOrNone(minValue) + "\n" +
-                       com.solrivik.viewer.i18n.Localizer.w("prompt.maxString") + ": " +
+                       com.solrivik.viewer.i18n.Localizer.GetString("prompt.maxString") + ": " +
                        PromptValue.GetValueStringOrNone(maxValue);
             }
 
-            return "\n" + com.solrivik.viewer.i18n.Localizer.w("min") + ": " + PromptValue.GetValueStringOrNone(minValue) +
+            return "\n" + com.solrivik.viewer.i18n.Localizer.GetString("min") + ": " + PromptValue.GetValueStringOrNone(minValue) +
                    "  " +
-                   com.solrivik.viewer.i18n.Localizer.w("max") + ": " + PromptValue.GetValueStringOrNone(maxValue);
+                   com.solrivik.viewer.i18n.Localizer.GetString("max") + ": " + PromptValue.GetValueStringOrNone(maxValue);
         }
 
         [HideFromJava]
@@ -1064,7 +1064,7 @@ namespace com.solrivik.viewer
 
             if ("[]".Equals(value.Trim()))
             {
-                return new ListPromptValue(new Vector(), null, type);
+                return new PromptValueList(new Vector(), null, type);
             }
 
             // ParseArrayValue gets the untrimmed text. With leading spaces its "[" is not stripped

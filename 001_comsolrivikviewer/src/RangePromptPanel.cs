@@ -103,8 +103,8 @@ namespace com.solrivik.viewer
 				RangePromptValue range = (RangePromptValue)this.promptData.setValues;
 				((javax.swing.AbstractButton)this.includeLowerCheck).setSelected(range.IsStartExclusive());
 				((javax.swing.AbstractButton)this.includeUpperCheck).setSelected(range.IsEndExclusive());
-				this.lowerField.GetEditor().b(range.GetStart());
-				this.upperField.GetEditor().b(range.GetEnd());
+				this.lowerField.GetEditor().SetValue(range.GetStart());
+				this.upperField.GetEditor().SetValue(range.GetEnd());
 				// A non-editable JComboBox ignores a selected item that is not in its model.
 				// Making it editable briefly lets the stored range be shown even when it is not a
 				// predefined entry.

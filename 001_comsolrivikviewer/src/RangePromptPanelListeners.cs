@@ -45,8 +45,8 @@ namespace com.solrivik.viewer
 				// Every item in the selector must be a RangePromptValue. Any other item type
 				// throws ClassCastException here.
 				RangePromptValue value = (RangePromptValue)e.getItem();
-				RangePromptPanel.GetLowerField(this.panel).cU().b(value.GetStart());
-				RangePromptPanel.GetUpperField(this.panel).cU().b(value.GetEnd());
+				RangePromptPanel.GetLowerField(this.panel).GetEditor().SetValue(value.GetStart());
+				RangePromptPanel.GetUpperField(this.panel).GetEditor().SetValue(value.GetEnd());
 				RangePromptPanel.GetIncludeLowerCheck(this.panel).setSelected(value.IsStartExclusive());
 				RangePromptPanel.GetIncludeUpperCheck(this.panel).setSelected(value.IsEndExclusive());
 			}

@@ -14,16 +14,16 @@ namespace com.solrivik.viewer
 		}
 
 		/// <summary>
-		/// Work is deferred: a PendingUpdate is queued rather than updating the view directly in
+		/// Work is deferred: a KeepAliveTask is queued rather than updating the view directly in
 		/// the event handler.
 		/// </summary>
 		public void actionPerformed(ActionEvent e)
 		{
-			DocumentView.n(view).a((Runnable)new PendingUpdate(this));
+			DocumentView.n(view).a((Runnable)new KeepAliveTask(this));
 		}
 
 		/// <summary>
-		/// Lets PendingUpdate reach the view held by this listener.
+		/// Lets KeepAliveTask reach the view held by this listener.
 		/// </summary>
 		internal static DocumentView GetViewer(ReportActionListener listener)
 		{

@@ -47,6 +47,39 @@ namespace com.solrivik.viewer
 			}
 		}
 
+		// Fetches the host's page from its render data (a refresh asks the server to run the report
+		// again) and hands the bytes to the host. A prompt request goes to HandlePrompts; other
+		// errors go to the host.
+		public override void run()
+		{
+			try
+			{
+				RenderData data = host.GetReportData();
+				byte[] bytes = null;
+				if (renderFlag)
+				{
+					host.ClearState();
+					bytes = data.RefreshPageData(host.GetCurrentPageIndex());
+				}
+				if (bytes == null)
+				{
+					bytes = data.GetPageData(host.GetCurrentPageIndex());
+				}
+				host.LoadData(bytes);
+			}
+			catch (com.solrivik.viewer.ViewerException exception)
+			{
+				if (exception.NeedPrompts)
+				{
+					HandlePrompts(exception);
+				}
+				else
+				{
+					host.ShowError(exception);
+				}
+			}
+		}
+
 		[LineNumberTable(new byte[] { 161, 162, 110, 141 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void AddTextRun(com.solrivik.viewer.TextRun run)

@@ -19,7 +19,7 @@ internal sealed class ResultCellRenderer : DefaultListCellRenderer
     /// Only text changes are fired. A null oldValue means the event is never dropped as unchanged;
     /// all other properties are suppressed.
     /// </summary>
-    protected override void firePropertyChange(string propertyName, object oldValue, object newValue)
+    protected internal override void firePropertyChange(string propertyName, object oldValue, object newValue)
     {
         if ("text".Equals(propertyName))
         {

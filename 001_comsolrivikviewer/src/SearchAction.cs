@@ -70,7 +70,7 @@ namespace com.solrivik.viewer
 			SwingSearchView.SetWholeWordFlag(ls, flag);
 			SwingSearchView.SetRegExFlag(ls, SwingSearchView.GetCaseSensitiveBox(ls).isSelected());
 			SwingSearchView.SetCaseSensitiveFlag(ls, SwingSearchView.GetRegExBox(ls).isSelected());
-			SwingSearchView.GetNavigationView(ls).aW().GetStatusBar().InfoMessage = Localizer.GetString("search.searching");
+			SwingSearchView.GetNavigationView(ls).GetReportView().GetStatusBar().InfoMessage = Localizer.GetString("search.searching");
 			SwingSearchView.GetResultList(ls).clearSelection();
 			SwingSearchView.InvokeStartSearch(ls);
 		}

@@ -46,10 +46,10 @@ namespace com.solrivik.viewer
                         return;
                     }
 
-                    SwingSearchView searchView = (SwingSearchView)view.bU().cE().GetNavigationTab(tabIndex);
+                    SwingSearchView searchView = (SwingSearchView)view.bU().GetSwingNavigationView().GetNavigationTab(tabIndex);
                     // Stops when the search tab now holds a different hit array, so a stale pass
                     // cannot overwrite newer results.
-                    if (searchView != null && hits != searchView.cR())
+                    if (searchView != null && hits != searchView.GetSelectedResults())
                     {
                         return;
                     }
@@ -61,8 +61,8 @@ namespace com.solrivik.viewer
                     for (int i = 0; i < layers.size(); i++)
                     {
                         PageLayer layer = (PageLayer)layers.get(i);
-                        layer.a(new Area());
-                        layer.bi().clear();
+                        layer.SetClipArea(new Area());
+                        layer.GetListeners().clear();
                     }
 
                     if (hits != null)
@@ -76,23 +76,23 @@ namespace com.solrivik.viewer
                             view.b(page, false);
                             try
                             {
-                                pageLayer.bc();
+                                pageLayer.WaitForRender();
                             }
                             catch (java.lang.InterruptedException)
                             {
-                                ViewerUtils.Debug(Localizer.w("error.interrupted_text_selection"));
+                                ViewerUtils.Debug(Localizer.GetString("error.interrupted_text_selection"));
                             }
 
                             // Both stay at NotSet until the first matching run, so only that run
                             // drives scrolling.
                             int scrollY = NotSet;
                             int scrollX = NotSet;
-                            if (pageLayer.bf() == null)
+                            if (pageLayer.GetRenderer() == null)
                             {
                                 return;
                             }
 
-                            Iterator runs = pageLayer.bf().cT.iterator();
+                            Iterator runs = pageLayer.GetRenderer().Commands.iterator();
                             while (runs.hasNext())
                             {
                                 TextRun run = (TextRun)runs.next();
@@ -174,8 +174,8 @@ namespace com.solrivik.viewer
                                         scrollX = left + column * view.cn().width - view.cf().getVisibleRect().width / 2 + area.getBounds().width / 15 / 2;
                                     }
 
-                                    pageLayer.bi().add(highlighted);
-                                    pageLayer.bh().add(area);
+                                    pageLayer.GetListeners().add(highlighted);
+                                    pageLayer.GetClipArea().add(area);
                                 }
                             }
 

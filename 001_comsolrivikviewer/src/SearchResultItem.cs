@@ -42,10 +42,10 @@ namespace com.solrivik.viewer {
 		[LineNumberTable(new byte[] { 159, 166, 104, 104, 108, 108, 108, 103, 102, 145, 167, 191, 60, 107, 167 })]
 		internal SearchResultItem(string name, string detail, string value, SearchHit[] positions) {
 			hits = positions;
-			// All three text parts go through ViewerUtils.r before being put into the HTML.
-			prefix = ViewerUtils.r(name);
-			match = ViewerUtils.r(detail);
-			suffix = ViewerUtils.r(value);
+			// All three text parts go through ViewerUtils.HtmlEncode before being put into the HTML.
+			prefix = ViewerUtils.HtmlEncode(name);
+			match = ViewerUtils.HtmlEncode(detail);
+			suffix = ViewerUtils.HtmlEncode(value);
 			if (positions != null) {
 				// The page comes from the first hit only; with no hits it is NoPage.
 				if (positions.Length > 0) {

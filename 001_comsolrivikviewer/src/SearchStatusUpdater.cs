@@ -55,7 +55,7 @@ internal sealed class SearchStatusUpdater : Object, Runnable
                 .toString();
             SwingSearchView.GetNextButton(searchView).setEnabled(true);
         }
-        SwingReportView swingReportView = SwingSearchView.GetNavigationView(searchView).aW();
+        SwingReportView swingReportView = SwingSearchView.GetNavigationView(searchView).GetReportView();
         // The "searching" info message set at start is cleared before the result message is shown.
         swingReportView.GetStatusBar().ClearInfoMessage();
         swingReportView.GetReportViewer().ViewerContext.ShowStatusMessage(swingReportView, message, false);

@@ -32,7 +32,7 @@ namespace com.solrivik.viewer {
 			loader.Cancel();
 			Status = 3;
 			searchView.CancelSearch();
-			dw.interrupt();
+			worker.interrupt();
 		}
 
 		public override string GetName() {

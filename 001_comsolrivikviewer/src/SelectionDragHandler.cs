@@ -87,19 +87,19 @@ namespace com.solrivik.viewer
 						for (int j = 0; j < pages.size(); j++)
 						{
 							object candidate = pages.get(j);
-							if (((PageLayer)candidate).ac() == pageNumber)
+							if (((PageLayer)candidate).GetCurrentPageIndex() == pageNumber)
 							{
 								page = (PageLayer)candidate;
 								break;
 							}
 						}
 					}
-					if (page != null && page.bf() != null)
+					if (page != null && page.GetRenderer() != null)
 					{
 						// Each visible page's previous highlight and selected runs are cleared
 						// before being rebuilt from the current rectangle.
-						page.a(new Area());
-						page.bi().clear();
+						page.SetClipArea(new Area());
+						page.GetListeners().clear();
 						// Page position is taken in view coordinates by adding the parent offset
 						// and subtracting the scroll values, so it matches the selection
 						// rectangle.
@@ -108,7 +108,7 @@ namespace com.solrivik.viewer
 						Rectangle pageBounds = new Rectangle(pageX, pageY, ((JComponent)page).getWidth(), ((JComponent)page).getHeight());
 						if (pageBounds.intersects(selection))
 						{
-							Vector runs = page.bf().cT;
+							Vector runs = page.GetRenderer().Commands;
 							for (int j = 0; j < runs.size(); j++)
 							{
 								TextRun run = (TextRun)runs.get(j);
@@ -187,8 +187,8 @@ namespace com.solrivik.viewer
 											end = swap;
 										}
 										TextRun selectedRun = new TextRun(run.Q(), (AffineTransform)run.GetTransform().clone(), run.x, run.y, run.aK, java.lang.String.instancehelper_substring(run.cw, start, end), run.cv, run.P());
-										page.bi().add((object)selectedRun);
-										page.bh().add(selectedArea);
+										page.GetListeners().add((object)selectedRun);
+										page.GetClipArea().add(selectedArea);
 									}
 									catch (System.Exception ex)
 									{

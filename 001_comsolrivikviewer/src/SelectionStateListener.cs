@@ -16,14 +16,14 @@ namespace com.solrivik.viewer
 		{
 			// While KEY_OFF_LISTENER is set, changes made in code are ignored so they don't
 			// overwrite every entry's state.
-			if (((javax.swing.JComponent) AutoCompleteBox.e(box)).getClientProperty("KEY_OFF_LISTENER") == null)
+			if (((javax.swing.JComponent) AutoCompleteBox.GetSelectAllCheckBox(box)).getClientProperty("KEY_OFF_LISTENER") == null)
 			{
 				// State change 1 is ItemEvent.SELECTED; the state is applied to the whole model at
 				// once.
 				bool selected = e.getStateChange() == 1;
-				((AutoCompleteBox.SuggestModel) AutoCompleteBox.a(box).getModel()).d(selected);
-				((java.awt.Component) AutoCompleteBox.a(box)).repaint();
-				AutoCompleteBox.g(box);
+				((AutoCompleteBox.SuggestModel) AutoCompleteBox.GetList(box).getModel()).SetAllSelected(selected);
+				((java.awt.Component) AutoCompleteBox.GetList(box)).repaint();
+				AutoCompleteBox.RefreshSummaryText(box);
 			}
 		}
 	}

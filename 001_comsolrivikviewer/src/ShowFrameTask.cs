@@ -14,14 +14,14 @@ namespace com.solrivik.viewer
 	internal sealed class ShowFrameTask : Object, java.lang.Runnable
 	{
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
-		private ViewerWindow window;
+		private HtmlViewerFrame window;
 
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private SwingViewerContext context;
 
 		[LineNumberTable(80)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal ShowFrameTask(SwingViewerContext context, ViewerWindow window)
+		internal ShowFrameTask(SwingViewerContext context, HtmlViewerFrame window)
 		{
 			// The context is stored but Run never reads it.
 			this.context = context;

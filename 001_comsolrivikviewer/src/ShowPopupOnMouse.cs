@@ -11,17 +11,17 @@ namespace com.solrivik.viewer
 
 		public override void mousePressed(java.awt.@event.MouseEvent e)
 		{
-			if (!box.F().isVisible())
+			if (!box.GetDropDownPopup().isVisible())
 			{
 				// Time the popup was last hidden, stored as a client property; it may be absent.
-				java.lang.Long invisibleTime = (java.lang.Long) ((javax.swing.JComponent) box.F()).getClientProperty("KEY_POPUP_INVISIBLE_TIME");
+				java.lang.Long invisibleTime = (java.lang.Long) ((javax.swing.JComponent) box.GetDropDownPopup()).getClientProperty("KEY_POPUP_INVISIBLE_TIME");
 				// A press within 200 ms of hiding is ignored, so the click that closed the popup
 				// does not reopen it at once.
 				if (invisibleTime == null || java.lang.System.currentTimeMillis() - invisibleTime.longValue() > 200L)
 				{
-					((AutoCompleteBox.SuggestModel) AutoCompleteBox.a(box).getModel()).e(null);
+					((AutoCompleteBox.SuggestModel) AutoCompleteBox.GetList(box).getModel()).FilterItems(null);
 					box.SetPopupVisible(true);
-					((javax.swing.JComponent) AutoCompleteBox.a(box)).requestFocusInWindow();
+					((javax.swing.JComponent) AutoCompleteBox.GetList(box)).requestFocusInWindow();
 				}
 			}
 		}

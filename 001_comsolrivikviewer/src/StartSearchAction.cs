@@ -20,7 +20,7 @@ internal sealed class StartSearchAction : AbstractAction
         SwingSearchView.GetNextButton(searchView).setEnabled(false);
         SwingSearchView.GetNextButton(searchView).repaint();
         SwingSearchView.GetPendingResults(searchView).clear();
-        SwingSearchView.GetNavigationView(searchView).aW().GetStatusBar().InfoMessage = com.solrivik.viewer.i18n.Localizer.GetString("search.searching");
+        SwingSearchView.GetNavigationView(searchView).GetReportView().GetStatusBar().InfoMessage = com.solrivik.viewer.i18n.Localizer.GetString("search.searching");
         SwingSearchView.InvokeStartSearch(searchView);
     }
 }

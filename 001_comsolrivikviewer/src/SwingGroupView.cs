@@ -80,6 +80,18 @@ namespace com.solrivik.viewer
 		{
 		}
 
+		/// <summary>
+		/// The tree itself is built later by TreeBuildTask, which fills the panel's centre. A
+		/// non-null size is applied once the tree is built.
+		/// </summary>
+		public SwingGroupView(SwingNavigationView navigationView, Dimension size, bool drillDown)
+			: base(new BorderLayout())
+		{
+			navigation = navigationView;
+			preferredSize = size;
+			drillDownEnabled = drillDown;
+		}
+
 		[HideFromJava]
 		string NavigationTab.getName()
 		{
@@ -163,7 +175,7 @@ namespace com.solrivik.viewer
 			// Does nothing when the report view has no viewer.
 			if (navigation.GetReportView().GetReportViewer() != null)
 			{
-				navigation.GetReportView().cD().b(node, renderData);
+				navigation.GetReportView().GetSwingReportViewer().OpenSubreport(node, renderData);
 			}
 		}
 

@@ -428,7 +428,7 @@ namespace com.solrivik.viewer
                     str1 = "sproc" + Integer.toString(num1);
                     // An informix prompt also clears its "prompt" property, so only the "sproc"
                     // key carries its value.
-                    data.SetReportProperty("prompt" + promptArray[index].GetName(), (object)null);
+                    data.SetReportProperty("prompt" + promptArray[index].GetName(), (string)null);
                     checked { ++num1; }
                 }
                 else
@@ -437,9 +437,9 @@ namespace com.solrivik.viewer
                 // A set value is stored as "formula:" plus its string form. An unset value becomes
                 // "formula:null", or "[]" for a prompt that allows multiple values.
                 if ((object)pv != null)
-                    data.SetReportProperty(str1, (object)("formula:" + pv.GetStringRepresentation()));
+                    data.SetReportProperty(str1, "formula:" + pv.GetStringRepresentation());
                 else
-                    data.SetReportProperty(str1, (object)(!promptArray[index].multipleAllowed ? "formula:null" : "[]"));
+                    data.SetReportProperty(str1, (!promptArray[index].multipleAllowed ? "formula:null" : "[]"));
             }
         }
 
@@ -511,7 +511,7 @@ namespace com.solrivik.viewer
         private void ReloadPrompts(PromptData prompt)
         {
             SwingPromptDialog.StoreParameters(this.renderData, this.prompts);
-            this.renderData.SetReportProperty(this.GetPropertyName(prompt), (object)null);
+            this.renderData.SetReportProperty(this.GetPropertyName(prompt), (string)null);
             try
             {
                 this.renderData.GetPageData(1);
@@ -730,10 +730,10 @@ namespace com.solrivik.viewer
         private void UpdateEditor()
         {
             this.editorPanel.removeAll();
-            if (this.viewer != null && this.viewer.a(this.currentPrompt.GetName(), this.currentPrompt.type) != null)
+            if (this.viewer != null && this.viewer.GetCustomPromptEditor(this.currentPrompt.GetName(), this.currentPrompt.type) != null)
             {
                 this.inlineEditor = (IPanelProvider)null;
-                this.customEditor = this.viewer.a(this.currentPrompt.GetName(), this.currentPrompt.type);
+                this.customEditor = this.viewer.GetCustomPromptEditor(this.currentPrompt.GetName(), this.currentPrompt.type);
                 Component component = this.customEditor.GetComponent();
                 if (component is JComponent)
                     ((JComponent)component).setPreferredSize(this.editorPreferredSize);

@@ -10,6 +10,13 @@ namespace com.solrivik.viewer {
     public class SwingReportView :  javax.swing.JPanel,  ViewerComponent,  ReportView
     {
         /// <summary>
+        /// Empty on purpose: calling it makes sure the class is initialized before a view is built.
+        /// </summary>
+        public static void EnsureLoaded()
+        {
+        }
+
+        /// <summary>
         /// A flag indicating that a page limit has been exceed.
         /// </summary>
         private bool pageLimitExceeded;
@@ -440,6 +447,14 @@ namespace com.solrivik.viewer {
         /// <summary>
         /// {@inheritDoc}
         /// </summary>
+        public virtual bool IsPageLimitExceeded()
+        {
+            return pageLimitExceeded;
+        }
+
+        /// <summary>
+        /// {@inheritDoc}
+        /// </summary>
         public virtual StatusBar GetStatusBar()
         {
             return statusBar;
@@ -458,7 +473,7 @@ namespace com.solrivik.viewer {
                 title = "";
             }
 
-            reportViewer.a(this, title);
+            reportViewer.SetReportTitle(this, title);
             this.setName(title);
         }
 
@@ -791,7 +806,7 @@ namespace com.solrivik.viewer {
             reportViewer = viewer;
             // Any stored value other than the disabled one enables drill-down, replacing the
             // default set above.
-            drilldownEnabled = !(settings.a(com.solrivik.viewer.props.DefaultSetting.DEFAULT_DRILLDOWN_ENABLED) == com.solrivik.viewer.props.DefaultSetting.VALUE_DRILLDOWN_DISABLED);
+            drilldownEnabled = !(settings.GetSetting(com.solrivik.viewer.props.DefaultSetting.DEFAULT_DRILLDOWN_ENABLED) == com.solrivik.viewer.props.DefaultSetting.VALUE_DRILLDOWN_DISABLED);
 
             this.setLayout(new java.awt.GridBagLayout());
             this.setPreferredSize(SwingReportViewer.DefaultSize);

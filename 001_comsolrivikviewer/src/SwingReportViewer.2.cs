@@ -911,12 +911,12 @@ namespace com.solrivik.viewer
 
 		public virtual global::com.solrivik.viewer.props.DefaultSetting GetDefaultSetting(global::com.solrivik.viewer.props.DefaultSetting.SettingKey ds)
 		{
-			return settings.a(ds);
+			return settings.GetSetting(ds);
 		}
 
 		public virtual void SetDefaultSetting(global::com.solrivik.viewer.props.DefaultSetting.SettingKey ds1, global::com.solrivik.viewer.props.DefaultSetting ds2)
 		{
-			settings.a(ds1, ds2);
+			settings.SetSetting(ds1, ds2);
 		}
 
 		static SwingReportViewer()

@@ -71,7 +71,7 @@ namespace com.solrivik.viewer
 
 		public override void actionPerformed(global::java.awt.@event.ActionEvent hk)
 		{
-			global::com.solrivik.viewer.SwingReportViewer.RefreshReport(kJ);
+			global::com.solrivik.viewer.SwingReportViewer.SelectNext(kJ);
 		}
 
 		[global::IKVM.Attributes.HideFromJava]
@@ -92,7 +92,7 @@ namespace com.solrivik.viewer
 
 		public override void actionPerformed(global::java.awt.@event.ActionEvent hk)
 		{
-			global::com.solrivik.viewer.SwingReportViewer.ReloadReport(kJ);
+			global::com.solrivik.viewer.SwingReportViewer.SelectPrevious(kJ);
 		}
 
 		[global::IKVM.Attributes.HideFromJava]
@@ -115,8 +115,8 @@ namespace com.solrivik.viewer
 		{
 			int hl;
 			// The viewer's flag is flipped first, and the loop then pushes the new value to the
-			// navigation view of every open report, so all reports end up with the same setting.
-			global::com.solrivik.viewer.SwingReportViewer.SetGroupingEnabled(kJ, !global::com.solrivik.viewer.SwingReportViewer.IsGroupingEnabled(kJ));
+			// status bar of every open report, so all reports end up with the same setting.
+			global::com.solrivik.viewer.SwingReportViewer.SetStatusBarVisibleFlag(kJ, !global::com.solrivik.viewer.SwingReportViewer.GetStatusBarVisibleFlag(kJ));
 			hl = 0;
 			while (true)
 			{
@@ -124,7 +124,7 @@ namespace com.solrivik.viewer
 				if (hl >= global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(kJ).size()) {
 					break;
 				}
-				global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry.GetReportView2((global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry) global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(kJ).get(hl)).GetNavigationView().SetGroupingEnabled(global::com.solrivik.viewer.SwingReportViewer.IsGroupingEnabled(kJ));
+				global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry.GetReportView2((global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry) global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(kJ).get(hl)).SetStatusBarVisible(global::com.solrivik.viewer.SwingReportViewer.GetStatusBarVisibleFlag(kJ));
 				hl++;
 			}
 		}
@@ -149,8 +149,8 @@ namespace com.solrivik.viewer
 		{
 			// Index 0 is excluded, so the first tab is never closed by this action; -1, when the
 			// current view is not in the pane, is excluded too.
-			if ((object) global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(kJ) != null && global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(kJ).indexOfComponent((global::java.awt.Component) global::com.solrivik.viewer.SwingReportViewer.GetCurrentView(kJ)) > 0) {
-				kJ.CloseReportView((global::com.solrivik.viewer.ReportView) global::com.solrivik.viewer.SwingReportViewer.GetCurrentView(kJ));
+			if ((object) global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(kJ) != null && global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(kJ).indexOfComponent((global::java.awt.Component) global::com.solrivik.viewer.SwingReportViewer.GetCurrentSwingView(kJ)) > 0) {
+				kJ.CloseReportView((global::com.solrivik.viewer.ReportView) global::com.solrivik.viewer.SwingReportViewer.GetCurrentSwingView(kJ));
 			}
 		}
 

@@ -517,10 +517,10 @@ namespace com.solrivik.viewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void StartSearch()
 		{
-			// Option flags are bit-packed: whole word = 1, regular expression = 2, case sensitive
-			// = 4. For example, whole word plus case sensitive gives 1 | 4 = 5. The search begins
-			// one past the last offset.
-			searchTask = new SearchTask(navigationView.GetReportView(), this, searchText, searchOffset + 1, (wholeWord ? 1 : 0) | (regEx ? 2 : 0) | (caseSensitive ? 4 : 0));
+			// Option flags are bit-packed as RenderData defines them: whole word = 1, case
+			// sensitive = 2, regular expression = 4. For example, whole word plus case sensitive
+			// gives 1 | 2 = 3. The search begins one past the last offset.
+			searchTask = new SearchTask(navigationView.GetReportView(), this, searchText, searchOffset + 1, (wholeWord ? 1 : 0) | (caseSensitive ? 2 : 0) | (regEx ? 4 : 0));
 			searchTask.StartProgress();
 		}
 
@@ -563,7 +563,7 @@ namespace com.solrivik.viewer
 				timestamp = l;
 				// When this check on the report view returns true, earlier results are dropped
 				// before the pending hits are appended.
-				if (navigationView.GetReportView().cF().b(l))
+				if (navigationView.GetReportView().GetCore().b(l))
 					results.clear();
 			}
 			finally

@@ -124,64 +124,64 @@ namespace com.solrivik.viewer
 			// Assumes the viewer is a SwingReportViewer; any other ReportViewer makes this cast
 			// throw.
 			ActionPool actionPool = ((SwingReportViewer)this.reportViewer).GetActionPool();
-			base.setLayout(new ToolBarLayout());
-			this.generalToolBar = ToolBarButtonFactory.db();
+			base.setLayout(new WrappingLayout());
+			this.generalToolBar = ViewerWidgets.CreateToolBar();
 			this.generalToolBar.setName("Vtoba_general");
-			this.navigationToolBar = ToolBarButtonFactory.db();
+			this.navigationToolBar = ViewerWidgets.CreateToolBar();
 			this.navigationToolBar.setName("Vtoba_navigation");
-			this.viewToolBar = ToolBarButtonFactory.db();
+			this.viewToolBar = ViewerWidgets.CreateToolBar();
 			this.viewToolBar.setName("Vtoba_view");
-			this.zoomToolBar = ToolBarButtonFactory.db();
+			this.zoomToolBar = ViewerWidgets.CreateToolBar();
 			this.zoomToolBar.setName("Vtoba_zoom");
-			this.reportToolBar = ToolBarButtonFactory.db();
+			this.reportToolBar = ViewerWidgets.CreateToolBar();
 			this.reportToolBar.setName("Vtoba_report");
-			this.secondReportToolBar = ToolBarButtonFactory.db();
+			this.secondReportToolBar = ViewerWidgets.CreateToolBar();
 			this.secondReportToolBar.setName("Vtoba_report2");
 			// Pool group 0 supplies the mouse mode actions, with action 0 selected by default.
-			java.util.ArrayList actions = actionPool.a(0);
-			this.mouseModeGroup = ToolBarButtonFactory.a(actions, actionPool.GetViewerAction(0));
-			this.mouseModeGroup.N(true);
+			java.util.ArrayList actions = actionPool.GetActionsOfType(0);
+			this.mouseModeGroup = ViewerWidgets.CreateActionWidget(actions, actionPool.GetViewerAction(0));
+			this.mouseModeGroup.SetUseSmallIcons(true);
 			// Output group holds actions 14, 18 and 19; 14 is the default, and 18 and 19 can be
 			// hidden through SetButtonsVisible cases 10 and 11.
 			java.util.ArrayList outputActions = new java.util.ArrayList();
 			outputActions.add(actionPool.GetViewerAction(14));
 			outputActions.add(actionPool.GetViewerAction(18));
 			outputActions.add(actionPool.GetViewerAction(19));
-			this.outputGroup = ToolBarButtonFactory.a(outputActions, actionPool.GetViewerAction(14));
-			this.outputGroup.N(true);
+			this.outputGroup = ViewerWidgets.CreateActionWidget(outputActions, actionPool.GetViewerAction(14));
+			this.outputGroup.SetUseSmallIcons(true);
 			// Pool group 1 supplies the navigation buttons, and the page navigator follows them.
-			actions = actionPool.a(1);
+			actions = actionPool.GetActionsOfType(1);
 			for (int i = 0; i < actions.size(); i++)
 			{
-				this.navigationToolBar.add(ToolBarButtonFactory.b((javax.swing.Action)actions.get(i)));
+				this.navigationToolBar.add(ViewerWidgets.CreateButton((javax.swing.Action)actions.get(i)));
 			}
 			this.navigationToolBar.add(this.pageNavigator);
 			// One ButtonGroup makes the four view mode toggles mutually exclusive, so selecting
 			// one clears the rest.
 			javax.swing.ButtonGroup buttonGroup = new javax.swing.ButtonGroup();
-			this.firstViewModeButton = ToolBarButtonFactory.c(actionPool.GetViewerAction(9));
+			this.firstViewModeButton = ViewerWidgets.CreateToggleButton(actionPool.GetViewerAction(9));
 			buttonGroup.add(this.firstViewModeButton);
 			this.viewToolBar.add(this.firstViewModeButton);
 			this.firstViewModeButton.setSelected(true);
-			this.secondViewModeButton = ToolBarButtonFactory.c(actionPool.GetViewerAction(10));
+			this.secondViewModeButton = ViewerWidgets.CreateToggleButton(actionPool.GetViewerAction(10));
 			buttonGroup.add(this.secondViewModeButton);
 			this.viewToolBar.add(this.secondViewModeButton);
-			this.thirdViewModeButton = ToolBarButtonFactory.c(actionPool.GetViewerAction(11));
+			this.thirdViewModeButton = ViewerWidgets.CreateToggleButton(actionPool.GetViewerAction(11));
 			buttonGroup.add(this.thirdViewModeButton);
 			this.viewToolBar.add(this.thirdViewModeButton);
-			this.fourthViewModeButton = ToolBarButtonFactory.c(actionPool.GetViewerAction(12));
+			this.fourthViewModeButton = ViewerWidgets.CreateToggleButton(actionPool.GetViewerAction(12));
 			buttonGroup.add(this.fourthViewModeButton);
 			this.viewToolBar.add(this.fourthViewModeButton);
 			// The zoom box sits between action 8 and action 7.
-			this.zoomToolBar.add(ToolBarButtonFactory.b(actionPool.GetViewerAction(8)));
+			this.zoomToolBar.add(ViewerWidgets.CreateButton(actionPool.GetViewerAction(8)));
 			this.zoomToolBar.add(this.zoomBox);
-			this.zoomToolBar.add(ToolBarButtonFactory.b(actionPool.GetViewerAction(7)));
+			this.zoomToolBar.add(ViewerWidgets.CreateButton(actionPool.GetViewerAction(7)));
 			// These buttons are not added here; LayoutToolBars places them, skipping hidden ones.
-			this.firstReportButton = ToolBarButtonFactory.b(actionPool.GetViewerAction(16));
-			this.printButton = ToolBarButtonFactory.b(actionPool.GetViewerAction(13));
+			this.firstReportButton = ViewerWidgets.CreateButton(actionPool.GetViewerAction(16));
+			this.printButton = ViewerWidgets.CreateButton(actionPool.GetViewerAction(13));
 			this.printButton.setName("Vbtn_print");
-			this.secondReportButton = ToolBarButtonFactory.b(actionPool.GetViewerAction(15));
-			this.thirdReportButton = ToolBarButtonFactory.b(actionPool.GetViewerAction(17));
+			this.secondReportButton = ViewerWidgets.CreateButton(actionPool.GetViewerAction(15));
+			this.thirdReportButton = ViewerWidgets.CreateButton(actionPool.GetViewerAction(17));
 			this.LayoutToolBars();
 		}
 
@@ -436,11 +436,11 @@ namespace com.solrivik.viewer
 			case 10:
 				// HIDE holds the inverse of the visible flag.
 				actionPool.GetViewerAction(18).putValue("HIDE", java.lang.Boolean.valueOf(visible == 0));
-				this.outputGroup.er();
+				this.outputGroup.RebuildPopupMenu();
 				break;
 			case 11:
 				actionPool.GetViewerAction(19).putValue("HIDE", java.lang.Boolean.valueOf(visible == 0));
-				this.outputGroup.er();
+				this.outputGroup.RebuildPopupMenu();
 				break;
 			}
 		}
@@ -510,15 +510,15 @@ namespace com.solrivik.viewer
 			// and the zoom box.
 			if (this.reportView != null)
 			{
-				((SwingReportView)this.reportView).cB().removePropertyChangeListener(this);
-				((SwingReportView)this.reportView).cB().removePropertyChangeListener(this.zoomBox);
+				((SwingReportView)this.reportView).GetViewerCore().removePropertyChangeListener(this);
+				((SwingReportView)this.reportView).GetViewerCore().removePropertyChangeListener(this.zoomBox);
 				((SwingReportView)this.reportView).removePropertyChangeListener(this);
 				((SwingReportView)this.reportView).removePropertyChangeListener(this.zoomBox);
 			}
 			this.reportView = rv;
 			if (this.reportView != null)
 			{
-				DocumentView documentView = (DocumentView)((SwingReportView)this.reportView).cB();
+				DocumentView documentView = (DocumentView)((SwingReportView)this.reportView).GetViewerCore();
 				documentView.addPropertyChangeListener(this);
 				documentView.addPropertyChangeListener(this.zoomBox);
 				((SwingReportView)this.reportView).addPropertyChangeListener(this);
@@ -539,7 +539,7 @@ namespace com.solrivik.viewer
 					viewerAction = actionPool.GetViewerAction(0);
 					break;
 				}
-				this.mouseModeGroup.d(viewerAction);
+				this.mouseModeGroup.SetButtonAction(viewerAction);
 			}
 			// Runs even when the new view is null, which disables the navigator and the zoom box.
 			this.RefreshAll();

@@ -20,15 +20,15 @@ namespace com.solrivik.viewer
 			// list, later ones move the list selection.
 			if (e.getKeyCode() == 38 || e.getKeyCode() == 40)
 			{
-				if (!box.F().isVisible())
+				if (!box.GetDropDownPopup().isVisible())
 				{
-					((AutoCompleteBox.SuggestModel) AutoCompleteBox.a(box).getModel()).e(null);
+					((AutoCompleteBox.SuggestModel) AutoCompleteBox.GetList(box).getModel()).FilterItems(null);
 					box.SetPopupVisible(true);
-					((javax.swing.JComponent) AutoCompleteBox.a(box)).requestFocusInWindow();
+					((javax.swing.JComponent) AutoCompleteBox.GetList(box)).requestFocusInWindow();
 				}
 				else
 				{
-					((java.awt.Component) AutoCompleteBox.a(box)).dispatchEvent(e);
+					((java.awt.Component) AutoCompleteBox.GetList(box)).dispatchEvent(e);
 				}
 			}
 		}
@@ -39,11 +39,11 @@ namespace com.solrivik.viewer
 			// leave the filter alone.
 			if (!e.isActionKey() && e.getKeyCode() != 27 && e.getKeyCode() != 10)
 			{
-				AutoCompleteBox.SuggestModel model = (AutoCompleteBox.SuggestModel) AutoCompleteBox.a(box).getModel();
+				AutoCompleteBox.SuggestModel model = (AutoCompleteBox.SuggestModel) AutoCompleteBox.GetList(box).getModel();
 				// Refilters the suggestions with the current field text on each released character
 				// key.
-				model.e(((javax.swing.text.JTextComponent) AutoCompleteBox.b(box)).getText());
-				if (model.N())
+				model.FilterItems(((javax.swing.text.JTextComponent) AutoCompleteBox.GetSearchField(box)).getText());
+				if (model.IsFiltered())
 				{
 					bool hasItems = model.getSize() > 0;
 					// The popup is shown or hidden later on the event thread, after the current

@@ -90,7 +90,7 @@ namespace com.solrivik.viewer
 			}
 			else
 			{
-				SwingGroupView.GetNavigation(view).GetReportView().cH();
+				SwingGroupView.GetNavigation(view).GetReportView().UpdateDividerLocation();
 			}
 			SwingGroupView.GetNavigation(view).repaint();
 		}

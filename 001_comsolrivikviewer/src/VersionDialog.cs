@@ -35,7 +35,7 @@ namespace com.solrivik.viewer
 
 		private JLabel copyrightLabel;
 
-		private Action escapeAction;
+		private javax.swing.Action escapeAction;
 
 		/// <summary>
 		/// Each show re-reads the server and protocol versions, since the constructor may have set

@@ -156,7 +156,7 @@ namespace com.solrivik.viewer
 			int rowForPath = SwingPromptDialog.GetPromptTree(this.owner).getRowForPath(oldLeadSelectionPath);
 			if (SwingPromptDialog.GetInlineEditor(this.owner) != null)
 			{
-				string errorMessage = SwingPromptDialog.GetInlineEditor(this.owner).ap();
+				string errorMessage = SwingPromptDialog.GetInlineEditor(this.owner).GetTitle();
 				if (errorMessage != null)
 				{
 					JOptionPane.showMessageDialog(this.owner, errorMessage, Localizer.GetString("prompt.invalid_value"), JOptionPane.ERROR_MESSAGE);

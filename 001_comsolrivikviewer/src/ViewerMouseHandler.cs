@@ -102,7 +102,7 @@ namespace com.solrivik.viewer
 
                         if (PageLayer.IsLoaded(pageLayer))
                         {
-                            pageLayer.GetReportController().bU().GetSwingReportViewer().b(pageLayer.GetReportController().co(), PageLayer.GetRenderData(pageLayer));
+                            pageLayer.GetReportController().bU().GetSwingReportViewer().OpenSubreport(pageLayer.GetReportController().co(), PageLayer.GetRenderData(pageLayer));
                         }
                     }
                 }

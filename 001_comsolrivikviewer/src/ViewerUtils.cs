@@ -69,6 +69,14 @@ namespace com.solrivik.viewer
 
         private static CallerID callerId;
 
+        /// <summary>
+        /// Empty on purpose: subclasses call it from their static constructor so that this
+        /// class's static constructor has run first.
+        /// </summary>
+        public static void ClearState()
+        {
+        }
+
         static ViewerUtils()
         {
             ViewerUtils.HEX = new char[]

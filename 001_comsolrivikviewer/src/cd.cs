@@ -433,11 +433,6 @@ namespace com.solrivik.viewer
 			start = value;
 		}
 
-		public static implicit operator java.io.Serializable(Range range)
-		{
-			return java.io.Serializable.Cast(range);
-		}
-
 		[SecurityCritical]
 		protected virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{

@@ -39,8 +39,8 @@ namespace com.solrivik.viewer
 				loader.B(false);
 				Status = 3;
 				SwingReportView swingReportView = loader.bU();
-				swingReportView.GetReportViewer().ViewerContext.ShowStatusMessage(swingReportView, com.solrivik.viewer.i18n.Localizer.w("error.loading.canceled"), true);
-				new java.lang.Thread(new g(this)).start();
+				swingReportView.GetReportViewer().ViewerContext.ShowStatusMessage(swingReportView, com.solrivik.viewer.i18n.Localizer.GetString("error.loading.canceled"), true);
+				new java.lang.Thread(new CancelProgressTask(this)).start();
 				base.Cancel();
 			}
 			catch (ViewerException)

@@ -7,27 +7,27 @@ namespace com.solrivik.viewer
 	public class DateRanges : java.lang.Object
 	{
 		/// <summary>
-		/// Type 9 also sets the flag passed to j; both bounds are copied into fresh Calendars
+		/// Type 9 also makes the end exclusive; both bounds are copied into fresh Calendars
 		/// before being wrapped.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 117, 103, 99, 135, 107, 103, 103, 102, 103, 102, 167, 110, 110 })]
-		internal static DateRangeOption CreateRange(string text, java.util.Date date, java.util.Date date2, int i)
+		internal static RangePromptValue CreateRange(string text, java.util.Date date, java.util.Date date2, int i)
 		{
-			DateRangeOption cfVar = new DateRangeOption(i);
+			RangePromptValue cfVar = new RangePromptValue(i);
 			if (text != null)
 			{
 				cfVar.Description = text;
 			}
-			cfVar.j(i == 9);
-			cfVar.k(true);
+			cfVar.SetEndExclusive(i == 9);
+			cfVar.SetStartExclusive(true);
 			cfVar.OnlyDescription = true;
 			java.util.Calendar instance = java.util.Calendar.getInstance();
 			instance.setTime(date);
 			java.util.Calendar instance2 = java.util.Calendar.getInstance();
 			instance2.setTime(date2);
-			cfVar.f(new DateRangeBound(instance, null, i));
-			cfVar.e(new DateRangeBound(instance2, null, i));
+			cfVar.SetStart(new TypedPromptValue(instance, null, i));
+			cfVar.SetEnd(new TypedPromptValue(instance2, null, i));
 			return cfVar;
 		}
 
@@ -144,7 +144,7 @@ namespace com.solrivik.viewer
 			// time of day.
 			calendar.set(6, 1);
 			java.util.Date start = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.YearToDate"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.YearToDate"), start, end, type));
 
 			calendar.setTime(start);
 			calendar.add(1, 1);
@@ -155,7 +155,7 @@ namespace com.solrivik.viewer
 				calendar.add(6, -1);
 			}
 			end = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.ThisYear"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.ThisYear"), start, end, type));
 
 			calendar.setTime(start);
 			calendar.add(1, -1);
@@ -166,7 +166,7 @@ namespace com.solrivik.viewer
 				calendar.add(6, -1);
 			}
 			end = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.LastYear"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.LastYear"), start, end, type));
 
 			calendar.setTimeInMillis(now);
 			ClearTimeOfDay(calendar);
@@ -181,7 +181,7 @@ namespace com.solrivik.viewer
 				calendar.add(6, -1);
 			}
 			end = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.ThisMonth"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.ThisMonth"), start, end, type));
 
 			calendar.setTime(start);
 			calendar.add(2, -1);
@@ -192,7 +192,7 @@ namespace com.solrivik.viewer
 				calendar.add(6, -1);
 			}
 			end = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.LastMonth"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.LastMonth"), start, end, type));
 
 			calendar.setTimeInMillis(now);
 			ClearTimeOfDay(calendar);
@@ -206,7 +206,7 @@ namespace com.solrivik.viewer
 				calendar.add(6, -1);
 			}
 			end = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.ThisWeek"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.ThisWeek"), start, end, type));
 
 			calendar.setTime(start);
 			calendar.add(3, -1);
@@ -217,7 +217,7 @@ namespace com.solrivik.viewer
 				calendar.add(6, -1);
 			}
 			end = calendar.getTime();
-			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.w("prompt.LastWeek"), start, end, type));
+			ranges.add(CreateRange(com.solrivik.viewer.i18n.Localizer.GetString("prompt.LastWeek"), start, end, type));
 
 			// Restores the current time, but the calendar is local, so this has no effect outside
 			// the method.

@@ -241,9 +241,9 @@ namespace com.solrivik.viewer
 		{
 			// Trims the queue first so the loop finds little left once the flag is set.
 			RetainFirstTask();
-			if (dw != null)
+			if (worker != null)
 			{
-				dw.interrupt();
+				worker.interrupt();
 			}
 			Status = 3;
 			cancelled = true;

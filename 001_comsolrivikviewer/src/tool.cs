@@ -317,7 +317,7 @@ namespace com.solrivik.viewer {
         public override void actionPerformed(java.awt.@event.ActionEvent e) {
             // Acts only when this panel's report view is the current one, so a keystroke does not
             // scroll a hidden report.
-            if (panel.GetReportView().cD().CurrentReportView == panel.GetReportView()) {
+            if (panel.GetReportView().GetSwingReportViewer().CurrentReportView == panel.GetReportView()) {
                 javax.swing.JScrollBar scrollBar = panel.getVerticalScrollBar();
                 // In single-page view, when the scroll bar is already at the bottom (value +
                 // extent == maximum) and this is not the last page, the next page is shown from
@@ -339,7 +339,7 @@ namespace com.solrivik.viewer {
         }
 
         public override void actionPerformed(java.awt.@event.ActionEvent e) {
-            if (panel.GetReportView().cD().CurrentReportView == panel.GetReportView()) {
+            if (panel.GetReportView().GetSwingReportViewer().CurrentReportView == panel.GetReportView()) {
                 javax.swing.JScrollBar scrollBar = panel.getVerticalScrollBar();
                 // Mirror of the next-page rule: at the top of any page but the first, the previous
                 // page is shown from its bottom.
@@ -360,7 +360,7 @@ namespace com.solrivik.viewer {
         }
 
         public override void actionPerformed(java.awt.@event.ActionEvent e) {
-            if (panel.GetReportView().cD().CurrentReportView == panel.GetReportView()) {
+            if (panel.GetReportView().GetSwingReportViewer().CurrentReportView == panel.GetReportView()) {
                 javax.swing.JScrollBar scrollBar = panel.getVerticalScrollBar();
                 scrollBar.getModel().setValue(scrollBar.getModel().getValue() + scrollBar.getUnitIncrement());
             }

@@ -251,7 +251,7 @@ namespace com
 								{
 									// At this point offset is the number of bytes received and
 									// length + offset is the number that was asked for.
-									string message = new StringBuffer().append(i18n.Localizer.w("error.renderdata.wrong_packet_size_received")).append(" ").append(offset).append(" ").append(i18n.Localizer.w("error.renderdata.bytes_expected")).append(" ").append(length + offset).toString();
+									string message = new StringBuffer().append(i18n.Localizer.GetString("error.renderdata.wrong_packet_size_received")).append(" ").append(offset).append(" ").append(i18n.Localizer.GetString("error.renderdata.bytes_expected")).append(" ").append(length + offset).toString();
 									throw new ViewerException(message);
 								}
 								if (offset > 0)
@@ -344,7 +344,7 @@ namespace com
 					string contentType = connection.getContentType();
 					if (contentType == null)
 					{
-						string message = new StringBuffer().append(i18n.Localizer.w("error.renderdata.contentType_returns_null")).append(" ").append(connection.getContentLength()).toString();
+						string message = new StringBuffer().append(i18n.Localizer.GetString("error.renderdata.contentType_returns_null")).append(" ").append(connection.getContentLength()).toString();
 						throw new ViewerException(message);
 					}
 					if (String.instancehelper_equals("gzip", connection.getContentEncoding()))
@@ -385,7 +385,7 @@ namespace com
 						{
 							ViewerUtils.PrintStackTrace(ex);
 						}
-						string message = new StringBuffer().append(i18n.Localizer.w("error.renderdata.wrong_mime_type")).append(" ").append(contentType).toString();
+						string message = new StringBuffer().append(i18n.Localizer.GetString("error.renderdata.wrong_mime_type")).append(" ").append(contentType).toString();
 						throw new ViewerException(0, message, format, null, null, null, 0, dump);
 					}
 				}
@@ -479,8 +479,8 @@ namespace com
 							catch (ViewerException ex)
 							{
 								// No fallback to GET if GET is already forced, the exception
-								// carries mG data, or the user canceled.
-								if (this.forceUseGet || (ex.mG != null && ex.mG.Length > 0) || this.canceled)
+								// carries prompts, or the user canceled.
+								if (this.forceUseGet || (ex.Prompts != null && ex.Prompts.Length > 0) || this.canceled)
 								{
 									throw;
 								}
@@ -734,7 +734,7 @@ namespace com
 					if (this.canceled)
 					{
 						this.canceled = false;
-						string message = i18n.Localizer.w("error.renderdata.page_rendering_canceled");
+						string message = i18n.Localizer.GetString("error.renderdata.page_rendering_canceled");
 						throw new ViewerException(message);
 					}
 				}
@@ -912,7 +912,7 @@ namespace com
 					Properties properties = this.CreateRequestProperties();
 					properties.put("cmd", CmdPageLimit);
 					byte[] data = this.SendRequest(properties, "bin");
-					bw reader = new bw();
+					PageLimitLoader reader = new PageLimitLoader();
 					reader.data = data;
 					reader.ReadTokens();
 					return reader.IsPageLimitExceeded();
@@ -927,7 +927,7 @@ namespace com
 				{
 					if (this.exportProperties == null)
 					{
-						string message = i18n.Localizer.w("error.renderdata.getChunkCount_needed");
+						string message = i18n.Localizer.GetString("error.renderdata.getChunkCount_needed");
 						throw new ViewerException(message);
 					}
 					while (true)
@@ -1011,7 +1011,7 @@ namespace com
 					}
 					catch (ViewerException ex)
 					{
-						if (this.forceUseGet || (ex.mG != null && ex.mG.Length > 0) || this.canceled)
+						if (this.forceUseGet || (ex.Prompts != null && ex.Prompts.Length > 0) || this.canceled)
 						{
 							throw;
 						}
@@ -1181,7 +1181,7 @@ namespace com
 					properties.put("cmd", CmdPing);
 					// The reply is parsed only so that any error the server sent is thrown.
 					byte[] data = this.SendRequest(properties, "bin");
-					cb reader = new cb();
+					ReportCacheLoader reader = new ReportCacheLoader();
 					reader.data = data;
 					reader.ReadTokens();
 				}
@@ -1222,7 +1222,7 @@ namespace com
 
 				static URLRenderData()
 				{
-					URLRenderData.ignoringTimeoutMessage = i18n.Localizer.w("error.renderdata.ignoring_timeout");
+					URLRenderData.ignoringTimeoutMessage = i18n.Localizer.GetString("error.renderdata.ignoring_timeout");
 					URLRenderData.mimeTypes = new Hashtable();
 					URLRenderData.mimeTypes.put("application/crystalclear", "bin");
 					URLRenderData.mimeTypes.put("application/pdf", "pdf");

@@ -1,19 +1,19 @@
 namespace com.solrivik.viewer.exportdlg {
 
     /// <summary>
-    /// Action that calls ExportPanel.a with false for its panel.
+    /// Action that calls ExportDialog.RequestSaveAndClose with false for its panel.
     /// </summary>
     [global::System.Serializable]
     internal sealed class DisableAction : global::javax.swing.AbstractAction {
 
-        private ExportPanel panel;
+        private ExportDialog panel;
 
-        internal DisableAction(ExportPanel @val) {
+        internal DisableAction(ExportDialog @val) {
             this.panel = @val;
         }
 
         public override void actionPerformed(global::java.awt.@event.ActionEvent e) {
-            ExportPanel.a(this.panel, false);
+            ExportDialog.RequestSaveAndClose(this.panel, false);
         }
 
         /// <summary>

@@ -1,19 +1,19 @@
 namespace com.solrivik.viewer.exportdlg {
 
     /// <summary>
-    /// Action that calls ExportPanel.a with true for its panel.
+    /// Action that calls ExportDialog.RequestSaveAndClose with true for its panel.
     /// </summary>
     [global::System.Serializable]
     internal sealed class EnableAction : global::javax.swing.AbstractAction {
 
-        private ExportPanel panel;
+        private ExportDialog panel;
 
-        internal EnableAction(ExportPanel @val) {
+        internal EnableAction(ExportDialog @val) {
             this.panel = @val;
         }
 
         public override void actionPerformed(global::java.awt.@event.ActionEvent e) {
-            ExportPanel.a(this.panel, true);
+            ExportDialog.RequestSaveAndClose(this.panel, true);
         }
 
         /// <summary>

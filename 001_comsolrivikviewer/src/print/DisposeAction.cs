@@ -8,9 +8,9 @@ namespace com.solrivik.viewer.print
 	[Serializable]
 	internal sealed class DisposeAction : AbstractAction
 	{
-		private h owner;
+		private PrintDialog owner;
 
-		internal DisposeAction(h owner)
+		internal DisposeAction(PrintDialog owner)
 		{
 			this.owner = owner;
 		}

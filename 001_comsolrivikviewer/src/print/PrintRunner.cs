@@ -3,13 +3,13 @@ using java.lang;
 namespace com.solrivik.viewer.print
 {
 	/// <summary>
-	/// Runnable wrapper so the owner's print work can run on another thread.
+	/// Runnable wrapper so the owner's panel update (ef) can run later on the event thread.
 	/// </summary>
 	internal sealed class PrintRunner : java.lang.Object, Runnable
 	{
-		private h owner;
+		private PrintDialog owner;
 
-		internal PrintRunner(h owner)
+		internal PrintRunner(PrintDialog owner)
 		{
 			this.owner = owner;
 		}

@@ -117,16 +117,16 @@ namespace com.solrivik.viewer.widgets {
                 addItem((object)new ZoomItem(this, ZoomPresets[i]));
             }
             setEditable(true);
-            addItem((object)new ZoomItem(this, com.solrivik.viewer.i18n.Localizer.w("zoomBox.pageWidth"), 1));
-            addItem((object)new ZoomItem(this, com.solrivik.viewer.i18n.Localizer.w("zoomBox.pageHeight"), 2));
-            addItem((object)new ZoomItem(this, com.solrivik.viewer.i18n.Localizer.w("zoomBox.wholePage"), 3));
+            addItem((object)new ZoomItem(this, com.solrivik.viewer.i18n.Localizer.GetString("zoomBox.pageWidth"), 1));
+            addItem((object)new ZoomItem(this, com.solrivik.viewer.i18n.Localizer.GetString("zoomBox.pageHeight"), 2));
+            addItem((object)new ZoomItem(this, com.solrivik.viewer.i18n.Localizer.GetString("zoomBox.wholePage"), 3));
             // Index 3 is the 100 preset, the fourth entry of ZoomPresets, selected before the
             // listener is attached so building the list never touches a view.
             setSelectedIndex(3);
             addItemListener((java.awt.@event.ItemListener)this);
             // Eleven rows fit the eight presets and three fit modes without a scrollbar.
             setMaximumRowCount(11);
-            this.setToolTipText(com.solrivik.viewer.i18n.Localizer.w("zoomBox.zoomLevel"));
+            this.setToolTipText(com.solrivik.viewer.i18n.Localizer.GetString("zoomBox.zoomLevel"));
         }
 
         public virtual void itemStateChanged(java.awt.@event.ItemEvent ie) {
@@ -314,14 +314,14 @@ namespace com.solrivik.viewer {
     }
 
     public interface GroupView : ViewerComponent, NavigationTab {
-        public static readonly string TAB_GROUP_TREE;
+        public static readonly string TAB_GROUP_TREE = com.solrivik.viewer.i18n.Localizer.GetString("grouptree");
         void CreateGroupTree(GroupTreeNode[] nodes, bool flag);
         RenderData GetReportData();
         void ShowError(System.Exception t);
     }
 
     public interface SearchView : ViewerComponent, NavigationTab {
-        public static readonly string TAB_SEARCH;
+        public static readonly string TAB_SEARCH = com.solrivik.viewer.i18n.Localizer.GetString("search");
         /// <summary>
         /// Passed as a status to EndSearch when a search completed.
         /// </summary>

@@ -112,6 +112,15 @@ namespace com.solrivik.viewer.widgets
 		{
 		}
 
+		/// <summary>
+		/// Edits in the prompt value formats: date and time when b is true, otherwise the date
+		/// alone.
+		/// </summary>
+		public DateField(bool b)
+			: this(b ? (Format)com.solrivik.viewer.PromptValue.DATETIMEFORMAT : com.solrivik.viewer.PromptValue.DATEFORMAT, b)
+		{
+		}
+
 		public virtual void SetBackgroundValidate(bool b)
 		{
 			int num = (b ? 1 : 0);
@@ -123,7 +132,7 @@ namespace com.solrivik.viewer.widgets
 			}
 		}
 
-		protected internal override void paintComponent(Graphics g)
+		protected override void paintComponent(Graphics g)
 		{
 			base.paintComponent(g);
 			int x = getWidth() - icon.getIconWidth() - 2;

@@ -112,7 +112,7 @@ namespace com.solrivik.viewer.widgets
                 if (obj)
                 {
                     text = new java.lang.StringBuffer().append(text).append("+").ToString();
-                    totalPagesField.setToolTipText(com.solrivik.viewer.i18n.Localizer.w("PageLimitExceeded"));
+                    totalPagesField.setToolTipText(com.solrivik.viewer.i18n.Localizer.GetString("PageLimitExceeded"));
                 }
                 totalPagesField.setText(text);
             }
@@ -151,9 +151,9 @@ namespace com.solrivik.viewer.widgets
             currentPageField.setHorizontalAlignment(11);
             currentPageField.addActionListener(this);
             currentPageField.setName("Vtf_currentPage");
-            currentPageField.setToolTipText(com.solrivik.viewer.i18n.Localizer.w("actions.current_page"));
+            currentPageField.setToolTipText(com.solrivik.viewer.i18n.Localizer.GetString("actions.current_page"));
             // Handles focus changes on the current-page field.
-            currentPageField.addFocusListener(new k(this));
+            currentPageField.addFocusListener(new FocusReporter(this));
             totalPagesField.setBorder(null);
             currentPageField.setBorder(null);
             totalPagesField.setMinimumSize(new java.awt.Dimension(40, 20));
@@ -165,7 +165,7 @@ namespace com.solrivik.viewer.widgets
             currentPageField.setOpaque(false);
             totalPagesField.setOpaque(false);
             totalPagesField.setName("Vtf_totalPages");
-            totalPagesField.setToolTipText(com.solrivik.viewer.i18n.Localizer.w("actions.total_pages"));
+            totalPagesField.setToolTipText(com.solrivik.viewer.i18n.Localizer.GetString("actions.total_pages"));
             // The total field gets the same mouse listeners that the current-page field had at
             // this point. Clicks on either field are then handled alike, so this must come after
             // the fields are set up.

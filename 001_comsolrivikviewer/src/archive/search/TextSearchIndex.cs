@@ -160,7 +160,7 @@ namespace com.solrivik.viewer.archive.search
 		private double ReadDouble()
 		{
 			DoubleConverter doubleConverter = default(DoubleConverter);
-			return DoubleConverter.ToDouble(nr.Read8ByteLong(), ref doubleConverter);
+			return DoubleConverter.ToDouble(reader.Read8ByteLong(), ref doubleConverter);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -448,7 +448,7 @@ namespace com.solrivik.viewer.archive.search
 
 		[ThrowsAttribute(new string[] { "com.solrivik.viewer.ViewerException" })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal sealed override void ProcessOpcode(int opcode)
+		internal sealed override void ReadToken(int opcode)
 		{
 			switch (opcode)
 			{
@@ -457,31 +457,31 @@ namespace com.solrivik.viewer.archive.search
 			case 10:
 				// Reads the whole font table; each entry carries its own length, so the reader
 				// jumps past fields it does not use.
-				while (nr.GetPosition() < dE())
+				while (reader.GetPosition() < GetTokenEnd())
 				{
-					nr.dC();
-					int length = nr.dC();
-					int position = nr.GetPosition();
-					nr.dD();
-					nr.dC();
-					int fontSize = nr.dC();
+					reader.ReadCompressedInt();
+					int length = reader.ReadCompressedInt();
+					int position = reader.GetPosition();
+					reader.ReadString();
+					reader.ReadCompressedInt();
+					int fontSize = reader.ReadCompressedInt();
 					fontHeights.add(new Integer(fontSize));
-					nr.SetPosition(position + length);
+					reader.SetPosition(position + length);
 				}
 				return;
 			case 16:
 				// The index must fall inside the font table read earlier, or the lookup throws.
-				currentFontHeight = ((Integer)fontHeights.get(nr.dC())).intValue();
+				currentFontHeight = ((Integer)fontHeights.get(reader.ReadCompressedInt())).intValue();
 				return;
 			case 31:
 			{
-				int num = nr.dC();
-				int num2 = nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				string value = nr.dD();
+				int num = reader.ReadCompressedInt();
+				int num2 = reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				string value = reader.ReadString();
 				SearchHit hit = new SearchHit();
 				SearchHit.SetText(hit, value);
 				SearchHit.SetLineHeight(hit, currentFontHeight);
@@ -497,19 +497,19 @@ namespace com.solrivik.viewer.archive.search
 				return;
 			}
 			case 6:
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				nr.dC();
-				timestamp = nr.Read8ByteLong();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				reader.ReadCompressedInt();
+				timestamp = reader.Read8ByteLong();
 				return;
 			case 100:
 			{
-				int transformId = nr.dC();
+				int transformId = reader.ReadCompressedInt();
 				currentTransformId = new Integer(transformId);
 				// Pushing clones the current transform so later changes do not alter the saved
 				// one.
@@ -525,7 +525,7 @@ namespace com.solrivik.viewer.archive.search
 				return;
 			case 102:
 			{
-				int transformId2 = nr.dC();
+				int transformId2 = reader.ReadCompressedInt();
 				SelectTransform(transformId2);
 				return;
 			}

@@ -1,0 +1,181 @@
+// Stand-in for IKVM's Java class library (java.awt.datatransfer), headless AWT: an in-memory clipboard.
+using System.Collections.Generic;
+
+namespace java.awt.datatransfer
+{
+	public interface Transferable
+	{
+		DataFlavor[] getTransferDataFlavors();
+		bool isDataFlavorSupported(DataFlavor flavor);
+		object getTransferData(DataFlavor flavor);
+	}
+
+	public interface ClipboardOwner
+	{
+		void lostOwnership(Clipboard clipboard, Transferable contents);
+	}
+
+	public interface FlavorListener : java.util.EventListener
+	{
+		void flavorsChanged(FlavorEvent e);
+	}
+
+	public class FlavorEvent : java.util.EventObject
+	{
+		public FlavorEvent(Clipboard source) : base(source) { }
+	}
+
+	public class UnsupportedFlavorException : java.lang.Exception
+	{
+		public UnsupportedFlavorException(DataFlavor flavor) : base(flavor == null ? null : flavor.getHumanPresentableName()) { }
+	}
+
+	public class DataFlavor : java.lang.Object, java.io.Serializable, java.lang.Cloneable
+	{
+		public const string javaJVMLocalObjectMimeType = "application/x-java-jvm-local-objectref";
+		public const string javaSerializedObjectMimeType = "application/x-java-serialized-object";
+
+		public static readonly DataFlavor stringFlavor = new DataFlavor("application/x-java-serialized-object; class=java.lang.String", "Unicode String", typeof(string));
+		public static readonly DataFlavor imageFlavor = new DataFlavor("image/x-java-image; class=java.awt.Image", "Image", typeof(Image));
+		public static readonly DataFlavor javaFileListFlavor = new DataFlavor("application/x-java-file-list; class=java.util.List", "application/x-java-file-list", typeof(java.util.List));
+		[System.Obsolete] public static readonly DataFlavor plainTextFlavor = new DataFlavor("text/plain; charset=unicode; class=java.io.InputStream", "Plain Text", typeof(java.io.InputStream));
+		public static readonly DataFlavor allHtmlFlavor = new DataFlavor("text/html; document=all; class=java.lang.String", "HTML", typeof(string));
+
+		private readonly string mimeType;
+		private string humanName;
+		private readonly System.Type representation;
+
+		private DataFlavor(string mimeType, string humanName, System.Type representation)
+		{
+			this.mimeType = mimeType;
+			this.humanName = humanName;
+			this.representation = representation;
+		}
+
+		public DataFlavor() : this("application/x-java-serialized-object", null, typeof(object)) { }
+
+		public DataFlavor(java.lang.Class representationClass, string humanPresentableName)
+			: this("application/x-java-serialized-object; class=" + representationClass.getName(), humanPresentableName, representationClass.ToType()) { }
+
+		public DataFlavor(string mimeType, string humanPresentableName) : this(mimeType, humanPresentableName, RepresentationOf(mimeType)) { }
+
+		public DataFlavor(string mimeType) : this(mimeType, null, RepresentationOf(mimeType)) { }
+
+		private static System.Type RepresentationOf(string mimeType)
+		{
+			int i = mimeType.IndexOf("class=");
+			if (i < 0) return typeof(java.io.InputStream);
+			string cls = mimeType.Substring(i + 6).Split(';')[0].Trim();
+			if (cls == "java.lang.String") return typeof(string);
+			try
+			{
+				return java.lang.Class.forName(cls).ToType();
+			}
+			catch (System.Exception)
+			{
+				return typeof(object);
+			}
+		}
+
+		public virtual string getMimeType() { return mimeType; }
+		public virtual string getPrimaryType() { return BaseType().Split('/')[0]; }
+		public virtual string getSubType() { string[] p = BaseType().Split('/'); return p.Length > 1 ? p[1] : ""; }
+		private string BaseType() { return mimeType.Split(';')[0].Trim(); }
+		public virtual string getHumanPresentableName() { return humanName ?? BaseType(); }
+		public virtual void setHumanPresentableName(string name) { humanName = name; }
+		public virtual java.lang.Class getRepresentationClass() { return java.lang.Class.FromType(representation); }
+		public virtual bool isMimeTypeEqual(string other) { return other != null && BaseType() == other.Split(';')[0].Trim(); }
+		public virtual bool isMimeTypeEqual(DataFlavor other) { return other != null && BaseType() == other.BaseType(); }
+		public virtual bool isFlavorTextType() { return representation == typeof(string) || BaseType().StartsWith("text/"); }
+		public virtual object clone() { return MemberwiseClone(); }
+
+		public virtual bool equals(DataFlavor that)
+		{
+			return that != null && BaseType() == that.BaseType() && representation == that.representation;
+		}
+
+		public override bool equals(object o) { return o is DataFlavor d && equals(d); }
+		public override int hashCode() { return BaseType().GetHashCode() ^ (representation?.GetHashCode() ?? 0); }
+		public override string toString() { return GetType().FullName + "[mimetype=" + BaseType() + ";representationclass=" + getRepresentationClass().getName() + "]"; }
+	}
+
+	public class Clipboard : java.lang.Object
+	{
+		protected ClipboardOwner owner;
+		protected Transferable contents;
+		private readonly string name;
+		private readonly List<FlavorListener> flavorListeners = new List<FlavorListener>();
+
+		public Clipboard(string name) { this.name = name; }
+
+		public virtual string getName() { return name; }
+
+		public virtual void setContents(Transferable contents, ClipboardOwner owner)
+		{
+			ClipboardOwner oldOwner;
+			Transferable oldContents;
+			lock (this)
+			{
+				oldOwner = this.owner;
+				oldContents = this.contents;
+				this.owner = owner;
+				this.contents = contents;
+			}
+			if (oldOwner != null && oldOwner != owner)
+			{
+				EventQueue.invokeLater(new RunnableTask(() => oldOwner.lostOwnership(this, oldContents)));
+			}
+			FlavorListener[] ls;
+			lock (flavorListeners) ls = flavorListeners.ToArray();
+			foreach (var l in ls) l.flavorsChanged(new FlavorEvent(this));
+		}
+
+		public virtual Transferable getContents(object requestor)
+		{
+			lock (this) return contents;
+		}
+
+		public virtual DataFlavor[] getAvailableDataFlavors()
+		{
+			Transferable t = getContents(null);
+			return t == null ? new DataFlavor[0] : t.getTransferDataFlavors();
+		}
+
+		public virtual bool isDataFlavorAvailable(DataFlavor flavor)
+		{
+			if (flavor == null) throw new java.lang.NullPointerException("flavor");
+			Transferable t = getContents(null);
+			return t != null && t.isDataFlavorSupported(flavor);
+		}
+
+		public virtual object getData(DataFlavor flavor)
+		{
+			if (flavor == null) throw new java.lang.NullPointerException("flavor");
+			Transferable t = getContents(null);
+			if (t == null) throw new UnsupportedFlavorException(flavor);
+			return t.getTransferData(flavor);
+		}
+
+		public virtual void addFlavorListener(FlavorListener l) { if (l != null) lock (flavorListeners) flavorListeners.Add(l); }
+		public virtual void removeFlavorListener(FlavorListener l) { lock (flavorListeners) flavorListeners.Remove(l); }
+		public virtual FlavorListener[] getFlavorListeners() { lock (flavorListeners) return flavorListeners.ToArray(); }
+	}
+
+	public class StringSelection : java.lang.Object, Transferable, ClipboardOwner
+	{
+		private readonly string data;
+
+		public StringSelection(string data) { this.data = data; }
+
+		public virtual DataFlavor[] getTransferDataFlavors() { return new[] { DataFlavor.stringFlavor }; }
+		public virtual bool isDataFlavorSupported(DataFlavor flavor) { return DataFlavor.stringFlavor.equals(flavor); }
+
+		public virtual object getTransferData(DataFlavor flavor)
+		{
+			if (DataFlavor.stringFlavor.equals(flavor)) return data;
+			throw new UnsupportedFlavorException(flavor);
+		}
+
+		public virtual void lostOwnership(Clipboard clipboard, Transferable contents) { }
+	}
+}

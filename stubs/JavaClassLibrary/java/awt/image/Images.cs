@@ -1,0 +1,477 @@
+// Stand-in for IKVM's Java class library (java.awt.Image, java.awt.image: ImageObserver, BufferedImage, ImageProducer/
+// ImageConsumer/ImageFilter/RGBImageFilter/FilteredImageSource, ColorModel, BufferedImageOp), headless AWT.
+// A BufferedImage keeps the strings (and shapes) drawn into it through its recording Graphics, so drawing the image
+// hands them on; its ARGB pixels exist only when asked for (setRGB/getRGB/filters) and start transparent/black.
+using System.Collections.Generic;
+
+namespace java.awt
+{
+	public abstract class Image : java.lang.Object
+	{
+		public const int SCALE_DEFAULT = 1, SCALE_FAST = 2, SCALE_SMOOTH = 4, SCALE_REPLICATE = 8, SCALE_AREA_AVERAGING = 16;
+		public static readonly object UndefinedProperty = new java.lang.Object();
+
+		protected Image() { }
+
+		public abstract int getWidth(java.awt.image.ImageObserver observer);
+		public abstract int getHeight(java.awt.image.ImageObserver observer);
+		public abstract java.awt.image.ImageProducer getSource();
+		public abstract Graphics getGraphics();
+		public abstract object getProperty(string name, java.awt.image.ImageObserver observer);
+
+		public virtual Image getScaledInstance(int width, int height, int hints)
+		{
+			int w = getWidth(null), h = getHeight(null);
+			if (width < 0 && height < 0) { width = w; height = h; }
+			else if (width < 0) width = h <= 0 ? w : (int)((long)w * height / h);
+			else if (height < 0) height = w <= 0 ? h : (int)((long)h * width / w);
+			var scaled = new java.awt.image.BufferedImage(System.Math.Max(width, 1), System.Math.Max(height, 1), java.awt.image.BufferedImage.TYPE_INT_ARGB);
+			Graphics g = scaled.getGraphics();
+			g.drawImage(this, 0, 0, width, height, null);
+			g.dispose();
+			return scaled;
+		}
+
+		public virtual void flush() { }
+		public virtual float getAccelerationPriority() { return 0.5f; }
+		public virtual void setAccelerationPriority(float priority) { }
+	}
+}
+
+namespace java.awt.image
+{
+	public interface ImageObserver
+	{
+		const int WIDTH = 1, HEIGHT = 2, PROPERTIES = 4, SOMEBITS = 8, FRAMEBITS = 16, ALLBITS = 32, ERROR = 64, ABORT = 128;
+		bool imageUpdate(java.awt.Image img, int infoflags, int x, int y, int width, int height);
+	}
+
+	public interface RenderedImage
+	{
+		int getWidth();
+		int getHeight();
+	}
+
+	public interface BufferedImageOp
+	{
+		BufferedImage filter(BufferedImage src, BufferedImage dest);
+	}
+
+	public abstract class ColorModel : java.lang.Object, java.awt.Transparency
+	{
+		private static ColorModel rgbDefault;
+		protected int pixel_bits;
+
+		protected ColorModel(int bits) { pixel_bits = bits; }
+
+		public static ColorModel getRGBdefault() { return rgbDefault ??= new DirectColorModel(32, 0x00ff0000, 0x0000ff00, 0x000000ff, unchecked((int)0xff000000)); }
+
+		public virtual int getPixelSize() { return pixel_bits; }
+		public abstract int getRGB(int pixel);
+		public virtual int getAlpha(int pixel) { return (getRGB(pixel) >> 24) & 0xff; }
+		public virtual int getRed(int pixel) { return (getRGB(pixel) >> 16) & 0xff; }
+		public virtual int getGreen(int pixel) { return (getRGB(pixel) >> 8) & 0xff; }
+		public virtual int getBlue(int pixel) { return getRGB(pixel) & 0xff; }
+		public virtual bool hasAlpha() { return true; }
+		public virtual int getTransparency() { return hasAlpha() ? java.awt.Transparency.TRANSLUCENT : java.awt.Transparency.OPAQUE; }
+	}
+
+	public class DirectColorModel : ColorModel
+	{
+		private readonly int rmask, gmask, bmask, amask;
+
+		public DirectColorModel(int bits, int rmask, int gmask, int bmask) : this(bits, rmask, gmask, bmask, 0) { }
+
+		public DirectColorModel(int bits, int rmask, int gmask, int bmask, int amask) : base(bits)
+		{
+			this.rmask = rmask; this.gmask = gmask; this.bmask = bmask; this.amask = amask;
+		}
+
+		private static int Extract(int pixel, int mask)
+		{
+			if (mask == 0) return 0;
+			uint m = (uint)mask, p = (uint)pixel & m;
+			int shift = System.Numerics.BitOperations.TrailingZeroCount(m);
+			uint max = m >> shift;
+			uint v = p >> shift;
+			return max == 255 ? (int)v : (int)(v * 255 / max);
+		}
+
+		public override int getRGB(int pixel)
+		{
+			int a = amask == 0 ? 255 : Extract(pixel, amask);
+			return (a << 24) | (Extract(pixel, rmask) << 16) | (Extract(pixel, gmask) << 8) | Extract(pixel, bmask);
+		}
+
+		public override bool hasAlpha() { return amask != 0; }
+		public virtual int getRedMask() { return rmask; }
+		public virtual int getGreenMask() { return gmask; }
+		public virtual int getBlueMask() { return bmask; }
+		public virtual int getAlphaMask() { return amask; }
+	}
+
+	public interface ImageConsumer
+	{
+		const int RANDOMPIXELORDER = 1, TOPDOWNLEFTRIGHT = 2, COMPLETESCANLINES = 4, SINGLEPASS = 8, SINGLEFRAME = 16;
+		const int IMAGEERROR = 1, SINGLEFRAMEDONE = 2, STATICIMAGEDONE = 3, IMAGEABORTED = 4;
+		void setDimensions(int width, int height);
+		void setProperties(java.util.Hashtable props);
+		void setColorModel(ColorModel model);
+		void setHints(int hintflags);
+		void setPixels(int x, int y, int w, int h, ColorModel model, byte[] pixels, int off, int scansize);
+		void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize);
+		void imageComplete(int status);
+	}
+
+	public interface ImageProducer
+	{
+		void addConsumer(ImageConsumer ic);
+		bool isConsumer(ImageConsumer ic);
+		void removeConsumer(ImageConsumer ic);
+		void startProduction(ImageConsumer ic);
+		void requestTopDownLeftRightResend(ImageConsumer ic);
+	}
+
+	public class ImageFilter : java.lang.Object, ImageConsumer, java.lang.Cloneable
+	{
+		protected ImageConsumer consumer;
+
+		public ImageFilter() { }
+
+		public virtual ImageFilter getFilterInstance(ImageConsumer ic)
+		{
+			var f = (ImageFilter)MemberwiseClone();
+			f.consumer = ic;
+			return f;
+		}
+
+		public virtual void setDimensions(int width, int height) { consumer.setDimensions(width, height); }
+		public virtual void setProperties(java.util.Hashtable props) { consumer.setProperties(props); }
+		public virtual void setColorModel(ColorModel model) { consumer.setColorModel(model); }
+		public virtual void setHints(int hints) { consumer.setHints(hints); }
+		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, byte[] pixels, int off, int scansize) { consumer.setPixels(x, y, w, h, model, pixels, off, scansize); }
+		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize) { consumer.setPixels(x, y, w, h, model, pixels, off, scansize); }
+		public virtual void imageComplete(int status) { consumer.imageComplete(status); }
+		public virtual object clone() { return MemberwiseClone(); }
+	}
+
+	public abstract class RGBImageFilter : ImageFilter
+	{
+		protected bool canFilterIndexColorModel;
+
+		protected RGBImageFilter() { }
+
+		public abstract int filterRGB(int x, int y, int rgb);
+
+		public override void setColorModel(ColorModel model) { consumer.setColorModel(ColorModel.getRGBdefault()); }
+
+		public virtual void filterRGBPixels(int x, int y, int w, int h, int[] pixels, int off, int scansize)
+		{
+			int index = off;
+			for (int cy = 0; cy < h; cy++)
+			{
+				for (int cx = 0; cx < w; cx++)
+				{
+					pixels[index + cx] = filterRGB(x + cx, y + cy, pixels[index + cx]);
+				}
+				index += scansize;
+			}
+			consumer.setPixels(x, y, w, h, ColorModel.getRGBdefault(), pixels, off, scansize);
+		}
+
+		public override void setPixels(int x, int y, int w, int h, ColorModel model, byte[] pixels, int off, int scansize)
+		{
+			var rgb = new int[w];
+			for (int cy = 0; cy < h; cy++)
+			{
+				for (int cx = 0; cx < w; cx++) rgb[cx] = model.getRGB(pixels[off + cy * scansize + cx] & 0xff);
+				filterRGBPixels(x, y + cy, w, 1, rgb, 0, w);
+			}
+		}
+
+		public override void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize)
+		{
+			var rgb = new int[w];
+			for (int cy = 0; cy < h; cy++)
+			{
+				for (int cx = 0; cx < w; cx++) rgb[cx] = model.getRGB(pixels[off + cy * scansize + cx]);
+				filterRGBPixels(x, y + cy, w, 1, rgb, 0, w);
+			}
+		}
+	}
+
+	public class FilteredImageSource : java.lang.Object, ImageProducer
+	{
+		private readonly ImageProducer src;
+		private readonly ImageFilter filter;
+		private readonly Dictionary<ImageConsumer, ImageFilter> proxies = new Dictionary<ImageConsumer, ImageFilter>();
+
+		public FilteredImageSource(ImageProducer orig, ImageFilter imgf) { src = orig; filter = imgf; }
+
+		internal ImageProducer Source => src;
+
+		private ImageFilter Proxy(ImageConsumer ic)
+		{
+			lock (proxies)
+			{
+				if (!proxies.TryGetValue(ic, out var f)) proxies[ic] = f = filter.getFilterInstance(ic);
+				return f;
+			}
+		}
+
+		public virtual void addConsumer(ImageConsumer ic) { src.addConsumer(Proxy(ic)); }
+		public virtual bool isConsumer(ImageConsumer ic) { lock (proxies) return proxies.ContainsKey(ic); }
+
+		public virtual void removeConsumer(ImageConsumer ic)
+		{
+			ImageFilter f;
+			lock (proxies)
+			{
+				if (!proxies.TryGetValue(ic, out f)) return;
+				proxies.Remove(ic);
+			}
+			src.removeConsumer(f);
+		}
+
+		public virtual void startProduction(ImageConsumer ic) { src.startProduction(Proxy(ic)); }
+		public virtual void requestTopDownLeftRightResend(ImageConsumer ic) { src.requestTopDownLeftRightResend(Proxy(ic)); }
+	}
+
+	// Produces a BufferedImage's pixels for consumers.
+	internal sealed class BufferedImageSource : java.lang.Object, ImageProducer
+	{
+		private readonly BufferedImage image;
+		private readonly List<ImageConsumer> consumers = new List<ImageConsumer>();
+
+		internal BufferedImageSource(BufferedImage image) { this.image = image; }
+
+		public void addConsumer(ImageConsumer ic) { lock (consumers) if (!consumers.Contains(ic)) consumers.Add(ic); }
+		public bool isConsumer(ImageConsumer ic) { lock (consumers) return consumers.Contains(ic); }
+		public void removeConsumer(ImageConsumer ic) { lock (consumers) consumers.Remove(ic); }
+
+		public void startProduction(ImageConsumer ic)
+		{
+			addConsumer(ic);
+			int w = image.getWidth(), h = image.getHeight();
+			ic.setDimensions(w, h);
+			ic.setColorModel(ColorModel.getRGBdefault());
+			ic.setHints(ImageConsumer.TOPDOWNLEFTRIGHT | ImageConsumer.COMPLETESCANLINES | ImageConsumer.SINGLEPASS | ImageConsumer.SINGLEFRAME);
+			int[] pixels = image.getRGB(0, 0, w, h, null, 0, w);
+			ic.setPixels(0, 0, w, h, ColorModel.getRGBdefault(), pixels, 0, w);
+			ic.imageComplete(ImageConsumer.STATICIMAGEDONE);
+			removeConsumer(ic);
+		}
+
+		public void requestTopDownLeftRightResend(ImageConsumer ic) { }
+
+		internal BufferedImage Image => image;
+	}
+
+	// Builds a BufferedImage from what a producer delivers (Toolkit.createImage(ImageProducer)).
+	internal sealed class ImageCollector : java.lang.Object, ImageConsumer
+	{
+		private int width = -1, height = -1;
+		private int[] pixels;
+		private BufferedImage source;
+
+		internal static BufferedImage Collect(ImageProducer producer)
+		{
+			var c = new ImageCollector();
+			c.source = Root(producer);
+			producer.startProduction(c);
+			if (c.width <= 0 || c.height <= 0) return new BufferedImage(1, 1, BufferedImage.TYPE_INT_ARGB);
+			var img = new BufferedImage(c.width, c.height, BufferedImage.TYPE_INT_ARGB);
+			if (c.pixels != null) img.setRGB(0, 0, c.width, c.height, c.pixels, 0, c.width);
+			if (c.source != null) img.CopyRecordingFrom(c.source);
+			return img;
+		}
+
+		private static BufferedImage Root(ImageProducer p)
+		{
+			if (p is BufferedImageSource bis) return bis.Image;
+			if (p is FilteredImageSource fis) return Root(fis.Source);
+			return null;
+		}
+
+		public void setDimensions(int w, int h)
+		{
+			width = w; height = h;
+			pixels = new int[System.Math.Max(w, 0) * System.Math.Max(h, 0)];
+		}
+
+		public void setProperties(java.util.Hashtable props) { }
+		public void setColorModel(ColorModel model) { }
+		public void setHints(int hintflags) { }
+
+		public void setPixels(int x, int y, int w, int h, ColorModel model, byte[] px, int off, int scansize)
+		{
+			for (int cy = 0; cy < h; cy++)
+				for (int cx = 0; cx < w; cx++)
+					Put(x + cx, y + cy, model.getRGB(px[off + cy * scansize + cx] & 0xff));
+		}
+
+		public void setPixels(int x, int y, int w, int h, ColorModel model, int[] px, int off, int scansize)
+		{
+			for (int cy = 0; cy < h; cy++)
+				for (int cx = 0; cx < w; cx++)
+					Put(x + cx, y + cy, model.getRGB(px[off + cy * scansize + cx]));
+		}
+
+		private void Put(int x, int y, int rgb)
+		{
+			if (pixels == null || x < 0 || y < 0 || x >= width || y >= height) return;
+			pixels[y * width + x] = rgb;
+		}
+
+		public void imageComplete(int status) { }
+	}
+
+	public class BufferedImage : java.awt.Image, RenderedImage, java.awt.Transparency
+	{
+		public const int TYPE_CUSTOM = 0, TYPE_INT_RGB = 1, TYPE_INT_ARGB = 2, TYPE_INT_ARGB_PRE = 3, TYPE_INT_BGR = 4,
+			TYPE_3BYTE_BGR = 5, TYPE_4BYTE_ABGR = 6, TYPE_4BYTE_ABGR_PRE = 7, TYPE_USHORT_565_RGB = 8, TYPE_USHORT_555_RGB = 9,
+			TYPE_BYTE_GRAY = 10, TYPE_USHORT_GRAY = 11, TYPE_BYTE_BINARY = 12, TYPE_BYTE_INDEXED = 13;
+
+		private readonly int width, height, imageType;
+		private int[] pixels;
+		internal java.awt.Recording recording;
+
+		public BufferedImage(int width, int height, int imageType)
+		{
+			if (width <= 0 || height <= 0) throw new java.lang.IllegalArgumentException("Width (" + width + ") and height (" + height + ") cannot be <= 0");
+			if (imageType < TYPE_INT_RGB || imageType > TYPE_BYTE_INDEXED) throw new java.lang.IllegalArgumentException("Unknown image type " + imageType);
+			this.width = width;
+			this.height = height;
+			this.imageType = imageType;
+			recording = new java.awt.Recording(new java.awt.geom.Rectangle2D.Double(0, 0, width, height));
+		}
+
+		public virtual int getWidth() { return width; }
+		public virtual int getHeight() { return height; }
+		public override int getWidth(ImageObserver observer) { return width; }
+		public override int getHeight(ImageObserver observer) { return height; }
+		public virtual int getType() { return imageType; }
+		public virtual ColorModel getColorModel() { return ColorModel.getRGBdefault(); }
+		public virtual int getTransparency() { return imageType == TYPE_INT_ARGB || imageType == TYPE_INT_ARGB_PRE || imageType == TYPE_4BYTE_ABGR || imageType == TYPE_4BYTE_ABGR_PRE ? java.awt.Transparency.TRANSLUCENT : java.awt.Transparency.OPAQUE; }
+		public override ImageProducer getSource() { return new BufferedImageSource(this); }
+		public override object getProperty(string name, ImageObserver observer) { return UndefinedProperty; }
+		public virtual object getProperty(string name) { return UndefinedProperty; }
+
+		public override java.awt.Graphics getGraphics() { return createGraphics(); }
+
+		public virtual java.awt.Graphics2D createGraphics()
+		{
+			var g = new java.awt.RecordingGraphics(recording);
+			g.setColor(java.awt.Color.white);
+			g.setBackground(java.awt.Color.black);
+			return g;
+		}
+
+		private bool HasAlpha => getTransparency() != java.awt.Transparency.OPAQUE;
+
+		private int[] Pixels()
+		{
+			if (pixels == null)
+			{
+				pixels = new int[width * height];
+				if (!HasAlpha) System.Array.Fill(pixels, unchecked((int)0xff000000));
+			}
+			return pixels;
+		}
+
+		public virtual int getRGB(int x, int y)
+		{
+			if (x < 0 || y < 0 || x >= width || y >= height) throw new java.lang.ArrayIndexOutOfBoundsException("Coordinate out of bounds!");
+			return Pixels()[y * width + x];
+		}
+
+		public virtual void setRGB(int x, int y, int rgb)
+		{
+			if (x < 0 || y < 0 || x >= width || y >= height) throw new java.lang.ArrayIndexOutOfBoundsException("Coordinate out of bounds!");
+			Pixels()[y * width + x] = HasAlpha ? rgb : rgb | unchecked((int)0xff000000);
+		}
+
+		public virtual int[] getRGB(int startX, int startY, int w, int h, int[] rgbArray, int offset, int scansize)
+		{
+			rgbArray ??= new int[offset + h * scansize];
+			for (int y = 0; y < h; y++)
+				for (int x = 0; x < w; x++)
+					rgbArray[offset + y * scansize + x] = getRGB(startX + x, startY + y);
+			return rgbArray;
+		}
+
+		public virtual void setRGB(int startX, int startY, int w, int h, int[] rgbArray, int offset, int scansize)
+		{
+			for (int y = 0; y < h; y++)
+				for (int x = 0; x < w; x++)
+					setRGB(startX + x, startY + y, rgbArray[offset + y * scansize + x]);
+		}
+
+		public virtual BufferedImage getSubimage(int x, int y, int w, int h)
+		{
+			var sub = new BufferedImage(w, h, imageType);
+			var g = sub.createGraphics();
+			g.drawImage(this, -x, -y, null);
+			g.dispose();
+			if (pixels != null) sub.setRGB(0, 0, w, h, getRGB(x, y, w, h, null, 0, w), 0, w);
+			return sub;
+		}
+
+		internal void CopyRecordingFrom(BufferedImage other)
+		{
+			foreach (var item in other.recording.Items()) recording.Add(item);
+		}
+
+		// The strings drawn into this image, in reading order (used by the stand-in's other parts and by tests).
+		internal List<string> TextLines() { return recording.TextLines(); }
+
+		public override string toString() { return "BufferedImage@" + hashCode().ToString("x") + ": type = " + imageType + " width = " + width + " height = " + height; }
+
+		// Reads the pixel size from PNG, GIF, JPEG or BMP data (what ImageIO/ImageIcon/Toolkit decode) into a blank image.
+		internal static BufferedImage FromEncoded(byte[] data)
+		{
+			if (!EncodedSize(data, out int w, out int h)) return null;
+			return new BufferedImage(w, h, TYPE_INT_ARGB);
+		}
+
+		internal static bool EncodedSize(byte[] d, out int w, out int h)
+		{
+			w = h = 0;
+			if (d == null || d.Length < 10) return false;
+			if (d.Length >= 24 && d[0] == 0x89 && d[1] == (byte)'P' && d[2] == (byte)'N' && d[3] == (byte)'G')
+			{
+				w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+				h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+			}
+			else if (d[0] == (byte)'G' && d[1] == (byte)'I' && d[2] == (byte)'F')
+			{
+				w = d[6] | (d[7] << 8);
+				h = d[8] | (d[9] << 8);
+			}
+			else if (d[0] == (byte)'B' && d[1] == (byte)'M' && d.Length >= 26)
+			{
+				w = System.BitConverter.ToInt32(d, 18);
+				h = System.Math.Abs(System.BitConverter.ToInt32(d, 22));
+			}
+			else if (d[0] == 0xFF && d[1] == 0xD8)
+			{
+				int i = 2;
+				while (i + 9 < d.Length)
+				{
+					if (d[i] != 0xFF) { i++; continue; }
+					int marker = d[i + 1];
+					if (marker == 0xD8 || marker == 0x01 || (marker >= 0xD0 && marker <= 0xD7)) { i += 2; continue; }
+					int len = (d[i + 2] << 8) | d[i + 3];
+					if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+					{
+						h = (d[i + 5] << 8) | d[i + 6];
+						w = (d[i + 7] << 8) | d[i + 8];
+						break;
+					}
+					i += 2 + len;
+				}
+			}
+			return w > 0 && h > 0;
+		}
+	}
+}

@@ -1,0 +1,725 @@
+// Stand-in for IKVM's Java class library (java.io data streams, print streams, readers and writers, exceptions),
+// which no registry here serves. Big-endian data and modified UTF-8 as Java writes them; text via System.Text encodings.
+using System;
+using java.lang;
+
+namespace java.io
+{
+	public class IOException : java.lang.Exception
+	{
+		public IOException() { }
+		public IOException(string message) : base(message) { }
+		public IOException(string message, System.Exception cause) : base(message, cause) { }
+		public IOException(System.Exception cause) : base(cause) { }
+	}
+
+	public class EOFException : IOException
+	{
+		public EOFException() { }
+		public EOFException(string message) : base(message) { }
+	}
+
+	public class FileNotFoundException : IOException
+	{
+		public FileNotFoundException() { }
+		public FileNotFoundException(string message) : base(message) { }
+	}
+
+	public class UnsupportedEncodingException : IOException
+	{
+		public UnsupportedEncodingException() { }
+		public UnsupportedEncodingException(string message) : base(message) { }
+	}
+
+	public class InterruptedIOException : IOException
+	{
+		public int bytesTransferred;
+		public InterruptedIOException() { }
+		public InterruptedIOException(string message) : base(message) { }
+	}
+
+	public class UTFDataFormatException : IOException
+	{
+		public UTFDataFormatException() { }
+		public UTFDataFormatException(string message) : base(message) { }
+	}
+
+	public class ObjectStreamException : IOException
+	{
+		public ObjectStreamException() { }
+		public ObjectStreamException(string message) : base(message) { }
+	}
+
+	public class NotSerializableException : ObjectStreamException
+	{
+		public NotSerializableException() { }
+		public NotSerializableException(string message) : base(message) { }
+	}
+
+	public class UncheckedIOException : RuntimeException
+	{
+		public UncheckedIOException(string message, IOException cause) : base(message, cause) { }
+	}
+
+	public interface DataInput
+	{
+		void readFully(byte[] b);
+		int readInt();
+		string readUTF();
+	}
+
+	public interface DataOutput
+	{
+		void writeInt(int v);
+		void writeUTF(string s);
+	}
+
+	public interface FileFilter
+	{
+		bool accept(File f);
+	}
+
+	public interface FilenameFilter
+	{
+		bool accept(File dir, string name);
+	}
+
+	public class DataInputStream : FilterInputStream, DataInput
+	{
+		public DataInputStream(InputStream @in) : base(@in) { }
+
+		public override int read(byte[] b, int off, int len) => @in.read(b, off, len);
+
+		public void readFully(byte[] b) => readFully(b, 0, b.Length);
+
+		public void readFully(byte[] b, int off, int len)
+		{
+			if (len < 0) throw new IndexOutOfBoundsException();
+			int n = 0;
+			while (n < len)
+			{
+				int r = @in.read(b, off + n, len - n);
+				if (r < 0) throw new EOFException();
+				n += r;
+			}
+		}
+
+		public int skipBytes(int n)
+		{
+			int total = 0;
+			while (total < n)
+			{
+				int cur = (int)@in.skip(n - total);
+				if (cur <= 0) break;
+				total += cur;
+			}
+			return total;
+		}
+
+		private int ReadByteOrEof()
+		{
+			int c = @in.read();
+			if (c < 0) throw new EOFException();
+			return c;
+		}
+
+		public bool readBoolean() => ReadByteOrEof() != 0;
+		public byte readByte() => (byte)ReadByteOrEof();
+		public int readUnsignedByte() => ReadByteOrEof();
+		public short readShort() => (short)((ReadByteOrEof() << 8) | ReadByteOrEof());
+		public int readUnsignedShort() => (ReadByteOrEof() << 8) | ReadByteOrEof();
+		public char readChar() => (char)readUnsignedShort();
+		public int readInt() => (ReadByteOrEof() << 24) | (ReadByteOrEof() << 16) | (ReadByteOrEof() << 8) | ReadByteOrEof();
+		public long readLong() => ((long)readInt() << 32) | (uint)readInt();
+		public float readFloat() => BitConverter.Int32BitsToSingle(readInt());
+		public double readDouble() => BitConverter.Int64BitsToDouble(readLong());
+
+		public string readUTF() => readUTF(this);
+
+		public static string readUTF(DataInput input)
+		{
+			var din = input as DataInputStream;
+			int len = din != null ? din.readUnsignedShort() : ((input.readInt() >> 16) & 0xffff);
+			byte[] b = new byte[len];
+			input.readFully(b);
+			return ModifiedUtf8.Decode(b);
+		}
+
+		public string readLine()
+		{
+			var sb = new System.Text.StringBuilder();
+			int c = @in.read();
+			if (c < 0) return null;
+			while (c >= 0 && c != '\n')
+			{
+				if (c == '\r')
+				{
+					if (@in.markSupported()) { @in.mark(1); int d = @in.read(); if (d != '\n' && d >= 0) @in.reset(); }
+					break;
+				}
+				sb.Append((char)c);
+				c = @in.read();
+			}
+			return sb.ToString();
+		}
+	}
+
+	internal static class ModifiedUtf8
+	{
+		internal static string Decode(byte[] b)
+		{
+			var sb = new System.Text.StringBuilder(b.Length);
+			int i = 0;
+			while (i < b.Length)
+			{
+				int c = b[i];
+				if (c < 0x80) { sb.Append((char)c); i++; }
+				else if ((c & 0xe0) == 0xc0)
+				{
+					if (i + 1 >= b.Length) throw new UTFDataFormatException("malformed input: partial character at end");
+					sb.Append((char)(((c & 0x1f) << 6) | (b[i + 1] & 0x3f)));
+					i += 2;
+				}
+				else if ((c & 0xf0) == 0xe0)
+				{
+					if (i + 2 >= b.Length) throw new UTFDataFormatException("malformed input: partial character at end");
+					sb.Append((char)(((c & 0x0f) << 12) | ((b[i + 1] & 0x3f) << 6) | (b[i + 2] & 0x3f)));
+					i += 3;
+				}
+				else throw new UTFDataFormatException("malformed input around byte " + i);
+			}
+			return sb.ToString();
+		}
+
+		internal static byte[] Encode(string s)
+		{
+			var ms = new System.IO.MemoryStream(s.Length);
+			foreach (char c in s)
+			{
+				if (c >= 1 && c < 0x80) ms.WriteByte((byte)c);
+				else if (c < 0x800)
+				{
+					ms.WriteByte((byte)(0xc0 | (c >> 6)));
+					ms.WriteByte((byte)(0x80 | (c & 0x3f)));
+				}
+				else
+				{
+					ms.WriteByte((byte)(0xe0 | (c >> 12)));
+					ms.WriteByte((byte)(0x80 | ((c >> 6) & 0x3f)));
+					ms.WriteByte((byte)(0x80 | (c & 0x3f)));
+				}
+			}
+			return ms.ToArray();
+		}
+	}
+
+	public class DataOutputStream : FilterOutputStream, DataOutput
+	{
+		protected int written;
+
+		public DataOutputStream(OutputStream @out) : base(@out) { }
+
+		public override void write(int b) { @out.write(b); written++; }
+		public override void write(byte[] b, int off, int len) { @out.write(b, off, len); written += len; }
+		public override void flush() => @out.flush();
+
+		public void writeBoolean(bool v) => write(v ? 1 : 0);
+		public void writeByte(int v) => write(v);
+		public void writeShort(int v) { write((v >> 8) & 0xff); write(v & 0xff); }
+		public void writeChar(int v) => writeShort(v);
+		public void writeInt(int v) { write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }, 0, 4); }
+		public void writeLong(long v) { writeInt((int)(v >> 32)); writeInt((int)v); }
+		public void writeFloat(float v) => writeInt(BitConverter.SingleToInt32Bits(v));
+		public void writeDouble(double v) => writeLong(BitConverter.DoubleToInt64Bits(v));
+		public void writeBytes(string s) { foreach (char c in s) write((byte)c); }
+		public void writeChars(string s) { foreach (char c in s) writeChar(c); }
+
+		public void writeUTF(string s)
+		{
+			byte[] b = ModifiedUtf8.Encode(s);
+			if (b.Length > 65535) throw new UTFDataFormatException("encoded string too long: " + b.Length + " bytes");
+			writeShort(b.Length);
+			write(b, 0, b.Length);
+		}
+
+		public int size() => written;
+	}
+
+	public class PrintStream : FilterOutputStream, Appendable
+	{
+		private readonly bool autoFlush;
+		private readonly System.Text.Encoding encoding;
+		private bool error;
+
+		public PrintStream(OutputStream @out) : this(@out, false) { }
+		public PrintStream(OutputStream @out, bool autoFlush) : base(@out) { this.autoFlush = autoFlush; encoding = new System.Text.UTF8Encoding(false); }
+		public PrintStream(OutputStream @out, bool autoFlush, string encoding) : base(@out) { this.autoFlush = autoFlush; this.encoding = java.nio.charset.Charset.EncodingFor(encoding); }
+		public PrintStream(string fileName) : this(new FileOutputStream(fileName)) { }
+		public PrintStream(File file) : this(new FileOutputStream(file)) { }
+
+		public override void write(int b)
+		{
+			lock (this)
+			{
+				try
+				{
+					@out.write(b);
+					if (b == '\n' && autoFlush) @out.flush();
+				}
+				catch (IOException) { error = true; }
+			}
+		}
+
+		public override void write(byte[] b, int off, int len)
+		{
+			lock (this)
+			{
+				try
+				{
+					@out.write(b, off, len);
+					if (autoFlush) @out.flush();
+				}
+				catch (IOException) { error = true; }
+			}
+		}
+
+		public override void flush()
+		{
+			lock (this)
+			{
+				try { @out.flush(); } catch (IOException) { error = true; }
+			}
+		}
+
+		public override void close()
+		{
+			lock (this)
+			{
+				try { @out.close(); } catch (IOException) { error = true; }
+			}
+		}
+
+		public virtual bool checkError() { flush(); return error; }
+
+		private void Text(string s)
+		{
+			byte[] b = encoding.GetBytes(s);
+			lock (this)
+			{
+				try
+				{
+					@out.write(b, 0, b.Length);
+					if (autoFlush && s.IndexOf('\n') >= 0) @out.flush();
+				}
+				catch (IOException) { error = true; }
+			}
+		}
+
+		public virtual void print(string s) => Text(s ?? "null");
+		public virtual void print(object o) => Text(java.lang.String.valueOf(o));
+		public virtual void print(char[] s) => Text(new string(s));
+		public virtual void print(bool b) => Text(b ? "true" : "false");
+		public virtual void print(char c) => Text(c.ToString());
+		public virtual void print(int i) => Text(java.lang.Integer.toString(i));
+		public virtual void print(long l) => Text(java.lang.Long.toString(l));
+		public virtual void print(float f) => Text(java.lang.Float.toString(f));
+		public virtual void print(double d) => Text(java.lang.Double.toString(d));
+
+		public virtual void println() => Text(Environment.NewLine);
+		public virtual void println(string s) => Text((s ?? "null") + Environment.NewLine);
+		public virtual void println(object o) => Text(java.lang.String.valueOf(o) + Environment.NewLine);
+		public virtual void println(char[] s) => Text(new string(s) + Environment.NewLine);
+		public virtual void println(bool b) => Text((b ? "true" : "false") + Environment.NewLine);
+		public virtual void println(char c) => Text(c + Environment.NewLine);
+		public virtual void println(int i) => Text(java.lang.Integer.toString(i) + Environment.NewLine);
+		public virtual void println(long l) => Text(java.lang.Long.toString(l) + Environment.NewLine);
+		public virtual void println(float f) => Text(java.lang.Float.toString(f) + Environment.NewLine);
+		public virtual void println(double d) => Text(java.lang.Double.toString(d) + Environment.NewLine);
+
+		public virtual PrintStream printf(string format, params object[] args) { Text(java.lang.String.format(format, args)); return this; }
+		public virtual PrintStream format(string format, params object[] args) => printf(format, args);
+		public virtual PrintStream append(string s) { print(s); return this; }
+		public virtual PrintStream append(char c) { print(c); return this; }
+	}
+
+	public abstract class Writer : java.lang.Object, Appendable, Closeable, Flushable
+	{
+		protected object @lock;
+
+		protected Writer() { @lock = this; }
+		protected Writer(object @lock) { this.@lock = @lock; }
+
+		public abstract void write(char[] cbuf, int off, int len);
+		public virtual void write(int c) => write(new[] { (char)c }, 0, 1);
+		public virtual void write(char[] cbuf) => write(cbuf, 0, cbuf.Length);
+		public virtual void write(string str) => write(str, 0, str.Length);
+		public virtual void write(string str, int off, int len) => write(str.ToCharArray(off, len), 0, len);
+		public virtual Writer append(string s) { write(s ?? "null"); return this; }
+		public virtual Writer append(CharSequence s) { write(s == null ? "null" : s.toString()); return this; }
+		public virtual Writer append(char c) { write(c); return this; }
+		public abstract void flush();
+		public abstract void close();
+	}
+
+	public abstract class Reader : java.lang.Object, Closeable
+	{
+		protected object @lock;
+
+		protected Reader() { @lock = this; }
+		protected Reader(object @lock) { this.@lock = @lock; }
+
+		public abstract int read(char[] cbuf, int off, int len);
+
+		public virtual int read()
+		{
+			char[] c = new char[1];
+			return read(c, 0, 1) == -1 ? -1 : c[0];
+		}
+
+		public virtual int read(char[] cbuf) => read(cbuf, 0, cbuf.Length);
+
+		public virtual long skip(long n)
+		{
+			long k = 0;
+			while (k < n && read() >= 0) k++;
+			return k;
+		}
+
+		public virtual bool ready() => false;
+		public virtual bool markSupported() => false;
+		public virtual void mark(int readAheadLimit) => throw new IOException("mark() not supported");
+		public virtual void reset() => throw new IOException("reset() not supported");
+		public abstract void close();
+	}
+
+	public class StringWriter : Writer
+	{
+		private readonly StringBuffer buf;
+
+		public StringWriter() { buf = new StringBuffer(); @lock = buf; }
+		public StringWriter(int initialSize) { buf = new StringBuffer(initialSize); @lock = buf; }
+
+		public override void write(int c) => buf.append((char)c);
+		public override void write(char[] cbuf, int off, int len) => buf.append(cbuf, off, len);
+		public override void write(string str) => buf.append(str);
+		public override void write(string str, int off, int len) => buf.append(str.Substring(off, len));
+		public override void flush() { }
+		public override void close() { }
+		public StringBuffer getBuffer() => buf;
+		public override string toString() => buf.toString();
+	}
+
+	public class StringReader : Reader
+	{
+		private string str;
+		private int next, markPos;
+
+		public StringReader(string s) { str = s; }
+
+		private void Open() { if (str == null) throw new IOException("Stream closed"); }
+
+		public override int read()
+		{
+			lock (@lock)
+			{
+				Open();
+				return next >= str.Length ? -1 : str[next++];
+			}
+		}
+
+		public override int read(char[] cbuf, int off, int len)
+		{
+			lock (@lock)
+			{
+				Open();
+				if (len == 0) return 0;
+				if (next >= str.Length) return -1;
+				int n = System.Math.Min(str.Length - next, len);
+				str.CopyTo(next, cbuf, off, n);
+				next += n;
+				return n;
+			}
+		}
+
+		public override bool ready() { Open(); return true; }
+		public override bool markSupported() => true;
+		public override void mark(int readAheadLimit) { Open(); markPos = next; }
+		public override void reset() { Open(); next = markPos; }
+		public override void close() => str = null;
+	}
+
+	public class InputStreamReader : Reader
+	{
+		private readonly InputStream input;
+		private readonly System.Text.Decoder decoder;
+		private readonly byte[] bytes = new byte[8192];
+		private char[] pending = new char[0];
+		private int pendingPos;
+		private bool eof;
+		private readonly string encodingName;
+
+		public InputStreamReader(InputStream @in) : this(@in, System.Text.Encoding.UTF8, "UTF8") { }
+		public InputStreamReader(InputStream @in, string charsetName) : this(@in, java.nio.charset.Charset.EncodingFor(charsetName), charsetName) { }
+		public InputStreamReader(InputStream @in, java.nio.charset.Charset cs) : this(@in, cs.Encoding, cs.name()) { }
+
+		private InputStreamReader(InputStream @in, System.Text.Encoding enc, string name) : base(@in)
+		{
+			input = @in;
+			decoder = enc.GetDecoder();
+			encodingName = name;
+		}
+
+		public string getEncoding() => encodingName;
+
+		private bool FillChars()
+		{
+			while (pendingPos >= pending.Length)
+			{
+				if (eof) return false;
+				int n = input.read(bytes, 0, bytes.Length);
+				if (n < 0)
+				{
+					eof = true;
+					char[] tail = new char[decoder.GetCharCount(bytes, 0, 0, true)];
+					decoder.GetChars(bytes, 0, 0, tail, 0, true);
+					pending = tail;
+				}
+				else
+				{
+					char[] c = new char[decoder.GetCharCount(bytes, 0, n, false)];
+					decoder.GetChars(bytes, 0, n, c, 0, false);
+					pending = c;
+				}
+				pendingPos = 0;
+			}
+			return true;
+		}
+
+		public override int read(char[] cbuf, int off, int len)
+		{
+			lock (@lock)
+			{
+				if (len == 0) return 0;
+				if (!FillChars()) return -1;
+				int k = System.Math.Min(len, pending.Length - pendingPos);
+				Array.Copy(pending, pendingPos, cbuf, off, k);
+				pendingPos += k;
+				return k;
+			}
+		}
+
+		public override bool ready() => pendingPos < pending.Length || input.available() > 0;
+		public override void close() => input.close();
+	}
+
+	public class OutputStreamWriter : Writer
+	{
+		private readonly OutputStream output;
+		private readonly System.Text.Encoder encoder;
+		private readonly string encodingName;
+
+		public OutputStreamWriter(OutputStream @out) : this(@out, new System.Text.UTF8Encoding(false), "UTF8") { }
+		public OutputStreamWriter(OutputStream @out, string charsetName) : this(@out, java.nio.charset.Charset.EncodingFor(charsetName), charsetName) { }
+		public OutputStreamWriter(OutputStream @out, java.nio.charset.Charset cs) : this(@out, cs.Encoding, cs.name()) { }
+
+		private OutputStreamWriter(OutputStream @out, System.Text.Encoding enc, string name) : base(@out)
+		{
+			output = @out;
+			encoder = enc.GetEncoder();
+			encodingName = name;
+		}
+
+		public string getEncoding() => encodingName;
+
+		public override void write(char[] cbuf, int off, int len)
+		{
+			lock (@lock)
+			{
+				byte[] b = new byte[encoder.GetByteCount(cbuf, off, len, false)];
+				int n = encoder.GetBytes(cbuf, off, len, b, 0, false);
+				output.write(b, 0, n);
+			}
+		}
+
+		public override void flush()
+		{
+			lock (@lock)
+			{
+				byte[] b = new byte[encoder.GetByteCount(new char[0], 0, 0, true)];
+				int n = encoder.GetBytes(new char[0], 0, 0, b, 0, true);
+				if (n > 0) output.write(b, 0, n);
+				output.flush();
+			}
+		}
+
+		public override void close()
+		{
+			flush();
+			output.close();
+		}
+	}
+
+	public class BufferedReader : Reader
+	{
+		private readonly Reader input;
+		private char[] buf = new char[8192];
+		private int pos, count, markPos = -1;
+		private bool skipLf;
+
+		public BufferedReader(Reader @in) : base(@in) { input = @in; }
+		public BufferedReader(Reader @in, int size) : base(@in) { input = @in; buf = new char[System.Math.Max(1, size)]; }
+
+		private bool Fill()
+		{
+			if (markPos < 0) { pos = count = 0; }
+			else if (count >= buf.Length) Array.Resize(ref buf, buf.Length * 2);
+			int n = input.read(buf, count, buf.Length - count);
+			if (n > 0) count += n;
+			return n > 0;
+		}
+
+		public override int read()
+		{
+			lock (@lock)
+			{
+				while (true)
+				{
+					if (pos >= count && !Fill()) return -1;
+					char c = buf[pos++];
+					if (skipLf) { skipLf = false; if (c == '\n') continue; }
+					return c;
+				}
+			}
+		}
+
+		public override int read(char[] cbuf, int off, int len)
+		{
+			lock (@lock)
+			{
+				if (len == 0) return 0;
+				int n = 0;
+				while (n < len)
+				{
+					if (pos >= count)
+					{
+						if (n > 0 && !input.ready()) break;
+						if (!Fill()) break;
+					}
+					char c = buf[pos++];
+					if (skipLf) { skipLf = false; if (c == '\n') continue; }
+					cbuf[off + n++] = c;
+				}
+				return n == 0 ? -1 : n;
+			}
+		}
+
+		public string readLine()
+		{
+			lock (@lock)
+			{
+				var sb = new System.Text.StringBuilder();
+				bool any = false;
+				while (true)
+				{
+					if (pos >= count && !Fill()) return any ? sb.ToString() : null;
+					char c = buf[pos++];
+					if (skipLf) { skipLf = false; if (c == '\n') continue; }
+					any = true;
+					if (c == '\n') return sb.ToString();
+					if (c == '\r') { skipLf = true; return sb.ToString(); }
+					sb.Append(c);
+				}
+			}
+		}
+
+		public override bool ready() => pos < count || input.ready();
+		public override bool markSupported() => true;
+		public override void mark(int readAheadLimit) { markPos = pos; }
+		public override void reset()
+		{
+			if (markPos < 0) throw new IOException("Stream not marked");
+			pos = markPos;
+		}
+		public override void close() => input.close();
+	}
+
+	public class BufferedWriter : Writer
+	{
+		private readonly Writer output;
+		private readonly System.Text.StringBuilder buf = new System.Text.StringBuilder();
+
+		public BufferedWriter(Writer @out) : base(@out) { output = @out; }
+		public BufferedWriter(Writer @out, int size) : base(@out) { output = @out; }
+
+		public override void write(char[] cbuf, int off, int len)
+		{
+			buf.Append(cbuf, off, len);
+			if (buf.Length >= 8192) FlushBuffer();
+		}
+
+		private void FlushBuffer()
+		{
+			if (buf.Length > 0) { output.write(buf.ToString()); buf.Clear(); }
+		}
+
+		public void newLine() => write(Environment.NewLine);
+		public override void flush() { FlushBuffer(); output.flush(); }
+		public override void close() { flush(); output.close(); }
+	}
+
+	public class PrintWriter : Writer
+	{
+		protected Writer @out;
+		private readonly bool autoFlush;
+		private bool error;
+
+		public PrintWriter(Writer @out) : this(@out, false) { }
+		public PrintWriter(Writer @out, bool autoFlush) : base(@out) { this.@out = @out; this.autoFlush = autoFlush; }
+		public PrintWriter(OutputStream @out) : this(new OutputStreamWriter(@out), false) { }
+		public PrintWriter(OutputStream @out, bool autoFlush) : this(new OutputStreamWriter(@out), autoFlush) { }
+
+		public override void write(char[] cbuf, int off, int len)
+		{
+			try { @out.write(cbuf, off, len); } catch (IOException) { error = true; }
+		}
+
+		public override void write(string s, int off, int len)
+		{
+			try { @out.write(s, off, len); } catch (IOException) { error = true; }
+		}
+
+		public override void write(string s) => write(s, 0, s.Length);
+		public override void write(int c) { try { @out.write(c); } catch (IOException) { error = true; } }
+
+		public override void flush() { try { @out.flush(); } catch (IOException) { error = true; } }
+		public override void close() { try { @out.close(); } catch (IOException) { error = true; } }
+		public virtual bool checkError() { flush(); return error; }
+
+		public virtual void print(string s) => write(s ?? "null");
+		public virtual void print(object o) => write(java.lang.String.valueOf(o));
+		public virtual void print(char c) => write(c);
+		public virtual void print(int i) => write(java.lang.Integer.toString(i));
+		public virtual void print(long l) => write(java.lang.Long.toString(l));
+		public virtual void print(bool b) => write(b ? "true" : "false");
+		public virtual void print(double d) => write(java.lang.Double.toString(d));
+		public virtual void print(float f) => write(java.lang.Float.toString(f));
+
+		public virtual void println()
+		{
+			write(Environment.NewLine);
+			if (autoFlush) flush();
+		}
+
+		public virtual void println(string s) { print(s); println(); }
+		public virtual void println(object o) { print(o); println(); }
+		public virtual void println(char c) { print(c); println(); }
+		public virtual void println(int i) { print(i); println(); }
+		public virtual void println(long l) { print(l); println(); }
+		public virtual void println(bool b) { print(b); println(); }
+		public virtual void println(double d) { print(d); println(); }
+		public virtual void println(float f) { print(f); println(); }
+
+		public virtual PrintWriter printf(string format, params object[] args) { write(java.lang.String.format(format, args)); if (autoFlush) flush(); return this; }
+		public virtual PrintWriter format(string format, params object[] args) => printf(format, args);
+	}
+}

@@ -1,0 +1,548 @@
+// Stand-in for IKVM's Java class library (java.io byte streams), which no registry here serves.
+// InputStream/OutputStream are small abstract classes; adapters hand on to System.IO.Stream in both directions.
+using System;
+using java.lang;
+using SysStream = System.IO.Stream;
+
+namespace java.io
+{
+	public interface Closeable : AutoCloseable
+	{
+	}
+
+	public interface Flushable
+	{
+		void flush();
+	}
+
+	public abstract class InputStream : java.lang.Object, Closeable
+	{
+		public abstract int read();
+
+		public virtual int read(byte[] b) => read(b, 0, b.Length);
+
+		public virtual int read(byte[] b, int off, int len)
+		{
+			if (b == null) throw new NullPointerException();
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			if (len == 0) return 0;
+			int c = read();
+			if (c == -1) return -1;
+			b[off] = (byte)c;
+			int i = 1;
+			for (; i < len; i++)
+			{
+				c = read();
+				if (c == -1) break;
+				b[off + i] = (byte)c;
+			}
+			return i;
+		}
+
+		public virtual long skip(long n)
+		{
+			long remaining = n;
+			byte[] buf = new byte[(int)System.Math.Min(2048, System.Math.Max(1, n))];
+			while (remaining > 0)
+			{
+				int r = read(buf, 0, (int)System.Math.Min(buf.Length, remaining));
+				if (r < 0) break;
+				remaining -= r;
+			}
+			return n - remaining;
+		}
+
+		public virtual int available() => 0;
+		public virtual void close() { }
+		public virtual void mark(int readlimit) { }
+		public virtual void reset() => throw new IOException("mark/reset not supported");
+		public virtual bool markSupported() => false;
+
+		internal SysStream AsStream() => this is DotNetInputStream d ? d.Inner : new InputStreamAdapter(this);
+	}
+
+	public abstract class OutputStream : java.lang.Object, Closeable, Flushable
+	{
+		public abstract void write(int b);
+		public virtual void write(byte[] b) => write(b, 0, b.Length);
+
+		public virtual void write(byte[] b, int off, int len)
+		{
+			if (b == null) throw new NullPointerException();
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			for (int i = 0; i < len; i++) write(b[off + i]);
+		}
+
+		public virtual void flush() { }
+		public virtual void close() { }
+
+		internal SysStream AsStream() => this is DotNetOutputStream d ? d.Inner : new OutputStreamAdapter(this);
+	}
+
+	// A java.io.InputStream over a System.IO.Stream.
+	public class DotNetInputStream : InputStream
+	{
+		internal readonly SysStream Inner;
+		private long markPos = -1;
+
+		public DotNetInputStream(SysStream inner) { Inner = inner; }
+
+		public override int read()
+		{
+			try { return Inner.ReadByte(); }
+			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
+			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+		}
+
+		public override int read(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			if (len == 0) return 0;
+			try
+			{
+				int n = Inner.Read(b, off, len);
+				return n == 0 ? -1 : n;
+			}
+			catch (System.IO.IOException e) { throw Mapped(e); }
+			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+		}
+
+		private static IOException Mapped(System.IO.IOException e)
+		{
+			if (e.InnerException is System.Net.Sockets.SocketException se && se.SocketErrorCode == System.Net.Sockets.SocketError.TimedOut) return new java.net.SocketTimeoutException("Read timed out");
+			return new IOException(e.Message, e);
+		}
+
+		public override int available()
+		{
+			try
+			{
+				if (Inner.CanSeek) return (int)System.Math.Min(int.MaxValue, System.Math.Max(0, Inner.Length - Inner.Position));
+			}
+			catch (NotSupportedException) { }
+			return 0;
+		}
+
+		public override long skip(long n)
+		{
+			if (Inner.CanSeek && n > 0)
+			{
+				long k = System.Math.Min(n, System.Math.Max(0, Inner.Length - Inner.Position));
+				Inner.Position += k;
+				return k;
+			}
+			return base.skip(n);
+		}
+
+		public override bool markSupported() => Inner.CanSeek;
+		public override void mark(int readlimit) { if (Inner.CanSeek) markPos = Inner.Position; }
+		public override void reset()
+		{
+			if (!Inner.CanSeek || markPos < 0) throw new IOException("Resetting to invalid mark");
+			Inner.Position = markPos;
+		}
+
+		public override void close() => Inner.Dispose();
+	}
+
+	// A java.io.OutputStream over a System.IO.Stream.
+	public class DotNetOutputStream : OutputStream
+	{
+		internal readonly SysStream Inner;
+
+		public DotNetOutputStream(SysStream inner) { Inner = inner; }
+
+		public override void write(int b)
+		{
+			try { Inner.WriteByte((byte)b); }
+			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
+			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+		}
+
+		public override void write(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			try { Inner.Write(b, off, len); }
+			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
+			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+		}
+
+		public override void flush()
+		{
+			try { Inner.Flush(); }
+			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
+			catch (ObjectDisposedException) { }
+		}
+
+		public override void close() => Inner.Dispose();
+	}
+
+	internal sealed class ConsoleOutputStream : OutputStream
+	{
+		private readonly SysStream inner;
+
+		internal ConsoleOutputStream(bool error)
+		{
+			inner = error ? Console.OpenStandardError() : Console.OpenStandardOutput();
+		}
+
+		public override void write(int b) => inner.WriteByte((byte)b);
+		public override void write(byte[] b, int off, int len) => inner.Write(b, off, len);
+		public override void flush() => inner.Flush();
+	}
+
+	// A System.IO.Stream reading from a java.io.InputStream.
+	internal sealed class InputStreamAdapter : SysStream
+	{
+		private readonly InputStream inner;
+		internal InputStreamAdapter(InputStream inner) { this.inner = inner; }
+		public override bool CanRead => true;
+		public override bool CanSeek => false;
+		public override bool CanWrite => false;
+		public override long Length => throw new NotSupportedException();
+		public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+		public override void Flush() { }
+		public override int Read(byte[] buffer, int offset, int count)
+		{
+			if (count == 0) return 0;
+			int n = inner.read(buffer, offset, count);
+			return n < 0 ? 0 : n;
+		}
+		public override long Seek(long offset, System.IO.SeekOrigin origin) => throw new NotSupportedException();
+		public override void SetLength(long value) => throw new NotSupportedException();
+		public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+		protected override void Dispose(bool disposing) { if (disposing) inner.close(); base.Dispose(disposing); }
+	}
+
+	// A System.IO.Stream writing to a java.io.OutputStream.
+	internal sealed class OutputStreamAdapter : SysStream
+	{
+		private readonly OutputStream inner;
+		internal bool LeaveOpen;
+		internal OutputStreamAdapter(OutputStream inner) { this.inner = inner; }
+		public override bool CanRead => false;
+		public override bool CanSeek => false;
+		public override bool CanWrite => true;
+		public override long Length => throw new NotSupportedException();
+		public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+		public override void Flush() => inner.flush();
+		public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+		public override long Seek(long offset, System.IO.SeekOrigin origin) => throw new NotSupportedException();
+		public override void SetLength(long value) => throw new NotSupportedException();
+		public override void Write(byte[] buffer, int offset, int count) => inner.write(buffer, offset, count);
+		protected override void Dispose(bool disposing) { if (disposing && !LeaveOpen) inner.close(); base.Dispose(disposing); }
+	}
+
+	public class FilterInputStream : InputStream
+	{
+		protected internal volatile InputStream @in;
+
+		protected internal FilterInputStream(InputStream @in) { this.@in = @in; }
+
+		public override int read() => @in.read();
+		public override int read(byte[] b, int off, int len) => @in.read(b, off, len);
+		public override long skip(long n) => @in.skip(n);
+		public override int available() => @in.available();
+		public override void close() => @in.close();
+		public override void mark(int readlimit) => @in.mark(readlimit);
+		public override void reset() => @in.reset();
+		public override bool markSupported() => @in.markSupported();
+	}
+
+	public class FilterOutputStream : OutputStream
+	{
+		protected internal OutputStream @out;
+
+		public FilterOutputStream(OutputStream @out) { this.@out = @out; }
+
+		public override void write(int b) => @out.write(b);
+		public override void write(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			for (int i = 0; i < len; i++) write(b[off + i]);
+		}
+		public override void flush() => @out.flush();
+		public override void close()
+		{
+			try { flush(); }
+			finally { @out.close(); }
+		}
+	}
+
+	public class ByteArrayInputStream : InputStream
+	{
+		protected byte[] buf;
+		protected int pos;
+		protected int count;
+		protected int _mark;
+
+		public ByteArrayInputStream(byte[] buf) : this(buf, 0, buf.Length) { }
+		public ByteArrayInputStream(byte[] buf, int offset, int length)
+		{
+			this.buf = buf;
+			pos = offset;
+			count = System.Math.Min(offset + length, buf.Length);
+			_mark = offset;
+		}
+
+		public override int read() => pos < count ? buf[pos++] : -1;
+
+		public override int read(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			if (pos >= count) return -1;
+			int n = System.Math.Min(len, count - pos);
+			if (n <= 0) return 0;
+			Buffer.BlockCopy(buf, pos, b, off, n);
+			pos += n;
+			return n;
+		}
+
+		public override long skip(long n)
+		{
+			long k = System.Math.Max(0, System.Math.Min(n, count - pos));
+			pos += (int)k;
+			return k;
+		}
+
+		public override int available() => count - pos;
+		public override bool markSupported() => true;
+		public override void mark(int readlimit) => _mark = pos;
+		public override void reset() => pos = _mark;
+	}
+
+	public class ByteArrayOutputStream : OutputStream
+	{
+		protected byte[] buf;
+		protected int count;
+
+		public ByteArrayOutputStream() : this(32) { }
+		public ByteArrayOutputStream(int size)
+		{
+			if (size < 0) throw new IllegalArgumentException("Negative initial size: " + size);
+			buf = new byte[size];
+		}
+
+		private void Ensure(int min)
+		{
+			if (min > buf.Length) Array.Resize(ref buf, System.Math.Max(min, buf.Length * 2));
+		}
+
+		public override void write(int b)
+		{
+			lock (this)
+			{
+				Ensure(count + 1);
+				buf[count++] = (byte)b;
+			}
+		}
+
+		public override void write(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			lock (this)
+			{
+				Ensure(count + len);
+				Buffer.BlockCopy(b, off, buf, count, len);
+				count += len;
+			}
+		}
+
+		public virtual void writeTo(OutputStream @out) => @out.write(buf, 0, count);
+		public virtual void reset() => count = 0;
+		public virtual byte[] toByteArray()
+		{
+			lock (this)
+			{
+				byte[] r = new byte[count];
+				Buffer.BlockCopy(buf, 0, r, 0, count);
+				return r;
+			}
+		}
+		public virtual int size() => count;
+		public override string toString() => System.Text.Encoding.UTF8.GetString(buf, 0, count);
+		public virtual string toString(string charsetName) => java.nio.charset.Charset.EncodingFor(charsetName).GetString(buf, 0, count);
+	}
+
+	public class BufferedInputStream : FilterInputStream
+	{
+		private byte[] buffer;
+		private int pos, count, markPos = -1, markLimit;
+
+		public BufferedInputStream(InputStream @in) : this(@in, 8192) { }
+		public BufferedInputStream(InputStream @in, int size) : base(@in)
+		{
+			if (size <= 0) throw new IllegalArgumentException("Buffer size <= 0");
+			buffer = new byte[size];
+		}
+
+		// Reads more bytes into the buffer, keeping the bytes from the mark on while the mark is valid.
+		private bool Fill()
+		{
+			if (markPos < 0 || pos - markPos >= markLimit)
+			{
+				markPos = -1;
+				pos = count = 0;
+			}
+			else
+			{
+				if (markPos > 0)
+				{
+					int keep = count - markPos;
+					Buffer.BlockCopy(buffer, markPos, buffer, 0, keep);
+					pos -= markPos;
+					count = keep;
+					markPos = 0;
+				}
+				if (count >= buffer.Length) Array.Resize(ref buffer, buffer.Length * 2);
+			}
+			int n = @in.read(buffer, count, buffer.Length - count);
+			if (n > 0) count += n;
+			return n > 0;
+		}
+
+		public override int read()
+		{
+			lock (this)
+			{
+				if (pos >= count && !Fill()) return -1;
+				return buffer[pos++];
+			}
+		}
+
+		public override int read(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			if (len == 0) return 0;
+			lock (this)
+			{
+				if (pos >= count)
+				{
+					if (len >= buffer.Length && markPos < 0) return @in.read(b, off, len);
+					if (!Fill()) return -1;
+				}
+				int n = System.Math.Min(len, count - pos);
+				Buffer.BlockCopy(buffer, pos, b, off, n);
+				pos += n;
+				return n;
+			}
+		}
+
+		public override int available() => (count - pos) + @in.available();
+
+		public override long skip(long n)
+		{
+			if (n <= 0) return 0;
+			long avail = count - pos;
+			if (avail > 0)
+			{
+				long k = System.Math.Min(avail, n);
+				pos += (int)k;
+				return k;
+			}
+			return markPos < 0 ? @in.skip(n) : base.skip(n);
+		}
+
+		public override bool markSupported() => true;
+		public override void mark(int readlimit) { markLimit = readlimit; markPos = pos; }
+		public override void reset()
+		{
+			if (markPos < 0) throw new IOException("Resetting to invalid mark");
+			pos = markPos;
+		}
+	}
+
+	public class BufferedOutputStream : FilterOutputStream
+	{
+		private readonly byte[] buffer;
+		private int count;
+
+		public BufferedOutputStream(OutputStream @out) : this(@out, 8192) { }
+		public BufferedOutputStream(OutputStream @out, int size) : base(@out) { buffer = new byte[size]; }
+
+		private void FlushBuffer()
+		{
+			if (count > 0) { @out.write(buffer, 0, count); count = 0; }
+		}
+
+		public override void write(int b)
+		{
+			if (count >= buffer.Length) FlushBuffer();
+			buffer[count++] = (byte)b;
+		}
+
+		public override void write(byte[] b, int off, int len)
+		{
+			if (len >= buffer.Length) { FlushBuffer(); @out.write(b, off, len); return; }
+			if (len > buffer.Length - count) FlushBuffer();
+			Buffer.BlockCopy(b, off, buffer, count, len);
+			count += len;
+		}
+
+		public override void flush() { FlushBuffer(); @out.flush(); }
+	}
+
+	public class FileInputStream : InputStream
+	{
+		private readonly System.IO.FileStream fs;
+
+		public FileInputStream(string name) : this(new File(name)) { }
+		public FileInputStream(File file)
+		{
+			try
+			{
+				fs = new System.IO.FileStream(file.getPath(), System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
+			}
+			catch (System.Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is ArgumentException)
+			{
+				throw new FileNotFoundException(file.getPath() + " (" + e.Message + ")");
+			}
+		}
+
+		public override int read() => fs.ReadByte();
+		public override int read(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			if (len == 0) return 0;
+			int n = fs.Read(b, off, len);
+			return n == 0 ? -1 : n;
+		}
+		public override long skip(long n)
+		{
+			long k = System.Math.Max(0, System.Math.Min(n, fs.Length - fs.Position));
+			fs.Position += k;
+			return k;
+		}
+		public override int available() => (int)System.Math.Min(int.MaxValue, fs.Length - fs.Position);
+		public override void close() => fs.Dispose();
+	}
+
+	public class FileOutputStream : OutputStream
+	{
+		private readonly System.IO.FileStream fs;
+
+		public FileOutputStream(string name) : this(new File(name), false) { }
+		public FileOutputStream(string name, bool append) : this(new File(name), append) { }
+		public FileOutputStream(File file) : this(file, false) { }
+		public FileOutputStream(File file, bool append)
+		{
+			try
+			{
+				fs = new System.IO.FileStream(file.getPath(), append ? System.IO.FileMode.Append : System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
+			}
+			catch (System.Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is ArgumentException)
+			{
+				throw new FileNotFoundException(file.getPath() + " (" + e.Message + ")");
+			}
+		}
+
+		public override void write(int b) => fs.WriteByte((byte)b);
+		public override void write(byte[] b, int off, int len)
+		{
+			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+			fs.Write(b, off, len);
+		}
+		public override void flush() => fs.Flush();
+		public override void close() => fs.Dispose();
+	}
+}

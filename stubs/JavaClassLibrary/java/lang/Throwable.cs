@@ -1,0 +1,357 @@
+// Stand-in for IKVM's Java class library (java.lang.Throwable and the java.lang exceptions), which no registry here serves.
+// Throwable derives from System.Exception, so Java exceptions are thrown and caught as .NET exceptions.
+using SysException = global::System.Exception;
+
+namespace java.lang
+{
+	public class Throwable : SysException
+	{
+		private string detailMessage;
+		private SysException cause;
+		private bool causeSet;
+		private StackTraceElement[] stackTrace;
+
+		public Throwable() { }
+		public Throwable(string message) { detailMessage = message; }
+		public Throwable(string message, SysException cause) : base(message, cause) { detailMessage = message; this.cause = cause; causeSet = true; }
+		public Throwable(SysException cause) : base(cause == null ? null : cause.ToString(), cause)
+		{
+			detailMessage = cause == null ? null : instancehelper_toString(cause);
+			this.cause = cause;
+			causeSet = true;
+		}
+		protected Throwable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+
+		public virtual string getMessage() => detailMessage;
+		public virtual string getLocalizedMessage() => getMessage();
+		public virtual Throwable getCause() => cause == null ? null : IKVM.Runtime.ByteCodeHelper.MapException<Throwable>(cause, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+		internal SysException getCauseRaw() => cause ?? InnerException;
+
+		public virtual Throwable initCause(SysException c)
+		{
+			if (causeSet) throw new IllegalStateException("Can't overwrite cause");
+			if (ReferenceEquals(c, this)) throw new IllegalArgumentException("Self-causation not permitted");
+			cause = c;
+			causeSet = true;
+			return this;
+		}
+
+		public virtual string toString()
+		{
+			string name = Class.FromType(GetType()).getName();
+			string msg = getLocalizedMessage();
+			return msg != null ? name + ": " + msg : name;
+		}
+
+		public virtual void printStackTrace() => printStackTrace(java.lang.System.err);
+		public virtual void printStackTrace(java.io.PrintStream s) => s.print(FormatTrace(this));
+		public virtual void printStackTrace(java.io.PrintWriter s) => s.print(FormatTrace(this));
+
+		public virtual Throwable fillInStackTrace() => this;
+
+		public virtual StackTraceElement[] getStackTrace()
+		{
+			if (stackTrace != null) return (StackTraceElement[])stackTrace.Clone();
+			return StackTraceElement.From(this);
+		}
+
+		public virtual void setStackTrace(StackTraceElement[] trace) { stackTrace = (StackTraceElement[])trace.Clone(); }
+
+		public override string Message => getMessage() ?? "";
+		public override string ToString() => toString();
+
+		internal static string FormatTrace(SysException e)
+		{
+			var sb = new global::System.Text.StringBuilder();
+			SysException cur = e;
+			bool first = true;
+			int depth = 0;
+			while (cur != null && depth++ < 20)
+			{
+				if (!first) sb.Append("Caused by: ");
+				sb.Append(instancehelper_toString(cur)).Append(global::System.Environment.NewLine);
+				if (cur.StackTrace != null)
+				{
+					foreach (string line in cur.StackTrace.Split('\n'))
+					{
+						string l = line.Trim();
+						if (l.Length == 0) continue;
+						if (l.StartsWith("at ")) l = l.Substring(3);
+						sb.Append("\tat ").Append(l).Append(global::System.Environment.NewLine);
+					}
+				}
+				first = false;
+				SysException next = cur is Throwable t ? t.getCauseRaw() : cur.InnerException;
+				if (ReferenceEquals(next, cur)) break;
+				cur = next;
+			}
+			return sb.ToString();
+		}
+
+		// Helpers IKVM emits for calls on a Throwable typed as System.Exception.
+		public static string instancehelper_getMessage(SysException e) => e is Throwable t ? t.getMessage() : e.Message;
+		public static string instancehelper_getLocalizedMessage(SysException e) => e is Throwable t ? t.getLocalizedMessage() : e.Message;
+		public static string instancehelper_toString(SysException e)
+		{
+			if (e is Throwable t) return t.toString();
+			string name = Class.FromType(MapTypeName(e)).getName();
+			return string.IsNullOrEmpty(e.Message) ? name : name + ": " + e.Message;
+		}
+		public static void instancehelper_printStackTrace(SysException e) { if (e is Throwable t) t.printStackTrace(); else java.lang.System.err.print(FormatTrace(e)); }
+		public static void instancehelper_printStackTrace(SysException e, java.io.PrintStream s) { if (e is Throwable t) t.printStackTrace(s); else s.print(FormatTrace(e)); }
+		public static void instancehelper_printStackTrace(SysException e, java.io.PrintWriter s) { if (e is Throwable t) t.printStackTrace(s); else s.print(FormatTrace(e)); }
+		public static Throwable instancehelper_getCause(SysException e)
+		{
+			if (e is Throwable t) return t.getCause();
+			return e.InnerException == null ? null : IKVM.Runtime.ByteCodeHelper.MapException<Throwable>(e.InnerException, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+		}
+		public static Throwable instancehelper_initCause(SysException e, SysException cause) => e is Throwable t ? t.initCause(cause) : null;
+		public static StackTraceElement[] instancehelper_getStackTrace(SysException e) => e is Throwable t ? t.getStackTrace() : StackTraceElement.From(e);
+		public static Throwable instancehelper_fillInStackTrace(SysException e) => e as Throwable;
+
+		private static global::System.Type MapTypeName(SysException e) => e.GetType();
+	}
+
+	public sealed class StackTraceElement : Object
+	{
+		private readonly string declaringClass, methodName, fileName;
+		private readonly int lineNumber;
+
+		public StackTraceElement(string declaringClass, string methodName, string fileName, int lineNumber)
+		{
+			this.declaringClass = declaringClass; this.methodName = methodName; this.fileName = fileName; this.lineNumber = lineNumber;
+		}
+
+		public string getClassName() => declaringClass;
+		public string getMethodName() => methodName;
+		public string getFileName() => fileName;
+		public int getLineNumber() => lineNumber;
+		public override string toString() => declaringClass + "." + methodName + "(" + (fileName ?? "Unknown Source") + (lineNumber >= 0 && fileName != null ? ":" + lineNumber : "") + ")";
+
+		internal static StackTraceElement[] From(SysException e)
+		{
+			var st = new global::System.Diagnostics.StackTrace(e, true);
+			var list = new global::System.Collections.Generic.List<StackTraceElement>();
+			foreach (var f in st.GetFrames())
+			{
+				var m = f.GetMethod();
+				if (m == null) continue;
+				string file = f.GetFileName();
+				list.Add(new StackTraceElement(m.DeclaringType == null ? "" : m.DeclaringType.FullName, m.Name,
+					file == null ? null : global::System.IO.Path.GetFileName(file), file == null ? -1 : f.GetFileLineNumber()));
+			}
+			return list.ToArray();
+		}
+	}
+
+	public class Exception : Throwable
+	{
+		public Exception() { }
+		public Exception(string message) : base(message) { }
+		public Exception(string message, SysException cause) : base(message, cause) { }
+		public Exception(SysException cause) : base(cause) { }
+		protected Exception(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+	}
+
+	public class Error : Throwable
+	{
+		public Error() { }
+		public Error(string message) : base(message) { }
+		public Error(string message, SysException cause) : base(message, cause) { }
+		public Error(SysException cause) : base(cause) { }
+		protected Error(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+	}
+
+	public class RuntimeException : Exception
+	{
+		public RuntimeException() { }
+		public RuntimeException(string message) : base(message) { }
+		public RuntimeException(string message, SysException cause) : base(message, cause) { }
+		public RuntimeException(SysException cause) : base(cause) { }
+		protected RuntimeException(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+	}
+
+	public class IllegalArgumentException : RuntimeException
+	{
+		public IllegalArgumentException() { }
+		public IllegalArgumentException(string message) : base(message) { }
+		public IllegalArgumentException(string message, SysException cause) : base(message, cause) { }
+		public IllegalArgumentException(SysException cause) : base(cause) { }
+	}
+
+	public class NumberFormatException : IllegalArgumentException
+	{
+		public NumberFormatException() { }
+		public NumberFormatException(string message) : base(message) { }
+		internal static NumberFormatException ForInput(string s) => new NumberFormatException("For input string: \"" + s + "\"");
+	}
+
+	public class IllegalStateException : RuntimeException
+	{
+		public IllegalStateException() { }
+		public IllegalStateException(string message) : base(message) { }
+		public IllegalStateException(string message, SysException cause) : base(message, cause) { }
+		public IllegalStateException(SysException cause) : base(cause) { }
+	}
+
+	public class NullPointerException : RuntimeException
+	{
+		public NullPointerException() { }
+		public NullPointerException(string message) : base(message) { }
+	}
+
+	public class ClassCastException : RuntimeException
+	{
+		public ClassCastException() { }
+		public ClassCastException(string message) : base(message) { }
+	}
+
+	public class ArithmeticException : RuntimeException
+	{
+		public ArithmeticException() { }
+		public ArithmeticException(string message) : base(message) { }
+	}
+
+	public class IndexOutOfBoundsException : RuntimeException
+	{
+		public IndexOutOfBoundsException() { }
+		public IndexOutOfBoundsException(string message) : base(message) { }
+	}
+
+	public class ArrayIndexOutOfBoundsException : IndexOutOfBoundsException
+	{
+		public ArrayIndexOutOfBoundsException() { }
+		public ArrayIndexOutOfBoundsException(string message) : base(message) { }
+		public ArrayIndexOutOfBoundsException(int index) : base("Array index out of range: " + index) { }
+	}
+
+	public class StringIndexOutOfBoundsException : IndexOutOfBoundsException
+	{
+		public StringIndexOutOfBoundsException() { }
+		public StringIndexOutOfBoundsException(string message) : base(message) { }
+		public StringIndexOutOfBoundsException(int index) : base("String index out of range: " + index) { }
+	}
+
+	public class NegativeArraySizeException : RuntimeException
+	{
+		public NegativeArraySizeException() { }
+		public NegativeArraySizeException(string message) : base(message) { }
+	}
+
+	public class ArrayStoreException : RuntimeException
+	{
+		public ArrayStoreException() { }
+		public ArrayStoreException(string message) : base(message) { }
+	}
+
+	public class UnsupportedOperationException : RuntimeException
+	{
+		public UnsupportedOperationException() { }
+		public UnsupportedOperationException(string message) : base(message) { }
+	}
+
+	public class SecurityException : RuntimeException
+	{
+		public SecurityException() { }
+		public SecurityException(string message) : base(message) { }
+		public SecurityException(string message, SysException cause) : base(message, cause) { }
+	}
+
+	public class CloneNotSupportedException : Exception
+	{
+		public CloneNotSupportedException() { }
+		public CloneNotSupportedException(string message) : base(message) { }
+	}
+
+	public class InterruptedException : Exception
+	{
+		public InterruptedException() { }
+		public InterruptedException(string message) : base(message) { }
+	}
+
+	public class ReflectiveOperationException : Exception
+	{
+		public ReflectiveOperationException() { }
+		public ReflectiveOperationException(string message) : base(message) { }
+		public ReflectiveOperationException(string message, SysException cause) : base(message, cause) { }
+	}
+
+	public class ClassNotFoundException : ReflectiveOperationException
+	{
+		public ClassNotFoundException() { }
+		public ClassNotFoundException(string message) : base(message) { }
+		public ClassNotFoundException(string message, SysException cause) : base(message, cause) { }
+	}
+
+	public class InstantiationException : ReflectiveOperationException
+	{
+		public InstantiationException() { }
+		public InstantiationException(string message) : base(message) { }
+	}
+
+	public class IllegalAccessException : ReflectiveOperationException
+	{
+		public IllegalAccessException() { }
+		public IllegalAccessException(string message) : base(message) { }
+	}
+
+	public class NoSuchMethodException : ReflectiveOperationException
+	{
+		public NoSuchMethodException() { }
+		public NoSuchMethodException(string message) : base(message) { }
+	}
+
+	public class NoSuchFieldException : ReflectiveOperationException
+	{
+		public NoSuchFieldException() { }
+		public NoSuchFieldException(string message) : base(message) { }
+	}
+
+	public class LinkageError : Error
+	{
+		public LinkageError() { }
+		public LinkageError(string message) : base(message) { }
+	}
+
+	public class NoClassDefFoundError : LinkageError
+	{
+		public NoClassDefFoundError() { }
+		public NoClassDefFoundError(string message) : base(message) { }
+	}
+
+	public class ExceptionInInitializerError : LinkageError
+	{
+		public ExceptionInInitializerError() { }
+		public ExceptionInInitializerError(string message) : base(message) { }
+	}
+
+	public class VirtualMachineError : Error
+	{
+		public VirtualMachineError() { }
+		public VirtualMachineError(string message) : base(message) { }
+	}
+
+	public class OutOfMemoryError : VirtualMachineError
+	{
+		public OutOfMemoryError() { }
+		public OutOfMemoryError(string message) : base(message) { }
+	}
+
+	public class StackOverflowError : VirtualMachineError
+	{
+		public StackOverflowError() { }
+		public StackOverflowError(string message) : base(message) { }
+	}
+
+	public class InternalError : VirtualMachineError
+	{
+		public InternalError() { }
+		public InternalError(string message) : base(message) { }
+	}
+
+	public class AssertionError : Error
+	{
+		public AssertionError() { }
+		public AssertionError(object detail) : base(detail == null ? "null" : detail.ToString()) { }
+	}
+}

@@ -1,0 +1,976 @@
+// Stand-in for IKVM's Java class library (java.net: URL, URI, URLConnection, HttpURLConnection, URLEncoder, URLDecoder,
+// exceptions), which no registry here serves. HTTP(S) requests are real, made with System.Net.Http; file:, jar: and
+// ikvmres: (embedded resources) URLs open real streams.
+using System;
+using System.Collections.Generic;
+using java.lang;
+using JObject = java.lang.Object;
+
+namespace java.net
+{
+	public class MalformedURLException : java.io.IOException
+	{
+		public MalformedURLException() { }
+		public MalformedURLException(string message) : base(message) { }
+	}
+
+	public class URISyntaxException : java.lang.Exception
+	{
+		public URISyntaxException(string input, string reason) : base(reason + ": " + input) { }
+	}
+
+	public class SocketException : java.io.IOException
+	{
+		public SocketException() { }
+		public SocketException(string message) : base(message) { }
+	}
+
+	public class ConnectException : SocketException
+	{
+		public ConnectException() { }
+		public ConnectException(string message) : base(message) { }
+	}
+
+	public class SocketTimeoutException : java.io.InterruptedIOException
+	{
+		public SocketTimeoutException() { }
+		public SocketTimeoutException(string message) : base(message) { }
+	}
+
+	public class UnknownHostException : java.io.IOException
+	{
+		public UnknownHostException() { }
+		public UnknownHostException(string message) : base(message) { }
+	}
+
+	public class ProtocolException : java.io.IOException
+	{
+		public ProtocolException() { }
+		public ProtocolException(string message) : base(message) { }
+	}
+
+	public sealed class URL : JObject, java.io.Serializable
+	{
+		private readonly string protocol, host, file, @ref, authority, userInfo;
+		private readonly int port;
+
+		public URL(string spec) : this(null, spec) { }
+
+		public URL(string protocol, string host, int port, string file)
+		{
+			this.protocol = protocol.ToLowerInvariant();
+			this.host = host;
+			this.port = port;
+			int h = file.IndexOf('#');
+			this.file = h < 0 ? file : file.Substring(0, h);
+			@ref = h < 0 ? null : file.Substring(h + 1);
+			authority = port == -1 ? host : host + ":" + port;
+			CheckProtocol(this.protocol);
+		}
+
+		public URL(string protocol, string host, string file) : this(protocol, host, -1, file) { }
+
+		public URL(URL context, string spec)
+		{
+			if (spec == null) throw new MalformedURLException("null");
+			string s = spec.Trim();
+			if (s.StartsWith("url:", StringComparison.OrdinalIgnoreCase)) s = s.Substring(4);
+			string proto = SchemeOf(s);
+			if (proto == null)
+			{
+				if (context == null) throw new MalformedURLException("no protocol: " + spec);
+				s = Resolve(context, s);
+				proto = SchemeOf(s);
+			}
+			else if (context != null && proto == context.protocol && !s.Substring(proto.Length + 1).StartsWith("/") && proto != "jar")
+			{
+				s = Resolve(context, s.Substring(proto.Length + 1));
+			}
+			protocol = proto.ToLowerInvariant();
+			CheckProtocol(protocol);
+			string rest = s.Substring(proto.Length + 1);
+			int hash = rest.IndexOf('#');
+			if (hash >= 0)
+			{
+				@ref = rest.Substring(hash + 1);
+				rest = rest.Substring(0, hash);
+			}
+			port = -1;
+			if (rest.StartsWith("//") && protocol != "jar")
+			{
+				int end = rest.IndexOfAny(new[] { '/', '?' }, 2);
+				authority = end < 0 ? rest.Substring(2) : rest.Substring(2, end - 2);
+				file = end < 0 ? "" : rest.Substring(end);
+				string hp = authority;
+				int at = hp.LastIndexOf('@');
+				if (at >= 0) { userInfo = hp.Substring(0, at); hp = hp.Substring(at + 1); }
+				int colon = hp.StartsWith("[") ? hp.IndexOf(':', hp.IndexOf(']')) : hp.LastIndexOf(':');
+				if (colon >= 0)
+				{
+					string p = hp.Substring(colon + 1);
+					hp = hp.Substring(0, colon);
+					if (p.Length > 0 && !int.TryParse(p, out port)) throw new MalformedURLException("For input string: \"" + p + "\"");
+					if (p.Length == 0) port = -1;
+				}
+				host = hp;
+			}
+			else
+			{
+				host = "";
+				file = rest;
+			}
+			if (file.Length == 0 && authority != null && (protocol == "http" || protocol == "https")) file = "";
+		}
+
+		private static string SchemeOf(string s)
+		{
+			int c = s.IndexOf(':');
+			if (c <= 0) return null;
+			for (int i = 0; i < c; i++)
+			{
+				char ch = s[i];
+				if (!(char.IsLetterOrDigit(ch) || ch == '+' || ch == '-' || ch == '.') || (i == 0 && !char.IsLetter(ch))) return null;
+			}
+			return s.Substring(0, c);
+		}
+
+		private static void CheckProtocol(string p)
+		{
+			switch (p)
+			{
+				case "http": case "https": case "file": case "jar": case "ikvmres": case "ftp": case "mailto": return;
+				default: throw new MalformedURLException("unknown protocol: " + p);
+			}
+		}
+
+		private static string Resolve(URL context, string spec)
+		{
+			if (context.protocol == "jar")
+			{
+				string ctx = context.toExternalForm();
+				int bang = ctx.IndexOf("!/");
+				if (bang < 0) throw new MalformedURLException("no !/ in spec");
+				if (spec.StartsWith("/")) return ctx.Substring(0, bang + 1) + spec;
+				string inner = ctx.Substring(bang + 1);
+				int h = inner.IndexOf('#'); if (h >= 0) inner = inner.Substring(0, h);
+				string combined = new Uri(new Uri("http://x" + inner), spec).AbsolutePath;
+				return ctx.Substring(0, bang + 1) + combined;
+			}
+			try
+			{
+				var baseUri = new Uri(context.toExternalForm());
+				var r = new Uri(baseUri, spec);
+				string result = r.OriginalString;
+				if (context.protocol == "ikvmres") result = "ikvmres://" + context.authority + r.AbsolutePath + r.Query + r.Fragment;
+				else result = r.GetComponents(UriComponents.AbsoluteUri, UriFormat.UriEscaped);
+				return result;
+			}
+			catch (UriFormatException e)
+			{
+				throw new MalformedURLException(e.Message);
+			}
+		}
+
+		internal static URL ForAssemblyResource(System.Reflection.Assembly a, string path) => new URL("ikvmres://" + a.GetName().Name + "/" + path);
+
+		public string getProtocol() => protocol;
+		public string getHost() => host;
+		public int getPort() => port;
+		public int getDefaultPort() => protocol == "http" ? 80 : protocol == "https" ? 443 : protocol == "ftp" ? 21 : -1;
+		public string getFile() => file;
+		public string getPath() { int q = file.IndexOf('?'); return q < 0 ? file : file.Substring(0, q); }
+		public string getQuery() { int q = file.IndexOf('?'); return q < 0 ? null : file.Substring(q + 1); }
+		public string getRef() => @ref;
+		public string getAuthority() => authority;
+		public string getUserInfo() => userInfo;
+
+		public string toExternalForm()
+		{
+			var sb = new System.Text.StringBuilder(protocol).Append(':');
+			if (authority != null) sb.Append("//").Append(authority);
+			sb.Append(file);
+			if (@ref != null) sb.Append('#').Append(@ref);
+			return sb.ToString();
+		}
+
+		public override string toString() => toExternalForm();
+		public URI toURI() => new URI(toExternalForm());
+
+		public URLConnection openConnection()
+		{
+			switch (protocol)
+			{
+				case "http": return new HttpURLConnectionImpl(this);
+				case "https": return new HttpsURLConnectionImpl(this);
+				case "file": return new LocalURLConnection(this, () => new java.io.FileInputStream(LocalPath()), () => LocalFileLength());
+				case "ikvmres": return new LocalURLConnection(this, OpenResource, () => -1);
+				case "jar": return new JarURLConnectionImpl(this, OpenJarEntry);
+				default: throw new java.io.IOException("protocol not supported: " + protocol);
+			}
+		}
+
+		public java.io.InputStream openStream() => openConnection().getInputStream();
+
+		internal string LocalPath() => Uri.UnescapeDataString(getPath());
+
+		private long LocalFileLength()
+		{
+			var f = new System.IO.FileInfo(LocalPath());
+			return f.Exists ? f.Length : -1;
+		}
+
+		private java.io.InputStream OpenResource()
+		{
+			string path = getPath().TrimStart('/');
+			foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (a.IsDynamic || a.GetName().Name != host) continue;
+				string name = java.lang.ClassLoader.ManifestName(a, path);
+				var s = name == null ? null : a.GetManifestResourceStream(name);
+				if (s != null) return new java.io.DotNetInputStream(s);
+			}
+			throw new java.io.FileNotFoundException(toExternalForm());
+		}
+
+		private java.io.InputStream OpenJarEntry()
+		{
+			int bang = file.IndexOf("!/");
+			if (bang < 0) throw new MalformedURLException("no !/ in spec");
+			var jarUrl = new URL(file.Substring(0, bang));
+			string entry = file.Substring(bang + 2);
+			var buf = new java.io.ByteArrayOutputStream();
+			java.io.InputStream js = jarUrl.openStream();
+			try
+			{
+				byte[] b = new byte[8192];
+				int n;
+				while ((n = js.read(b)) > 0) buf.write(b, 0, n);
+			}
+			finally { js.close(); }
+			byte[] jar = buf.toByteArray();
+			var zip = new System.IO.Compression.ZipArchive(new System.IO.MemoryStream(jar), System.IO.Compression.ZipArchiveMode.Read);
+			if (entry.Length == 0) return new java.io.ByteArrayInputStream(jar);
+			var e = zip.GetEntry(entry) ?? throw new java.io.FileNotFoundException("JAR entry " + entry + " not found in " + jarUrl);
+			var ms = new System.IO.MemoryStream();
+			using (var es = e.Open()) es.CopyTo(ms);
+			return new java.io.ByteArrayInputStream(ms.ToArray());
+		}
+
+		public override bool equals(object obj) => obj is URL u && u.toExternalForm() == toExternalForm();
+		public override int hashCode() => java.lang.String.instancehelper_hashCode(toExternalForm());
+	}
+
+	public sealed class URI : JObject, Comparable, java.io.Serializable
+	{
+		private readonly string str;
+		private readonly Uri uri;
+
+		public URI(string str)
+		{
+			if (str == null) throw new NullPointerException();
+			this.str = str;
+			if (str.IndexOf(' ') >= 0) throw new URISyntaxException(str, "Illegal character in path at index " + str.IndexOf(' '));
+			if (!Uri.TryCreate(str, UriKind.RelativeOrAbsolute, out uri)) throw new URISyntaxException(str, "Malformed URI");
+		}
+
+		public static URI create(string str)
+		{
+			try { return new URI(str); }
+			catch (URISyntaxException e) { throw new IllegalArgumentException(e.getMessage(), e); }
+		}
+
+		public string getScheme() => uri.IsAbsoluteUri ? uri.Scheme : null;
+		public string getHost() => uri.IsAbsoluteUri && uri.Host.Length > 0 ? uri.Host : null;
+		public int getPort() => uri.IsAbsoluteUri && !uri.IsDefaultPort ? uri.Port : -1;
+		public string getPath() => uri.IsAbsoluteUri ? Uri.UnescapeDataString(uri.AbsolutePath) : str;
+		public string getRawPath() => uri.IsAbsoluteUri ? uri.AbsolutePath : str;
+		public string getQuery() => uri.IsAbsoluteUri && uri.Query.Length > 0 ? Uri.UnescapeDataString(uri.Query.Substring(1)) : null;
+		public string getFragment() => uri.IsAbsoluteUri && uri.Fragment.Length > 0 ? Uri.UnescapeDataString(uri.Fragment.Substring(1)) : null;
+		public bool isAbsolute() => uri.IsAbsoluteUri;
+		public URI resolve(string s) => new URI(new Uri(uri, s).OriginalString);
+		public URL toURL()
+		{
+			if (!uri.IsAbsoluteUri) throw new IllegalArgumentException("URI is not absolute");
+			return new URL(str);
+		}
+		public string toASCIIString() => uri.IsAbsoluteUri ? uri.AbsoluteUri : str;
+		public override string toString() => str;
+		public int compareTo(object o) => string.CompareOrdinal(str, ((URI)o).str);
+		public override bool equals(object obj) => obj is URI u && u.str == str;
+		public override int hashCode() => java.lang.String.instancehelper_hashCode(str);
+	}
+
+	public abstract class URLConnection : JObject
+	{
+		protected URL url;
+		protected bool doInput = true;
+		protected bool doOutput;
+		protected bool useCaches = true;
+		protected bool allowUserInteraction;
+		protected long ifModifiedSince;
+		protected bool connected;
+		private int connectTimeout, readTimeout;
+		internal readonly List<KeyValuePair<string, string>> RequestHeaders = new List<KeyValuePair<string, string>>();
+
+		protected URLConnection(URL url) { this.url = url; }
+
+		public abstract void connect();
+
+		public virtual URL getURL() => url;
+		public virtual bool getDoInput() => doInput;
+		public virtual void setDoInput(bool v) { CheckNotConnected(); doInput = v; }
+		public virtual bool getDoOutput() => doOutput;
+		public virtual void setDoOutput(bool v) { CheckNotConnected(); doOutput = v; }
+		public virtual bool getUseCaches() => useCaches;
+		public virtual void setUseCaches(bool v) { CheckNotConnected(); useCaches = v; }
+		public virtual void setAllowUserInteraction(bool v) => allowUserInteraction = v;
+		public virtual void setIfModifiedSince(long v) => ifModifiedSince = v;
+
+		public virtual void setConnectTimeout(int timeout)
+		{
+			if (timeout < 0) throw new IllegalArgumentException("timeout can not be negative");
+			connectTimeout = timeout;
+		}
+
+		public virtual int getConnectTimeout() => connectTimeout;
+
+		public virtual void setReadTimeout(int timeout)
+		{
+			if (timeout < 0) throw new IllegalArgumentException("timeout can not be negative");
+			readTimeout = timeout;
+		}
+
+		public virtual int getReadTimeout() => readTimeout;
+
+		protected void CheckNotConnected()
+		{
+			if (connected) throw new IllegalStateException("Already connected");
+		}
+
+		public virtual void setRequestProperty(string key, string value)
+		{
+			CheckNotConnected();
+			if (key == null) throw new NullPointerException("key is null");
+			RequestHeaders.RemoveAll(kv => string.Equals(kv.Key, key, StringComparison.OrdinalIgnoreCase));
+			RequestHeaders.Add(new KeyValuePair<string, string>(key, value));
+		}
+
+		public virtual void addRequestProperty(string key, string value)
+		{
+			CheckNotConnected();
+			if (key == null) throw new NullPointerException("key is null");
+			RequestHeaders.Add(new KeyValuePair<string, string>(key, value));
+		}
+
+		public virtual string getRequestProperty(string key)
+		{
+			if (connected) throw new IllegalStateException("Already connected");
+			for (int i = RequestHeaders.Count - 1; i >= 0; i--)
+			{
+				if (string.Equals(RequestHeaders[i].Key, key, StringComparison.OrdinalIgnoreCase)) return RequestHeaders[i].Value;
+			}
+			return null;
+		}
+
+		public virtual java.io.InputStream getInputStream() => throw new java.net.UnknownServiceException("protocol doesn't support input");
+		public virtual java.io.OutputStream getOutputStream() => throw new java.net.UnknownServiceException("protocol doesn't support output");
+
+		public virtual string getHeaderField(string name) => null;
+		public virtual string getHeaderField(int n) => null;
+		public virtual string getHeaderFieldKey(int n) => null;
+		public virtual java.util.Map getHeaderFields() => new java.util.HashMap();
+
+		public virtual string getContentType() => getHeaderField("content-type");
+		public virtual string getContentEncoding() => getHeaderField("content-encoding");
+
+		public virtual int getContentLength()
+		{
+			long l = getContentLengthLong();
+			return l > int.MaxValue ? -1 : (int)l;
+		}
+
+		public virtual long getContentLengthLong() => getHeaderFieldLong("content-length", -1);
+
+		public virtual long getHeaderFieldLong(string name, long def)
+		{
+			string v = getHeaderField(name);
+			return v != null && long.TryParse(v.Trim(), out long r) ? r : def;
+		}
+
+		public virtual int getHeaderFieldInt(string name, int def)
+		{
+			string v = getHeaderField(name);
+			return v != null && int.TryParse(v.Trim(), out int r) ? r : def;
+		}
+
+		public virtual long getLastModified() => getHeaderFieldDate("last-modified", 0);
+		public virtual long getDate() => getHeaderFieldDate("date", 0);
+		public virtual long getExpiration() => getHeaderFieldDate("expires", 0);
+
+		public virtual long getHeaderFieldDate(string name, long def)
+		{
+			string v = getHeaderField(name);
+			return v != null && DateTimeOffset.TryParse(v, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal, out DateTimeOffset d) ? d.ToUnixTimeMilliseconds() : def;
+		}
+
+		public virtual object getContent() => getInputStream();
+
+		public static string guessContentTypeFromName(string fname)
+		{
+			string n = fname.ToLowerInvariant();
+			if (n.EndsWith(".html") || n.EndsWith(".htm")) return "text/html";
+			if (n.EndsWith(".txt") || n.EndsWith(".properties")) return "text/plain";
+			if (n.EndsWith(".gif")) return "image/gif";
+			if (n.EndsWith(".png")) return "image/png";
+			if (n.EndsWith(".jpg") || n.EndsWith(".jpeg")) return "image/jpeg";
+			if (n.EndsWith(".xml")) return "application/xml";
+			if (n.EndsWith(".pdf")) return "application/pdf";
+			if (n.EndsWith(".zip") || n.EndsWith(".jar")) return "application/zip";
+			return null;
+		}
+
+		public override string toString() => GetType().Name + ":" + url;
+	}
+
+	public class UnknownServiceException : java.io.IOException
+	{
+		public UnknownServiceException(string message) : base(message) { }
+	}
+
+	// file:, jar: and ikvmres: URLs.
+	internal sealed class LocalURLConnection : URLConnection
+	{
+		private readonly Func<java.io.InputStream> open;
+		private readonly Func<long> length;
+		private java.io.InputStream stream;
+
+		internal LocalURLConnection(URL url, Func<java.io.InputStream> open, Func<long> length) : base(url)
+		{
+			this.open = open;
+			this.length = length;
+		}
+
+		public override void connect()
+		{
+			if (connected) return;
+			stream = open();
+			connected = true;
+		}
+
+		public override java.io.InputStream getInputStream()
+		{
+			connect();
+			return stream;
+		}
+
+		public override string getHeaderField(string name)
+		{
+			switch (name.ToLowerInvariant())
+			{
+				case "content-type": return guessContentTypeFromName(url.getPath()) ?? "content/unknown";
+				case "content-length": { long l = length(); return l < 0 ? null : l.ToString(); }
+				default: return null;
+			}
+		}
+	}
+
+	public abstract class JarURLConnection : URLConnection
+	{
+		private readonly URL jarFileURL;
+		private readonly string entryName;
+
+		protected JarURLConnection(URL url) : base(url)
+		{
+			string spec = url.getFile();
+			int bang = spec.IndexOf("!/");
+			if (bang < 0) throw new MalformedURLException("no !/ found in url spec:" + spec);
+			jarFileURL = new URL(spec.Substring(0, bang));
+			entryName = spec.Length > bang + 2 ? spec.Substring(bang + 2) : null;
+		}
+
+		public virtual URL getJarFileURL() => jarFileURL;
+		public virtual string getEntryName() => entryName;
+	}
+
+	internal sealed class JarURLConnectionImpl : JarURLConnection
+	{
+		private readonly Func<java.io.InputStream> open;
+		private java.io.InputStream stream;
+
+		internal JarURLConnectionImpl(URL url, Func<java.io.InputStream> open) : base(url) { this.open = open; }
+
+		public override void connect()
+		{
+			if (connected) return;
+			stream = open();
+			connected = true;
+		}
+
+		public override java.io.InputStream getInputStream()
+		{
+			connect();
+			return stream;
+		}
+
+		public override string getHeaderField(string name) => name != null && name.Equals("content-type", StringComparison.OrdinalIgnoreCase) ? guessContentTypeFromName(getEntryName() ?? "") ?? "content/unknown" : null;
+	}
+
+	public abstract class HttpURLConnection : URLConnection
+	{
+		public const int HTTP_OK = 200, HTTP_CREATED = 201, HTTP_ACCEPTED = 202, HTTP_NO_CONTENT = 204, HTTP_PARTIAL = 206,
+			HTTP_MULT_CHOICE = 300, HTTP_MOVED_PERM = 301, HTTP_MOVED_TEMP = 302, HTTP_SEE_OTHER = 303, HTTP_NOT_MODIFIED = 304,
+			HTTP_BAD_REQUEST = 400, HTTP_UNAUTHORIZED = 401, HTTP_FORBIDDEN = 403, HTTP_NOT_FOUND = 404, HTTP_BAD_METHOD = 405,
+			HTTP_CLIENT_TIMEOUT = 408, HTTP_GONE = 410, HTTP_INTERNAL_ERROR = 500, HTTP_NOT_IMPLEMENTED = 501,
+			HTTP_BAD_GATEWAY = 502, HTTP_UNAVAILABLE = 503, HTTP_GATEWAY_TIMEOUT = 504;
+
+		private static bool followRedirectsDefault = true;
+
+		protected string method = "GET";
+		protected int responseCode = -1;
+		protected string responseMessage;
+		protected bool instanceFollowRedirects = followRedirectsDefault;
+
+		protected HttpURLConnection(URL url) : base(url) { }
+
+		public static void setFollowRedirects(bool set) => followRedirectsDefault = set;
+		public static bool getFollowRedirects() => followRedirectsDefault;
+		public virtual void setInstanceFollowRedirects(bool v) => instanceFollowRedirects = v;
+		public virtual bool getInstanceFollowRedirects() => instanceFollowRedirects;
+
+		public virtual void setRequestMethod(string m)
+		{
+			CheckNotConnected();
+			switch (m)
+			{
+				case "GET": case "POST": case "HEAD": case "OPTIONS": case "PUT": case "DELETE": case "TRACE": method = m; break;
+				default: throw new ProtocolException("Invalid HTTP method: " + m);
+			}
+		}
+
+		public virtual string getRequestMethod() => method;
+		public abstract int getResponseCode();
+		public abstract string getResponseMessage();
+		public abstract java.io.InputStream getErrorStream();
+		public abstract void disconnect();
+		public abstract bool usingProxy();
+	}
+
+	// One HTTP exchange over System.Net.Http, sent when the response is first needed.
+	internal class HttpURLConnectionImpl : HttpURLConnection
+	{
+		private java.io.ByteArrayOutputStream body;
+		private System.Net.Http.HttpClient client;
+		private System.Net.Http.HttpResponseMessage response;
+		private java.io.InputStream responseStream;
+		private readonly System.Threading.CancellationTokenSource cancel = new System.Threading.CancellationTokenSource();
+		private List<KeyValuePair<string, string>> responseHeaders;
+		private java.io.IOException failure;
+		private bool sent;
+		private volatile bool disconnected;
+		internal javax.net.ssl.HostnameVerifier Verifier;
+
+		internal HttpURLConnectionImpl(URL url) : base(url) { }
+
+		public override void connect()
+		{
+			// The request goes out with its body when the response is first asked for; here only the state changes.
+			connected = true;
+			if (!doOutput || body != null) Send();
+		}
+
+		public override java.io.OutputStream getOutputStream()
+		{
+			if (!doOutput) throw new ProtocolException("cannot write to a URLConnection if doOutput=false - call setDoOutput(true)");
+			if (sent) throw new ProtocolException("Cannot write output after reading input.");
+			if (method == "GET") method = "POST";
+			if (method != "POST" && method != "PUT" && method != "DELETE") throw new ProtocolException("HTTP method " + method + " doesn't support output");
+			connected = true;
+			if (body == null) body = new java.io.ByteArrayOutputStream();
+			return body;
+		}
+
+		protected virtual System.Net.Http.HttpMessageHandler CreateHandler()
+		{
+			var h = new System.Net.Http.SocketsHttpHandler
+			{
+				AllowAutoRedirect = instanceFollowRedirects,
+				AutomaticDecompression = System.Net.DecompressionMethods.None,
+				UseCookies = false,
+				UseProxy = true,
+			};
+			if (getConnectTimeout() > 0) h.ConnectTimeout = TimeSpan.FromMilliseconds(getConnectTimeout());
+			ConfigureTls(h);
+			return h;
+		}
+
+		protected virtual void ConfigureTls(System.Net.Http.SocketsHttpHandler h) { }
+
+		private void Send()
+		{
+			if (sent)
+			{
+				if (failure != null) throw failure;
+				return;
+			}
+			sent = true;
+			connected = true;
+			if (disconnected) throw failure = new SocketException("Socket closed");
+			try
+			{
+				client = new System.Net.Http.HttpClient(CreateHandler(), true) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+				var req = new System.Net.Http.HttpRequestMessage(new System.Net.Http.HttpMethod(method), new Uri(url.toExternalForm()));
+				req.Version = System.Net.HttpVersion.Version11;
+				if (body != null)
+				{
+					req.Content = new System.Net.Http.ByteArrayContent(body.toByteArray());
+					req.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+				}
+				bool ua = false, accept = false;
+				foreach (var kv in RequestHeaders)
+				{
+					if (string.Equals(kv.Key, "User-Agent", StringComparison.OrdinalIgnoreCase)) ua = true;
+					if (string.Equals(kv.Key, "Accept", StringComparison.OrdinalIgnoreCase)) accept = true;
+					if (string.Equals(kv.Key, "Content-Length", StringComparison.OrdinalIgnoreCase)) continue;
+					if (req.Content != null && kv.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+					{
+						req.Content.Headers.Remove(kv.Key);
+						req.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
+					}
+					else if (!req.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && req.Content != null)
+					{
+						req.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
+					}
+				}
+				if (!ua) req.Headers.TryAddWithoutValidation("User-Agent", "Java/" + java.lang.System.getProperty("java.version"));
+				if (!accept) req.Headers.TryAddWithoutValidation("Accept", "text/html, image/gif, image/jpeg, *; q=.2, */*; q=.2");
+
+				var cts = System.Threading.CancellationTokenSource.CreateLinkedTokenSource(cancel.Token);
+				if (getReadTimeout() > 0) cts.CancelAfter(getReadTimeout() + System.Math.Max(0, getConnectTimeout()));
+				try
+				{
+					response = client.SendAsync(req, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cts.Token).GetAwaiter().GetResult();
+				}
+				catch (OperationCanceledException) when (!cancel.IsCancellationRequested)
+				{
+					throw new SocketTimeoutException(getConnectTimeout() > 0 ? "connect timed out" : "Read timed out");
+				}
+				responseCode = (int)response.StatusCode;
+				responseMessage = response.ReasonPhrase;
+				responseHeaders = new List<KeyValuePair<string, string>>();
+				foreach (var h in response.Headers)
+					foreach (string v in h.Value) responseHeaders.Add(new KeyValuePair<string, string>(h.Key, v));
+				foreach (var h in response.Content.Headers)
+					foreach (string v in h.Value) responseHeaders.Add(new KeyValuePair<string, string>(h.Key, v));
+				responseStream = new TimedInputStream(response.Content.ReadAsStream(cancel.Token), this);
+			}
+			catch (java.io.IOException e)
+			{
+				throw failure = e;
+			}
+			catch (OperationCanceledException)
+			{
+				throw failure = new SocketException("Socket closed");
+			}
+			catch (System.Net.Http.HttpRequestException e)
+			{
+				throw failure = Map(e);
+			}
+			catch (UriFormatException e)
+			{
+				throw failure = new java.io.IOException(e.Message);
+			}
+		}
+
+		private java.io.IOException Map(System.Net.Http.HttpRequestException e)
+		{
+			var se = e.InnerException as System.Net.Sockets.SocketException;
+			if (se != null)
+			{
+				switch (se.SocketErrorCode)
+				{
+					case System.Net.Sockets.SocketError.ConnectionRefused: return new ConnectException("Connection refused");
+					case System.Net.Sockets.SocketError.HostNotFound:
+					case System.Net.Sockets.SocketError.NoData:
+					case System.Net.Sockets.SocketError.TryAgain: return new UnknownHostException(url.getHost());
+					case System.Net.Sockets.SocketError.TimedOut: return new SocketTimeoutException("connect timed out");
+				}
+				return new SocketException(se.Message);
+			}
+			if (e.InnerException is TimeoutException) return new SocketTimeoutException("connect timed out");
+			if (e.InnerException is System.Security.Authentication.AuthenticationException) return new javax.net.ssl.SSLHandshakeException(e.InnerException.Message);
+			return new java.io.IOException(e.Message, e);
+		}
+
+		// Reads of the body honour the read timeout and are cut short by disconnect.
+		private sealed class TimedInputStream : java.io.InputStream
+		{
+			private readonly System.IO.Stream inner;
+			private readonly HttpURLConnectionImpl owner;
+			internal TimedInputStream(System.IO.Stream inner, HttpURLConnectionImpl owner) { this.inner = inner; this.owner = owner; }
+
+			public override int read()
+			{
+				byte[] b = new byte[1];
+				int n = read(b, 0, 1);
+				return n <= 0 ? -1 : b[0];
+			}
+
+			public override int read(byte[] b, int off, int len)
+			{
+				if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
+				if (len == 0) return 0;
+				var cts = System.Threading.CancellationTokenSource.CreateLinkedTokenSource(owner.cancel.Token);
+				if (owner.getReadTimeout() > 0) cts.CancelAfter(owner.getReadTimeout());
+				try
+				{
+					int n = inner.ReadAsync(b, off, len, cts.Token).GetAwaiter().GetResult();
+					return n == 0 ? -1 : n;
+				}
+				catch (OperationCanceledException)
+				{
+					if (owner.cancel.IsCancellationRequested) throw new SocketException("Socket closed");
+					throw new SocketTimeoutException("Read timed out");
+				}
+				catch (System.IO.IOException e)
+				{
+					if (owner.cancel.IsCancellationRequested) throw new SocketException("Socket closed");
+					throw new java.io.IOException(e.Message, e);
+				}
+				catch (ObjectDisposedException)
+				{
+					throw new SocketException("Socket closed");
+				}
+				catch (System.Net.Http.HttpRequestException e)
+				{
+					throw new java.io.IOException(e.Message, e);
+				}
+				finally
+				{
+					cts.Dispose();
+				}
+			}
+
+			public override void close() => inner.Dispose();
+		}
+
+		public override java.io.InputStream getInputStream()
+		{
+			if (!doInput) throw new ProtocolException("Cannot read from URLConnection if doInput=false (call setDoInput(true))");
+			Send();
+			if (responseCode >= 400)
+			{
+				string msg = "Server returned HTTP response code: " + responseCode + " for URL: " + url.toExternalForm();
+				if (responseCode == 404 || responseCode == 410) throw new java.io.FileNotFoundException(url.toExternalForm());
+				throw new java.io.IOException(msg);
+			}
+			return responseStream;
+		}
+
+		public override java.io.InputStream getErrorStream()
+		{
+			if (!sent || failure != null || responseCode < 400) return null;
+			return responseStream;
+		}
+
+		public override int getResponseCode()
+		{
+			Send();
+			return responseCode;
+		}
+
+		public override string getResponseMessage()
+		{
+			Send();
+			return responseMessage;
+		}
+
+		private bool TrySend()
+		{
+			try
+			{
+				Send();
+				return true;
+			}
+			catch (java.io.IOException)
+			{
+				return false;
+			}
+		}
+
+		public override string getHeaderField(string name)
+		{
+			if (!TrySend() || name == null) return null;
+			for (int i = responseHeaders.Count - 1; i >= 0; i--)
+			{
+				if (string.Equals(responseHeaders[i].Key, name, StringComparison.OrdinalIgnoreCase)) return responseHeaders[i].Value;
+			}
+			return null;
+		}
+
+		public override string getHeaderField(int n)
+		{
+			if (!TrySend()) return null;
+			if (n == 0) return "HTTP/" + response.Version.ToString(2) + " " + responseCode + (responseMessage == null ? "" : " " + responseMessage);
+			return n - 1 < responseHeaders.Count ? responseHeaders[n - 1].Value : null;
+		}
+
+		public override string getHeaderFieldKey(int n)
+		{
+			if (!TrySend() || n == 0) return null;
+			return n - 1 < responseHeaders.Count ? responseHeaders[n - 1].Key : null;
+		}
+
+		public override java.util.Map getHeaderFields()
+		{
+			var map = new java.util.HashMap();
+			if (!TrySend()) return map;
+			foreach (var kv in responseHeaders)
+			{
+				var list = (java.util.List)map.get(kv.Key);
+				if (list == null) { list = new java.util.ArrayList(); map.put(kv.Key, list); }
+				list.add(kv.Value);
+			}
+			return map;
+		}
+
+		public override void disconnect()
+		{
+			disconnected = true;
+			cancel.Cancel();
+			try { response?.Dispose(); } catch (System.Exception) { }
+			try { client?.Dispose(); } catch (System.Exception) { }
+		}
+
+		public override bool usingProxy() => false;
+	}
+
+	internal sealed class HttpsURLConnectionImpl : javax.net.ssl.HttpsURLConnection
+	{
+		private readonly HttpsInner inner;
+
+		internal HttpsURLConnectionImpl(URL url) : base(url) { inner = new HttpsInner(url, this); }
+
+		private sealed class HttpsInner : HttpURLConnectionImpl
+		{
+			private readonly HttpsURLConnectionImpl outer;
+			internal HttpsInner(URL url, HttpsURLConnectionImpl outer) : base(url) { this.outer = outer; }
+
+			protected override void ConfigureTls(System.Net.Http.SocketsHttpHandler h)
+			{
+				javax.net.ssl.HostnameVerifier verifier = outer.getHostnameVerifier();
+				h.SslOptions.RemoteCertificateValidationCallback = (sender, cert, chain, errors) =>
+				{
+					if (errors == System.Net.Security.SslPolicyErrors.None) return true;
+					// Only a name mismatch can be let through, by the connection's HostnameVerifier.
+					if (errors == System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch && verifier != null)
+					{
+						return verifier.verify(outer.getURL().getHost(), new javax.net.ssl.SSLSessionImpl(outer.getURL().getHost(), cert));
+					}
+					return false;
+				};
+			}
+
+			internal void Copy()
+			{
+				doOutput = outer.getDoOutput();
+				doInput = outer.getDoInput();
+				useCaches = outer.getUseCaches();
+				instanceFollowRedirects = outer.getInstanceFollowRedirects();
+				method = outer.getRequestMethod();
+				setConnectTimeout(outer.getConnectTimeout());
+				setReadTimeout(outer.getReadTimeout());
+				RequestHeaders.Clear();
+				RequestHeaders.AddRange(outer.RequestHeaders);
+			}
+		}
+
+		private HttpsInner Ready()
+		{
+			if (!connected)
+			{
+				inner.Copy();
+				connected = true;
+			}
+			return inner;
+		}
+
+		public override void connect() => Ready().connect();
+		public override java.io.OutputStream getOutputStream() => Ready().getOutputStream();
+		public override java.io.InputStream getInputStream() => Ready().getInputStream();
+		public override java.io.InputStream getErrorStream() => Ready().getErrorStream();
+		public override int getResponseCode() => Ready().getResponseCode();
+		public override string getResponseMessage() => Ready().getResponseMessage();
+		public override string getHeaderField(string name) => Ready().getHeaderField(name);
+		public override string getHeaderField(int n) => Ready().getHeaderField(n);
+		public override string getHeaderFieldKey(int n) => Ready().getHeaderFieldKey(n);
+		public override java.util.Map getHeaderFields() => Ready().getHeaderFields();
+		public override void disconnect() => inner.disconnect();
+		public override bool usingProxy() => false;
+	}
+
+	public static class URLEncoder
+	{
+		public static string encode(string s) => encode(s, "UTF-8");
+
+		public static string encode(string s, string enc)
+		{
+			System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
+			var sb = new System.Text.StringBuilder(s.Length);
+			byte[] one;
+			for (int i = 0; i < s.Length; i++)
+			{
+				char c = s[i];
+				if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '.' || c == '-' || c == '*' || c == '_')
+				{
+					sb.Append(c);
+				}
+				else if (c == ' ')
+				{
+					sb.Append('+');
+				}
+				else
+				{
+					int len = char.IsHighSurrogate(c) && i + 1 < s.Length && char.IsLowSurrogate(s[i + 1]) ? 2 : 1;
+					one = e.GetBytes(s.Substring(i, len));
+					i += len - 1;
+					foreach (byte b in one) sb.Append('%').Append(b.ToString("X2"));
+				}
+			}
+			return sb.ToString();
+		}
+	}
+
+	public static class URLDecoder
+	{
+		public static string decode(string s) => decode(s, "UTF-8");
+
+		public static string decode(string s, string enc)
+		{
+			if (enc.Length == 0) throw new java.io.UnsupportedEncodingException("URLDecoder: empty string enc parameter");
+			System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
+			var sb = new System.Text.StringBuilder(s.Length);
+			int i = 0;
+			while (i < s.Length)
+			{
+				char c = s[i];
+				if (c == '+') { sb.Append(' '); i++; }
+				else if (c == '%')
+				{
+					var bytes = new List<byte>();
+					while (i < s.Length && s[i] == '%')
+					{
+						if (i + 2 >= s.Length) throw new IllegalArgumentException("URLDecoder: Incomplete trailing escape (%) pattern");
+						string hex = s.Substring(i + 1, 2);
+						if (!byte.TryParse(hex, System.Globalization.NumberStyles.AllowHexSpecifier, null, out byte b))
+							throw new IllegalArgumentException("URLDecoder: Illegal hex characters in escape (%) pattern - For input string: \"" + hex + "\"");
+						bytes.Add(b);
+						i += 3;
+					}
+					sb.Append(e.GetString(bytes.ToArray()));
+				}
+				else { sb.Append(c); i++; }
+			}
+			return sb.ToString();
+		}
+	}
+}

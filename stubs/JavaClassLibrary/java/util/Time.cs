@@ -1,0 +1,746 @@
+// Stand-in for IKVM's Java class library (java.util Date, Calendar, GregorianCalendar, TimeZone, SimpleTimeZone, Locale),
+// which no registry here serves. Calendar does Java's field arithmetic over epoch days (proleptic Gregorian, any year);
+// zones hand on to System.TimeZoneInfo and locales to System.Globalization.CultureInfo.
+using System;
+using java.lang;
+using JObject = java.lang.Object;
+using CultureInfo = System.Globalization.CultureInfo;
+
+namespace java.util
+{
+	public sealed class Locale : JObject, Cloneable, java.io.Serializable
+	{
+		public static readonly Locale ENGLISH = new Locale("en", "");
+		public static readonly Locale US = new Locale("en", "US");
+		public static readonly Locale UK = new Locale("en", "GB");
+		public static readonly Locale GERMAN = new Locale("de", "");
+		public static readonly Locale GERMANY = new Locale("de", "DE");
+		public static readonly Locale FRENCH = new Locale("fr", "");
+		public static readonly Locale FRANCE = new Locale("fr", "FR");
+		public static readonly Locale ITALIAN = new Locale("it", "");
+		public static readonly Locale ITALY = new Locale("it", "IT");
+		public static readonly Locale JAPANESE = new Locale("ja", "");
+		public static readonly Locale JAPAN = new Locale("ja", "JP");
+		public static readonly Locale CHINESE = new Locale("zh", "");
+		public static readonly Locale CHINA = new Locale("zh", "CN");
+		public static readonly Locale KOREAN = new Locale("ko", "");
+		public static readonly Locale CANADA = new Locale("en", "CA");
+		public static readonly Locale ROOT = new Locale("", "");
+
+		private static Locale defaultLocale;
+		private readonly string language, country, variant;
+
+		public Locale(string language) : this(language, "", "") { }
+		public Locale(string language, string country) : this(language, country, "") { }
+		public Locale(string language, string country, string variant)
+		{
+			if (language == null || country == null || variant == null) throw new NullPointerException();
+			this.language = language.ToLowerInvariant();
+			this.country = country.ToUpperInvariant();
+			this.variant = variant;
+		}
+
+		public static Locale getDefault()
+		{
+			if (defaultLocale == null)
+			{
+				CultureInfo c = CultureInfo.CurrentCulture;
+				if (c.Name.Length == 0) defaultLocale = US;
+				else
+				{
+					string[] parts = c.Name.Split('-');
+					defaultLocale = new Locale(parts[0], parts.Length > 1 ? parts[parts.Length - 1] : "");
+				}
+			}
+			return defaultLocale;
+		}
+
+		public static void setDefault(Locale l) => defaultLocale = l ?? throw new NullPointerException();
+		public static Locale[] getAvailableLocales() => new[] { US, UK, ENGLISH, GERMANY, FRANCE, ITALY, JAPAN, CHINA };
+
+		public string getLanguage() => language;
+		public string getCountry() => country;
+		public string getVariant() => variant;
+
+		internal CultureInfo ToCulture()
+		{
+			try
+			{
+				if (language.Length == 0) return CultureInfo.InvariantCulture;
+				return CultureInfo.GetCultureInfo(country.Length > 0 ? language + "-" + country : language);
+			}
+			catch (System.Globalization.CultureNotFoundException)
+			{
+				return CultureInfo.InvariantCulture;
+			}
+		}
+
+		public string getDisplayLanguage() => language.Length == 0 ? "" : ToCulture().Parent.EnglishName ?? language;
+		public string getDisplayCountry() => country;
+		public string getDisplayName()
+		{
+			CultureInfo c = ToCulture();
+			return c == CultureInfo.InvariantCulture ? toString() : c.EnglishName;
+		}
+
+		public override string toString()
+		{
+			string s = language;
+			if (country.Length > 0 || variant.Length > 0) s += "_" + country;
+			if (variant.Length > 0) s += "_" + variant;
+			return s;
+		}
+
+		public override bool equals(object obj) => obj is Locale l && l.language == language && l.country == country && l.variant == variant;
+		public override int hashCode() => java.lang.String.instancehelper_hashCode(toString());
+		public object clone() => this;
+	}
+
+	public class TimeZone : JObject, Cloneable, java.io.Serializable
+	{
+		public const int SHORT = 0;
+		public const int LONG = 1;
+
+		private static TimeZone defaultZone;
+		private string id;
+		internal readonly TimeZoneInfo Info;     // null for a fixed offset
+		private readonly int fixedOffset;
+
+		protected TimeZone() { id = "GMT"; Info = TimeZoneInfo.Utc; }
+
+		internal TimeZone(string id, TimeZoneInfo info) { this.id = id; Info = info; }
+		internal TimeZone(string id, int offsetMillis) { this.id = id; fixedOffset = offsetMillis; }
+
+		public static TimeZone getDefault()
+		{
+			if (defaultZone == null)
+			{
+				TimeZoneInfo local = TimeZoneInfo.Local;
+				string localId = local.Id == "Etc/UTC" || local.Id == "Coordinated Universal Time" ? "UTC" : local.Id;
+				defaultZone = new TimeZone(localId, local);
+			}
+			return (TimeZone)defaultZone.clone();
+		}
+
+		public static void setDefault(TimeZone zone) => defaultZone = zone;
+
+		public static TimeZone getTimeZone(string id)
+		{
+			if (id == null) throw new NullPointerException();
+			if (id == "GMT" || id == "UTC" || id == "UT") return new TimeZone(id, TimeZoneInfo.Utc);
+			if ((id.StartsWith("GMT+") || id.StartsWith("GMT-")) && id.Length > 4)
+			{
+				string rest = id.Substring(4);
+				int h, m = 0;
+				bool ok;
+				if (rest.Contains(":"))
+				{
+					string[] p = rest.Split(':');
+					ok = int.TryParse(p[0], out h) && int.TryParse(p[1], out m);
+				}
+				else if (rest.Length > 2)
+				{
+					ok = int.TryParse(rest.Substring(0, rest.Length - 2), out h) && int.TryParse(rest.Substring(rest.Length - 2), out m);
+				}
+				else ok = int.TryParse(rest, out h);
+				if (ok && h <= 23 && m <= 59)
+				{
+					int off = (h * 60 + m) * 60000 * (id[3] == '-' ? -1 : 1);
+					return new TimeZone("GMT" + id[3] + h.ToString("00") + ":" + m.ToString("00"), off);
+				}
+			}
+			try
+			{
+				return new TimeZone(id, TimeZoneInfo.FindSystemTimeZoneById(id));
+			}
+			catch (System.Exception)
+			{
+				return new TimeZone("GMT", TimeZoneInfo.Utc);
+			}
+		}
+
+		public static string[] getAvailableIDs()
+		{
+			var ids = new System.Collections.Generic.List<string>();
+			foreach (var z in TimeZoneInfo.GetSystemTimeZones()) ids.Add(z.Id);
+			return ids.ToArray();
+		}
+
+		public virtual string getID() => id;
+		public virtual void setID(string id) => this.id = id;
+
+		public virtual int getRawOffset() => Info == null ? fixedOffset : (int)Info.BaseUtcOffset.TotalMilliseconds;
+
+		public virtual int getOffset(long date)
+		{
+			if (Info == null) return fixedOffset;
+			return (int)Info.GetUtcOffset(ClampUtc(date)).TotalMilliseconds;
+		}
+
+		// The offset that applies to a wall-clock time in this zone.
+		internal int OffsetForLocal(long localMillis)
+		{
+			if (Info == null) return fixedOffset;
+			DateTime local = DateTime.SpecifyKind(ClampUtc(localMillis), DateTimeKind.Unspecified);
+			if (Info.IsInvalidTime(local)) local = local.AddHours(1);
+			return (int)Info.GetUtcOffset(local).TotalMilliseconds;
+		}
+
+		internal static DateTime ClampUtc(long millis)
+		{
+			const long min = -62135596800000L, max = 253402300799999L;
+			long m = System.Math.Min(max, System.Math.Max(min, millis));
+			return DateTimeOffset.FromUnixTimeMilliseconds(m).UtcDateTime;
+		}
+
+		public virtual bool inDaylightTime(Date date) => Info != null && Info.IsDaylightSavingTime(ClampUtc(date.getTime()));
+		public virtual bool useDaylightTime() => Info != null && Info.SupportsDaylightSavingTime;
+		public virtual int getDSTSavings() => useDaylightTime() ? 3600000 : 0;
+
+		public string getDisplayName() => getDisplayName(false, LONG);
+
+		public virtual string getDisplayName(bool daylight, int style)
+		{
+			if (style == SHORT || Info == null) return ShortName(daylight ? getRawOffset() + getDSTSavings() : getRawOffset());
+			return daylight ? Info.DaylightName : Info.StandardName;
+		}
+
+		internal string ShortName(int offset)
+		{
+			if (id == "UTC" || id == "GMT") return id;
+			if (offset == 0 && Info == TimeZoneInfo.Utc) return "UTC";
+			int min = System.Math.Abs(offset) / 60000;
+			return "GMT" + (offset < 0 ? "-" : "+") + (min / 60).ToString("00") + ":" + (min % 60).ToString("00");
+		}
+
+		public virtual object clone() => MemberwiseClone();
+		public override bool equals(object obj) => obj is TimeZone z && z.id == id && z.getRawOffset() == getRawOffset();
+		public override int hashCode() => java.lang.String.instancehelper_hashCode(id);
+		public override string toString() => GetType().FullName + "[id=\"" + id + "\",offset=" + getRawOffset() + "]";
+	}
+
+	public class SimpleTimeZone : TimeZone
+	{
+		public SimpleTimeZone(int rawOffset, string id) : base(id, rawOffset) { }
+	}
+
+	public class Date : JObject, Cloneable, Comparable, java.io.Serializable
+	{
+		private long fastTime;
+
+		public Date() : this(java.lang.System.currentTimeMillis()) { }
+		public Date(long date) { fastTime = date; }
+
+		public Date(int year, int month, int date) : this(year, month, date, 0, 0, 0) { }
+		public Date(int year, int month, int date, int hrs, int min) : this(year, month, date, hrs, min, 0) { }
+		public Date(int year, int month, int date, int hrs, int min, int sec)
+		{
+			var c = Calendar.getInstance();
+			c.clear();
+			c.set(year + 1900, month, date, hrs, min, sec);
+			fastTime = c.getTimeInMillis();
+		}
+
+		public virtual long getTime() => fastTime;
+		public virtual void setTime(long time) => fastTime = time;
+		public virtual bool before(Date when) => fastTime < when.fastTime;
+		public virtual bool after(Date when) => fastTime > when.fastTime;
+		public virtual int compareTo(object o) => Long.compare(fastTime, ((Date)o).fastTime);
+		public override bool equals(object obj) => obj is Date d && d.getTime() == getTime();
+		public override int hashCode() => (int)fastTime ^ (int)(fastTime >> 32);
+		public virtual object clone() => MemberwiseClone();
+
+		private Calendar Cal()
+		{
+			var c = Calendar.getInstance();
+			c.setTimeInMillis(fastTime);
+			return c;
+		}
+
+		private void Change(int field, int value)
+		{
+			var c = Cal();
+			c.set(field, value);
+			fastTime = c.getTimeInMillis();
+		}
+
+		public virtual int getYear() => Cal().get(Calendar.YEAR) - 1900;
+		public virtual int getMonth() => Cal().get(Calendar.MONTH);
+		public virtual int getDate() => Cal().get(Calendar.DATE);
+		public virtual int getDay() => Cal().get(Calendar.DAY_OF_WEEK) - 1;
+		public virtual int getHours() => Cal().get(Calendar.HOUR_OF_DAY);
+		public virtual int getMinutes() => Cal().get(Calendar.MINUTE);
+		public virtual int getSeconds() => Cal().get(Calendar.SECOND);
+		public virtual void setYear(int year) => Change(Calendar.YEAR, year + 1900);
+		public virtual void setMonth(int month) => Change(Calendar.MONTH, month);
+		public virtual void setDate(int date) => Change(Calendar.DATE, date);
+		public virtual void setHours(int hours) => Change(Calendar.HOUR_OF_DAY, hours);
+		public virtual void setMinutes(int minutes) => Change(Calendar.MINUTE, minutes);
+		public virtual void setSeconds(int seconds) => Change(Calendar.SECOND, seconds);
+		public virtual int getTimezoneOffset() => -TimeZone.getDefault().getOffset(fastTime) / 60000;
+
+		private static readonly string[] Days = { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" };
+		private static readonly string[] Months = { "Jan", "Feb", "Mar", "Apr", "May", "Jun", "Jul", "Aug", "Sep", "Oct", "Nov", "Dec" };
+
+		// "EEE MMM dd HH:mm:ss zzz yyyy", as Java prints a Date.
+		public override string toString()
+		{
+			var c = Cal();
+			TimeZone z = c.getTimeZone();
+			string zone = z.ShortName(z.getOffset(fastTime));
+			return Days[c.get(Calendar.DAY_OF_WEEK) - 1] + " " + Months[c.get(Calendar.MONTH)] + " " + c.get(Calendar.DATE).ToString("00") + " "
+				+ c.get(Calendar.HOUR_OF_DAY).ToString("00") + ":" + c.get(Calendar.MINUTE).ToString("00") + ":" + c.get(Calendar.SECOND).ToString("00")
+				+ " " + zone + " " + c.get(Calendar.YEAR);
+		}
+	}
+
+	public abstract class Calendar : JObject, Cloneable, Comparable, java.io.Serializable
+	{
+		public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, WEEK_OF_MONTH = 4, DATE = 5, DAY_OF_MONTH = 5, DAY_OF_YEAR = 6,
+			DAY_OF_WEEK = 7, DAY_OF_WEEK_IN_MONTH = 8, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11, MINUTE = 12, SECOND = 13, MILLISECOND = 14,
+			ZONE_OFFSET = 15, DST_OFFSET = 16, FIELD_COUNT = 17;
+		public const int SUNDAY = 1, MONDAY = 2, TUESDAY = 3, WEDNESDAY = 4, THURSDAY = 5, FRIDAY = 6, SATURDAY = 7;
+		public const int JANUARY = 0, FEBRUARY = 1, MARCH = 2, APRIL = 3, MAY = 4, JUNE = 5, JULY = 6, AUGUST = 7, SEPTEMBER = 8,
+			OCTOBER = 9, NOVEMBER = 10, DECEMBER = 11, UNDECIMBER = 12;
+		public const int AM = 0, PM = 1;
+		public const int SHORT = 1, LONG = 2;
+
+		public static Calendar getInstance() => new GregorianCalendar();
+		public static Calendar getInstance(Locale l) => new GregorianCalendar(TimeZone.getDefault(), l);
+		public static Calendar getInstance(TimeZone z) => new GregorianCalendar(z);
+		public static Calendar getInstance(TimeZone z, Locale l) => new GregorianCalendar(z, l);
+
+		public abstract long getTimeInMillis();
+		public abstract void setTimeInMillis(long millis);
+		public abstract int get(int field);
+		public abstract void set(int field, int value);
+		public abstract void add(int field, int amount);
+		public abstract void clear();
+		public abstract TimeZone getTimeZone();
+		public abstract void setTimeZone(TimeZone z);
+		public abstract int getFirstDayOfWeek();
+		public abstract int getActualMaximum(int field);
+		public abstract int getActualMinimum(int field);
+		public abstract void roll(int field, int amount);
+		public abstract void setLenient(bool lenient);
+		public abstract bool isLenient();
+		public void roll(int field, bool up) => roll(field, up ? 1 : -1);
+
+		public void set(int year, int month, int date) { set(YEAR, year); set(MONTH, month); set(DATE, date); }
+		public void set(int year, int month, int date, int hourOfDay, int minute) { set(year, month, date); set(HOUR_OF_DAY, hourOfDay); set(MINUTE, minute); }
+		public void set(int year, int month, int date, int hourOfDay, int minute, int second) { set(year, month, date, hourOfDay, minute); set(SECOND, second); }
+
+		public Date getTime() => new Date(getTimeInMillis());
+		public void setTime(Date date) => setTimeInMillis(date.getTime());
+		public virtual bool before(object when) => when is Calendar c && getTimeInMillis() < c.getTimeInMillis();
+		public virtual bool after(object when) => when is Calendar c && getTimeInMillis() > c.getTimeInMillis();
+		public virtual int compareTo(object o) => Long.compare(getTimeInMillis(), ((Calendar)o).getTimeInMillis());
+		public virtual object clone() => MemberwiseCloneDeep();
+		internal abstract object MemberwiseCloneDeep();
+	}
+
+	public class GregorianCalendar : Calendar
+	{
+		public const int BC = 0, AD = 1;
+
+		private const int Unset = 0, Computed = 1;
+		private int[] fields = new int[FIELD_COUNT];
+		private int[] stamp = new int[FIELD_COUNT];
+		private int nextStamp = 2;
+		private long time;
+		private bool timeValid;
+		private TimeZone zone;
+		private bool lenient = true;
+		private int firstDayOfWeek;
+		private int minimalDays;
+
+		public GregorianCalendar() : this(TimeZone.getDefault(), Locale.getDefault()) { }
+		public GregorianCalendar(TimeZone zone) : this(zone, Locale.getDefault()) { }
+		public GregorianCalendar(Locale locale) : this(TimeZone.getDefault(), locale) { }
+		public GregorianCalendar(TimeZone zone, Locale locale)
+		{
+			this.zone = zone;
+			var dtf = (locale ?? Locale.getDefault()).ToCulture().DateTimeFormat;
+			firstDayOfWeek = locale != null && locale.getCountry() == "" ? SUNDAY : (int)dtf.FirstDayOfWeek + 1;
+			minimalDays = dtf.CalendarWeekRule == System.Globalization.CalendarWeekRule.FirstFourDayWeek ? 4 : dtf.CalendarWeekRule == System.Globalization.CalendarWeekRule.FirstFullWeek ? 7 : 1;
+			setTimeInMillis(java.lang.System.currentTimeMillis());
+		}
+		public GregorianCalendar(int year, int month, int dayOfMonth) : this(year, month, dayOfMonth, 0, 0, 0) { }
+		public GregorianCalendar(int year, int month, int dayOfMonth, int hourOfDay, int minute) : this(year, month, dayOfMonth, hourOfDay, minute, 0) { }
+		public GregorianCalendar(int year, int month, int dayOfMonth, int hourOfDay, int minute, int second) : this()
+		{
+			clear();
+			set(year, month, dayOfMonth, hourOfDay, minute, second);
+		}
+
+		// ---- day arithmetic (proleptic Gregorian) ----
+		internal static long DaysFromCivil(long y, int m, int d)
+		{
+			y -= m <= 2 ? 1 : 0;
+			long era = (y >= 0 ? y : y - 399) / 400;
+			long yoe = y - era * 400;
+			long doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
+			long doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
+			return era * 146097 + doe - 719468;
+		}
+
+		internal static void CivilFromDays(long z, out long y, out int m, out int d)
+		{
+			z += 719468;
+			long era = (z >= 0 ? z : z - 146096) / 146097;
+			long doe = z - era * 146097;
+			long yoe = (doe - doe / 1460 + doe / 36524 - doe / 146096) / 365;
+			y = yoe + era * 400;
+			long doy = doe - (365 * yoe + yoe / 4 - yoe / 100);
+			long mp = (5 * doy + 2) / 153;
+			d = (int)(doy - (153 * mp + 2) / 5 + 1);
+			m = (int)(mp < 10 ? mp + 3 : mp - 9);
+			if (m <= 2) y++;
+		}
+
+		private static long FloorDiv(long a, long b) => a >= 0 ? a / b : -((-a + b - 1) / b);
+		private static int DayOfWeek(long epochDay) => (int)(((epochDay + 4) % 7 + 7) % 7) + 1; // 1970-01-01 was a Thursday (5)
+		public virtual bool isLeapYear(int year) => (year % 4 == 0 && year % 100 != 0) || year % 400 == 0;
+		private int MonthLength(long y, int month0) => (int)(DaysFromCivil(month0 == 11 ? y + 1 : y, month0 == 11 ? 1 : month0 + 2, 1) - DaysFromCivil(y, month0 + 1, 1));
+
+		// First day of week 1 in a period that starts at startDay.
+		private long Week1Start(long startDay)
+		{
+			int offset = (DayOfWeek(startDay) - firstDayOfWeek + 7) % 7;
+			long ws = startDay - offset;
+			if (7 - offset < minimalDays) ws += 7;
+			return ws;
+		}
+
+		private int WeekOfYear(long day, long year)
+		{
+			long ws = Week1Start(DaysFromCivil(year, 1, 1));
+			if (day < ws) return WeekOfYear(day, year - 1);
+			long next = Week1Start(DaysFromCivil(year + 1, 1, 1));
+			if (day >= next) return 1;
+			return (int)((day - ws) / 7) + 1;
+		}
+
+		private void ComputeFields()
+		{
+			int offset = zone.getOffset(time);
+			long local = time + offset;
+			long day = FloorDiv(local, 86400000L);
+			int msOfDay = (int)(local - day * 86400000L);
+			CivilFromDays(day, out long y, out int m, out int d);
+			fields[ERA] = y > 0 ? AD : BC;
+			fields[YEAR] = (int)(y > 0 ? y : 1 - y);
+			fields[MONTH] = m - 1;
+			fields[DATE] = d;
+			fields[DAY_OF_YEAR] = (int)(day - DaysFromCivil(y, 1, 1)) + 1;
+			fields[DAY_OF_WEEK] = DayOfWeek(day);
+			fields[WEEK_OF_YEAR] = WeekOfYear(day, y);
+			long mStart = DaysFromCivil(y, m, 1);
+			long mw = Week1Start(mStart);
+			fields[WEEK_OF_MONTH] = (int)FloorDiv(day - mw, 7) + 1;
+			fields[DAY_OF_WEEK_IN_MONTH] = (d - 1) / 7 + 1;
+			fields[HOUR_OF_DAY] = msOfDay / 3600000;
+			fields[AM_PM] = fields[HOUR_OF_DAY] >= 12 ? PM : AM;
+			fields[HOUR] = fields[HOUR_OF_DAY] % 12;
+			fields[MINUTE] = msOfDay / 60000 % 60;
+			fields[SECOND] = msOfDay / 1000 % 60;
+			fields[MILLISECOND] = msOfDay % 1000;
+			fields[ZONE_OFFSET] = zone.getRawOffset();
+			fields[DST_OFFSET] = offset - zone.getRawOffset();
+			for (int i = 0; i < FIELD_COUNT; i++) stamp[i] = Computed;
+			nextStamp = 2;
+		}
+
+		private int F(int field, int def) => stamp[field] == Unset ? def : fields[field];
+
+		private void ComputeTime()
+		{
+			if (!lenient)
+			{
+				for (int i = 0; i < ZONE_OFFSET; i++)
+				{
+					if (stamp[i] > Computed && !InRange(i, fields[i])) throw new IllegalArgumentException(FieldName(i));
+				}
+			}
+			long y = F(YEAR, 1970);
+			if (stamp[ERA] != Unset && fields[ERA] == BC) y = 1 - y;
+			// Java's field resolution: the date group holding the most recently set field wins; when the day of
+			// the week made several groups equally recent, the group whose own field was set last wins.
+			int dowStamp = stamp[DAY_OF_WEEK];
+			int[,] cand =
+			{
+				{ stamp[DAY_OF_MONTH], stamp[DAY_OF_MONTH] },
+				{ System.Math.Max(stamp[WEEK_OF_MONTH], dowStamp), stamp[WEEK_OF_MONTH] },
+				{ System.Math.Max(stamp[DAY_OF_WEEK_IN_MONTH], dowStamp), stamp[DAY_OF_WEEK_IN_MONTH] },
+				{ stamp[DAY_OF_YEAR], stamp[DAY_OF_YEAR] },
+				{ System.Math.Max(stamp[WEEK_OF_YEAR], dowStamp), stamp[WEEK_OF_YEAR] },
+			};
+			int group = 0;
+			for (int g = 1; g < 5; g++)
+			{
+				if (cand[g, 0] > cand[group, 0] || (cand[g, 0] == cand[group, 0] && cand[g, 1] > cand[group, 1])) group = g;
+			}
+
+			int month = F(MONTH, 0);
+			long yy = y + FloorDiv(month, 12);
+			int m0 = (int)(month - FloorDiv(month, 12) * 12);
+			long monthStart = DaysFromCivil(yy, m0 + 1, 1);
+			int dow = F(DAY_OF_WEEK, firstDayOfWeek);
+			int dowOffset = (dow - firstDayOfWeek + 7) % 7;
+			long day;
+			switch (group)
+			{
+				case 1:
+					day = Week1Start(monthStart) + (long)(F(WEEK_OF_MONTH, 1) - 1) * 7 + dowOffset;
+					break;
+				case 2:
+				{
+					int n = F(DAY_OF_WEEK_IN_MONTH, 1);
+					if (n > 0)
+					{
+						long first = monthStart + (dow - DayOfWeek(monthStart) + 7) % 7;
+						day = first + (long)(n - 1) * 7;
+					}
+					else
+					{
+						long lastDay = monthStart + MonthLength(yy, m0) - 1;
+						long last = lastDay - (DayOfWeek(lastDay) - dow + 7) % 7;
+						day = last + (long)(n + 1) * 7;
+					}
+					break;
+				}
+				case 3:
+					day = DaysFromCivil(y, 1, 1) + F(DAY_OF_YEAR, 1) - 1;
+					break;
+				case 4:
+					day = Week1Start(DaysFromCivil(y, 1, 1)) + (long)(F(WEEK_OF_YEAR, 1) - 1) * 7 + dowOffset;
+					break;
+				default:
+					day = monthStart + F(DAY_OF_MONTH, 1) - 1;
+					break;
+			}
+
+			long hour;
+			int hodStamp = stamp[HOUR_OF_DAY];
+			int hStamp = System.Math.Max(stamp[HOUR], stamp[AM_PM]);
+			if (hStamp > hodStamp) hour = F(AM_PM, AM) * 12L + F(HOUR, 0);
+			else hour = F(HOUR_OF_DAY, 0);
+			long ms = ((hour * 60 + F(MINUTE, 0)) * 60 + F(SECOND, 0)) * 1000 + F(MILLISECOND, 0);
+			long local = day * 86400000L + ms;
+			int offset;
+			if (stamp[ZONE_OFFSET] > Computed || stamp[DST_OFFSET] > Computed) offset = F(ZONE_OFFSET, zone.getRawOffset()) + F(DST_OFFSET, 0);
+			else offset = zone.OffsetForLocal(local);
+			time = local - offset;
+		}
+
+		private bool InRange(int field, int value)
+		{
+			switch (field)
+			{
+				case MONTH: return value >= 0 && value <= 11;
+				case DATE: return value >= 1 && value <= 31;
+				case HOUR_OF_DAY: return value >= 0 && value <= 23;
+				case HOUR: return value >= 0 && value <= 11;
+				case MINUTE: case SECOND: return value >= 0 && value <= 59;
+				case MILLISECOND: return value >= 0 && value <= 999;
+				case DAY_OF_WEEK: return value >= 1 && value <= 7;
+				case AM_PM: return value == 0 || value == 1;
+				case DAY_OF_YEAR: return value >= 1 && value <= 366;
+				case WEEK_OF_YEAR: return value >= 1 && value <= 53;
+				default: return true;
+			}
+		}
+
+		private static string FieldName(int f) => new[] { "ERA", "YEAR", "MONTH", "WEEK_OF_YEAR", "WEEK_OF_MONTH", "DAY_OF_MONTH", "DAY_OF_YEAR", "DAY_OF_WEEK", "DAY_OF_WEEK_IN_MONTH", "AM_PM", "HOUR", "HOUR_OF_DAY", "MINUTE", "SECOND", "MILLISECOND", "ZONE_OFFSET", "DST_OFFSET" }[f];
+
+		private void Complete()
+		{
+			if (!timeValid)
+			{
+				ComputeTime();
+				timeValid = true;
+			}
+			bool allComputed = true;
+			for (int i = 0; i < FIELD_COUNT; i++) if (stamp[i] != Computed) { allComputed = false; break; }
+			if (!allComputed) ComputeFields();
+		}
+
+		public override long getTimeInMillis()
+		{
+			if (!timeValid)
+			{
+				ComputeTime();
+				timeValid = true;
+				ComputeFields();
+			}
+			return time;
+		}
+
+		public override void setTimeInMillis(long millis)
+		{
+			time = millis;
+			timeValid = true;
+			ComputeFields();
+		}
+
+		public override int get(int field)
+		{
+			Complete();
+			return fields[field];
+		}
+
+		public override void set(int field, int value)
+		{
+			if (timeValid)
+			{
+				bool allComputed = true;
+				for (int i = 0; i < FIELD_COUNT; i++) if (stamp[i] == Unset) { allComputed = false; break; }
+				if (!allComputed) { ComputeTime(); ComputeFields(); }
+			}
+			fields[field] = value;
+			stamp[field] = nextStamp++;
+			timeValid = false;
+		}
+
+		public override void clear()
+		{
+			for (int i = 0; i < FIELD_COUNT; i++) { fields[i] = 0; stamp[i] = Unset; }
+			timeValid = false;
+		}
+
+		public void clear(int field)
+		{
+			fields[field] = 0;
+			stamp[field] = Unset;
+			timeValid = false;
+		}
+
+		public bool isSet(int field) => stamp[field] != Unset;
+
+		public override void add(int field, int amount)
+		{
+			if (amount == 0) return;
+			Complete();
+			switch (field)
+			{
+				case YEAR:
+				case MONTH:
+				{
+					long months = ProlepticYear() * 12 + fields[MONTH] + (field == YEAR ? (long)amount * 12 : amount);
+					long y = FloorDiv(months, 12);
+					int m0 = (int)(months - y * 12);
+					int d = System.Math.Min(fields[DATE], MonthLength(y, m0));
+					int hod = fields[HOUR_OF_DAY], min = fields[MINUTE], sec = fields[SECOND], ms = fields[MILLISECOND];
+					clear();
+					set(YEAR, (int)y); set(MONTH, m0); set(DATE, d);
+					set(HOUR_OF_DAY, hod); set(MINUTE, min); set(SECOND, sec); set(MILLISECOND, ms);
+					getTimeInMillis();
+					break;
+				}
+				case DATE:
+				case DAY_OF_YEAR:
+				case DAY_OF_WEEK:
+				case WEEK_OF_YEAR:
+				case WEEK_OF_MONTH:
+				case DAY_OF_WEEK_IN_MONTH:
+				{
+					// Calendar days keep the wall-clock time across DST changes.
+					long days = field == WEEK_OF_YEAR || field == WEEK_OF_MONTH || field == DAY_OF_WEEK_IN_MONTH ? (long)amount * 7 : amount;
+					int oldOffset = zone.getOffset(time);
+					long local = time + oldOffset + days * 86400000L;
+					long t = local - zone.OffsetForLocal(local);
+					setTimeInMillis(t);
+					break;
+				}
+				case HOUR:
+				case HOUR_OF_DAY: setTimeInMillis(time + (long)amount * 3600000L); break;
+				case AM_PM: setTimeInMillis(time + (long)amount * 12 * 3600000L); break;
+				case MINUTE: setTimeInMillis(time + (long)amount * 60000L); break;
+				case SECOND: setTimeInMillis(time + (long)amount * 1000L); break;
+				case MILLISECOND: setTimeInMillis(time + amount); break;
+				case ERA: break;
+				default: throw new IllegalArgumentException();
+			}
+		}
+
+		private long ProlepticYear() => fields[ERA] == BC ? 1 - (long)fields[YEAR] : fields[YEAR];
+
+		
+		public override void roll(int field, int amount)
+		{
+			Complete();
+			int min = getActualMinimum(field), max = getActualMaximum(field);
+			int range = max - min + 1;
+			int v = fields[field] - min + amount;
+			v = (int)(((long)v % range + range) % range) + min;
+			set(field, v);
+			getTimeInMillis();
+		}
+
+		public override int getActualMinimum(int field) => field == DATE || field == DAY_OF_YEAR || field == DAY_OF_WEEK || field == WEEK_OF_YEAR || field == YEAR ? 1 : 0;
+
+		public override int getActualMaximum(int field)
+		{
+			Complete();
+			long y = ProlepticYear();
+			switch (field)
+			{
+				case DATE: return MonthLength(y, fields[MONTH]);
+				case DAY_OF_YEAR: return (int)(DaysFromCivil(y + 1, 1, 1) - DaysFromCivil(y, 1, 1));
+				case MONTH: return 11;
+				case DAY_OF_WEEK: return 7;
+				case HOUR_OF_DAY: return 23;
+				case HOUR: return 11;
+				case MINUTE: case SECOND: return 59;
+				case MILLISECOND: return 999;
+				case AM_PM: return 1;
+				case WEEK_OF_YEAR:
+				{
+					long dec31 = DaysFromCivil(y, 12, 31);
+					int w = WeekOfYear(dec31, y);
+					return w == 1 ? WeekOfYear(dec31 - 7, y) : w;
+				}
+				case WEEK_OF_MONTH:
+				{
+					long last = DaysFromCivil(y, fields[MONTH] + 1, MonthLength(y, fields[MONTH]));
+					return (int)FloorDiv(last - Week1Start(DaysFromCivil(y, fields[MONTH] + 1, 1)), 7) + 1;
+				}
+				case DAY_OF_WEEK_IN_MONTH: return (MonthLength(y, fields[MONTH]) - 1) / 7 + 1;
+				case YEAR: return 292278994;
+				default: return fields[field];
+			}
+		}
+
+		public virtual int getMaximum(int field) => field == DATE ? 31 : field == DAY_OF_YEAR ? 366 : field == WEEK_OF_YEAR ? 53 : getActualMaximum(field);
+		public virtual int getMinimum(int field) => getActualMinimum(field);
+
+		public override TimeZone getTimeZone() => zone;
+
+		public override void setTimeZone(TimeZone z)
+		{
+			long t = getTimeInMillis();
+			zone = z;
+			setTimeInMillis(t);
+		}
+
+		public override int getFirstDayOfWeek() => firstDayOfWeek;
+		public virtual void setFirstDayOfWeek(int value) { Complete(); firstDayOfWeek = value; ComputeFields(); }
+		public virtual int getMinimalDaysInFirstWeek() => minimalDays;
+		public virtual void setMinimalDaysInFirstWeek(int value) { Complete(); minimalDays = value; ComputeFields(); }
+		public override void setLenient(bool lenient) => this.lenient = lenient;
+		public override bool isLenient() => lenient;
+
+		internal override object MemberwiseCloneDeep()
+		{
+			var c = (GregorianCalendar)MemberwiseClone();
+			c.fields = (int[])fields.Clone();
+			c.stamp = (int[])stamp.Clone();
+			c.zone = (TimeZone)zone.clone();
+			return c;
+		}
+
+		public override bool equals(object obj) => obj is GregorianCalendar g && g.getTimeInMillis() == getTimeInMillis() && g.zone.equals(zone) && g.firstDayOfWeek == firstDayOfWeek && g.lenient == lenient;
+		public override int hashCode() => (int)getTimeInMillis() ^ (firstDayOfWeek << 1);
+		public override string toString() => "java.util.GregorianCalendar[time=" + (timeValid ? time.ToString() : "?") + "]";
+	}
+}

@@ -1,0 +1,410 @@
+// Stand-in for IKVM's Java class library (javax.swing constants, Icon/ImageIcon/GrayFilter, ToolTipManager, JToolTip,
+// PopupFactory/Popup): headless, so icons keep an image of the right size (blank when the bytes cannot be read)
+// and popups are small windows holding their contents.
+using java.awt;
+using java.awt.image;
+
+namespace javax.swing
+{
+	public interface SwingConstants
+	{
+		public const int CENTER = 0;
+		public const int TOP = 1;
+		public const int LEFT = 2;
+		public const int BOTTOM = 3;
+		public const int RIGHT = 4;
+		public const int NORTH = 1;
+		public const int NORTH_EAST = 2;
+		public const int EAST = 3;
+		public const int SOUTH_EAST = 4;
+		public const int SOUTH = 5;
+		public const int SOUTH_WEST = 6;
+		public const int WEST = 7;
+		public const int NORTH_WEST = 8;
+		public const int HORIZONTAL = 0;
+		public const int VERTICAL = 1;
+		public const int LEADING = 10;
+		public const int TRAILING = 11;
+		public const int NEXT = 12;
+		public const int PREVIOUS = 13;
+
+		public static class __Fields
+		{
+			public const int CENTER = 0;
+			public const int TOP = 1;
+			public const int LEFT = 2;
+			public const int BOTTOM = 3;
+			public const int RIGHT = 4;
+			public const int NORTH = 1;
+			public const int NORTH_EAST = 2;
+			public const int EAST = 3;
+			public const int SOUTH_EAST = 4;
+			public const int SOUTH = 5;
+			public const int SOUTH_WEST = 6;
+			public const int WEST = 7;
+			public const int NORTH_WEST = 8;
+			public const int HORIZONTAL = 0;
+			public const int VERTICAL = 1;
+			public const int LEADING = 10;
+			public const int TRAILING = 11;
+			public const int NEXT = 12;
+			public const int PREVIOUS = 13;
+		}
+	}
+
+	public interface ScrollPaneConstants
+	{
+		public const int VERTICAL_SCROLLBAR_AS_NEEDED = 20;
+		public const int VERTICAL_SCROLLBAR_NEVER = 21;
+		public const int VERTICAL_SCROLLBAR_ALWAYS = 22;
+		public const int HORIZONTAL_SCROLLBAR_AS_NEEDED = 30;
+		public const int HORIZONTAL_SCROLLBAR_NEVER = 31;
+		public const int HORIZONTAL_SCROLLBAR_ALWAYS = 32;
+
+		public static class __Fields
+		{
+			public const int VERTICAL_SCROLLBAR_AS_NEEDED = 20;
+			public const int VERTICAL_SCROLLBAR_NEVER = 21;
+			public const int VERTICAL_SCROLLBAR_ALWAYS = 22;
+			public const int HORIZONTAL_SCROLLBAR_AS_NEEDED = 30;
+			public const int HORIZONTAL_SCROLLBAR_NEVER = 31;
+			public const int HORIZONTAL_SCROLLBAR_ALWAYS = 32;
+		}
+	}
+
+	public interface WindowConstants
+	{
+		public const int DO_NOTHING_ON_CLOSE = 0;
+		public const int HIDE_ON_CLOSE = 1;
+		public const int DISPOSE_ON_CLOSE = 2;
+		public const int EXIT_ON_CLOSE = 3;
+
+		public static class __Fields
+		{
+			public const int DO_NOTHING_ON_CLOSE = 0;
+			public const int HIDE_ON_CLOSE = 1;
+			public const int DISPOSE_ON_CLOSE = 2;
+			public const int EXIT_ON_CLOSE = 3;
+		}
+	}
+
+	public interface Icon
+	{
+		void paintIcon(Component c, Graphics g, int x, int y);
+		int getIconWidth();
+		int getIconHeight();
+	}
+
+	public class ImageIcon : java.lang.Object, Icon, java.io.Serializable
+	{
+		private Image image;
+		private string description;
+		private java.net.URL location;
+		private int width = -1;
+		private int height = -1;
+
+		public ImageIcon()
+		{
+		}
+
+		public ImageIcon(Image image)
+		{
+			setImage(image);
+		}
+
+		public ImageIcon(Image image, string description)
+		{
+			setImage(image);
+			this.description = description;
+		}
+
+		public ImageIcon(byte[] imageData)
+		{
+			setImage(ImageBytes.ToImage(imageData));
+		}
+
+		public ImageIcon(java.net.URL location)
+		{
+			this.location = location;
+			description = location?.toExternalForm();
+			byte[] data = null;
+			try
+			{
+				java.io.InputStream input = location.openStream();
+				try
+				{
+					data = ImageBytes.ReadAll(input);
+				}
+				finally
+				{
+					input.close();
+				}
+			}
+			catch (System.Exception)
+			{
+				// An image that cannot be read gives an icon of size -1 x -1, as Swing's does.
+			}
+			if (data != null) setImage(ImageBytes.ToImage(data));
+		}
+
+		public ImageIcon(string filename)
+		{
+			description = filename;
+			if (System.IO.File.Exists(filename)) setImage(ImageBytes.ToImage(System.IO.File.ReadAllBytes(filename)));
+		}
+
+		public virtual Image getImage() => image;
+
+		public virtual void setImage(Image image)
+		{
+			this.image = image;
+			if (image != null)
+			{
+				width = image.getWidth(null);
+				height = image.getHeight(null);
+			}
+			else
+			{
+				width = -1;
+				height = -1;
+			}
+		}
+
+		public virtual string getDescription() => description;
+
+		public virtual void setDescription(string description)
+		{
+			this.description = description;
+		}
+
+		public virtual int getIconWidth() => width;
+
+		public virtual int getIconHeight() => height;
+
+		public virtual void paintIcon(Component c, Graphics g, int x, int y)
+		{
+			if (image != null) g.drawImage(image, x, y, null);
+		}
+
+		public virtual int getImageLoadStatus() => image != null ? 8 : 4;
+
+		public override string toString() => description ?? base.toString();
+	}
+
+	/// <summary>Reads the size of PNG, GIF, JPEG and BMP bytes and makes a blank image of that size.</summary>
+	internal static class ImageBytes
+	{
+		internal static byte[] ReadAll(java.io.InputStream input)
+		{
+			System.IO.MemoryStream ms = new System.IO.MemoryStream();
+			byte[] buffer = new byte[8192];
+			int n;
+			while ((n = input.read(buffer, 0, buffer.Length)) > 0)
+			{
+				ms.Write(buffer, 0, n);
+			}
+			return ms.ToArray();
+		}
+
+		internal static Image ToImage(byte[] data)
+		{
+			if (data == null) return null;
+			if (!TryGetSize(data, out int w, out int h) || w <= 0 || h <= 0) return null;
+			return new BufferedImage(w, h, BufferedImage.TYPE_INT_ARGB);
+		}
+
+		private static bool TryGetSize(byte[] d, out int w, out int h)
+		{
+			w = h = 0;
+			if (d.Length >= 24 && d[0] == 0x89 && d[1] == (byte)'P' && d[2] == (byte)'N' && d[3] == (byte)'G')
+			{
+				w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+				h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+				return true;
+			}
+			if (d.Length >= 10 && d[0] == (byte)'G' && d[1] == (byte)'I' && d[2] == (byte)'F')
+			{
+				w = d[6] | (d[7] << 8);
+				h = d[8] | (d[9] << 8);
+				return true;
+			}
+			if (d.Length >= 26 && d[0] == (byte)'B' && d[1] == (byte)'M')
+			{
+				w = System.BitConverter.ToInt32(d, 18);
+				h = System.Math.Abs(System.BitConverter.ToInt32(d, 22));
+				return true;
+			}
+			if (d.Length >= 4 && d[0] == 0xFF && d[1] == 0xD8)
+			{
+				int i = 2;
+				while (i + 9 < d.Length)
+				{
+					if (d[i] != 0xFF)
+					{
+						i++;
+						continue;
+					}
+					int marker = d[i + 1];
+					int len = (d[i + 2] << 8) | d[i + 3];
+					if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+					{
+						h = (d[i + 5] << 8) | d[i + 6];
+						w = (d[i + 7] << 8) | d[i + 8];
+						return true;
+					}
+					i += 2 + len;
+				}
+			}
+			return false;
+		}
+	}
+
+	public class GrayFilter : java.awt.image.RGBImageFilter
+	{
+		private readonly bool brighter;
+		private readonly int percent;
+
+		public GrayFilter(bool b, int p)
+		{
+			brighter = b;
+			percent = p;
+		}
+
+		public static Image createDisabledImage(Image i)
+		{
+			if (i == null) return null;
+			int w = i.getWidth(null);
+			int h = i.getHeight(null);
+			if (w <= 0 || h <= 0) return i;
+			return new BufferedImage(w, h, BufferedImage.TYPE_INT_ARGB);
+		}
+
+		public override int filterRGB(int x, int y, int rgb)
+		{
+			int gray = (int)((0.30 * ((rgb >> 16) & 0xff) + 0.59 * ((rgb >> 8) & 0xff) + 0.11 * (rgb & 0xff)) / 3);
+			if (brighter) gray = 255 - ((255 - gray) * (100 - percent) / 100);
+			else gray = gray * (100 - percent) / 100;
+			gray = System.Math.Max(0, System.Math.Min(255, gray));
+			return (rgb & unchecked((int)0xff000000)) | (gray << 16) | (gray << 8) | gray;
+		}
+	}
+
+	public class ToolTipManager : java.lang.Object
+	{
+		private static readonly ToolTipManager shared = new ToolTipManager();
+		private readonly System.Collections.Generic.List<JComponent> registered = new System.Collections.Generic.List<JComponent>();
+		private int initialDelay = 750;
+		private int reshowDelay = 500;
+		private int dismissDelay = 4000;
+		private bool enabled = true;
+
+		public static ToolTipManager sharedInstance() => shared;
+
+		public virtual void registerComponent(JComponent component)
+		{
+			lock (registered)
+			{
+				if (!registered.Contains(component)) registered.Add(component);
+			}
+		}
+
+		public virtual void unregisterComponent(JComponent component)
+		{
+			lock (registered) registered.Remove(component);
+		}
+
+		public virtual void setInitialDelay(int milliseconds) => initialDelay = milliseconds;
+		public virtual int getInitialDelay() => initialDelay;
+		public virtual void setReshowDelay(int milliseconds) => reshowDelay = milliseconds;
+		public virtual int getReshowDelay() => reshowDelay;
+		public virtual void setDismissDelay(int milliseconds) => dismissDelay = milliseconds;
+		public virtual int getDismissDelay() => dismissDelay;
+		public virtual void setEnabled(bool flag) => enabled = flag;
+		public virtual bool isEnabled() => enabled;
+	}
+
+	public class JToolTip : JComponent
+	{
+		private string tipText;
+		private JComponent component;
+
+		public JToolTip()
+		{
+			setOpaque(true);
+		}
+
+		public virtual void setTipText(string tipText)
+		{
+			string old = this.tipText;
+			this.tipText = tipText;
+			firePropertyChange("tiptext", old, tipText);
+			repaint();
+		}
+
+		public virtual string getTipText() => tipText;
+
+		public virtual void setComponent(JComponent c)
+		{
+			component = c;
+		}
+
+		public virtual JComponent getComponent() => component;
+
+		public override string getUIClassID() => "ToolTipUI";
+
+		internal override string PictureText() => tipText;
+	}
+
+	public class PopupFactory : java.lang.Object
+	{
+		private static PopupFactory shared = new PopupFactory();
+
+		public static PopupFactory getSharedInstance() => shared;
+
+		public static void setSharedInstance(PopupFactory factory)
+		{
+			shared = factory ?? throw new java.lang.IllegalArgumentException("PopupFactory can not be null");
+		}
+
+		public virtual Popup getPopup(Component owner, Component contents, int x, int y)
+		{
+			if (contents == null) throw new java.lang.IllegalArgumentException("Popup.getPopup must be passed non-null contents");
+			return new Popup(owner, contents, x, y);
+		}
+	}
+
+	/// <summary>A popup shown as a small undecorated window at the given screen location.</summary>
+	public class Popup : java.lang.Object
+	{
+		private JWindow window;
+
+		protected internal Popup(Component owner, Component contents, int x, int y)
+		{
+			Window ownerWindow = owner == null ? null : (owner is Window w ? w : SwingUtilities.getWindowAncestor(owner));
+			window = new JWindow(ownerWindow);
+			window.getContentPane().add(contents, BorderLayout.CENTER);
+			window.setLocation(x, y);
+			window.pack();
+		}
+
+		protected internal Popup()
+		{
+		}
+
+		public virtual void show()
+		{
+			window?.setVisible(true);
+		}
+
+		public virtual void hide()
+		{
+			if (window != null)
+			{
+				window.setVisible(false);
+				window.getContentPane().removeAll();
+				window.dispose();
+			}
+			window = null;
+		}
+	}
+}
