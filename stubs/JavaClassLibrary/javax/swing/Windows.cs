@@ -161,7 +161,7 @@ namespace javax.swing
 		protected internal virtual Container createContentPane()
 		{
 			JPanel c = new JPanel();
-			c.setName(getName() + ".contentPane");
+			c.setName((getName() ?? "null") + ".contentPane");
 			c.setLayout(new BorderLayout());
 			return c;
 		}
@@ -169,7 +169,7 @@ namespace javax.swing
 		protected internal virtual Component createGlassPane()
 		{
 			JPanel c = new JPanel();
-			c.setName(getName() + ".glassPane");
+			c.setName((getName() ?? "null") + ".glassPane");
 			c.setVisible(false);
 			c.setOpaque(false);
 			return c;
@@ -178,7 +178,7 @@ namespace javax.swing
 		protected internal virtual JLayeredPane createLayeredPane()
 		{
 			JLayeredPane p = new JLayeredPane();
-			p.setName(getName() + ".layeredPane");
+			p.setName((getName() ?? "null") + ".layeredPane");
 			return p;
 		}
 
