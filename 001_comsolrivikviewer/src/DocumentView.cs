@@ -499,6 +499,8 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	internal virtual void Init(RenderData data) {
 		renderData = data;
 		reportView.InitNavigation(data);
+		// The navigation view with the group tree shows unless the viewer or view turned it off.
+		reportView.SetGroupTreeEnabled(true);
 		StartLoading();
 		refreshTimer.start();
 	}
@@ -577,7 +579,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 
 	/// <summary>
 	/// The server asks for prompt values: the context shows the prompt dialog; OK reloads the
-	/// report with the new values, cancel stops loading.
+	/// report and its group tree with the new values, cancel stops loading.
 	/// </summary>
 	internal virtual void ApplyPromptValues(PromptData[] prompts) {
 		bool accepted;
@@ -588,6 +590,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 			promptShowing = false;
 		}
 		if (accepted) {
+			reportView.InitNavigation(renderData);
 			Reload();
 		} else {
 			int oldStatus = GetLoadingStatus();
@@ -598,8 +601,10 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 
 	/// <summary>
 	/// Token 5 of a page: keeps the report info, wakes WaitForRenderInfo and sets the tab title.
+	/// A report whose info arrived can be exported; Export checks the formats it allows.
 	/// </summary>
 	internal virtual bool ApplyRenderInfo(ViewerOptions options) {
+		reportView.SetExportEnabled(true);
 		lock (renderInfoLock) {
 			renderInfo = options;
 			System.Threading.Monitor.PulseAll(renderInfoLock);

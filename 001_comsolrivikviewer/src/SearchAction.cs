@@ -68,8 +68,8 @@ namespace com.solrivik.viewer
 			// Reset to 0 so the new term is searched from the start.
 			SwingSearchView.SetSearchOffset(ls, 0);
 			SwingSearchView.SetWholeWordFlag(ls, flag);
-			SwingSearchView.SetRegExFlag(ls, SwingSearchView.GetCaseSensitiveBox(ls).isSelected());
-			SwingSearchView.SetCaseSensitiveFlag(ls, SwingSearchView.GetRegExBox(ls).isSelected());
+			SwingSearchView.SetRegExFlag(ls, SwingSearchView.GetRegExBox(ls).isSelected());
+			SwingSearchView.SetCaseSensitiveFlag(ls, SwingSearchView.GetCaseSensitiveBox(ls).isSelected());
 			SwingSearchView.GetNavigationView(ls).GetReportView().GetStatusBar().InfoMessage = Localizer.GetString("search.searching");
 			SwingSearchView.GetResultList(ls).clearSelection();
 			SwingSearchView.InvokeStartSearch(ls);

@@ -125,14 +125,20 @@ namespace com.solrivik.viewer
 		}
 
 		/// <summary>
-		/// Runs the prompt dialog and waits for it. True when the user confirmed the values, false
+		/// Runs the prompt dialog and waits for it. True when the user confirmed the values, which
+		/// then become the report properties prompt&lt;name&gt; (AcceptPrompts stores none); false
 		/// when the dialog was canceled.
 		/// </summary>
 		public virtual bool ShowPrompts(PromptData[] pdarr, RenderData rd)
 		{
 			SwingPromptDialog dialog = new SwingPromptDialog();
 			dialog.Execute(Viewer, Viewer, pdarr, rd);
-			return !dialog.WasCanceled();
+			if (dialog.WasCanceled())
+			{
+				return false;
+			}
+			SwingPromptDialog.StoreParameters(rd, SwingPromptDialog.GetPrompts(dialog));
+			return true;
 		}
 
 		private static string Encode(string value)

@@ -63,7 +63,9 @@ namespace ReportServer
 				{
 					return;
 				}
-				Task.Run(() => Serve(client));
+				// A thread of its own: a kept-alive connection blocks in its read, and on pool threads
+				// a few of them starve the pool, so each new connection waited about a second.
+				new Thread(() => Serve(client)) { IsBackground = true }.Start();
 			}
 		}
 

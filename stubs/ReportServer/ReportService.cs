@@ -198,7 +198,8 @@ namespace ReportServer
 		/// <summary>
 		/// Token 80 as Loader.ReadPrompts reads it: count, then per prompt a present flag, name,
 		/// label, subreport suffix, description, defaults, default descriptions, type, six flags
-		/// (discrete, range, multiple, changeable, description only, informix), edit mask, min,
+		/// (discrete, range, multiple, changeable, description only, informix), edit mask ("" for
+		/// none: PromptPanel compares it without a null check), min,
 		/// max, cascading parent and display name.
 		/// </summary>
 		private static TokenBuilder PromptsToken(ReportDefinition report, Dictionary<string, string> current)
@@ -225,7 +226,7 @@ namespace ReportServer
 					.Bool(true)
 					.Bool(false)
 					.Bool(false)
-					.String(null)
+					.String("")
 					.String(null)
 					.String(null)
 					.String(null)

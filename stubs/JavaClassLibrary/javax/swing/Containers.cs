@@ -953,7 +953,9 @@ namespace javax.swing
 			if (component != null)
 			{
 				if (component == visComp) visComp = null;
-				base.remove(component);
+				// By child index: Container.remove(Component) would land in this class's remove(int), which takes a tab index.
+				int child = getComponentZOrder(component);
+				if (child >= 0) base.remove(child);
 				component.setVisible(true);
 			}
 			revalidate();

@@ -37,6 +37,46 @@ namespace javax.swing
 		private InputMap windowInputMap;
 		private ActionMap actionMap;
 
+		// Every Swing component hands out an accessible context that keeps its name and description.
+		public override javax.accessibility.AccessibleContext getAccessibleContext()
+		{
+			return accessibleContext ??= new AccessibleJComponent(this);
+		}
+
+		[System.Serializable]
+		public class AccessibleJComponent : AccessibleAWTContainer
+		{
+			private readonly JComponent owner;
+
+			protected internal AccessibleJComponent(JComponent component) : base(component)
+			{
+				owner = component;
+			}
+
+			public override javax.accessibility.AccessibleRole getAccessibleRole()
+			{
+				switch (owner)
+				{
+					case AbstractButton _: return javax.accessibility.AccessibleRole.PUSH_BUTTON;
+					case JLabel _: return javax.accessibility.AccessibleRole.LABEL;
+					case javax.swing.text.JTextComponent _: return javax.accessibility.AccessibleRole.TEXT;
+					case JRootPane _: return javax.accessibility.AccessibleRole.ROOT_PANE;
+					case JPanel _: return javax.accessibility.AccessibleRole.PANEL;
+					default: return base.getAccessibleRole();
+				}
+			}
+
+			public override string getAccessibleName()
+			{
+				if (accessibleName != null) return accessibleName;
+				if (owner is AbstractButton b && !string.IsNullOrEmpty(b.getText())) return b.getText();
+				if (owner is JLabel l && !string.IsNullOrEmpty(l.getText())) return l.getText();
+				return base.getAccessibleName();
+			}
+
+			public override string getAccessibleDescription() => accessibleDescription ?? owner.getToolTipText();
+		}
+
 		private static java.util.Locale defaultLocale;
 
 		public JComponent()

@@ -49,6 +49,59 @@ namespace javax.swing
 			setUI(new javax.swing.plaf.basic.BasicTreeUI());
 			setBackground(UIManager.getColor("Tree.background"));
 			setOpaque(true);
+			InputMap keys = getInputMap(WHEN_FOCUSED);
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_UP, 0), "selectPrevious");
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_DOWN, 0), "selectNext");
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_LEFT, 0), "selectParent");
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_RIGHT, 0), "selectChild");
+			getActionMap().put("selectPrevious", new KeyAction(this, 0));
+			getActionMap().put("selectNext", new KeyAction(this, 1));
+			getActionMap().put("selectParent", new KeyAction(this, 2));
+			getActionMap().put("selectChild", new KeyAction(this, 3));
+		}
+
+		// The look and feel's tree keys: up and down move the selection a row; left collapses (or goes to the
+		// parent), right expands (or goes to the first child).
+		private sealed class KeyAction : AbstractAction
+		{
+			private readonly JTree tree;
+			private readonly int kind;
+
+			internal KeyAction(JTree tree, int kind)
+			{
+				this.tree = tree;
+				this.kind = kind;
+			}
+
+			public override void actionPerformed(ActionEvent e)
+			{
+				int count = tree.getRowCount();
+				if (count == 0) return;
+				TreePath lead = tree.getLeadSelectionPath();
+				int row = tree.getRowForPath(lead);
+				switch (kind)
+				{
+					case 0:
+					case 1:
+						{
+							int target = row < 0 ? 0 : System.Math.Max(0, System.Math.Min(count - 1, row + (kind == 0 ? -1 : 1)));
+							tree.setSelectionRow(target);
+							tree.scrollRowToVisible(target);
+							break;
+						}
+					case 2:
+						if (lead == null) return;
+						if (tree.isExpanded(lead) && !tree.getModel().isLeaf(lead.getLastPathComponent())) tree.collapsePath(lead);
+						else if (lead.getParentPath() != null && (tree.isRootVisible() || lead.getPathCount() > 2)) tree.setSelectionPath(lead.getParentPath());
+						break;
+					case 3:
+						if (lead == null) return;
+						if (tree.getModel().isLeaf(lead.getLastPathComponent())) return;
+						if (!tree.isExpanded(lead)) tree.expandPath(lead);
+						else if (row + 1 < count) tree.setSelectionRow(row + 1);
+						break;
+				}
+			}
 		}
 
 		public JTree(TreeNode root) : this(root, false) { }
@@ -393,7 +446,12 @@ namespace javax.swing
 
 		// ---- geometry ----
 
-		private int RowHeightOrDefault() => rowHeight > 0 ? rowHeight : javax.swing.plaf.basic.TextMeasure.Height(javax.swing.plaf.basic.TextMeasure.Metrics(this)) + 2;
+		private int RowHeightOrDefault()
+		{
+			if (rowHeight > 0) return rowHeight;
+			Rectangle first = getRowCount() > 0 ? getRowBounds(0) : null;
+			return first != null && first.height > 0 ? first.height : javax.swing.plaf.basic.TextMeasure.Height(javax.swing.plaf.basic.TextMeasure.Metrics(this)) + 2;
+		}
 
 		public virtual Rectangle getPathBounds(TreePath path) => getUI()?.getPathBounds(this, path);
 		public virtual Rectangle getRowBounds(int row) => getPathBounds(getPathForRow(row));
@@ -546,9 +604,10 @@ namespace javax.swing
 		{
 			base.paintComponent(g);
 			List<TreePath> rows = Rows();
+			List<Rectangle> boxes = ui is javax.swing.plaf.basic.BasicTreeUI basic ? basic.RowBoxes(this) : null;
 			for (int i = 0; i < rows.Count; i++)
 			{
-				Rectangle r = getPathBounds(rows[i]);
+				Rectangle r = boxes != null && i < boxes.Count ? boxes[i] : getPathBounds(rows[i]);
 				Component c = RendererFor(rows[i], i);
 				if (r == null || c == null) continue;
 				c.setBounds(0, 0, r.width, r.height);

@@ -610,6 +610,37 @@ namespace javax.swing
 			setModel(dataModel);
 			setSelectionModel(createSelectionModel());
 			setOpaque(true);
+			InputMap keys = getInputMap(WHEN_FOCUSED);
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_UP, 0), "selectPreviousRow");
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_DOWN, 0), "selectNextRow");
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_HOME, 0), "selectFirstRow");
+			keys.put(KeyStroke.getKeyStroke(KeyEvent.VK_END, 0), "selectLastRow");
+			getActionMap().put("selectPreviousRow", new MoveAction(this, -1));
+			getActionMap().put("selectNextRow", new MoveAction(this, 1));
+			getActionMap().put("selectFirstRow", new MoveAction(this, int.MinValue));
+			getActionMap().put("selectLastRow", new MoveAction(this, int.MaxValue));
+		}
+
+		private sealed class MoveAction : AbstractAction
+		{
+			private readonly JList list;
+			private readonly int step;
+
+			internal MoveAction(JList list, int step)
+			{
+				this.list = list;
+				this.step = step;
+			}
+
+			public override void actionPerformed(ActionEvent e)
+			{
+				int size = list.getModel().getSize();
+				if (size == 0) return;
+				int lead = list.getLeadSelectionIndex();
+				int target = step == int.MinValue ? 0 : step == int.MaxValue ? size - 1 : System.Math.Max(0, System.Math.Min(size - 1, (lead < 0 ? (step > 0 ? -1 : size) : lead) + step));
+				list.setSelectedIndex(target);
+				list.ensureIndexIsVisible(target);
+			}
 		}
 
 		public JList(object[] listData) : this(new ArrayListModel(listData)) { }
@@ -1338,13 +1369,72 @@ namespace javax.swing
 
 		public virtual bool isPopupVisible() => popupVisible;
 
+		// The drop-down: a popup menu holding a list of the items below the combo box; choosing a row in it
+		// selects that item and closes the popup, as the look and feel's combo popup does.
+		private JPopupMenu popupMenu;
+		private JList popupList;
+
 		public virtual void setPopupVisible(bool v)
 		{
 			if (v == popupVisible) return;
-			if (v) firePopupMenuWillBecomeVisible();
-			else firePopupMenuWillBecomeInvisible();
-			popupVisible = v;
+			if (v)
+			{
+				firePopupMenuWillBecomeVisible();
+				popupVisible = true;
+				if (isShowing())
+				{
+					popupList = new JList(dataModel);
+					popupList.setCellRenderer(renderer);
+					popupList.setSelectionMode(ListSelectionModel.SINGLE_SELECTION);
+					popupList.setVisibleRowCount(System.Math.Min(maximumRowCount, System.Math.Max(1, dataModel.getSize())));
+					int selected = getSelectedIndex();
+					if (selected >= 0) popupList.setSelectedIndex(selected);
+					popupList.addListSelectionListener(new PopupChooser(this));
+					popupMenu = new JPopupMenu();
+					popupMenu.setLayout(new BorderLayout());
+					popupMenu.add(new JScrollPane(popupList), BorderLayout.CENTER);
+					popupMenu.setPreferredSize(new Dimension(System.Math.Max(getWidth(), popupList.getPreferredScrollableViewportSize().width), popupList.getPreferredScrollableViewportSize().height + 4));
+					popupMenu.show(this, 0, getHeight());
+				}
+			}
+			else
+			{
+				firePopupMenuWillBecomeInvisible();
+				popupVisible = false;
+				JPopupMenu menu = popupMenu;
+				JList list = popupList;
+				popupMenu = null;
+				popupList = null;
+				menu?.setVisible(false);
+				list?.setModel(new DefaultListModel());
+			}
 			repaint();
+		}
+
+		private sealed class PopupChooser : java.lang.Object, ListSelectionListener
+		{
+			private readonly JComboBox combo;
+			internal PopupChooser(JComboBox combo) { this.combo = combo; }
+
+			public void valueChanged(ListSelectionEvent e)
+			{
+				JList list = combo.popupList;
+				if (list == null || e.getValueIsAdjusting()) return;
+				int index = list.getSelectedIndex();
+				if (index < 0) return;
+				combo.setPopupVisible(false);
+				if (index != combo.getSelectedIndex() || combo.editable) combo.setSelectedIndex(index);
+			}
+		}
+
+		protected internal override void processMouseEvent(MouseEvent e)
+		{
+			if (e.getID() == MouseEvent.MOUSE_PRESSED && isEnabled() && SwingUtilities.isLeftMouseButton(e) && !editable)
+			{
+				if (isRequestFocusEnabled()) requestFocus();
+				setPopupVisible(!isPopupVisible());
+			}
+			base.processMouseEvent(e);
 		}
 
 		public virtual void showPopup() => setPopupVisible(true);

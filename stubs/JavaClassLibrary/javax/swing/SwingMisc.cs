@@ -292,7 +292,6 @@ namespace javax.swing
 	public class ToolTipManager : java.lang.Object
 	{
 		private static readonly ToolTipManager shared = new ToolTipManager();
-		private readonly System.Collections.Generic.List<JComponent> registered = new System.Collections.Generic.List<JComponent>();
 		private int initialDelay = 750;
 		private int reshowDelay = 500;
 		private int dismissDelay = 4000;
@@ -300,17 +299,14 @@ namespace javax.swing
 
 		public static ToolTipManager sharedInstance() => shared;
 
+		// Headless: no pointer hovers over a component, so there is no tip to show; the tip text stays on the
+		// component itself and nothing is held here.
 		public virtual void registerComponent(JComponent component)
 		{
-			lock (registered)
-			{
-				if (!registered.Contains(component)) registered.Add(component);
-			}
 		}
 
 		public virtual void unregisterComponent(JComponent component)
 		{
-			lock (registered) registered.Remove(component);
 		}
 
 		public virtual void setInitialDelay(int milliseconds) => initialDelay = milliseconds;

@@ -182,7 +182,7 @@ namespace java.awt.@event
 			VK_ADD = 107, VK_SUBTRACT = 109, VK_DECIMAL = 110, VK_DIVIDE = 111, VK_DELETE = 127, VK_F1 = 112,
 			VK_F2 = 113, VK_F3 = 114, VK_F4 = 115, VK_F5 = 116, VK_F6 = 117, VK_F7 = 118, VK_F8 = 119, VK_F9 = 120,
 			VK_F10 = 121, VK_F11 = 122, VK_F12 = 123, VK_INSERT = 155, VK_HELP = 156, VK_META = 157,
-			VK_KP_UP = 224, VK_KP_DOWN = 225, VK_KP_LEFT = 226, VK_KP_RIGHT = 227;
+			VK_KP_UP = 224, VK_KP_DOWN = 225, VK_KP_LEFT = 226, VK_KP_RIGHT = 227, VK_PLUS = 521;
 
 		private int keyCode;
 		private char keyChar;
@@ -245,6 +245,7 @@ namespace java.awt.@event
 				case VK_DOWN: return "Down";
 				case VK_COMMA: return "Comma";
 				case VK_MINUS: return "Minus";
+				case VK_PLUS: return "Plus";
 				case VK_PERIOD: return "Period";
 				case VK_SLASH: return "Slash";
 				case VK_SEMICOLON: return "Semicolon";

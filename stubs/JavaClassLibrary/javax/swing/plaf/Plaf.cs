@@ -85,6 +85,7 @@ namespace javax.swing.plaf
 
 namespace javax.swing.plaf.basic
 {
+	using System.Collections.Generic;
 	using javax.swing.tree;
 
 	/// <summary>Plain text measurements used by the headless delegates.</summary>
@@ -366,23 +367,34 @@ namespace javax.swing.plaf.basic
 
 		public virtual int getRightChildIndent() => rightChildIndent;
 
-		private int RowHeight(JTree t)
+		// Each row is as tall as its renderer wants (or the tree's fixed row height) and indented by its depth.
+		internal List<Rectangle> RowBoxes(JTree t)
 		{
-			int h = t.getRowHeight();
-			return h > 0 ? h : TextMeasure.Height(TextMeasure.Metrics(t)) + 2;
+			List<Rectangle> boxes = new List<Rectangle>();
+			int y = t.getInsets().top;
+			int count = t.getRowCount();
+			for (int row = 0; row < count; row++)
+			{
+				TreePath path = t.getPathForRow(row);
+				object value = path.getLastPathComponent();
+				bool leaf = t.getModel().isLeaf(value);
+				Component c = t.getCellRenderer()?.getTreeCellRendererComponent(t, value, t.isPathSelected(path), t.isExpanded(path), leaf, row, false);
+				Dimension pref = c?.getPreferredSize() ?? new Dimension(TextMeasure.Width(TextMeasure.Metrics(t), t.convertValueToText(value, false, false, leaf, row, false)) + 20, 16);
+				int h = t.getRowHeight() > 0 ? t.getRowHeight() : System.Math.Max(1, pref.height);
+				int depth = path.getPathCount() - (t.isRootVisible() ? 1 : 2);
+				int x = t.getInsets().left + depth * (leftChildIndent + rightChildIndent) + (t.getShowsRootHandles() ? leftChildIndent + rightChildIndent : 0);
+				boxes.Add(new Rectangle(x, y, pref.width, h));
+				y += h;
+			}
+			return boxes;
 		}
 
 		public override Rectangle getPathBounds(JTree t, TreePath path)
 		{
 			int row = t.getRowForPath(path);
 			if (row < 0) return null;
-			int depth = path.getPathCount() - (t.isRootVisible() ? 1 : 2);
-			int x = depth * (leftChildIndent + rightChildIndent) + (t.getShowsRootHandles() ? leftChildIndent + rightChildIndent : 0);
-			object value = path.getLastPathComponent();
-			string text = t.convertValueToText(value, false, t.isExpanded(path), t.getModel().isLeaf(value), row, false);
-			int w = TextMeasure.Width(TextMeasure.Metrics(t), text) + 20;
-			int h = RowHeight(t);
-			return new Rectangle(x, row * h, w, h);
+			List<Rectangle> boxes = RowBoxes(t);
+			return row < boxes.Count ? boxes[row] : null;
 		}
 
 		public override TreePath getPathForRow(JTree t, int row) => t.getPathForRow(row);
@@ -393,9 +405,17 @@ namespace javax.swing.plaf.basic
 
 		public override TreePath getClosestPathForLocation(JTree t, int x, int y)
 		{
-			int count = t.getRowCount();
-			if (count == 0) return null;
-			int row = System.Math.Max(0, System.Math.Min(count - 1, y / RowHeight(t)));
+			List<Rectangle> boxes = RowBoxes(t);
+			if (boxes.Count == 0) return null;
+			int row = boxes.Count - 1;
+			for (int i = 0; i < boxes.Count; i++)
+			{
+				if (y < boxes[i].y + boxes[i].height)
+				{
+					row = i;
+					break;
+				}
+			}
 			return t.getPathForRow(row);
 		}
 
@@ -403,13 +423,14 @@ namespace javax.swing.plaf.basic
 		{
 			JTree t = (JTree)c;
 			int w = 0;
-			for (int i = 0; i < t.getRowCount(); i++)
+			int h = 0;
+			foreach (Rectangle r in RowBoxes(t))
 			{
-				Rectangle r = getPathBounds(t, t.getPathForRow(i));
-				if (r != null) w = System.Math.Max(w, r.x + r.width);
+				w = System.Math.Max(w, r.x + r.width);
+				h = r.y + r.height;
 			}
 			Insets insets = t.getInsets();
-			return new Dimension(System.Math.Max(w, 1) + insets.left + insets.right, t.getRowCount() * RowHeight(t) + insets.top + insets.bottom);
+			return new Dimension(System.Math.Max(w, 1) + insets.right, System.Math.Max(h, insets.top) + insets.bottom);
 		}
 	}
 

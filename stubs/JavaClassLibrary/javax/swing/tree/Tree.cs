@@ -158,13 +158,16 @@ namespace javax.swing.tree
 
 		public virtual TreeNode[] getPath() => getPathToRoot(this, 0);
 
+		/// <summary>The nodes from the root down to aNode, with room for depth more nodes after it.</summary>
 		protected internal virtual TreeNode[] getPathToRoot(TreeNode aNode, int depth)
 		{
-			if (aNode == null) return depth == 0 ? null : new TreeNode[depth];
-			depth++;
-			TreeNode[] retNodes = getPathToRoot(aNode.getParent(), depth);
-			retNodes[retNodes.Length - depth] = aNode;
-			return retNodes;
+			List<TreeNode> up = new List<TreeNode>();
+			for (TreeNode n = aNode; n != null; n = n.getParent()) up.Add(n);
+			if (up.Count == 0 && depth == 0) return null;
+			up.Reverse();
+			TreeNode[] result = new TreeNode[up.Count + depth];
+			up.CopyTo(result);
+			return result;
 		}
 
 		public virtual object[] getUserObjectPath()
@@ -291,84 +294,45 @@ namespace javax.swing.tree
 
 	public class TreePath : java.lang.Object, java.io.Serializable
 	{
-		private readonly TreePath parentPath;
-		private readonly object lastPathComponent;
+		// The nodes from the root to the last component.
+		private readonly object[] nodes;
 
 		public TreePath(object[] path)
 		{
 			if (path == null || path.Length == 0) throw new java.lang.IllegalArgumentException("path in TreePath must be non null and not empty.");
-			lastPathComponent = path[path.Length - 1];
-			if (path.Length > 1)
-			{
-				object[] parentItems = new object[path.Length - 1];
-				System.Array.Copy(path, parentItems, path.Length - 1);
-				parentPath = new TreePath(parentItems);
-			}
+			nodes = (object[])path.Clone();
 		}
 
 		public TreePath(object lastPathComponent)
 		{
 			if (lastPathComponent == null) throw new java.lang.IllegalArgumentException("path in TreePath must be non null.");
-			this.lastPathComponent = lastPathComponent;
+			nodes = new object[] { lastPathComponent };
 		}
 
 		protected internal TreePath(TreePath parent, object lastPathComponent)
 		{
 			if (lastPathComponent == null) throw new java.lang.IllegalArgumentException("path in TreePath must be non null.");
-			parentPath = parent;
-			this.lastPathComponent = lastPathComponent;
+			List<object> list = parent == null ? new List<object>() : new List<object>(parent.nodes);
+			list.Add(lastPathComponent);
+			nodes = list.ToArray();
 		}
 
-		public virtual object[] getPath()
-		{
-			int i = getPathCount();
-			object[] result = new object[i--];
-			for (TreePath path = this; path != null; path = path.getParentPath()) result[i--] = path.getLastPathComponent();
-			return result;
-		}
-
-		public virtual object getLastPathComponent() => lastPathComponent;
-
-		public virtual int getPathCount()
-		{
-			int result = 0;
-			for (TreePath path = this; path != null; path = path.getParentPath()) result++;
-			return result;
-		}
+		public virtual object[] getPath() => (object[])nodes.Clone();
+		public virtual object getLastPathComponent() => nodes[nodes.Length - 1];
+		public virtual int getPathCount() => nodes.Length;
 
 		public virtual object getPathComponent(int index)
 		{
-			int pathLength = getPathCount();
-			if (index < 0 || index >= pathLength) throw new java.lang.IllegalArgumentException("Index " + index + " is out of the specified range");
-			TreePath path = this;
-			for (int i = pathLength - 1; i != index; i--) path = path.getParentPath();
-			return path.getLastPathComponent();
+			if (index < 0 || index >= nodes.Length) throw new java.lang.IllegalArgumentException("Index " + index + " is out of the specified range");
+			return nodes[index];
 		}
 
-		public override bool equals(object o)
+		public virtual TreePath getParentPath()
 		{
-			if (o == this) return true;
-			if (!(o is TreePath oTreePath)) return false;
-			if (getPathCount() != oTreePath.getPathCount()) return false;
-			for (TreePath path = this; path != null; path = path.getParentPath())
-			{
-				if (!Equals(path.getLastPathComponent(), oTreePath.getLastPathComponent())) return false;
-				oTreePath = oTreePath.getParentPath();
-			}
-			return true;
-		}
-
-		public override int hashCode() => lastPathComponent?.GetHashCode() ?? 0;
-
-		public virtual bool isDescendant(TreePath aTreePath)
-		{
-			if (aTreePath == this) return true;
-			if (aTreePath == null) return false;
-			int pathLength = getPathCount();
-			int oPathLength = aTreePath.getPathCount();
-			if (oPathLength < pathLength) return false;
-			while (oPathLength-- > pathLength) aTreePath = aTreePath.getParentPath();
-			return equals(aTreePath);
+			if (nodes.Length == 1) return null;
+			object[] parent = new object[nodes.Length - 1];
+			System.Array.Copy(nodes, parent, parent.Length);
+			return new TreePath(parent);
 		}
 
 		public virtual TreePath pathByAddingChild(object child)
@@ -377,13 +341,22 @@ namespace javax.swing.tree
 			return new TreePath(this, child);
 		}
 
-		public virtual TreePath getParentPath() => parentPath;
-
-		public override string toString()
+		/// <summary>True when the other path starts with all of this path's nodes.</summary>
+		public virtual bool isDescendant(TreePath aTreePath)
 		{
-			object[] p = getPath();
-			return "[" + string.Join(", ", System.Array.ConvertAll(p, o => o?.ToString())) + "]";
+			if (aTreePath == null || aTreePath.nodes.Length < nodes.Length) return false;
+			for (int i = 0; i < nodes.Length; i++)
+			{
+				if (!Equals(nodes[i], aTreePath.nodes[i])) return false;
+			}
+			return true;
 		}
+
+		public override bool equals(object o) => o is TreePath other && other.nodes.Length == nodes.Length && isDescendant(other);
+
+		public override int hashCode() => getLastPathComponent()?.GetHashCode() ?? 0;
+
+		public override string toString() => "[" + string.Join(", ", System.Array.ConvertAll(nodes, o => o?.ToString())) + "]";
 	}
 
 	public interface TreeModel
@@ -522,21 +495,16 @@ namespace javax.swing.tree
 
 		public virtual TreeNode[] getPathToRoot(TreeNode aNode) => getPathToRoot(aNode, 0);
 
+		/// <summary>The nodes from this model's root (or the topmost ancestor) down to aNode, with room for depth more.</summary>
 		protected internal virtual TreeNode[] getPathToRoot(TreeNode aNode, int depth)
 		{
-			TreeNode[] retNodes;
-			if (aNode == null)
-			{
-				if (depth == 0) return null;
-				retNodes = new TreeNode[depth];
-			}
-			else
-			{
-				depth++;
-				retNodes = aNode == root ? new TreeNode[depth] : getPathToRoot(aNode.getParent(), depth);
-				retNodes[retNodes.Length - depth] = aNode;
-			}
-			return retNodes;
+			List<TreeNode> up = new List<TreeNode>();
+			for (TreeNode n = aNode; n != null; n = n == root ? null : n.getParent()) up.Add(n);
+			if (up.Count == 0 && depth == 0) return null;
+			up.Reverse();
+			TreeNode[] result = new TreeNode[up.Count + depth];
+			up.CopyTo(result);
+			return result;
 		}
 
 		public virtual void addTreeModelListener(TreeModelListener l) { if (l != null) lock (listeners) listeners.Add(l); }

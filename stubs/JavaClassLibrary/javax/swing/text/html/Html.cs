@@ -47,6 +47,8 @@ namespace javax.swing.text.html
 		protected internal override void insertUpdate(int offset, int length, AttributeSet attr)
 		{
 			root = null;
+			Match title = Regex.Match(AllText(), "<title[^>]*>(.*?)</title\\s*>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			if (title.Success) putProperty(Document.TitleProperty, System.Net.WebUtility.HtmlDecode(title.Groups[1].Value.Trim()));
 		}
 
 		protected internal override void removeUpdate(int offset, int length)
@@ -81,13 +83,20 @@ namespace javax.swing.text.html
 		internal string VisibleText()
 		{
 			string text = AllText();
-			text = Regex.Replace(text, "<(script|style|head)[^>]*>.*?</\\1\\s*>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-			text = Regex.Replace(text, "<(br|p|div|tr|li|h[1-6])\\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<(script|style|head|title)[^>]*>.*?</\\1\\s*>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<!--.*?-->", "", RegexOptions.Singleline);
+			text = Regex.Replace(text, "\\s+", " ");
+			text = Regex.Replace(text, "<(br|p|div|tr|li|h[1-6]|table|ul|ol|pre|blockquote)\\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "</(p|div|tr|li|h[1-6]|table|ul|ol|pre|blockquote)\\s*>", "\n", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<[^>]*>", "");
-			text = System.Net.WebUtility.HtmlDecode(text);
-			text = Regex.Replace(text, "[ \\t\\r]+", " ");
-			text = Regex.Replace(text, " *\\n[ \\n]*", "\n");
-			return text.Trim();
+			text = System.Net.WebUtility.HtmlDecode(text).Replace('\u00a0', ' ');
+			List<string> lines = new List<string>();
+			foreach (string line in text.Split('\n'))
+			{
+				string t = line.Trim();
+				if (t.Length > 0) lines.Add(t);
+			}
+			return string.Join("\n", lines);
 		}
 
 		public virtual void processHTMLFrameHyperlinkEvent(HTMLFrameHyperlinkEvent e)
