@@ -12,9 +12,9 @@ namespace ViewerTests
 
 		public ArchiveSearchTreeTests(ReportServerFixture server) => this.server = server;
 
-		private OpenViewer OpenReport1(out int mark)
+		private OpenViewer OpenReport1()
 		{
-			mark = ScreenOutput.Mark();
+			int mark = ScreenOutput.Mark();
 			var open = new OpenViewer(new URLRenderData(server.Url("report1.rpt")));
 			ScreenOutput.WaitFor("Fjord Trading", mark);
 			return open;
@@ -27,7 +27,7 @@ namespace ViewerTests
 			javax.swing.Action action = pool.GetViewerAction(id);
 			Assert.True(ScreenOutput.Wait(() => action.isEnabled()), $"action {id} stays disabled");
 			var group = OpenViewer.Find<com.solrivik.viewer.widgets.ActionButtonGroup>(open.Frame,
-				g => OpenViewer.Find<AbstractButton>(g, b => b.getAction() == pool.GetViewerAction(14) || b.getAction() == pool.GetViewerAction(18) || b.getAction() == pool.GetViewerAction(19)) != null);
+				g => OpenViewer.Find<AbstractButton>(g, b => new[] { 14, 18, 19 }.Any(i => b.getAction() == pool.GetViewerAction(i))) != null);
 			var expand = OpenViewer.Find<JButton>(group, b => "Vbtn_Selection".Equals(b.getName()));
 			OpenViewer.OnEventThread(() => expand.doClick());
 			var menu = OpenViewer.WaitForWindow<JWindow>(w => OpenViewer.Find<JMenuItem>(w, m => m.getAction() == action) != null);
@@ -36,37 +36,31 @@ namespace ViewerTests
 		}
 
 		// Plays a person's part in the file chooser the action opened: names the file and approves.
-		private static void Choose(string path)
+		private static void Choose(string path, string filter = null)
 		{
 			var dialog = OpenViewer.WaitForWindow<JDialog>(d => OpenViewer.Find<JFileChooser>(d, c => true) != null);
 			var chooser = OpenViewer.Find<JFileChooser>(dialog, c => true);
 			OpenViewer.OnEventThread(() =>
 			{
+				if (filter != null) chooser.setFileFilter(chooser.getChoosableFileFilters().First(f => f.getDescription().Contains(filter)));
 				chooser.setSelectedFile(new java.io.File(path));
 				chooser.approveSelection();
 			});
 		}
 
-		private static string SaveArchive(OpenViewer open)
+		[Fact]
+		public void SavedArchiveLoadsBackIntoANewTabWithTheSamePages()
 		{
+			using var open = OpenReport1();
 			string path = Path.Combine(Path.GetTempPath(), $"t11-{Guid.NewGuid():N}.jra");
 			ChooseOutputMenuItem(open, 19);
 			Choose(path);
 			// The zip's directory is written last, so the archive opens only once the save is done.
 			Assert.True(ScreenOutput.Wait(() =>
 			{
-				try { using var zip = System.IO.Compression.ZipFile.OpenRead(path); return zip.GetEntry("pages") != null; }
-				catch (IOException) { return false; }
-				catch (InvalidDataException) { return false; }
+				try { using var zip = System.IO.Compression.ZipFile.OpenRead(path); return true; }
+				catch (Exception e) when (e is IOException || e is InvalidDataException) { return false; }
 			}), "no archive was written");
-			return path;
-		}
-
-		[Fact]
-		public void SavedArchiveLoadsBackIntoANewTabWithTheSamePages()
-		{
-			using var open = OpenReport1(out _);
-			string path = SaveArchive(open);
 			int mark = ScreenOutput.Mark();
 			ChooseOutputMenuItem(open, 18);
 			Choose(path);
@@ -76,6 +70,7 @@ namespace ViewerTests
 			Assert.Equal(3, archive.GetPageCount());
 			for (int page = 1; page <= 3; page++) Assert.Equal(live.GetPageData(page), archive.GetPageData(page));
 			ScreenOutput.WaitFor("Fjord Trading", mark);
+			File.Delete(path);
 		}
 
 		[Fact]
@@ -147,7 +142,7 @@ namespace ViewerTests
 		[Fact]
 		public void SearchFindsAPhraseOnSeveralPagesAndMovesToTheClickedHit()
 		{
-			using var open = OpenReport1(out _);
+			using var open = OpenReport1();
 			JList results = Search(open, "total");
 			Assert.Equal(new[] { "Page 1: <b>Total</b>", "Page 2: <b>Total</b>", "Page 3: <b>total</b>" }, Hits(results));
 			int mark = ScreenOutput.Mark();
@@ -164,14 +159,14 @@ namespace ViewerTests
 		[InlineData("T.tal", 0, 0)]
 		public void SearchHonoursItsOptions(string phrase, int options, int found)
 		{
-			using var open = OpenReport1(out _);
+			using var open = OpenReport1();
 			Assert.Equal(found, Search(open, phrase, options).getModel().getSize());
 		}
 
 		[Fact]
 		public void AnEmptyPhraseStartsNoSearch()
 		{
-			using var open = OpenReport1(out _);
+			using var open = OpenReport1();
 			JList results = Search(open, "total");
 			int mark = ScreenOutput.Mark();
 			Search(open, "");
@@ -190,7 +185,7 @@ namespace ViewerTests
 			var bytes = new java.io.ByteArrayOutputStream();
 			com.solrivik.viewer.archive.ArchiveFactory.Store(bytes, new URLRenderData(server.Url("report1.rpt")));
 			string[] live;
-			using (var open = OpenReport1(out _)) live = Hits(Search(open, "total"));
+			using (var open = OpenReport1()) live = Hits(Search(open, "total"));
 			int mark = ScreenOutput.Mark();
 			using var archive = new OpenViewer(com.solrivik.viewer.archive.ArchiveFactory.Load(new java.io.ByteArrayInputStream(bytes.toByteArray())));
 			ScreenOutput.WaitFor("Fjord Trading", mark);
@@ -224,7 +219,7 @@ namespace ViewerTests
 		[Fact]
 		public void GroupTreeListsTheGroupsAndASelectedNodeMovesTheViewToIt()
 		{
-			using var open = OpenReport1(out _);
+			using var open = OpenReport1();
 			JTree tree = GroupTree(open);
 			Assert.Equal(new[] { "Sales by Region", "North", "Oslo", "Bergen", "South", "Madrid", "Lisbon", "Summary" }, Rows(tree));
 			int mark = ScreenOutput.Mark();
@@ -236,7 +231,7 @@ namespace ViewerTests
 		[Fact]
 		public void DrillDownOnAGroupOpensATabWithThatGroupsPages()
 		{
-			using var open = OpenReport1(out _);
+			using var open = OpenReport1();
 			JTree tree = GroupTree(open);
 			int mark = ScreenOutput.Mark();
 			ClickNode(tree, "South", 3);
@@ -251,7 +246,7 @@ namespace ViewerTests
 		[Fact]
 		public void AHyperlinkOnAPageOpensItsPage()
 		{
-			using var open = OpenReport1(out _);
+			using var open = OpenReport1();
 			int mark = ScreenOutput.Mark();
 			open.Click(6);
 			ScreenOutput.WaitFor("More about this report", mark);
@@ -277,6 +272,38 @@ namespace ViewerTests
 			});
 			OpenViewer.WaitForWindow<HtmlViewerFrame>();
 			ScreenOutput.WaitFor("This page is a plain file", mark);
+		}
+
+		[Fact]
+		public void TheAppletExampleShowsReport1AndClosesItsViewsOnStop()
+		{
+			int mark = ScreenOutput.Mark();
+			JFrame frame = ViewerAppletHost.Program.Show(new[] { server.Url("report1.rpt") });
+			try
+			{
+				Assert.Contains("JFrame \"ViewerApplet\"", ScreenOutput.WaitFor("Fjord Trading", mark));
+				var viewer = OpenViewer.Find<SwingReportViewer>(frame, v => true);
+				OpenViewer.OnEventThread(() => frame.dispatchEvent(new java.awt.@event.WindowEvent(frame, java.awt.@event.WindowEvent.WINDOW_CLOSING)));
+				Assert.Equal(0, viewer.GetReportViewCount());
+				Assert.False(frame.isDisplayable());
+			}
+			finally
+			{
+				OpenViewer.OnEventThread(() => frame.dispose());
+			}
+		}
+
+		// The .jar form copies the viewer's own jar, which a .NET build has not: the save ends in the code's own error.
+		[Fact]
+		public void SavingWithTheViewerEndsInTheCodesOwnError()
+		{
+			using var open = OpenReport1();
+			string path = Path.Combine(Path.GetTempPath(), $"t11-{Guid.NewGuid():N}.jar");
+			int mark = ScreenOutput.Mark();
+			ChooseOutputMenuItem(open, 19);
+			Choose(path, "with viewer");
+			ScreenOutput.WaitFor("Could not find CC-Viewer.jar library in classpath", mark);
+			Assert.False(File.Exists(path));
 		}
 	}
 }

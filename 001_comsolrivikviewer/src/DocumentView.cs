@@ -498,7 +498,9 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	/// </summary>
 	internal virtual void Init(RenderData data) {
 		renderData = data;
-		reportView.InitNavigation(data);
+		// The group tree loads once the first page is in (ApplyRenderInfo): a report that asks
+		// for prompts asks only through the page.
+		navigationPending = true;
 		// The navigation view with the group tree shows unless the viewer or view turned it off.
 		reportView.SetGroupTreeEnabled(true);
 		StartLoading();
@@ -590,7 +592,6 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 			promptShowing = false;
 		}
 		if (accepted) {
-			reportView.InitNavigation(renderData);
 			Reload();
 		} else {
 			int oldStatus = GetLoadingStatus();
@@ -603,11 +604,17 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	/// Token 5 of a page: keeps the report info, wakes WaitForRenderInfo and sets the tab title.
 	/// A report whose info arrived can be exported; Export checks the formats it allows.
 	/// </summary>
+	private bool navigationPending;
+
 	internal virtual bool ApplyRenderInfo(ViewerOptions options) {
 		reportView.SetExportEnabled(true);
 		lock (renderInfoLock) {
 			renderInfo = options;
 			System.Threading.Monitor.PulseAll(renderInfoLock);
+		}
+		if (navigationPending) {
+			navigationPending = false;
+			reportView.InitNavigation(renderData);
 		}
 		javax.swing.SwingUtilities.invokeLater(new SetReportTitleTask(this));
 		return true;

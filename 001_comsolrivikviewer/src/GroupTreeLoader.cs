@@ -50,8 +50,8 @@ namespace com.solrivik.viewer
                     throw;
                 }
                 // An interrupted thread is treated as cancelled loading, so no error is shown for
-                // it; nor for a request for prompt values, which the page load asks the user for.
-                if (!java.lang.Thread.currentThread().isInterrupted() && !(cause is ViewerException && ((ViewerException)cause).NeedPrompts))
+                // it.
+                if (!java.lang.Thread.currentThread().isInterrupted())
                 {
                     ViewerException error = ViewerException.CreateViewerExceptionWithMessage(Localizer.GetString("error.grouptree.data_could_not_be_read"), cause);
                     java.lang.Throwable.instancehelper_initCause(error, cause);

@@ -866,16 +866,15 @@ namespace javax.swing
 
 		public virtual void insertTab(string title, Icon icon, Component component, string tip, int index)
 		{
-			int newIndex = index;
-			int removeIndex = component == null ? -1 : indexOfComponent(component);
-			if (component != null && removeIndex != -1)
+			// A component that is already a tab moves to the new place.
+			int existing = component == null ? -1 : indexOfComponent(component);
+			if (existing != -1)
 			{
-				removeTabAt(removeIndex);
-				if (newIndex > removeIndex) newIndex--;
+				removeTabAt(existing);
+				if (index > existing) index--;
 			}
 			int selectedIndex = getSelectedIndex();
-			Page page = new Page { title = title ?? "", icon = icon, component = component, tip = tip };
-			pages.Insert(newIndex, page);
+			pages.Insert(index, new Page { title = title ?? "", icon = icon, component = component, tip = tip });
 			if (component != null)
 			{
 				addImpl(component, null, -1);
@@ -885,7 +884,7 @@ namespace javax.swing
 			{
 				setSelectedIndex(0);
 			}
-			else if (selectedIndex >= newIndex)
+			else if (selectedIndex >= index)
 			{
 				// The selected page keeps its selection at its new index, without a change event.
 				SetSelectedIndexQuietly(selectedIndex + 1);
@@ -934,21 +933,23 @@ namespace javax.swing
 		public virtual void removeTabAt(int index)
 		{
 			if (index < 0 || index >= pages.Count) throw new java.lang.IndexOutOfBoundsException("Index: " + index + ", Tab count: " + pages.Count);
-			int tabCount = pages.Count;
 			int selected = getSelectedIndex();
 			Component component = pages[index].component;
 			pages.RemoveAt(index);
-			if (selected >= tabCount - 1 || selected > index)
+			if (index < selected)
 			{
-				// The selection moves to the previous tab; when the removed tab was selected the
-				// listeners hear of it.
-				if (selected == index || selected >= pages.Count) setSelectedIndex(selected - 1);
-				else SetSelectedIndexQuietly(selected - 1);
+				// The same tab stays selected under its new index.
+				SetSelectedIndexQuietly(selected - 1);
 			}
 			else if (index == selected)
 			{
-				UpdateVisibleComponent();
-				fireStateChanged();
+				// The next tab takes the removed one's place; after the last, the one before it.
+				if (selected >= pages.Count) setSelectedIndex(pages.Count - 1);
+				else
+				{
+					UpdateVisibleComponent();
+					fireStateChanged();
+				}
 			}
 			if (component != null)
 			{

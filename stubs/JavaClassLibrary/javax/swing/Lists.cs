@@ -176,11 +176,9 @@ namespace javax.swing
 
 		public virtual void setSelectedItem(object anObject)
 		{
-			if ((selectedObject != null && !selectedObject.Equals(anObject)) || (selectedObject == null && anObject != null))
-			{
-				selectedObject = anObject;
-				fireContentsChanged(this, -1, -1);
-			}
+			if (Equals(selectedObject, anObject)) return;
+			selectedObject = anObject;
+			fireContentsChanged(this, -1, -1);
 		}
 
 		public virtual object getSelectedItem() => selectedObject;
@@ -213,8 +211,8 @@ namespace javax.swing
 		{
 			if (getElementAt(index) == selectedObject)
 			{
-				if (index == 0) setSelectedItem(getSize() == 1 ? null : getElementAt(index + 1));
-				else setSelectedItem(getElementAt(index - 1));
+				// The selection moves to a neighbour: the one before, or the next for the first.
+				setSelectedItem(getElementAt(index == 0 ? 1 : index - 1));
 			}
 			objects.RemoveAt(index);
 			fireIntervalRemoved(this, index, index);
@@ -1092,12 +1090,12 @@ namespace javax.swing
 		protected internal ComboBoxEditor editor;
 		protected internal int maximumRowCount = 8;
 		protected internal bool editable;
-		protected internal object selectedItemReminder;
+		private object lastSelection; // the selection the item listeners last heard of
 		protected internal string actionCommand = "comboBoxChanged";
 		private object prototypeDisplayValue;
 		private bool popupVisible;
 		private bool firingActionEvent;
-		private bool selectingItem;
+		private bool changingSelection;
 		private Action action;
 		private readonly List<ActionListener> actionListeners = new List<ActionListener>();
 		private readonly List<ItemListener> itemListeners = new List<ItemListener>();
@@ -1127,7 +1125,7 @@ namespace javax.swing
 			old?.removeListDataListener(this);
 			dataModel = aModel;
 			dataModel.addListDataListener(this);
-			selectedItemReminder = dataModel.getSelectedItem();
+			lastSelection = dataModel.getSelectedItem();
 			firePropertyChange("model", old, dataModel);
 			if (editor != null) editor.setItem(getSelectedItem());
 			revalidate();
@@ -1210,30 +1208,26 @@ namespace javax.swing
 
 		public virtual void setSelectedItem(object anObject)
 		{
-			object objectToSelect = anObject;
-			if (selectedItemReminder == null || !selectedItemReminder.Equals(anObject))
+			if (lastSelection == null || !lastSelection.Equals(anObject))
 			{
-				if (anObject != null && !editable)
-				{
-					bool found = false;
-					for (int i = 0; i < dataModel.getSize(); i++)
-					{
-						object element = dataModel.getElementAt(i);
-						if (anObject.Equals(element))
-						{
-							found = true;
-							objectToSelect = element;
-							break;
-						}
-					}
-					if (!found) return;
-				}
-				selectingItem = true;
-				dataModel.setSelectedItem(objectToSelect);
-				selectingItem = false;
-				if (selectedItemReminder != dataModel.getSelectedItem()) selectedItemChanged();
+				// A closed combo box takes only its own items.
+				int index = anObject == null || editable ? -1 : IndexInModel(anObject);
+				if (anObject != null && !editable && index < 0) return;
+				changingSelection = true;
+				dataModel.setSelectedItem(index < 0 ? anObject : dataModel.getElementAt(index));
+				changingSelection = false;
+				NotifySelection();
 			}
 			fireActionEvent();
+		}
+
+		private int IndexInModel(object item)
+		{
+			for (int i = 0; i < dataModel.getSize(); i++)
+			{
+				if (item.Equals(dataModel.getElementAt(i))) return i;
+			}
+			return -1;
 		}
 
 		public virtual int getSelectedIndex()
@@ -1295,21 +1289,19 @@ namespace javax.swing
 			{
 				for (int i = model.getSize() - 1; i >= 0; i--) model.removeElementAt(i);
 			}
-			selectedItemReminder = null;
+			lastSelection = null;
 			if (editable) editor.setItem(null);
 		}
 
-		protected internal virtual void selectedItemChanged()
+		// Tells the item listeners when the model's selection is not the one they last heard of.
+		private void NotifySelection()
 		{
-			if (selectedItemReminder != null)
-			{
-				fireItemStateChanged(new ItemEvent(this, ItemEvent.ITEM_STATE_CHANGED, selectedItemReminder, ItemEvent.DESELECTED));
-			}
-			selectedItemReminder = dataModel.getSelectedItem();
-			if (selectedItemReminder != null)
-			{
-				fireItemStateChanged(new ItemEvent(this, ItemEvent.ITEM_STATE_CHANGED, selectedItemReminder, ItemEvent.SELECTED));
-			}
+			object now = dataModel.getSelectedItem();
+			if (now == lastSelection) return;
+			object old = lastSelection;
+			lastSelection = now;
+			if (old != null) fireItemStateChanged(new ItemEvent(this, ItemEvent.ITEM_STATE_CHANGED, old, ItemEvent.DESELECTED));
+			if (now != null) fireItemStateChanged(new ItemEvent(this, ItemEvent.ITEM_STATE_CHANGED, now, ItemEvent.SELECTED));
 		}
 
 		// ---- listeners ----
@@ -1454,12 +1446,10 @@ namespace javax.swing
 
 		public virtual void contentsChanged(ListDataEvent e)
 		{
-			object oldSelection = selectedItemReminder;
-			object newSelection = dataModel.getSelectedItem();
-			if (oldSelection == null || !oldSelection.Equals(newSelection))
+			if (lastSelection == null || !lastSelection.Equals(dataModel.getSelectedItem()))
 			{
-				selectedItemChanged();
-				if (!selectingItem) fireActionEvent();
+				NotifySelection();
+				if (!changingSelection) fireActionEvent();
 			}
 			if (editor != null) editor.setItem(dataModel.getSelectedItem());
 			repaint();
@@ -1467,7 +1457,7 @@ namespace javax.swing
 
 		public virtual void intervalAdded(ListDataEvent e)
 		{
-			if (selectedItemReminder != dataModel.getSelectedItem()) selectedItemChanged();
+			NotifySelection();
 			revalidate();
 			repaint();
 		}
