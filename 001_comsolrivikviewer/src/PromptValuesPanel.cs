@@ -154,7 +154,8 @@ namespace com.solrivik.viewer
 			while (iterator.hasNext())
 			{
 				PromptValue next = (PromptValue)iterator.next();
-				if (next == null || next.GetValue() == null)
+				// An empty editor adds nothing.
+				if (next == null || next.GetValue() == null || "".Equals(next.GetValue()))
 				{
 					continue;
 				}

@@ -1,3 +1,4 @@
+// Example standing in for a browser's applet host (which can't be had): it shows ViewerApplet in a frame.
 using System.Collections.Generic;
 using com.solrivik.viewer;
 using java.applet;
