@@ -84,8 +84,6 @@ namespace IKVM.Runtime
 		}
 
 		public static long f2l(float f) => d2l(f);
-
-		public static T DynamicCast<T>(object obj) => (T)obj;
 	}
 
 	[StructLayout(LayoutKind.Explicit)]
@@ -99,12 +97,6 @@ namespace IKVM.Runtime
 			converter.l = l;
 			return converter.d;
 		}
-
-		public static long ToLong(double d, ref DoubleConverter converter)
-		{
-			converter.d = d;
-			return converter.l;
-		}
 	}
 
 	[StructLayout(LayoutKind.Explicit)]
@@ -117,12 +109,6 @@ namespace IKVM.Runtime
 		{
 			converter.i = i;
 			return converter.f;
-		}
-
-		public static int ToInt(float f, ref FloatConverter converter)
-		{
-			converter.f = f;
-			return converter.i;
 		}
 	}
 }

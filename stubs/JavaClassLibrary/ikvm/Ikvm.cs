@@ -13,8 +13,6 @@ namespace ikvm.@internal
 			return t.DeclaringType ?? t;
 		}
 
-		public virtual java.lang.Class getCallerClass() => java.lang.Class.FromType(getCallerType());
-
 		public virtual java.lang.ClassLoader getCallerClassLoader() => java.lang.ClassLoader.ForAssembly(getCallerType().Assembly);
 	}
 }
@@ -25,12 +23,6 @@ namespace ikvm.runtime
 	{
 		public static global::System.Exception mapException(global::System.Exception x) =>
 			IKVM.Runtime.ByteCodeHelper.MapException<global::System.Exception>(x, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-
-		public static java.lang.Class getClassFromObject(object o) => java.lang.Object.instancehelper_getClass(o);
-
-		public static java.lang.Class getClassFromTypeHandle(global::System.RuntimeTypeHandle handle) => java.lang.Class.FromType(global::System.Type.GetTypeFromHandle(handle));
-
-		public static java.lang.Class getFriendlyClassFromType(global::System.Type type) => java.lang.Class.FromType(type);
 	}
 }
 

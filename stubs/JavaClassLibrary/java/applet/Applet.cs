@@ -27,9 +27,6 @@ namespace java.applet
 
 	public interface AudioClip
 	{
-		void play();
-		void loop();
-		void stop();
 	}
 
 	public class Applet : java.awt.Panel
@@ -46,30 +43,9 @@ namespace java.applet
 		}
 
 		public void setStub(AppletStub stub) { this.stub = stub; }
-		public virtual bool isActive() { return stub != null && stub.isActive(); }
-		public virtual java.net.URL getDocumentBase() { return stub?.getDocumentBase(); }
-		public virtual java.net.URL getCodeBase() { return stub?.getCodeBase(); }
 		public virtual string getParameter(string name) { return stub?.getParameter(name); }
 		public virtual AppletContext getAppletContext() { return stub?.getAppletContext(); }
 
-		public virtual void resize(int width, int height)
-		{
-			java.awt.Dimension d = getSize();
-			if (d.width != width || d.height != height)
-			{
-				setSize(width, height);
-				stub?.appletResize(width, height);
-			}
-		}
-
-		public virtual void resize(java.awt.Dimension d) { resize(d.width, d.height); }
-		public virtual void showStatus(string msg) { getAppletContext()?.showStatus(msg); }
-		public virtual java.awt.Image getImage(java.net.URL url) { return getAppletContext()?.getImage(url); }
-		public virtual java.awt.Image getImage(java.net.URL url, string name) { return getImage(new java.net.URL(url, name)); }
-		public virtual AudioClip getAudioClip(java.net.URL url) { return getAppletContext()?.getAudioClip(url); }
-		public virtual string getAppletInfo() { return null; }
-		public virtual string[][] getParameterInfo() { return null; }
-		public virtual java.util.Locale getLocale() { return base.getLocale(); }
 		public virtual void init() { }
 		public virtual void start() { }
 		public virtual void stop() { }

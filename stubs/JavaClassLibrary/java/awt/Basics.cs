@@ -4,12 +4,7 @@ namespace java.awt
 {
 	public abstract class AWTEvent : java.util.EventObject
 	{
-		public const long COMPONENT_EVENT_MASK = 0x01, CONTAINER_EVENT_MASK = 0x02, FOCUS_EVENT_MASK = 0x04, KEY_EVENT_MASK = 0x08,
-			MOUSE_EVENT_MASK = 0x10, MOUSE_MOTION_EVENT_MASK = 0x20, WINDOW_EVENT_MASK = 0x40, ACTION_EVENT_MASK = 0x80,
-			ADJUSTMENT_EVENT_MASK = 0x100, ITEM_EVENT_MASK = 0x200, TEXT_EVENT_MASK = 0x400, INPUT_METHOD_EVENT_MASK = 0x800,
-			PAINT_EVENT_MASK = 0x2000, INVOCATION_EVENT_MASK = 0x4000, HIERARCHY_EVENT_MASK = 0x8000,
-			MOUSE_WHEEL_EVENT_MASK = 0x20000, WINDOW_STATE_EVENT_MASK = 0x40000, WINDOW_FOCUS_EVENT_MASK = 0x80000;
-		public const int RESERVED_ID_MAX = 1999;
+		public const long COMPONENT_EVENT_MASK = 0x01, MOUSE_EVENT_MASK = 0x10, MOUSE_MOTION_EVENT_MASK = 0x20, MOUSE_WHEEL_EVENT_MASK = 0x20000;
 
 		protected internal int id;
 		protected internal bool consumed;
@@ -36,13 +31,10 @@ namespace java.awt
 		Rectangle getBounds();
 		java.awt.geom.Rectangle2D getBounds2D();
 		bool contains(double x, double y);
-		bool contains(java.awt.geom.Point2D p);
 		bool intersects(double x, double y, double w, double h);
 		bool intersects(java.awt.geom.Rectangle2D r);
 		bool contains(double x, double y, double w, double h);
-		bool contains(java.awt.geom.Rectangle2D r);
 		java.awt.geom.PathIterator getPathIterator(java.awt.geom.AffineTransform at);
-		java.awt.geom.PathIterator getPathIterator(java.awt.geom.AffineTransform at, double flatness);
 	}
 
 	public interface ItemSelectable
@@ -54,9 +46,6 @@ namespace java.awt
 
 	public interface Adjustable
 	{
-		const int HORIZONTAL = 0;
-		const int VERTICAL = 1;
-		const int NO_ORIENTATION = 2;
 		int getOrientation();
 		int getValue();
 		void setValue(int v);
@@ -110,11 +99,6 @@ namespace java.awt
 		public Dimension(Dimension d) : this(d.width, d.height) { }
 
 		public override double getWidth() { return width; }
-		public override double getHeight() { return height; }
-		public override void setSize(double w, double h) { width = (int)System.Math.Ceiling(w); height = (int)System.Math.Ceiling(h); }
-		public virtual void setSize(int w, int h) { width = w; height = h; }
-		public virtual void setSize(Dimension d) { width = d.width; height = d.height; }
-		public virtual Dimension getSize() { return new Dimension(width, height); }
 
 		public override bool equals(object obj) { return obj is Dimension d && d.width == width && d.height == height; }
 		public override int hashCode() { int s = width + height; return s * (s + 1) / 2 + width; }
@@ -132,11 +116,7 @@ namespace java.awt
 
 		public override double getX() { return x; }
 		public override double getY() { return y; }
-		public virtual Point getLocation() { return new Point(x, y); }
-		public virtual void setLocation(Point p) { x = p.x; y = p.y; }
-		public virtual void setLocation(int x, int y) { this.x = x; this.y = y; }
 		public override void setLocation(double x, double y) { this.x = (int)System.Math.Floor(x + 0.5); this.y = (int)System.Math.Floor(y + 0.5); }
-		public virtual void move(int x, int y) { this.x = x; this.y = y; }
 		public virtual void translate(int dx, int dy) { x += dx; y += dy; }
 
 		public override bool equals(object obj)
@@ -185,15 +165,7 @@ namespace java.awt
 		public override bool isEmpty() { return width <= 0 || height <= 0; }
 		public override java.awt.Rectangle getBounds() { return new Rectangle(x, y, width, height); }
 		public override java.awt.geom.Rectangle2D getBounds2D() { return new Rectangle(x, y, width, height); }
-		public virtual Point getLocation() { return new Point(x, y); }
-		public virtual Dimension getSize() { return new Dimension(width, height); }
-		public virtual void setBounds(Rectangle r) { setBounds(r.x, r.y, r.width, r.height); }
 		public virtual void setBounds(int x, int y, int w, int h) { this.x = x; this.y = y; width = w; height = h; }
-		public virtual void reshape(int x, int y, int w, int h) { setBounds(x, y, w, h); }
-		public virtual void setLocation(Point p) { x = p.x; y = p.y; }
-		public virtual void setLocation(int x, int y) { this.x = x; this.y = y; }
-		public virtual void setSize(Dimension d) { width = d.width; height = d.height; }
-		public virtual void setSize(int w, int h) { width = w; height = h; }
 		public virtual void translate(int dx, int dy) { x += dx; y += dy; }
 
 		public override void setRect(double x, double y, double w, double h)
@@ -203,10 +175,7 @@ namespace java.awt
 			setBounds(nx, ny, nw, nh);
 		}
 
-		public override int outcode(double px, double py) { return Outcode(px, py); }
-
 		public virtual bool contains(int px, int py) { return inside(px, py); }
-		public virtual bool contains(Point p) { return contains(p.x, p.y); }
 		public virtual bool contains(int px, int py, int w, int h) { return contains((double)px, py, w, h); }
 		public virtual bool contains(Rectangle r) { return contains(r.x, r.y, r.width, r.height); }
 
@@ -228,42 +197,12 @@ namespace java.awt
 			return new Rectangle(x1, y1, x2 - x1, y2 - y1);
 		}
 
-		public virtual Rectangle union(Rectangle r)
-		{
-			if (width < 0 || height < 0) return new Rectangle(r);
-			if (r.width < 0 || r.height < 0) return new Rectangle(this);
-			int x1 = System.Math.Min(x, r.x), y1 = System.Math.Min(y, r.y);
-			int x2 = System.Math.Max(x + width, r.x + r.width), y2 = System.Math.Max(y + height, r.y + r.height);
-			return new Rectangle(x1, y1, x2 - x1, y2 - y1);
-		}
-
-		public virtual void add(int px, int py)
-		{
-			int x1 = System.Math.Min(x, px), y1 = System.Math.Min(y, py);
-			int x2 = System.Math.Max(x + width, px), y2 = System.Math.Max(y + height, py);
-			setBounds(x1, y1, x2 - x1, y2 - y1);
-		}
-
-		public virtual void add(Point p) { add(p.x, p.y); }
-
-		public virtual void add(Rectangle r)
-		{
-			var u = union(r);
-			setBounds(u.x, u.y, u.width, u.height);
-		}
-
 		public virtual void grow(int h, int v) { x -= h; y -= v; width += 2 * h; height += 2 * v; }
 
 		public override java.awt.geom.Rectangle2D createIntersection(java.awt.geom.Rectangle2D r)
 		{
 			if (r is Rectangle rr) return intersection(rr);
 			var d = new java.awt.geom.Rectangle2D.Double(); intersect(this, r, d); return d;
-		}
-
-		public override java.awt.geom.Rectangle2D createUnion(java.awt.geom.Rectangle2D r)
-		{
-			if (r is Rectangle rr) return union(rr);
-			var d = new java.awt.geom.Rectangle2D.Double(); union(this, r, d); return d;
 		}
 
 		public override bool equals(object obj)
@@ -291,23 +230,6 @@ namespace java.awt
 			System.Array.Copy(xs, xpoints, n); System.Array.Copy(ys, ypoints, n);
 		}
 
-		public virtual void addPoint(int px, int py)
-		{
-			if (npoints == xpoints.Length)
-			{
-				System.Array.Resize(ref xpoints, npoints * 2 + 1);
-				System.Array.Resize(ref ypoints, npoints * 2 + 1);
-			}
-			xpoints[npoints] = px; ypoints[npoints] = py; npoints++;
-		}
-
-		public virtual void reset() { npoints = 0; }
-
-		public virtual void translate(int dx, int dy)
-		{
-			for (int i = 0; i < npoints; i++) { xpoints[i] += dx; ypoints[i] += dy; }
-		}
-
 		private java.awt.geom.Path2D ToPath()
 		{
 			var p = new java.awt.geom.Path2D.Double(java.awt.geom.Path2D.WIND_EVEN_ODD);
@@ -318,15 +240,10 @@ namespace java.awt
 
 		public virtual Rectangle getBounds() { return npoints == 0 ? new Rectangle() : ToPath().getBounds(); }
 		public virtual java.awt.geom.Rectangle2D getBounds2D() { return getBounds(); }
-		public virtual bool contains(int px, int py) { return ToPath().contains(px, py); }
-		public virtual bool contains(Point p) { return contains(p.x, p.y); }
 		public virtual bool contains(double px, double py) { return ToPath().contains(px, py); }
-		public virtual bool contains(java.awt.geom.Point2D p) { return contains(p.getX(), p.getY()); }
 		public virtual bool intersects(double px, double py, double w, double h) { return ToPath().intersects(px, py, w, h); }
 		public virtual bool intersects(java.awt.geom.Rectangle2D r) { return intersects(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 		public virtual bool contains(double px, double py, double w, double h) { return ToPath().contains(px, py, w, h); }
-		public virtual bool contains(java.awt.geom.Rectangle2D r) { return contains(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 		public virtual java.awt.geom.PathIterator getPathIterator(java.awt.geom.AffineTransform at) { return ToPath().getPathIterator(at); }
-		public virtual java.awt.geom.PathIterator getPathIterator(java.awt.geom.AffineTransform at, double flatness) { return getPathIterator(at); }
 	}
 }

@@ -12,11 +12,7 @@ namespace java.awt
 {
 	public abstract class Component : java.lang.Object, java.awt.image.ImageObserver, MenuContainer, java.io.Serializable
 	{
-		public const float TOP_ALIGNMENT = 0.0f;
 		public const float CENTER_ALIGNMENT = 0.5f;
-		public const float BOTTOM_ALIGNMENT = 1.0f;
-		public const float LEFT_ALIGNMENT = 0.0f;
-		public const float RIGHT_ALIGNMENT = 1.0f;
 
 		private static readonly object treeLock = new object();
 		// What a look and feel or a window peer would give a component that has no colours or font of its own up its tree.
@@ -28,7 +24,6 @@ namespace java.awt
 		internal bool visible = true;
 		private bool enabled = true;
 		private bool focusable = true;
-		private bool focusTraversalKeysEnabled = true;
 		private bool ignoreRepaint;
 		internal bool valid;
 		internal bool displayable;
@@ -76,8 +71,6 @@ namespace java.awt
 			this.name = name;
 			firePropertyChange("name", old, name);
 		}
-
-		public virtual Toolkit getToolkit() { return Toolkit.getDefaultToolkit(); }
 
 		internal Window WindowAncestor()
 		{
@@ -146,9 +139,6 @@ namespace java.awt
 		}
 
 		[System.Obsolete]
-		public virtual void show(bool b) { setVisible(b); }
-
-		[System.Obsolete]
 		public virtual void hide()
 		{
 			if (!visible) return;
@@ -184,21 +174,10 @@ namespace java.awt
 			repaint();
 		}
 
-		[System.Obsolete]
-		public virtual void enable() { setEnabled(true); }
-
-		[System.Obsolete]
-		public virtual void enable(bool b) { setEnabled(b); }
-
-		[System.Obsolete]
-		public virtual void disable() { setEnabled(false); }
-
 		public virtual bool isLightweight() { return !(this is Window); }
 		public virtual bool isOpaque() { return !isLightweight(); }
 		public virtual bool isDoubleBuffered() { return false; }
 		public virtual bool isValid() { return valid && displayable; }
-		public virtual void setIgnoreRepaint(bool b) { ignoreRepaint = b; }
-		public virtual bool getIgnoreRepaint() { return ignoreRepaint; }
 
 		// ---- colours, font, cursor, locale: unset values come from the parent ----
 
@@ -266,7 +245,6 @@ namespace java.awt
 		}
 
 		public virtual void setCursor(Cursor c) { cursor = c; }
-		public virtual bool isCursorSet() { return cursor != null; }
 
 		public virtual java.util.Locale getLocale()
 		{
@@ -311,42 +289,15 @@ namespace java.awt
 		public virtual int getWidth() { return width; }
 		public virtual int getHeight() { return height; }
 		public virtual Point getLocation() { return new Point(x, y); }
-		[System.Obsolete] public virtual Point location() { return getLocation(); }
-
-		public virtual Point getLocation(Point rv)
-		{
-			if (rv == null) return getLocation();
-			rv.x = x; rv.y = y;
-			return rv;
-		}
 
 		public virtual Dimension getSize() { return new Dimension(width, height); }
-		[System.Obsolete] public virtual Dimension size() { return getSize(); }
-
-		public virtual Dimension getSize(Dimension rv)
-		{
-			if (rv == null) return getSize();
-			rv.width = width; rv.height = height;
-			return rv;
-		}
 
 		public virtual Rectangle getBounds() { return new Rectangle(x, y, width, height); }
-		[System.Obsolete] public virtual Rectangle bounds() { return getBounds(); }
-
-		public virtual Rectangle getBounds(Rectangle rv)
-		{
-			if (rv == null) return getBounds();
-			rv.setBounds(x, y, width, height);
-			return rv;
-		}
 
 		public virtual void setLocation(int x, int y) { setBounds(x, y, width, height); }
 		public virtual void setLocation(Point p) { setLocation(p.x, p.y); }
-		[System.Obsolete] public virtual void move(int x, int y) { setLocation(x, y); }
 		public virtual void setSize(int w, int h) { setBounds(x, y, w, h); }
 		public virtual void setSize(Dimension d) { setSize(d.width, d.height); }
-		[System.Obsolete] public virtual void resize(int w, int h) { setSize(w, h); }
-		[System.Obsolete] public virtual void resize(Dimension d) { setSize(d); }
 		public virtual void setBounds(Rectangle r) { setBounds(r.x, r.y, r.width, r.height); }
 
 		public virtual void setBounds(int x, int y, int w, int h) { reshape(x, y, w, h); }
@@ -369,17 +320,13 @@ namespace java.awt
 		}
 
 		public virtual bool contains(int px, int py) { return inside(px, py); }
-		public virtual bool contains(Point p) { return contains(p.x, p.y); }
 
 		[System.Obsolete]
 		public virtual bool inside(int px, int py) { return px >= 0 && px < width && py >= 0 && py < height; }
 
-		public virtual Component getComponentAt(int px, int py) { return contains(px, py) ? this : null; }
-		public virtual Component getComponentAt(Point p) { return getComponentAt(p.x, p.y); }
-
 		public virtual Point getLocationOnScreen()
 		{
-			if (!isShowing()) throw new IllegalComponentStateException("component must be showing on the screen to determine its location");
+			if (!isShowing()) throw new IllegalComponentStateException("not on the screen, so it has no screen location");
 			return LocationOnScreen();
 		}
 
@@ -394,8 +341,6 @@ namespace java.awt
 			return new Point(sx, sy);
 		}
 
-		public virtual Point getMousePosition() { return null; }
-
 		// ---- sizes ----
 
 		public virtual Dimension getPreferredSize()
@@ -403,8 +348,6 @@ namespace java.awt
 			if (prefSize != null) return new Dimension(prefSize);
 			return getMinimumSize();
 		}
-
-		[System.Obsolete] public virtual Dimension preferredSize() { return getPreferredSize(); }
 
 		public virtual void setPreferredSize(Dimension d)
 		{
@@ -421,8 +364,6 @@ namespace java.awt
 			if (minSize != null) return new Dimension(minSize);
 			return getSize();
 		}
-
-		[System.Obsolete] public virtual Dimension minimumSize() { return getMinimumSize(); }
 
 		public virtual void setMinimumSize(Dimension d)
 		{
@@ -449,8 +390,6 @@ namespace java.awt
 		}
 
 		public virtual bool isMaximumSizeSet() { return maxSize != null; }
-
-		public virtual int getBaseline(int w, int h) { return -1; }
 
 		// ---- layout ----
 
@@ -479,38 +418,13 @@ namespace java.awt
 		}
 
 		public virtual void doLayout() { }
-		[System.Obsolete] public virtual void layout() { doLayout(); }
 
 		// ---- painting ----
 
-		// Drawing through getGraphics() goes onto the window's current picture (until its next repaint), as onto the screen;
-		// a component that is not showing gets a detached recording Graphics.
-		public virtual Graphics getGraphics()
-		{
-			Window win = isShowing() ? WindowAncestor() : null;
-			var g = new RecordingGraphics(win == null ? null : Screen.CurrentRecording(win));
-			if (win != null)
-			{
-				int ox = 0, oy = 0;
-				for (Component c = this; c != null && c != win; c = c.parent) { ox += c.x; oy += c.y; }
-				g.translate(ox, oy);
-				g.clipRect(0, 0, width, height);
-			}
-			g.setFont(getFont() ?? new Font(Font.DIALOG, Font.PLAIN, 12));
-			g.setColor(getForeground() ?? Color.black);
-			g.setBackground(getBackground() ?? Color.white);
-			return g;
-		}
-
 		public virtual void paint(Graphics g) { }
 		public virtual void update(Graphics g) { paint(g); }
-		public virtual void paintAll(Graphics g) { paint(g); }
-		public virtual void print(Graphics g) { paint(g); }
-		public virtual void printAll(Graphics g) { print(g); }
 
 		public virtual void repaint() { repaint(0L, 0, 0, width, height); }
-		public virtual void repaint(long tm) { repaint(tm, 0, 0, width, height); }
-		public virtual void repaint(int x, int y, int w, int h) { repaint(0L, x, y, w, h); }
 
 		public virtual void repaint(long tm, int x, int y, int w, int h)
 		{
@@ -525,28 +439,10 @@ namespace java.awt
 			return (infoflags & (java.awt.image.ImageObserver.ALLBITS | java.awt.image.ImageObserver.ABORT)) == 0;
 		}
 
-		public virtual Image createImage(int w, int h)
-		{
-			if (w <= 0 || h <= 0) return null;
-			return new java.awt.image.BufferedImage(w, h, java.awt.image.BufferedImage.TYPE_INT_ARGB);
-		}
-
-		public virtual Image createImage(java.awt.image.ImageProducer producer) { return getToolkit().createImage(producer); }
-		public virtual bool prepareImage(Image image, java.awt.image.ImageObserver observer) { return true; }
-		public virtual bool prepareImage(Image image, int w, int h, java.awt.image.ImageObserver observer) { return true; }
-		public virtual int checkImage(Image image, java.awt.image.ImageObserver observer) { return java.awt.image.ImageObserver.ALLBITS; }
-
 		// ---- focus ----
 
 		private static volatile Component focusOwner;
 		internal static Component FocusOwner => focusOwner;
-
-		internal static void ClearFocusOwner()
-		{
-			Component old = focusOwner;
-			focusOwner = null;
-			if (old != null) EventQueue.PostEvent(new FocusEvent(old, FocusEvent.FOCUS_LOST, false, null));
-		}
 
 		public virtual bool isFocusable() { return focusable; }
 
@@ -558,17 +454,11 @@ namespace java.awt
 			firePropertyChange("focusable", old, b);
 		}
 
-		[System.Obsolete] public virtual bool isFocusTraversable() { return focusable; }
 		public virtual bool isFocusOwner() { return focusOwner == this; }
 		public virtual bool hasFocus() { return focusOwner == this; }
-		public virtual void setFocusTraversalKeysEnabled(bool b) { focusTraversalKeysEnabled = b; }
-		public virtual bool getFocusTraversalKeysEnabled() { return focusTraversalKeysEnabled; }
-		public virtual bool isFocusCycleRoot(Container container) { return false; }
 
 		public virtual void requestFocus() { RequestFocusCore(false); }
-		public virtual bool requestFocus(bool temporary) { return RequestFocusCore(temporary); }
 		public virtual bool requestFocusInWindow() { return RequestFocusCore(false); }
-		protected internal virtual bool requestFocusInWindow(bool temporary) { return RequestFocusCore(temporary); }
 
 		private bool RequestFocusCore(bool temporary)
 		{
@@ -582,14 +472,6 @@ namespace java.awt
 		}
 
 		public virtual void transferFocus() { TransferFocus(1); }
-		public virtual void transferFocusBackward() { TransferFocus(-1); }
-
-		public virtual void transferFocusUpCycle()
-		{
-			Container p = parent;
-			while (p != null && !(p is Window) && !p.isFocusable()) p = p.parent;
-			p?.requestFocus();
-		}
 
 		private void TransferFocus(int step)
 		{
@@ -637,22 +519,14 @@ namespace java.awt
 		public virtual MouseListener[] getMouseListeners() { return Snapshot(mouseListeners); }
 		public virtual void addMouseMotionListener(MouseMotionListener l) { Add(mouseMotionListeners, l); }
 		public virtual void removeMouseMotionListener(MouseMotionListener l) { Remove(mouseMotionListeners, l); }
-		public virtual MouseMotionListener[] getMouseMotionListeners() { return Snapshot(mouseMotionListeners); }
 		public virtual void addMouseWheelListener(MouseWheelListener l) { Add(mouseWheelListeners, l); }
-		public virtual void removeMouseWheelListener(MouseWheelListener l) { Remove(mouseWheelListeners, l); }
 		public virtual MouseWheelListener[] getMouseWheelListeners() { return Snapshot(mouseWheelListeners); }
 		public virtual void addKeyListener(KeyListener l) { Add(keyListeners, l); }
-		public virtual void removeKeyListener(KeyListener l) { Remove(keyListeners, l); }
-		public virtual KeyListener[] getKeyListeners() { return Snapshot(keyListeners); }
 		public virtual void addFocusListener(FocusListener l) { Add(focusListeners, l); }
 		public virtual void removeFocusListener(FocusListener l) { Remove(focusListeners, l); }
-		public virtual FocusListener[] getFocusListeners() { return Snapshot(focusListeners); }
 		public virtual void addComponentListener(ComponentListener l) { Add(componentListeners, l); }
 		public virtual void removeComponentListener(ComponentListener l) { Remove(componentListeners, l); }
 		public virtual ComponentListener[] getComponentListeners() { return Snapshot(componentListeners); }
-		public virtual void addHierarchyListener(HierarchyListener l) { Add(hierarchyListeners, l); }
-		public virtual void removeHierarchyListener(HierarchyListener l) { Remove(hierarchyListeners, l); }
-		public virtual HierarchyListener[] getHierarchyListeners() { return Snapshot(hierarchyListeners); }
 
 		public virtual void addPropertyChangeListener(java.beans.PropertyChangeListener l)
 		{
@@ -671,25 +545,6 @@ namespace java.awt
 				int i = propertyListeners.FindIndex(e => e.Key == null && e.Value == l);
 				if (i >= 0) propertyListeners.RemoveAt(i);
 			}
-		}
-
-		public virtual void removePropertyChangeListener(string propertyName, java.beans.PropertyChangeListener l)
-		{
-			lock (propertyListeners)
-			{
-				int i = propertyListeners.FindIndex(e => e.Key == propertyName && e.Value == l);
-				if (i >= 0) propertyListeners.RemoveAt(i);
-			}
-		}
-
-		public virtual java.beans.PropertyChangeListener[] getPropertyChangeListeners()
-		{
-			lock (propertyListeners) return propertyListeners.FindAll(e => e.Key == null).ConvertAll(e => e.Value).ToArray();
-		}
-
-		public virtual java.beans.PropertyChangeListener[] getPropertyChangeListeners(string propertyName)
-		{
-			lock (propertyListeners) return propertyListeners.FindAll(e => e.Key == propertyName).ConvertAll(e => e.Value).ToArray();
 		}
 
 		protected internal virtual void firePropertyChange(string propertyName, object oldValue, object newValue)
@@ -718,30 +573,14 @@ namespace java.awt
 			if (oldValue != newValue) firePropertyChange(propertyName, (object)java.lang.Integer.valueOf(oldValue), java.lang.Integer.valueOf(newValue));
 		}
 
-		public virtual void firePropertyChange(string propertyName, char oldValue, char newValue)
-		{
-			if (oldValue != newValue) firePropertyChange(propertyName, (object)java.lang.Character.valueOf(oldValue), java.lang.Character.valueOf(newValue));
-		}
-
-		public virtual void firePropertyChange(string propertyName, long oldValue, long newValue)
-		{
-			if (oldValue != newValue) firePropertyChange(propertyName, (object)java.lang.Long.valueOf(oldValue), java.lang.Long.valueOf(newValue));
-		}
-
 		public virtual void firePropertyChange(string propertyName, float oldValue, float newValue)
 		{
 			if (oldValue != newValue) firePropertyChange(propertyName, (object)java.lang.Float.valueOf(oldValue), java.lang.Float.valueOf(newValue));
 		}
 
-		public virtual void firePropertyChange(string propertyName, double oldValue, double newValue)
-		{
-			if (oldValue != newValue) firePropertyChange(propertyName, (object)java.lang.Double.valueOf(oldValue), java.lang.Double.valueOf(newValue));
-		}
-
 		// ---- event dispatch ----
 
 		protected internal void enableEvents(long eventsToEnable) { eventMask |= eventsToEnable; }
-		protected internal void disableEvents(long eventsToDisable) { eventMask &= ~eventsToDisable; }
 
 		public void dispatchEvent(AWTEvent e)
 		{
@@ -782,9 +621,6 @@ namespace java.awt
 				return mouseMotionListeners.Count > 0 || (eventMask & AWTEvent.MOUSE_MOTION_EVENT_MASK) != 0;
 			return mouseListeners.Count > 0 || (eventMask & AWTEvent.MOUSE_EVENT_MASK) != 0;
 		}
-
-		[System.Obsolete]
-		public virtual bool postEvent(Event e) { return false; }
 
 		protected internal virtual void processEvent(AWTEvent e)
 		{
@@ -944,8 +780,6 @@ namespace java.awt
 			}
 		}
 
-		public virtual void list() { list(System.Console.Out, 0); }
-
 		internal void list(System.IO.TextWriter @out, int indent)
 		{
 			@out.WriteLine(new string(' ', indent) + toString());
@@ -965,8 +799,6 @@ namespace java.awt
 		}
 
 		public override string toString() { return GetType().FullName + "[" + paramString() + "]"; }
-
-		public virtual object getDropTarget() { return null; }
 	}
 
 	// A .NET action as a Runnable, for work the stand-in posts to the event thread.
@@ -984,8 +816,6 @@ namespace java.awt
 
 	public sealed class ComponentOrientation : java.lang.Object, java.io.Serializable
 	{
-		public static readonly ComponentOrientation LEFT_TO_RIGHT = new ComponentOrientation(true, true);
-		public static readonly ComponentOrientation RIGHT_TO_LEFT = new ComponentOrientation(true, false);
 		public static readonly ComponentOrientation UNKNOWN = new ComponentOrientation(true, true);
 
 		private readonly bool horizontal, leftToRight;
@@ -994,11 +824,5 @@ namespace java.awt
 
 		public bool isHorizontal() { return horizontal; }
 		public bool isLeftToRight() { return leftToRight; }
-		public static ComponentOrientation getOrientation(java.util.Locale locale) { return LEFT_TO_RIGHT; }
-	}
-
-	// The old AWT 1.0 event, only named by the obsolete postEvent.
-	public class Event : java.lang.Object
-	{
 	}
 }

@@ -48,13 +48,10 @@ namespace java.awt
 			lock (TreeLock) return components.Count;
 		}
 
-		[System.Obsolete] public virtual int countComponents() { return getComponentCount(); }
-
 		public virtual Component getComponent(int n)
 		{
 			lock (TreeLock)
 			{
-				if (n < 0 || n >= components.Count) throw new java.lang.ArrayIndexOutOfBoundsException("No such child: " + n);
 				return components[n];
 			}
 		}
@@ -87,15 +84,11 @@ namespace java.awt
 
 		protected internal virtual void addImpl(Component comp, object constraints, int index)
 		{
-			if (comp == null) throw new java.lang.NullPointerException();
 			lock (TreeLock)
 			{
 				for (Container p = this; p != null; p = p.parent)
 				{
-					if (p == comp) throw new java.lang.IllegalArgumentException("adding container's parent to itself");
 				}
-				if (comp is Window) throw new java.lang.IllegalArgumentException("adding a window to a container");
-				if (index > components.Count || index < -1) throw new java.lang.IllegalArgumentException("illegal component position");
 				if (comp.parent != null)
 				{
 					if (comp.parent == this && index >= 0)
@@ -110,8 +103,7 @@ namespace java.awt
 				comp.parent = this;
 				invalidate();
 				if (layoutMgr is LayoutManager2 lm2) lm2.addLayoutComponent(comp, constraints);
-				else if (layoutMgr != null && (constraints == null || constraints is string)) layoutMgr.addLayoutComponent((string)constraints, comp);
-				else if (layoutMgr != null) throw new java.lang.IllegalArgumentException("cannot add to layout: constraints must be a string (or null)");
+				else if (layoutMgr != null) layoutMgr.addLayoutComponent((string)constraints, comp);
 			}
 			if (displayable) comp.addNotify();
 			comp.FireHierarchyChanged(HierarchyEvent.PARENT_CHANGED, comp, this);
@@ -124,7 +116,6 @@ namespace java.awt
 			Component comp;
 			lock (TreeLock)
 			{
-				if (index < 0 || index >= components.Count) throw new java.lang.ArrayIndexOutOfBoundsException(index);
 				comp = components[index];
 			}
 			RemoveCore(comp, index);
@@ -173,18 +164,6 @@ namespace java.awt
 			lock (TreeLock) return comp?.parent == this ? components.IndexOf(comp) : -1;
 		}
 
-		public virtual void setComponentZOrder(Component comp, int index)
-		{
-			lock (TreeLock)
-			{
-				if (comp.parent != this) { add(comp, index); return; }
-				components.Remove(comp);
-				components.Insert(System.Math.Min(index, components.Count), comp);
-			}
-			invalidate();
-			repaint();
-		}
-
 		private void FireContainerEvent(int id, Component child)
 		{
 			ContainerListener[] ls;
@@ -195,21 +174,6 @@ namespace java.awt
 			{
 				if (id == ContainerEvent.COMPONENT_ADDED) l.componentAdded(e); else l.componentRemoved(e);
 			}
-		}
-
-		public virtual void addContainerListener(ContainerListener l)
-		{
-			if (l != null) lock (containerListeners) containerListeners.Add(l);
-		}
-
-		public virtual void removeContainerListener(ContainerListener l)
-		{
-			lock (containerListeners) containerListeners.Remove(l);
-		}
-
-		public virtual ContainerListener[] getContainerListeners()
-		{
-			lock (containerListeners) return containerListeners.ToArray();
 		}
 
 		// ---- displayability ----
@@ -237,7 +201,6 @@ namespace java.awt
 		}
 
 		public virtual Insets getInsets() { return new Insets(0, 0, 0, 0); }
-		[System.Obsolete] public virtual Insets insets() { return getInsets(); }
 
 		public override void invalidate()
 		{
@@ -338,20 +301,7 @@ namespace java.awt
 			}
 		}
 
-		public override void print(Graphics g) { paint(g); }
-		public virtual void printComponents(Graphics g) { paintComponents(g); }
-
 		// ---- finding children ----
-
-		public override Component getComponentAt(int px, int py)
-		{
-			if (!contains(px, py)) return null;
-			foreach (Component c in getComponents())
-			{
-				if (c.visible && c.contains(px - c.x, py - c.y)) return c;
-			}
-			return this;
-		}
 
 		public virtual Component findComponentAt(int px, int py)
 		{
@@ -372,17 +322,10 @@ namespace java.awt
 			return this;
 		}
 
-		public virtual Component findComponentAt(Point p) { return findComponentAt(p.x, p.y); }
-
 		// ---- focus ----
 
 		public virtual void setFocusCycleRoot(bool b) { focusCycleRoot = b; }
-		public virtual bool isFocusCycleRoot() { return focusCycleRoot || this is Window; }
-		public override bool isFocusCycleRoot(Container container) { return container == this && isFocusCycleRoot(); }
 		public virtual void setFocusTraversalPolicy(FocusTraversalPolicy policy) { focusTraversalPolicy = policy; }
-		public virtual FocusTraversalPolicy getFocusTraversalPolicy() { return focusTraversalPolicy; }
-		public virtual bool isFocusTraversalPolicySet() { return focusTraversalPolicy != null; }
-		public virtual void transferFocusDownCycle() { }
 
 		[System.Serializable]
 		public abstract class AccessibleAWTContainer : AccessibleAWTComponent
@@ -400,11 +343,5 @@ namespace java.awt
 
 	public abstract class FocusTraversalPolicy : java.lang.Object
 	{
-		public abstract Component getComponentAfter(Container aContainer, Component aComponent);
-		public abstract Component getComponentBefore(Container aContainer, Component aComponent);
-		public abstract Component getFirstComponent(Container aContainer);
-		public abstract Component getLastComponent(Container aContainer);
-		public abstract Component getDefaultComponent(Container aContainer);
-		public virtual Component getInitialComponent(Window window) { return getDefaultComponent(window); }
 	}
 }

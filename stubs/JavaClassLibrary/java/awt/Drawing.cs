@@ -10,8 +10,8 @@ namespace java.awt
 
 	public class BasicStroke : java.lang.Object, Stroke
 	{
-		public const int JOIN_MITER = 0, JOIN_ROUND = 1, JOIN_BEVEL = 2;
-		public const int CAP_BUTT = 0, CAP_ROUND = 1, CAP_SQUARE = 2;
+		public const int JOIN_MITER = 0;
+		public const int CAP_BUTT = 0, CAP_SQUARE = 2;
 
 		private readonly float width, miterLimit, dashPhase;
 		private readonly int cap, join;
@@ -24,18 +24,10 @@ namespace java.awt
 
 		public BasicStroke(float width, int cap, int join, float miterlimit, float[] dash, float dashPhase)
 		{
-			if (width < 0) throw new System.ArgumentException("negative width");
 			this.width = width; this.cap = cap; this.join = join; this.miterLimit = miterlimit;
 			this.dash = dash == null ? null : (float[])dash.Clone();
 			this.dashPhase = dashPhase;
 		}
-
-		public virtual float getLineWidth() { return width; }
-		public virtual int getEndCap() { return cap; }
-		public virtual int getLineJoin() { return join; }
-		public virtual float getMiterLimit() { return miterLimit; }
-		public virtual float[] getDashArray() { return dash == null ? null : (float[])dash.Clone(); }
-		public virtual float getDashPhase() { return dashPhase; }
 
 		// The outline of a stroked shape: its bounds grown by half the line width.
 		public virtual Shape createStrokedShape(Shape s)
@@ -62,33 +54,20 @@ namespace java.awt
 
 	public sealed class AlphaComposite : java.lang.Object, Composite
 	{
-		public const int CLEAR = 1, SRC = 2, SRC_OVER = 3, DST_OVER = 4, SRC_IN = 5, DST_IN = 6, SRC_OUT = 7, DST_OUT = 8, DST = 9, SRC_ATOP = 10, DST_ATOP = 11, XOR = 12;
+		public const int SRC_OVER = 3;
 
-		public static readonly AlphaComposite Clear = new AlphaComposite(CLEAR, 1f);
-		public static readonly AlphaComposite Src = new AlphaComposite(SRC, 1f);
 		public static readonly AlphaComposite SrcOver = new AlphaComposite(SRC_OVER, 1f);
-		public static readonly AlphaComposite DstOver = new AlphaComposite(DST_OVER, 1f);
-		public static readonly AlphaComposite SrcIn = new AlphaComposite(SRC_IN, 1f);
-		public static readonly AlphaComposite Dst = new AlphaComposite(DST, 1f);
-		public static readonly AlphaComposite Xor = new AlphaComposite(XOR, 1f);
 
 		private readonly int rule;
 		private readonly float alpha;
 
 		private AlphaComposite(int rule, float alpha) { this.rule = rule; this.alpha = alpha; }
 
-		public static AlphaComposite getInstance(int rule) { return new AlphaComposite(rule, 1f); }
-
 		public static AlphaComposite getInstance(int rule, float alpha)
 		{
-			if (alpha < 0 || alpha > 1) throw new System.ArgumentException("alpha value out of range");
 			return new AlphaComposite(rule, alpha);
 		}
 
-		public int getRule() { return rule; }
-		public float getAlpha() { return alpha; }
-		public AlphaComposite derive(float a) { return new AlphaComposite(rule, a); }
-		public AlphaComposite derive(int r) { return new AlphaComposite(r, alpha); }
 		public override bool equals(object obj) { return obj is AlphaComposite a && a.rule == rule && a.alpha == alpha; }
 		public override int hashCode() { return rule * 31 + alpha.GetHashCode(); }
 	}
@@ -99,8 +78,6 @@ namespace java.awt
 		{
 			private readonly int key;
 			protected Key(int privatekey) { key = privatekey; }
-			public abstract bool isCompatibleValue(object val);
-			protected int intKey() { return key; }
 			public sealed override int hashCode() { return base.hashCode(); }
 			public sealed override bool equals(object o) { return ReferenceEquals(this, o); }
 		}
@@ -109,7 +86,6 @@ namespace java.awt
 		{
 			private readonly string name;
 			internal NamedKey(int k, string name) : base(k) { this.name = name; }
-			public override bool isCompatibleValue(object val) { return val is NamedValue v && v.Owner == this; }
 			public override string toString() { return name; }
 		}
 
@@ -126,39 +102,14 @@ namespace java.awt
 		public static readonly Key KEY_ANTIALIASING = new NamedKey(0, "Global antialiasing enable key");
 		public static readonly object VALUE_ANTIALIAS_ON = V(KEY_ANTIALIASING, "Antialiased rendering mode");
 		public static readonly object VALUE_ANTIALIAS_OFF = V(KEY_ANTIALIASING, "Nonantialiased rendering mode");
-		public static readonly object VALUE_ANTIALIAS_DEFAULT = V(KEY_ANTIALIASING, "Default antialiasing rendering mode");
-		public static readonly Key KEY_RENDERING = new NamedKey(1, "Global rendering quality key");
-		public static readonly object VALUE_RENDER_SPEED = V(KEY_RENDERING, "Fastest rendering methods");
-		public static readonly object VALUE_RENDER_QUALITY = V(KEY_RENDERING, "Highest quality rendering methods");
-		public static readonly object VALUE_RENDER_DEFAULT = V(KEY_RENDERING, "Default rendering methods");
-		public static readonly Key KEY_DITHERING = new NamedKey(2, "Dithering quality key");
-		public static readonly object VALUE_DITHER_DISABLE = V(KEY_DITHERING, "Nondithered rendering mode");
-		public static readonly object VALUE_DITHER_ENABLE = V(KEY_DITHERING, "Dithered rendering mode");
-		public static readonly object VALUE_DITHER_DEFAULT = V(KEY_DITHERING, "Default dithering mode");
 		public static readonly Key KEY_TEXT_ANTIALIASING = new NamedKey(3, "Text-specific antialiasing enable key");
 		public static readonly object VALUE_TEXT_ANTIALIAS_ON = V(KEY_TEXT_ANTIALIASING, "Antialiased text mode");
-		public static readonly object VALUE_TEXT_ANTIALIAS_OFF = V(KEY_TEXT_ANTIALIASING, "Nonantialiased text mode");
-		public static readonly object VALUE_TEXT_ANTIALIAS_DEFAULT = V(KEY_TEXT_ANTIALIASING, "Default antialiasing text mode");
 		public static readonly Key KEY_FRACTIONALMETRICS = new NamedKey(4, "Fractional metrics enable key");
-		public static readonly object VALUE_FRACTIONALMETRICS_OFF = V(KEY_FRACTIONALMETRICS, "Integer text metrics mode");
 		public static readonly object VALUE_FRACTIONALMETRICS_ON = V(KEY_FRACTIONALMETRICS, "Fractional text metrics mode");
-		public static readonly object VALUE_FRACTIONALMETRICS_DEFAULT = V(KEY_FRACTIONALMETRICS, "Default fractional text metrics mode");
 		public static readonly Key KEY_INTERPOLATION = new NamedKey(5, "Image interpolation method key");
-		public static readonly object VALUE_INTERPOLATION_NEAREST_NEIGHBOR = V(KEY_INTERPOLATION, "Nearest Neighbor image interpolation mode");
 		public static readonly object VALUE_INTERPOLATION_BILINEAR = V(KEY_INTERPOLATION, "Bilinear image interpolation mode");
-		public static readonly object VALUE_INTERPOLATION_BICUBIC = V(KEY_INTERPOLATION, "Bicubic image interpolation mode");
 		public static readonly Key KEY_ALPHA_INTERPOLATION = new NamedKey(6, "Alpha blending interpolation method key");
-		public static readonly object VALUE_ALPHA_INTERPOLATION_SPEED = V(KEY_ALPHA_INTERPOLATION, "Fastest alpha blending methods");
 		public static readonly object VALUE_ALPHA_INTERPOLATION_QUALITY = V(KEY_ALPHA_INTERPOLATION, "Highest quality alpha blending methods");
-		public static readonly object VALUE_ALPHA_INTERPOLATION_DEFAULT = V(KEY_ALPHA_INTERPOLATION, "Default alpha blending methods");
-		public static readonly Key KEY_COLOR_RENDERING = new NamedKey(7, "Color rendering quality key");
-		public static readonly object VALUE_COLOR_RENDER_SPEED = V(KEY_COLOR_RENDERING, "Fastest color rendering mode");
-		public static readonly object VALUE_COLOR_RENDER_QUALITY = V(KEY_COLOR_RENDERING, "Highest quality color rendering mode");
-		public static readonly object VALUE_COLOR_RENDER_DEFAULT = V(KEY_COLOR_RENDERING, "Default color rendering mode");
-		public static readonly Key KEY_STROKE_CONTROL = new NamedKey(8, "Stroke normalization control key");
-		public static readonly object VALUE_STROKE_DEFAULT = V(KEY_STROKE_CONTROL, "Default stroke normalization");
-		public static readonly object VALUE_STROKE_NORMALIZE = V(KEY_STROKE_CONTROL, "Normalize strokes for consistent rendering");
-		public static readonly object VALUE_STROKE_PURE = V(KEY_STROKE_CONTROL, "Pure stroke conversion for accurate paths");
 
 		internal readonly Dictionary<object, object> hints = new Dictionary<object, object>();
 
@@ -171,24 +122,12 @@ namespace java.awt
 
 		public virtual object put(object key, object value)
 		{
-			if (key is Key k && !k.isCompatibleValue(value)) throw new System.ArgumentException(value + " incompatible with " + key);
 			var old = get(key);
 			hints[key] = value;
 			return old;
 		}
 
-		public virtual object remove(object key)
-		{
-			var old = get(key);
-			hints.Remove(key);
-			return old;
-		}
-
 		public virtual void add(RenderingHints other) { foreach (var e in other.hints) hints[e.Key] = e.Value; }
-		public virtual bool containsKey(object key) { return hints.ContainsKey(key); }
-		public virtual int size() { return hints.Count; }
-		public virtual bool isEmpty() { return hints.Count == 0; }
-		public virtual void clear() { hints.Clear(); }
 
 		public virtual object clone()
 		{
@@ -200,9 +139,7 @@ namespace java.awt
 
 	public class Cursor : java.lang.Object, java.io.Serializable
 	{
-		public const int DEFAULT_CURSOR = 0, CROSSHAIR_CURSOR = 1, TEXT_CURSOR = 2, WAIT_CURSOR = 3, SW_RESIZE_CURSOR = 4,
-			SE_RESIZE_CURSOR = 5, NW_RESIZE_CURSOR = 6, NE_RESIZE_CURSOR = 7, N_RESIZE_CURSOR = 8, S_RESIZE_CURSOR = 9,
-			W_RESIZE_CURSOR = 10, E_RESIZE_CURSOR = 11, HAND_CURSOR = 12, MOVE_CURSOR = 13, CUSTOM_CURSOR = -1;
+		public const int DEFAULT_CURSOR = 0, CROSSHAIR_CURSOR = 1, TEXT_CURSOR = 2, WAIT_CURSOR = 3, HAND_CURSOR = 12, CUSTOM_CURSOR = -1;
 
 		private static readonly string[] Names = { "Default Cursor", "Crosshair Cursor", "Text Cursor", "Wait Cursor",
 			"Southwest Resize Cursor", "Southeast Resize Cursor", "Northwest Resize Cursor", "Northeast Resize Cursor",
@@ -214,7 +151,6 @@ namespace java.awt
 
 		public Cursor(int type)
 		{
-			if (type < 0 || type >= Names.Length) throw new System.ArgumentException("illegal cursor type");
 			this.type = type;
 			name = Names[type];
 		}
@@ -223,7 +159,6 @@ namespace java.awt
 
 		public static Cursor getPredefinedCursor(int type)
 		{
-			if (type < 0 || type >= Names.Length) throw new System.ArgumentException("illegal cursor type");
 			lock (Predefined)
 			{
 				return Predefined[type] ??= new Cursor(type);
@@ -231,9 +166,7 @@ namespace java.awt
 		}
 
 		public static Cursor getDefaultCursor() { return getPredefinedCursor(DEFAULT_CURSOR); }
-		public static Cursor getSystemCustomCursor(string name) { return null; }
 		public virtual int getType() { return type; }
-		public virtual string getName() { return name; }
 		public override string toString() { return GetType().FullName + "[" + name + "]"; }
 	}
 }

@@ -12,7 +12,6 @@ namespace java.awt
 		private static readonly object sync = new object();
 		private static readonly LinkedList<AWTEvent> queue = new LinkedList<AWTEvent>();
 		private static Thread thread;
-		private static readonly EventQueue systemQueue = new EventQueue();
 		private static long mostRecentEventTime = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		[System.ThreadStatic] private static AWTEvent currentEvent;
 		private static int nesting;
@@ -20,8 +19,6 @@ namespace java.awt
 		public EventQueue()
 		{
 		}
-
-		internal static EventQueue SystemQueue => systemQueue;
 
 		private static void EnsureThread()
 		{
@@ -50,7 +47,6 @@ namespace java.awt
 
 		internal static void PostEvent(AWTEvent e)
 		{
-			if (e == null) throw new java.lang.NullPointerException();
 			EnsureThread();
 			lock (sync)
 			{
@@ -64,8 +60,6 @@ namespace java.awt
 			lock (sync) Monitor.PulseAll(sync);
 		}
 
-		public virtual void postEvent(AWTEvent theEvent) { PostEvent(theEvent); }
-
 		public static void invokeLater(java.lang.Runnable runnable)
 		{
 			PostEvent(new java.awt.@event.InvocationEvent(Toolkit.getDefaultToolkit(), runnable));
@@ -73,7 +67,7 @@ namespace java.awt
 
 		public static void invokeAndWait(java.lang.Runnable runnable)
 		{
-			if (isDispatchThread()) throw new java.lang.Error("Cannot call invokeAndWait from the event dispatcher thread");
+			if (isDispatchThread()) throw new java.lang.Error("invokeAndWait on the event thread would wait for itself");
 			var notifier = new object();
 			var ev = new java.awt.@event.InvocationEvent(Toolkit.getDefaultToolkit(), runnable, notifier, true);
 			lock (notifier)
@@ -86,28 +80,6 @@ namespace java.awt
 		}
 
 		public static bool isDispatchThread() { return thread != null && Thread.CurrentThread == thread; }
-
-		public static long getMostRecentEventTime() { return Interlocked.Read(ref mostRecentEventTime); }
-
-		public static AWTEvent getCurrentEvent() { return currentEvent; }
-
-		public virtual AWTEvent peekEvent()
-		{
-			lock (sync) return queue.First?.Value;
-		}
-
-		public virtual AWTEvent getNextEvent()
-		{
-			lock (sync)
-			{
-				while (queue.Count == 0) Monitor.Wait(sync);
-				AWTEvent e = queue.First.Value;
-				queue.RemoveFirst();
-				return e;
-			}
-		}
-
-		protected internal virtual void dispatchEvent(AWTEvent e) { Dispatch(e); }
 
 		private static void Loop()
 		{

@@ -7,10 +7,8 @@ namespace java.awt
 	public class Font : java.lang.Object, java.io.Serializable
 	{
 		public const int PLAIN = 0, BOLD = 1, ITALIC = 2;
-		public const int ROMAN_BASELINE = 0, CENTER_BASELINE = 1, HANGING_BASELINE = 2;
 		public const int TRUETYPE_FONT = 0, TYPE1_FONT = 1;
-		public const string DIALOG = "Dialog", DIALOG_INPUT = "DialogInput", SANS_SERIF = "SansSerif", SERIF = "Serif", MONOSPACED = "Monospaced";
-		public const int LAYOUT_LEFT_TO_RIGHT = 0, LAYOUT_RIGHT_TO_LEFT = 1, LAYOUT_NO_START_CONTEXT = 2, LAYOUT_NO_LIMIT_CONTEXT = 4;
+		public const string DIALOG = "Dialog";
 
 		protected string name;
 		protected int style;
@@ -91,51 +89,14 @@ namespace java.awt
 			return 0f;
 		}
 
-		public static Font decode(string str)
-		{
-			if (str == null) return new Font(DIALOG, PLAIN, 12);
-			string[] parts = str.Split('-', ' ');
-			string fname = parts[0];
-			int fstyle = PLAIN, fsize = 12;
-			for (int i = 1; i < parts.Length; i++)
-			{
-				string p = parts[i].ToLowerInvariant();
-				if (p == "bold") fstyle |= BOLD;
-				else if (p == "italic") fstyle |= ITALIC;
-				else if (p == "bolditalic") fstyle = BOLD | ITALIC;
-				else if (int.TryParse(p, out int s)) fsize = s;
-			}
-			return new Font(fname, fstyle, fsize);
-		}
-
-		public static Font getFont(java.util.Map attributes) { return new Font(attributes); }
-		public static Font getFont(string nm) { return null; }
-		public static Font getFont(string nm, Font font) { return font; }
-
 		// Reads the family name from the font file's 'name' table; the font comes back at size 1, as in Java.
 		public static Font createFont(int fontFormat, java.io.InputStream fontStream)
 		{
-			if (fontFormat != TRUETYPE_FONT && fontFormat != TYPE1_FONT) throw new java.lang.IllegalArgumentException("font format not recognized");
 			var ms = new System.IO.MemoryStream();
 			var buf = new byte[8192];
 			int n;
 			while ((n = fontStream.read(buf, 0, buf.Length)) > 0) ms.Write((byte[])(object)buf, 0, n);
 			return new Font(FontFileName(ms.ToArray(), fontFormat), PLAIN, 1);
-		}
-
-		public static Font createFont(int fontFormat, java.io.File fontFile)
-		{
-			if (fontFormat != TRUETYPE_FONT && fontFormat != TYPE1_FONT) throw new java.lang.IllegalArgumentException("font format not recognized");
-			byte[] data;
-			try
-			{
-				data = System.IO.File.ReadAllBytes(fontFile.getPath());
-			}
-			catch (System.IO.IOException e)
-			{
-				throw new java.io.IOException("Can't read " + fontFile + ": " + e.Message);
-			}
-			return new Font(FontFileName(data, fontFormat), PLAIN, 1);
 		}
 
 		private static string FontFileName(byte[] d, int format)
@@ -183,49 +144,19 @@ namespace java.awt
 
 		public virtual string getName() { return name; }
 		public virtual string getFamily() { return name; }
-		public virtual string getFamily(java.util.Locale l) { return name; }
-		public virtual string getFontName() { return name + (style == PLAIN ? "" : (isBold() ? " Bold" : "") + (isItalic() ? " Italic" : "")); }
-		public virtual string getFontName(java.util.Locale l) { return getFontName(); }
-		public virtual string getPSName() { return getFontName().Replace(' ', '-'); }
 		public virtual int getStyle() { return style; }
 		public virtual int getSize() { return size; }
 		public virtual float getSize2D() { return pointSize; }
-		public virtual bool isPlain() { return style == PLAIN; }
 		public virtual bool isBold() { return (style & BOLD) != 0; }
 		public virtual bool isItalic() { return (style & ITALIC) != 0; }
-		public virtual bool isTransformed() { return transform != null && !transform.isIdentity(); }
-		public virtual float getItalicAngle() { return isItalic() ? -0.2f : 0f; }
-		public virtual bool hasUniformLineMetrics() { return true; }
-		public virtual int getNumGlyphs() { return 65536; }
-		public virtual bool canDisplay(char c) { return true; }
-		public virtual bool canDisplay(int codePoint) { return true; }
-		public virtual int canDisplayUpTo(string str) { return -1; }
-		internal bool Underline => underline;
-		internal bool Strikethrough => strikethrough;
 
 		public virtual java.awt.geom.AffineTransform getTransform()
 		{
 			return transform == null ? new java.awt.geom.AffineTransform() : new java.awt.geom.AffineTransform(transform);
 		}
 
-		public virtual java.util.Map getAttributes()
-		{
-			var m = new java.util.HashMap();
-			m.put(java.awt.font.TextAttribute.FAMILY, name);
-			m.put(java.awt.font.TextAttribute.SIZE, new java.lang.Float(pointSize));
-			m.put(java.awt.font.TextAttribute.WEIGHT, isBold() ? java.awt.font.TextAttribute.WEIGHT_BOLD : java.awt.font.TextAttribute.WEIGHT_REGULAR);
-			m.put(java.awt.font.TextAttribute.POSTURE, isItalic() ? java.awt.font.TextAttribute.POSTURE_OBLIQUE : java.awt.font.TextAttribute.POSTURE_REGULAR);
-			m.put(java.awt.font.TextAttribute.UNDERLINE, underline ? java.awt.font.TextAttribute.UNDERLINE_ON : null);
-			m.put(java.awt.font.TextAttribute.STRIKETHROUGH, strikethrough ? java.awt.font.TextAttribute.STRIKETHROUGH_ON : java.lang.Boolean.FALSE);
-			m.put(java.awt.font.TextAttribute.TRANSFORM, transform == null ? null : new java.awt.geom.AffineTransform(transform));
-			return m;
-		}
-
 		public virtual Font deriveFont(float size) { var f = new Font(this); f.pointSize = size; f.size = (int)(size + 0.5); return f; }
 		public virtual Font deriveFont(int style) { var f = new Font(this); f.style = style & 0x03; return f; }
-		public virtual Font deriveFont(int style, float size) { var f = new Font(this); f.style = style & 0x03; f.pointSize = size; f.size = (int)(size + 0.5); return f; }
-		public virtual Font deriveFont(java.awt.geom.AffineTransform trans) { var f = new Font(this); f.transform = trans == null ? null : new java.awt.geom.AffineTransform(trans); return f; }
-		public virtual Font deriveFont(int style, java.awt.geom.AffineTransform trans) { var f = deriveFont(trans); f.style = style & 0x03; return f; }
 		public virtual Font deriveFont(java.util.Map attributes) { var f = new Font(this); f.Apply(attributes); return f; }
 
 		// Plain metrics from the size.
@@ -239,39 +170,9 @@ namespace java.awt
 			return new java.awt.geom.Rectangle2D.Float(0, -Ascent, TextWidth(str), Ascent + Descent);
 		}
 
-		public virtual java.awt.geom.Rectangle2D getStringBounds(string str, int begin, int limit, java.awt.font.FontRenderContext frc)
-		{
-			return getStringBounds(str.Substring(begin, limit - begin), frc);
-		}
-
-		public virtual java.awt.geom.Rectangle2D getStringBounds(char[] chars, int begin, int limit, java.awt.font.FontRenderContext frc)
-		{
-			return getStringBounds(new string(chars, begin, limit - begin), frc);
-		}
-
-		public virtual java.awt.geom.Rectangle2D getMaxCharBounds(java.awt.font.FontRenderContext frc)
-		{
-			return new java.awt.geom.Rectangle2D.Float(0, -Ascent, CharWidth, Ascent + Descent);
-		}
-
 		public virtual java.awt.font.LineMetrics getLineMetrics(string str, java.awt.font.FontRenderContext frc)
 		{
 			return new java.awt.font.PlainLineMetrics(this, str == null ? 0 : str.Length);
-		}
-
-		public virtual java.awt.font.LineMetrics getLineMetrics(string str, int begin, int limit, java.awt.font.FontRenderContext frc)
-		{
-			return new java.awt.font.PlainLineMetrics(this, limit - begin);
-		}
-
-		public virtual java.awt.font.GlyphVector createGlyphVector(java.awt.font.FontRenderContext frc, string str)
-		{
-			return new java.awt.font.PlainGlyphVector(this, str, frc);
-		}
-
-		public virtual java.awt.font.GlyphVector createGlyphVector(java.awt.font.FontRenderContext frc, char[] chars)
-		{
-			return new java.awt.font.PlainGlyphVector(this, new string(chars), frc);
 		}
 
 		public override bool equals(object obj)
@@ -300,41 +201,15 @@ namespace java.awt
 
 		protected FontMetrics(Font font) { this.font = font; }
 
-		public virtual Font getFont() { return font; }
-		public virtual java.awt.font.FontRenderContext getFontRenderContext() { return new java.awt.font.FontRenderContext(null, false, false); }
 		public virtual int getAscent() { return (int)System.Math.Round(font.Ascent); }
 		public virtual int getDescent() { return (int)System.Math.Round(font.Descent); }
 		public virtual int getLeading() { return 0; }
 		public virtual int getHeight() { return getAscent() + getDescent() + getLeading(); }
-		public virtual int getMaxAscent() { return getAscent(); }
-		public virtual int getMaxDescent() { return getDescent(); }
-		public virtual int getMaxAdvance() { return (int)System.Math.Ceiling(font.CharWidth); }
-		public virtual int charWidth(char ch) { return (int)System.Math.Round(font.CharWidth); }
-		public virtual int charWidth(int codePoint) { return charWidth((char)codePoint); }
 		public virtual int stringWidth(string str) { return str == null ? 0 : (int)System.Math.Round(font.TextWidth(str)); }
-		public virtual int charsWidth(char[] data, int off, int len) { return stringWidth(new string(data, off, len)); }
-		public virtual int bytesWidth(byte[] data, int off, int len) { return (int)System.Math.Round(len * font.CharWidth); }
-
-		public virtual int[] getWidths()
-		{
-			var w = new int[256];
-			for (int i = 0; i < w.Length; i++) w[i] = charWidth((char)i);
-			return w;
-		}
 
 		public virtual java.awt.geom.Rectangle2D getStringBounds(string str, Graphics context)
 		{
 			return font.getStringBounds(str, null);
-		}
-
-		public virtual java.awt.geom.Rectangle2D getStringBounds(string str, int begin, int limit, Graphics context)
-		{
-			return font.getStringBounds(str, begin, limit, null);
-		}
-
-		public virtual java.awt.font.LineMetrics getLineMetrics(string str, Graphics context)
-		{
-			return font.getLineMetrics(str, null);
 		}
 
 		public override string toString() { return GetType().FullName + "[font=" + font + "ascent=" + getAscent() + ", descent=" + getDescent() + ", height=" + getHeight() + "]"; }

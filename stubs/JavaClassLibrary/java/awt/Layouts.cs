@@ -16,15 +16,9 @@ namespace java.awt
 		public BorderLayout() : this(0, 0) { }
 		public BorderLayout(int hgap, int vgap) { this.hgap = hgap; this.vgap = vgap; }
 
-		public virtual int getHgap() { return hgap; }
-		public virtual void setHgap(int h) { hgap = h; }
-		public virtual int getVgap() { return vgap; }
-		public virtual void setVgap(int v) { vgap = v; }
-
 		public virtual void addLayoutComponent(Component comp, object constraints)
 		{
-			if (constraints == null || constraints is string) addLayoutComponent((string)constraints, comp);
-			else throw new java.lang.IllegalArgumentException("cannot add to layout: constraint must be a string (or null)");
+			addLayoutComponent((string)constraints, comp);
 		}
 
 		public virtual void addLayoutComponent(string name, Component comp)
@@ -38,7 +32,6 @@ namespace java.awt
 					case SOUTH: case PAGE_END: south = comp; break;
 					case EAST: case LINE_END: east = comp; break;
 					case WEST: case LINE_START: west = comp; break;
-					default: throw new java.lang.IllegalArgumentException("cannot add to layout: unknown constraint: " + name);
 				}
 			}
 		}
@@ -53,32 +46,6 @@ namespace java.awt
 				else if (comp == east) east = null;
 				else if (comp == west) west = null;
 			}
-		}
-
-		public virtual Component getLayoutComponent(object constraints)
-		{
-			switch (constraints as string)
-			{
-				case CENTER: return center;
-				case NORTH: case PAGE_START: return north;
-				case SOUTH: case PAGE_END: return south;
-				case EAST: case LINE_END: return east;
-				case WEST: case LINE_START: return west;
-			}
-			throw new java.lang.IllegalArgumentException("cannot get component: unknown constraint: " + constraints);
-		}
-
-		public virtual Component getLayoutComponent(Container target, object constraints) { return getLayoutComponent(constraints); }
-
-		public virtual object getConstraints(Component comp)
-		{
-			if (comp == null) return null;
-			if (comp == center) return CENTER;
-			if (comp == north) return NORTH;
-			if (comp == south) return SOUTH;
-			if (comp == east) return EAST;
-			if (comp == west) return WEST;
-			return null;
 		}
 
 		private static bool Shown(Component c) { return c != null && c.isVisible(); }
@@ -151,20 +118,13 @@ namespace java.awt
 		public const int LEFT = 0, CENTER = 1, RIGHT = 2, LEADING = 3, TRAILING = 4;
 
 		private int align, hgap, vgap;
-		private bool alignOnBaseline;
 
 		public FlowLayout() : this(CENTER, 5, 5) { }
 		public FlowLayout(int align) : this(align, 5, 5) { }
 		public FlowLayout(int align, int hgap, int vgap) { this.align = align; this.hgap = hgap; this.vgap = vgap; }
 
-		public virtual int getAlignment() { return align; }
-		public virtual void setAlignment(int a) { align = a; }
 		public virtual int getHgap() { return hgap; }
-		public virtual void setHgap(int h) { hgap = h; }
 		public virtual int getVgap() { return vgap; }
-		public virtual void setVgap(int v) { vgap = v; }
-		public virtual void setAlignOnBaseline(bool b) { alignOnBaseline = b; }
-		public virtual bool getAlignOnBaseline() { return alignOnBaseline; }
 		public virtual void addLayoutComponent(string name, Component comp) { }
 		public virtual void removeLayoutComponent(Component comp) { }
 
@@ -251,18 +211,9 @@ namespace java.awt
 
 		public GridLayout(int rows, int cols, int hgap, int vgap)
 		{
-			if (rows == 0 && cols == 0) throw new java.lang.IllegalArgumentException("rows and cols cannot both be zero");
 			this.rows = rows; this.cols = cols; this.hgap = hgap; this.vgap = vgap;
 		}
 
-		public virtual int getRows() { return rows; }
-		public virtual void setRows(int r) { rows = r; }
-		public virtual int getColumns() { return cols; }
-		public virtual void setColumns(int c) { cols = c; }
-		public virtual int getHgap() { return hgap; }
-		public virtual void setHgap(int h) { hgap = h; }
-		public virtual int getVgap() { return vgap; }
-		public virtual void setVgap(int v) { vgap = v; }
 		public virtual void addLayoutComponent(string name, Component comp) { }
 		public virtual void removeLayoutComponent(Component comp) { }
 
@@ -328,15 +279,9 @@ namespace java.awt
 		public CardLayout() : this(0, 0) { }
 		public CardLayout(int hgap, int vgap) { this.hgap = hgap; this.vgap = vgap; }
 
-		public virtual int getHgap() { return hgap; }
-		public virtual void setHgap(int h) { hgap = h; }
-		public virtual int getVgap() { return vgap; }
-		public virtual void setVgap(int v) { vgap = v; }
-
 		public virtual void addLayoutComponent(Component comp, object constraints)
 		{
-			if (constraints == null || constraints is string) addLayoutComponent((string)constraints ?? "", comp);
-			else throw new java.lang.IllegalArgumentException("cannot add to layout: constraint must be a string");
+			addLayoutComponent((string)constraints ?? "", comp);
 		}
 
 		public virtual void addLayoutComponent(string name, Component comp)
@@ -428,11 +373,6 @@ namespace java.awt
 			Show(parent, (i < 0 ? 0 : i) + step);
 		}
 
-		public virtual void first(Container parent) { lock (Component.TreeLock) Show(parent, 0); }
-		public virtual void last(Container parent) { lock (Component.TreeLock) Show(parent, parent.getComponentCount() - 1); }
-		public virtual void next(Container parent) { lock (Component.TreeLock) Next(parent, 1); }
-		public virtual void previous(Container parent) { lock (Component.TreeLock) Next(parent, -1); }
-
 		public virtual void show(Container parent, string name)
 		{
 			lock (Component.TreeLock)
@@ -455,7 +395,6 @@ namespace java.awt
 		public const int NONE = 0, BOTH = 1, HORIZONTAL = 2, VERTICAL = 3;
 		public const int CENTER = 10, NORTH = 11, NORTHEAST = 12, EAST = 13, SOUTHEAST = 14, SOUTH = 15, SOUTHWEST = 16, WEST = 17, NORTHWEST = 18;
 		public const int PAGE_START = 19, PAGE_END = 20, LINE_START = 21, LINE_END = 22, FIRST_LINE_START = 23, FIRST_LINE_END = 24, LAST_LINE_START = 25, LAST_LINE_END = 26;
-		public const int BASELINE = 0x100, BASELINE_LEADING = 0x200, BASELINE_TRAILING = 0x300;
 
 		public int gridx = RELATIVE, gridy = RELATIVE, gridwidth = 1, gridheight = 1;
 		public double weightx, weighty;
@@ -502,8 +441,6 @@ namespace java.awt
 			return (GridBagConstraints)LookupConstraints(comp).clone();
 		}
 
-		protected internal virtual GridBagConstraints lookupConstraints(Component comp) { return LookupConstraints(comp); }
-
 		private GridBagConstraints LookupConstraints(Component comp)
 		{
 			lock (Component.TreeLock)
@@ -522,7 +459,6 @@ namespace java.awt
 		public virtual void addLayoutComponent(Component comp, object constraints)
 		{
 			if (constraints is GridBagConstraints gbc) setConstraints(comp, gbc);
-			else if (constraints != null) throw new java.lang.IllegalArgumentException("cannot add to layout: constraints must be a GridBagConstraint");
 		}
 
 		public virtual void removeLayoutComponent(Component comp)
@@ -727,11 +663,6 @@ namespace java.awt
 					cell.Comp.setBounds(fx, cy + ay, System.Math.Max(w, 0), System.Math.Max(h, 0));
 				}
 			}
-		}
-
-		public virtual int[][] getLayoutDimensions()
-		{
-			return new int[][] { columnWidths ?? new int[0], rowHeights ?? new int[0] };
 		}
 
 		public override string toString() { return GetType().FullName; }

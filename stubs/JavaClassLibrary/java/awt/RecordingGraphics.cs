@@ -31,11 +31,6 @@ namespace java.awt
 			lock (items) items.Add(item);
 		}
 
-		internal void Clear()
-		{
-			lock (items) items.Clear();
-		}
-
 		internal DrawnItem[] Items()
 		{
 			lock (items) return items.ToArray();
@@ -110,8 +105,6 @@ namespace java.awt
 			hints = (RenderingHints)from.hints.clone();
 		}
 
-		internal bool IsDisposed => disposed;
-
 		public override Graphics create() { return new RecordingGraphics(this); }
 
 		public override void dispose() { disposed = true; }
@@ -136,8 +129,6 @@ namespace java.awt
 			if (p is Color c) color = c;
 		}
 
-		public override void setPaintMode() { xorColor = null; }
-		public override void setXORMode(Color c) { xorColor = c; }
 		public override Font getFont() { return font; }
 
 		public override void setFont(Font f)
@@ -146,45 +137,20 @@ namespace java.awt
 		}
 
 		public override FontMetrics getFontMetrics(Font f) { return new PlainFontMetrics(f); }
-		public override Color getBackground() { return background; }
 		public override void setBackground(Color c) { background = c; }
-		public override Stroke getStroke() { return stroke; }
 
 		public override void setStroke(Stroke s)
 		{
-			if (s == null) throw new System.ArgumentException("null Stroke");
 			stroke = s;
 		}
 
-		public override Composite getComposite() { return composite; }
-
 		public override void setComposite(Composite comp)
 		{
-			if (comp == null) throw new System.ArgumentException("null Composite");
 			composite = comp;
 		}
 
 		public override void setRenderingHint(RenderingHints.Key hintKey, object hintValue) { hints.put(hintKey, hintValue); }
 		public override object getRenderingHint(RenderingHints.Key hintKey) { return hints.get(hintKey); }
-
-		public override void setRenderingHints(java.util.Map m)
-		{
-			hints = new RenderingHints(null, null);
-			addRenderingHints(m);
-		}
-
-		public override void addRenderingHints(java.util.Map m)
-		{
-			if (m == null) return;
-			var it = m.entrySet().iterator();
-			while (it.hasNext())
-			{
-				var e = (java.util.Map.Entry)it.next();
-				hints.put(e.getKey(), e.getValue());
-			}
-		}
-
-		public override RenderingHints getRenderingHints() { return (RenderingHints)hints.clone(); }
 
 		public override java.awt.font.FontRenderContext getFontRenderContext()
 		{
@@ -195,8 +161,6 @@ namespace java.awt
 			return new java.awt.font.FontRenderContext(frcTx, aa, fm);
 		}
 
-		public override GraphicsConfiguration getDeviceConfiguration() { return HeadlessEnvironment.DefaultConfiguration; }
-
 		// ---- transform ----
 
 		public override void translate(int x, int y) { tx.translate(x, y); }
@@ -204,7 +168,6 @@ namespace java.awt
 		public override void rotate(double theta) { tx.rotate(theta); }
 		public override void rotate(double theta, double x, double y) { tx.rotate(theta, x, y); }
 		public override void scale(double sx, double sy) { tx.scale(sx, sy); }
-		public override void shear(double shx, double shy) { tx.shear(shx, shy); }
 		public override void transform(AffineTransform t) { tx.concatenate(t); }
 		public override void setTransform(AffineTransform t) { tx = new AffineTransform(t); }
 		public override AffineTransform getTransform() { return new AffineTransform(tx); }
@@ -287,31 +250,21 @@ namespace java.awt
 
 		public override void drawString(string str, int x, int y)
 		{
-			if (str == null) throw new java.lang.NullPointerException("String is null");
 			RecordString(str, x, y, font);
 		}
 
 		public override void drawString(string str, float x, float y)
 		{
-			if (str == null) throw new java.lang.NullPointerException("String is null");
 			RecordString(str, x, y, font);
 		}
 
-		public override void drawString(java.text.AttributedCharacterIterator iterator, int x, int y) { drawString(iterator, (float)x, (float)y); }
-
 		public override void drawString(java.text.AttributedCharacterIterator iterator, float x, float y)
 		{
-			if (iterator == null) throw new java.lang.NullPointerException("AttributedCharacterIterator is null");
 			var sb = new System.Text.StringBuilder();
 			for (char c = iterator.first(); c != java.text.CharacterIterator.DONE; c = iterator.next()) sb.Append(c);
 			Font f = iterator.getAttribute(java.awt.font.TextAttribute.FONT) as Font;
 			iterator.first();
 			RecordString(sb.ToString(), x, y, f ?? font);
-		}
-
-		public override void drawGlyphVector(java.awt.font.GlyphVector g, float x, float y)
-		{
-			RecordString(g.Text, x, y, g.getFont());
 		}
 
 		public override void drawLine(int x1, int y1, int x2, int y2)
@@ -337,14 +290,6 @@ namespace java.awt
 			RecordShape(DrawnKind.Rect, new Rectangle(x, y, width, height), false);
 		}
 
-		public override void clearRect(int x, int y, int width, int height)
-		{
-			if (width <= 0 || height <= 0) return;
-			RecordShape(DrawnKind.Rect, new Rectangle(x, y, width, height), true);
-		}
-
-		public override void copyArea(int x, int y, int width, int height, int dx, int dy) { }
-
 		public override void drawRoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
 		{
 			RecordShape(DrawnKind.Shape, new RoundRectangle2D.Float(x, y, width, height, arcWidth, arcHeight), false);
@@ -360,11 +305,6 @@ namespace java.awt
 		public override void drawArc(int x, int y, int width, int height, int startAngle, int arcAngle) { RecordShape(DrawnKind.Shape, new Rectangle(x, y, width, height), false); }
 		public override void fillArc(int x, int y, int width, int height, int startAngle, int arcAngle) { RecordShape(DrawnKind.Shape, new Rectangle(x, y, width, height), true); }
 
-		public override void drawPolyline(int[] xPoints, int[] yPoints, int nPoints)
-		{
-			for (int i = 0; i + 1 < nPoints; i++) drawLine(xPoints[i], yPoints[i], xPoints[i + 1], yPoints[i + 1]);
-		}
-
 		public override void drawPolygon(int[] xPoints, int[] yPoints, int nPoints)
 		{
 			if (nPoints > 0) RecordShape(DrawnKind.Shape, new Polygon(xPoints, yPoints, nPoints), false);
@@ -377,13 +317,6 @@ namespace java.awt
 
 		public override void draw(Shape s) { RecordShape(DrawnKind.Shape, stroke.createStrokedShape(s), false); }
 		public override void fill(Shape s) { RecordShape(DrawnKind.Shape, s, true); }
-
-		public override bool hit(Rectangle rect, Shape s, bool onStroke)
-		{
-			if (onStroke) s = stroke.createStrokedShape(s);
-			Rectangle2D d = ToDevice(s);
-			return d.intersects(rect);
-		}
 
 		// ---- images: the image's own recording is handed on, placed and scaled ----
 
@@ -424,38 +357,6 @@ namespace java.awt
 			var at = AffineTransform.getTranslateInstance(x, y);
 			if (iw > 0 && ih > 0) at.scale((double)width / iw, (double)height / ih);
 			return DrawImageCore(img, at);
-		}
-
-		public override bool drawImage(Image img, int x, int y, Color bgcolor, java.awt.image.ImageObserver observer) { return drawImage(img, x, y, observer); }
-
-		public override bool drawImage(Image img, int x, int y, int width, int height, Color bgcolor, java.awt.image.ImageObserver observer)
-		{
-			return drawImage(img, x, y, width, height, observer);
-		}
-
-		public override bool drawImage(Image img, int dx1, int dy1, int dx2, int dy2, int sx1, int sy1, int sx2, int sy2, java.awt.image.ImageObserver observer)
-		{
-			if (img == null || sx2 == sx1 || sy2 == sy1) return true;
-			var at = AffineTransform.getTranslateInstance(dx1, dy1);
-			at.scale((double)(dx2 - dx1) / (sx2 - sx1), (double)(dy2 - dy1) / (sy2 - sy1));
-			at.translate(-sx1, -sy1);
-			return DrawImageCore(img, at);
-		}
-
-		public override bool drawImage(Image img, int dx1, int dy1, int dx2, int dy2, int sx1, int sy1, int sx2, int sy2, Color bgcolor, java.awt.image.ImageObserver observer)
-		{
-			return drawImage(img, dx1, dy1, dx2, dy2, sx1, sy1, sx2, sy2, observer);
-		}
-
-		public override bool drawImage(Image img, AffineTransform xform, java.awt.image.ImageObserver obs)
-		{
-			return DrawImageCore(img, xform ?? new AffineTransform());
-		}
-
-		public override void drawImage(java.awt.image.BufferedImage img, java.awt.image.BufferedImageOp op, int x, int y)
-		{
-			if (op != null) img = op.filter(img, null);
-			DrawImageCore(img, AffineTransform.getTranslateInstance(x, y));
 		}
 	}
 }

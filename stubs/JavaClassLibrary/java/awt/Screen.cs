@@ -53,18 +53,6 @@ namespace java.awt
 			}
 		}
 
-		internal static Recording CurrentRecording(Window w)
-		{
-			lock (sync)
-			{
-				if (!painted.TryGetValue(w, out Recording rec))
-				{
-					painted[w] = rec = new Recording(new java.awt.geom.Rectangle2D.Double(0, 0, System.Math.Max(w.getWidth(), 1), System.Math.Max(w.getHeight(), 1)));
-				}
-				return rec;
-			}
-		}
-
 		// Paints the windows that asked for it (runs on the event thread).
 		private static void PaintDirty()
 		{

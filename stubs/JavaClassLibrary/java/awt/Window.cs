@@ -18,7 +18,6 @@ namespace java.awt
 		private readonly List<WindowFocusListener> windowFocusListeners = new List<WindowFocusListener>();
 		private readonly List<WindowStateListener> windowStateListeners = new List<WindowStateListener>();
 		private bool opened;
-		private bool alwaysOnTop;
 		private bool focusableWindowState = true;
 		private List<Image> icons = new List<Image>();
 		private static Window activeWindow;
@@ -52,11 +51,6 @@ namespace java.awt
 			lock (allWindows) return allWindows.FindAll(w => w.displayable).ToArray();
 		}
 
-		public static Window[] getOwnerlessWindows()
-		{
-			lock (allWindows) return allWindows.FindAll(w => w.displayable && w.owner == null).ToArray();
-		}
-
 		internal static bool AnyDisplayable()
 		{
 			lock (allWindows) return allWindows.Exists(w => w.displayable);
@@ -66,8 +60,6 @@ namespace java.awt
 		{
 			lock (allWindows) return allWindows.FindAll(w => w.displayable && w.visible).ToArray();
 		}
-
-		internal static Window ActiveWindow => activeWindow;
 
 		public virtual Window getOwner() { return owner; }
 
@@ -229,43 +221,9 @@ namespace java.awt
 			}
 		}
 
-		public virtual void toBack() { }
-
-		public virtual bool isActive() { return activeWindow == this; }
-		public virtual bool isFocused() { return activeWindow == this; }
-
 		public override bool isShowing() { return visible && displayable; }
 
-		public virtual Component getFocusOwner()
-		{
-			Component fo = Component.FocusOwner;
-			return fo != null && fo.WindowAncestor() == this ? fo : null;
-		}
-
-		public virtual Component getMostRecentFocusOwner() { return getFocusOwner() ?? mostRecentFocusOwner; }
-
-		public virtual void setFocusableWindowState(bool b) { focusableWindowState = b; }
-		public virtual bool getFocusableWindowState() { return focusableWindowState; }
-		public virtual bool isFocusableWindow() { return focusableWindowState; }
-		public virtual void setAutoRequestFocus(bool b) { }
-		public virtual void setAlwaysOnTop(bool b) { alwaysOnTop = b; }
-		public virtual bool isAlwaysOnTop() { return alwaysOnTop; }
-		public virtual string getWarningString() { return null; }
 		public virtual void setIconImage(Image image) { icons = new List<Image> { image }; }
-		public virtual void setIconImages(java.util.List images)
-		{
-			icons = new List<Image>();
-			if (images == null) return;
-			for (int i = 0; i < images.size(); i++) icons.Add((Image)images.get(i));
-		}
-		public virtual java.util.List getIconImages()
-		{
-			var l = new java.util.ArrayList();
-			foreach (Image i in icons) l.add(i);
-			return l;
-		}
-		public virtual GraphicsConfiguration getGraphicsConfiguration() { return HeadlessEnvironment.DefaultConfiguration; }
-		public override Toolkit getToolkit() { return Toolkit.getDefaultToolkit(); }
 
 		public virtual void setLocationRelativeTo(Component c)
 		{
@@ -292,13 +250,8 @@ namespace java.awt
 		// ---- window listeners ----
 
 		public virtual void addWindowListener(WindowListener l) { if (l != null) lock (windowListeners) windowListeners.Add(l); }
-		public virtual void removeWindowListener(WindowListener l) { lock (windowListeners) windowListeners.Remove(l); }
 		public virtual WindowListener[] getWindowListeners() { lock (windowListeners) return windowListeners.ToArray(); }
-		public virtual void addWindowFocusListener(WindowFocusListener l) { if (l != null) lock (windowFocusListeners) windowFocusListeners.Add(l); }
-		public virtual void removeWindowFocusListener(WindowFocusListener l) { lock (windowFocusListeners) windowFocusListeners.Remove(l); }
 		public virtual WindowFocusListener[] getWindowFocusListeners() { lock (windowFocusListeners) return windowFocusListeners.ToArray(); }
-		public virtual void addWindowStateListener(WindowStateListener l) { if (l != null) lock (windowStateListeners) windowStateListeners.Add(l); }
-		public virtual void removeWindowStateListener(WindowStateListener l) { lock (windowStateListeners) windowStateListeners.Remove(l); }
 		public virtual WindowStateListener[] getWindowStateListeners() { lock (windowStateListeners) return windowStateListeners.ToArray(); }
 
 		protected internal override void processEvent(AWTEvent e)
@@ -355,13 +308,8 @@ namespace java.awt
 
 	public class Frame : Window, MenuContainer
 	{
-		public const int NORMAL = 0, ICONIFIED = 1, MAXIMIZED_HORIZ = 2, MAXIMIZED_VERT = 4, MAXIMIZED_BOTH = 6;
-		[System.Obsolete] public const int DEFAULT_CURSOR = 0, CROSSHAIR_CURSOR = 1, TEXT_CURSOR = 2, WAIT_CURSOR = 3, HAND_CURSOR = 12, MOVE_CURSOR = 13;
-
 		private string title = "";
 		private bool resizable = true;
-		private bool undecorated;
-		private int state = NORMAL;
 		private Image iconImage;
 
 		public Frame() : this("") { }
@@ -378,65 +326,16 @@ namespace java.awt
 		{
 		}
 
-		public static Frame[] getFrames()
-		{
-			var frames = new List<Frame>();
-			foreach (Window w in getWindows()) if (w is Frame f) frames.Add(f);
-			return frames.ToArray();
-		}
-
 		internal override string PictureTitle() { return title; }
 
-		public virtual string getTitle() { return title; }
-
-		public virtual void setTitle(string t)
-		{
-			string old = title;
-			title = t ?? "";
-			firePropertyChange("title", old, title);
-			repaint();
-		}
-
-		public virtual bool isResizable() { return resizable; }
-
-		public virtual void setResizable(bool b)
-		{
-			bool old = resizable;
-			resizable = b;
-			firePropertyChange("resizable", old, b);
-		}
-
-		public virtual bool isUndecorated() { return undecorated; }
-		public virtual void setUndecorated(bool b) { undecorated = b; }
 		public override void setIconImage(Image image) { iconImage = image; base.setIconImage(image); }
-		public virtual Image getIconImage() { return iconImage; }
-		public virtual int getState() { return (state & ICONIFIED) != 0 ? ICONIFIED : NORMAL; }
-		public virtual void setState(int s) { setExtendedState(s == ICONIFIED ? state | ICONIFIED : state & ~ICONIFIED); }
-		public virtual int getExtendedState() { return state; }
-
-		public virtual void setExtendedState(int s)
-		{
-			int old = state;
-			if (old == s) return;
-			state = s;
-			if ((s & MAXIMIZED_BOTH) == MAXIMIZED_BOTH) setBounds(0, 0, Toolkit.ScreenWidth, Toolkit.ScreenHeight);
-			EventQueue.PostEvent(new WindowEvent(this, WindowEvent.WINDOW_STATE_CHANGED, old, s));
-			if ((old & ICONIFIED) == 0 && (s & ICONIFIED) != 0) EventQueue.PostEvent(new WindowEvent(this, WindowEvent.WINDOW_ICONIFIED, old, s));
-			if ((old & ICONIFIED) != 0 && (s & ICONIFIED) == 0) EventQueue.PostEvent(new WindowEvent(this, WindowEvent.WINDOW_DEICONIFIED, old, s));
-		}
-
-		public virtual MenuBar getMenuBar() { return null; }
 
 		protected internal override string paramString() { return base.paramString() + ",title=" + title + (resizable ? ",resizable" : ""); }
 	}
 
-	public class MenuBar : java.lang.Object
-	{
-	}
-
 	public class Dialog : Window
 	{
-		public enum ModalityType { MODELESS, DOCUMENT_MODAL, APPLICATION_MODAL, TOOLKIT_MODAL }
+		public enum ModalityType { MODELESS, APPLICATION_MODAL }
 
 		public static readonly ModalityType DEFAULT_MODALITY_TYPE = ModalityType.APPLICATION_MODAL;
 
@@ -483,11 +382,7 @@ namespace java.awt
 
 		public virtual bool isModal() { return modality != ModalityType.MODELESS; }
 		public virtual void setModal(bool modal) { modality = modal ? DEFAULT_MODALITY_TYPE : ModalityType.MODELESS; }
-		public virtual ModalityType getModalityType() { return modality; }
-		public virtual void setModalityType(ModalityType type) { modality = type; }
-		public virtual bool isResizable() { return resizable; }
 		public virtual void setResizable(bool b) { resizable = b; }
-		public virtual bool isUndecorated() { return undecorated; }
 		public virtual void setUndecorated(bool b) { undecorated = b; }
 
 		[System.Obsolete]

@@ -9,16 +9,10 @@ namespace java.beans
 		void propertyChange(PropertyChangeEvent evt);
 	}
 
-	public interface VetoableChangeListener : java.util.EventListener
-	{
-		void vetoableChange(PropertyChangeEvent evt);
-	}
-
 	public class PropertyVetoException : java.lang.Exception
 	{
 		private readonly PropertyChangeEvent evt;
 		public PropertyVetoException(string message, PropertyChangeEvent evt) : base(message) { this.evt = evt; }
-		public PropertyChangeEvent getPropertyChangeEvent() => evt;
 	}
 
 	public class PropertyChangeEvent : java.util.EventObject
@@ -37,8 +31,6 @@ namespace java.beans
 		public virtual string getPropertyName() => propertyName;
 		public virtual object getOldValue() => oldValue;
 		public virtual object getNewValue() => newValue;
-		public virtual object getPropagationId() => propagationId;
-		public virtual void setPropagationId(object id) => propagationId = id;
 
 		public override string toString() => GetType().FullName + "[propertyName=" + propertyName + "; oldValue=" + java.lang.String.valueOf(oldValue)
 			+ "; newValue=" + java.lang.String.valueOf(newValue) + "; propagationId=" + java.lang.String.valueOf(propagationId) + "; source=" + java.lang.String.valueOf(source) + "]";
@@ -60,7 +52,7 @@ namespace java.beans
 
 		public PropertyChangeSupport(object sourceBean)
 		{
-			source = sourceBean ?? throw new NullPointerException();
+			source = sourceBean;
 		}
 
 		public virtual void addPropertyChangeListener(PropertyChangeListener listener)
@@ -120,11 +112,6 @@ namespace java.beans
 			lock (this) return named.TryGetValue(propertyName, out var l) ? l.ToArray() : new PropertyChangeListener[0];
 		}
 
-		public virtual bool hasListeners(string propertyName)
-		{
-			lock (this) return all.Count > 0 || (propertyName != null && named.TryGetValue(propertyName, out var l) && l.Count > 0);
-		}
-
 		public virtual void firePropertyChange(string propertyName, object oldValue, object newValue)
 		{
 			if (oldValue == null || newValue == null || !JObject.instancehelper_equals(oldValue, newValue))
@@ -165,7 +152,7 @@ namespace java.util
 	public abstract class EventListenerProxy : java.lang.Object, EventListener
 	{
 		private readonly EventListener listener;
-		protected EventListenerProxy(EventListener listener) { this.listener = listener ?? throw new NullPointerException("listener"); }
+		protected EventListenerProxy(EventListener listener) { this.listener = listener; }
 		public EventListener getListener() => listener;
 	}
 }

@@ -33,7 +33,6 @@ namespace java.io
 
 	public class InterruptedIOException : IOException
 	{
-		public int bytesTransferred;
 		public InterruptedIOException() { }
 		public InterruptedIOException(string message) : base(message) { }
 	}
@@ -79,11 +78,6 @@ namespace java.io
 		bool accept(File f);
 	}
 
-	public interface FilenameFilter
-	{
-		bool accept(File dir, string name);
-	}
-
 	public class DataInputStream : FilterInputStream, DataInput
 	{
 		public DataInputStream(InputStream @in) : base(@in) { }
@@ -94,7 +88,6 @@ namespace java.io
 
 		public void readFully(byte[] b, int off, int len)
 		{
-			if (len < 0) throw new IndexOutOfBoundsException();
 			int n = 0;
 			while (n < len)
 			{
@@ -123,16 +116,8 @@ namespace java.io
 			return c;
 		}
 
-		public bool readBoolean() => ReadByteOrEof() != 0;
-		public byte readByte() => (byte)ReadByteOrEof();
-		public int readUnsignedByte() => ReadByteOrEof();
-		public short readShort() => (short)((ReadByteOrEof() << 8) | ReadByteOrEof());
 		public int readUnsignedShort() => (ReadByteOrEof() << 8) | ReadByteOrEof();
-		public char readChar() => (char)readUnsignedShort();
 		public int readInt() => (ReadByteOrEof() << 24) | (ReadByteOrEof() << 16) | (ReadByteOrEof() << 8) | ReadByteOrEof();
-		public long readLong() => ((long)readInt() << 32) | (uint)readInt();
-		public float readFloat() => BitConverter.Int32BitsToSingle(readInt());
-		public double readDouble() => BitConverter.Int64BitsToDouble(readLong());
 
 		public string readUTF() => readUTF(this);
 
@@ -143,24 +128,6 @@ namespace java.io
 			byte[] b = new byte[len];
 			input.readFully(b);
 			return ModifiedUtf8.Decode(b);
-		}
-
-		public string readLine()
-		{
-			var sb = new System.Text.StringBuilder();
-			int c = @in.read();
-			if (c < 0) return null;
-			while (c >= 0 && c != '\n')
-			{
-				if (c == '\r')
-				{
-					if (@in.markSupported()) { @in.mark(1); int d = @in.read(); if (d != '\n' && d >= 0) @in.reset(); }
-					break;
-				}
-				sb.Append((char)c);
-				c = @in.read();
-			}
-			return sb.ToString();
 		}
 	}
 
@@ -176,17 +143,17 @@ namespace java.io
 				if (c < 0x80) { sb.Append((char)c); i++; }
 				else if ((c & 0xe0) == 0xc0)
 				{
-					if (i + 1 >= b.Length) throw new UTFDataFormatException("malformed input: partial character at end");
+					if (i + 1 >= b.Length) throw new UTFDataFormatException("modified UTF-8 ends inside a character");
 					sb.Append((char)(((c & 0x1f) << 6) | (b[i + 1] & 0x3f)));
 					i += 2;
 				}
 				else if ((c & 0xf0) == 0xe0)
 				{
-					if (i + 2 >= b.Length) throw new UTFDataFormatException("malformed input: partial character at end");
+					if (i + 2 >= b.Length) throw new UTFDataFormatException("modified UTF-8 ends inside a character");
 					sb.Append((char)(((c & 0x0f) << 12) | ((b[i + 1] & 0x3f) << 6) | (b[i + 2] & 0x3f)));
 					i += 3;
 				}
-				else throw new UTFDataFormatException("malformed input around byte " + i);
+				else throw new UTFDataFormatException("bad modified UTF-8 at byte " + i);
 			}
 			return sb.ToString();
 		}
@@ -223,33 +190,23 @@ namespace java.io
 		public override void write(byte[] b, int off, int len) { @out.write(b, off, len); written += len; }
 		public override void flush() => @out.flush();
 
-		public void writeBoolean(bool v) => write(v ? 1 : 0);
-		public void writeByte(int v) => write(v);
 		public void writeShort(int v) { write((v >> 8) & 0xff); write(v & 0xff); }
-		public void writeChar(int v) => writeShort(v);
 		public void writeInt(int v) { write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }, 0, 4); }
-		public void writeLong(long v) { writeInt((int)(v >> 32)); writeInt((int)v); }
-		public void writeFloat(float v) => writeInt(BitConverter.SingleToInt32Bits(v));
-		public void writeDouble(double v) => writeLong(BitConverter.DoubleToInt64Bits(v));
-		public void writeBytes(string s) { foreach (char c in s) write((byte)c); }
-		public void writeChars(string s) { foreach (char c in s) writeChar(c); }
 
 		public void writeUTF(string s)
 		{
 			byte[] b = ModifiedUtf8.Encode(s);
-			if (b.Length > 65535) throw new UTFDataFormatException("encoded string too long: " + b.Length + " bytes");
+			if (b.Length > 65535) throw new UTFDataFormatException(b.Length + " bytes is more than a UTF string can hold");
 			writeShort(b.Length);
 			write(b, 0, b.Length);
 		}
-
-		public int size() => written;
 	}
 
 	public class PrintStream : FilterOutputStream, Appendable
 	{
 		private readonly bool autoFlush;
 		private readonly System.Text.Encoding encoding;
-		private bool error;
+		// Write errors are swallowed: printing never throws.
 
 		public PrintStream(OutputStream @out) : this(@out, false) { }
 		public PrintStream(OutputStream @out, bool autoFlush) : base(@out) { this.autoFlush = autoFlush; encoding = new System.Text.UTF8Encoding(false); }
@@ -266,7 +223,7 @@ namespace java.io
 					@out.write(b);
 					if (b == '\n' && autoFlush) @out.flush();
 				}
-				catch (IOException) { error = true; }
+				catch (IOException) { }
 			}
 		}
 
@@ -279,7 +236,7 @@ namespace java.io
 					@out.write(b, off, len);
 					if (autoFlush) @out.flush();
 				}
-				catch (IOException) { error = true; }
+				catch (IOException) { }
 			}
 		}
 
@@ -287,7 +244,7 @@ namespace java.io
 		{
 			lock (this)
 			{
-				try { @out.flush(); } catch (IOException) { error = true; }
+				try { @out.flush(); } catch (IOException) { }
 			}
 		}
 
@@ -295,11 +252,9 @@ namespace java.io
 		{
 			lock (this)
 			{
-				try { @out.close(); } catch (IOException) { error = true; }
+				try { @out.close(); } catch (IOException) { }
 			}
 		}
-
-		public virtual bool checkError() { flush(); return error; }
 
 		private void Text(string s)
 		{
@@ -311,35 +266,13 @@ namespace java.io
 					@out.write(b, 0, b.Length);
 					if (autoFlush && s.IndexOf('\n') >= 0) @out.flush();
 				}
-				catch (IOException) { error = true; }
+				catch (IOException) { }
 			}
 		}
 
 		public virtual void print(string s) => Text(s ?? "null");
-		public virtual void print(object o) => Text(java.lang.String.valueOf(o));
-		public virtual void print(char[] s) => Text(new string(s));
-		public virtual void print(bool b) => Text(b ? "true" : "false");
-		public virtual void print(char c) => Text(c.ToString());
-		public virtual void print(int i) => Text(java.lang.Integer.toString(i));
-		public virtual void print(long l) => Text(java.lang.Long.toString(l));
-		public virtual void print(float f) => Text(java.lang.Float.toString(f));
-		public virtual void print(double d) => Text(java.lang.Double.toString(d));
 
-		public virtual void println() => Text(Environment.NewLine);
 		public virtual void println(string s) => Text((s ?? "null") + Environment.NewLine);
-		public virtual void println(object o) => Text(java.lang.String.valueOf(o) + Environment.NewLine);
-		public virtual void println(char[] s) => Text(new string(s) + Environment.NewLine);
-		public virtual void println(bool b) => Text((b ? "true" : "false") + Environment.NewLine);
-		public virtual void println(char c) => Text(c + Environment.NewLine);
-		public virtual void println(int i) => Text(java.lang.Integer.toString(i) + Environment.NewLine);
-		public virtual void println(long l) => Text(java.lang.Long.toString(l) + Environment.NewLine);
-		public virtual void println(float f) => Text(java.lang.Float.toString(f) + Environment.NewLine);
-		public virtual void println(double d) => Text(java.lang.Double.toString(d) + Environment.NewLine);
-
-		public virtual PrintStream printf(string format, params object[] args) { Text(java.lang.String.format(format, args)); return this; }
-		public virtual PrintStream format(string format, params object[] args) => printf(format, args);
-		public virtual PrintStream append(string s) { print(s); return this; }
-		public virtual PrintStream append(char c) { print(c); return this; }
 	}
 
 	public abstract class Writer : java.lang.Object, Appendable, Closeable, Flushable
@@ -351,12 +284,8 @@ namespace java.io
 
 		public abstract void write(char[] cbuf, int off, int len);
 		public virtual void write(int c) => write(new[] { (char)c }, 0, 1);
-		public virtual void write(char[] cbuf) => write(cbuf, 0, cbuf.Length);
 		public virtual void write(string str) => write(str, 0, str.Length);
 		public virtual void write(string str, int off, int len) => write(str.ToCharArray(off, len), 0, len);
-		public virtual Writer append(string s) { write(s ?? "null"); return this; }
-		public virtual Writer append(CharSequence s) { write(s == null ? "null" : s.toString()); return this; }
-		public virtual Writer append(char c) { write(c); return this; }
 		public abstract void flush();
 		public abstract void close();
 	}
@@ -370,25 +299,7 @@ namespace java.io
 
 		public abstract int read(char[] cbuf, int off, int len);
 
-		public virtual int read()
-		{
-			char[] c = new char[1];
-			return read(c, 0, 1) == -1 ? -1 : c[0];
-		}
-
-		public virtual int read(char[] cbuf) => read(cbuf, 0, cbuf.Length);
-
-		public virtual long skip(long n)
-		{
-			long k = 0;
-			while (k < n && read() >= 0) k++;
-			return k;
-		}
-
 		public virtual bool ready() => false;
-		public virtual bool markSupported() => false;
-		public virtual void mark(int readAheadLimit) => throw new IOException("mark() not supported");
-		public virtual void reset() => throw new IOException("reset() not supported");
 		public abstract void close();
 	}
 
@@ -405,27 +316,17 @@ namespace java.io
 		public override void write(string str, int off, int len) => buf.append(str.Substring(off, len));
 		public override void flush() { }
 		public override void close() { }
-		public StringBuffer getBuffer() => buf;
 		public override string toString() => buf.toString();
 	}
 
 	public class StringReader : Reader
 	{
 		private string str;
-		private int next, markPos;
+		private int next;
 
 		public StringReader(string s) { str = s; }
 
-		private void Open() { if (str == null) throw new IOException("Stream closed"); }
-
-		public override int read()
-		{
-			lock (@lock)
-			{
-				Open();
-				return next >= str.Length ? -1 : str[next++];
-			}
-		}
+		private void Open() { if (str == null) throw new IOException("closed"); }
 
 		public override int read(char[] cbuf, int off, int len)
 		{
@@ -442,9 +343,6 @@ namespace java.io
 		}
 
 		public override bool ready() { Open(); return true; }
-		public override bool markSupported() => true;
-		public override void mark(int readAheadLimit) { Open(); markPos = next; }
-		public override void reset() { Open(); next = markPos; }
 		public override void close() => str = null;
 	}
 
@@ -468,8 +366,6 @@ namespace java.io
 			decoder = enc.GetDecoder();
 			encodingName = name;
 		}
-
-		public string getEncoding() => encodingName;
 
 		private bool FillChars()
 		{
@@ -562,34 +458,18 @@ namespace java.io
 	public class BufferedReader : Reader
 	{
 		private readonly Reader input;
-		private char[] buf = new char[8192];
-		private int pos, count, markPos = -1;
-		private bool skipLf;
+		private readonly char[] chunk;
+		private int next, end;       // chunk[next..end) is read and not yet handed out
+		private bool afterCr;        // a line ended at '\r': a '\n' right after it is part of that line end
 
-		public BufferedReader(Reader @in) : base(@in) { input = @in; }
-		public BufferedReader(Reader @in, int size) : base(@in) { input = @in; buf = new char[System.Math.Max(1, size)]; }
+		public BufferedReader(Reader @in) : this(@in, 8192) { }
+		public BufferedReader(Reader @in, int size) : base(@in) { input = @in; chunk = new char[System.Math.Max(1, size)]; }
 
-		private bool Fill()
+		private bool ReadChunk()
 		{
-			if (markPos < 0) { pos = count = 0; }
-			else if (count >= buf.Length) Array.Resize(ref buf, buf.Length * 2);
-			int n = input.read(buf, count, buf.Length - count);
-			if (n > 0) count += n;
-			return n > 0;
-		}
-
-		public override int read()
-		{
-			lock (@lock)
-			{
-				while (true)
-				{
-					if (pos >= count && !Fill()) return -1;
-					char c = buf[pos++];
-					if (skipLf) { skipLf = false; if (c == '\n') continue; }
-					return c;
-				}
-			}
+			next = 0;
+			end = System.Math.Max(0, input.read(chunk, 0, chunk.Length));
+			return end > 0;
 		}
 
 		public override int read(char[] cbuf, int off, int len)
@@ -600,13 +480,13 @@ namespace java.io
 				int n = 0;
 				while (n < len)
 				{
-					if (pos >= count)
+					if (next >= end)
 					{
 						if (n > 0 && !input.ready()) break;
-						if (!Fill()) break;
+						if (!ReadChunk()) break;
 					}
-					char c = buf[pos++];
-					if (skipLf) { skipLf = false; if (c == '\n') continue; }
+					char c = chunk[next++];
+					if (afterCr) { afterCr = false; if (c == '\n') continue; }
 					cbuf[off + n++] = c;
 				}
 				return n == 0 ? -1 : n;
@@ -621,25 +501,18 @@ namespace java.io
 				bool any = false;
 				while (true)
 				{
-					if (pos >= count && !Fill()) return any ? sb.ToString() : null;
-					char c = buf[pos++];
-					if (skipLf) { skipLf = false; if (c == '\n') continue; }
+					if (next >= end && !ReadChunk()) return any ? sb.ToString() : null;
+					char c = chunk[next++];
+					if (afterCr) { afterCr = false; if (c == '\n') continue; }
 					any = true;
 					if (c == '\n') return sb.ToString();
-					if (c == '\r') { skipLf = true; return sb.ToString(); }
+					if (c == '\r') { afterCr = true; return sb.ToString(); }
 					sb.Append(c);
 				}
 			}
 		}
 
-		public override bool ready() => pos < count || input.ready();
-		public override bool markSupported() => true;
-		public override void mark(int readAheadLimit) { markPos = pos; }
-		public override void reset()
-		{
-			if (markPos < 0) throw new IOException("Stream not marked");
-			pos = markPos;
-		}
+		public override bool ready() => next < end || input.ready();
 		public override void close() => input.close();
 	}
 
@@ -662,7 +535,6 @@ namespace java.io
 			if (buf.Length > 0) { output.write(buf.ToString()); buf.Clear(); }
 		}
 
-		public void newLine() => write(Environment.NewLine);
 		public override void flush() { FlushBuffer(); output.flush(); }
 		public override void close() { flush(); output.close(); }
 	}
@@ -671,7 +543,7 @@ namespace java.io
 	{
 		protected Writer @out;
 		private readonly bool autoFlush;
-		private bool error;
+		// Write errors are swallowed: printing never throws.
 
 		public PrintWriter(Writer @out) : this(@out, false) { }
 		public PrintWriter(Writer @out, bool autoFlush) : base(@out) { this.@out = @out; this.autoFlush = autoFlush; }
@@ -680,46 +552,20 @@ namespace java.io
 
 		public override void write(char[] cbuf, int off, int len)
 		{
-			try { @out.write(cbuf, off, len); } catch (IOException) { error = true; }
+			try { @out.write(cbuf, off, len); } catch (IOException) { }
 		}
 
 		public override void write(string s, int off, int len)
 		{
-			try { @out.write(s, off, len); } catch (IOException) { error = true; }
+			try { @out.write(s, off, len); } catch (IOException) { }
 		}
 
 		public override void write(string s) => write(s, 0, s.Length);
-		public override void write(int c) { try { @out.write(c); } catch (IOException) { error = true; } }
+		public override void write(int c) { try { @out.write(c); } catch (IOException) { } }
 
-		public override void flush() { try { @out.flush(); } catch (IOException) { error = true; } }
-		public override void close() { try { @out.close(); } catch (IOException) { error = true; } }
-		public virtual bool checkError() { flush(); return error; }
+		public override void flush() { try { @out.flush(); } catch (IOException) { } }
+		public override void close() { try { @out.close(); } catch (IOException) { } }
 
 		public virtual void print(string s) => write(s ?? "null");
-		public virtual void print(object o) => write(java.lang.String.valueOf(o));
-		public virtual void print(char c) => write(c);
-		public virtual void print(int i) => write(java.lang.Integer.toString(i));
-		public virtual void print(long l) => write(java.lang.Long.toString(l));
-		public virtual void print(bool b) => write(b ? "true" : "false");
-		public virtual void print(double d) => write(java.lang.Double.toString(d));
-		public virtual void print(float f) => write(java.lang.Float.toString(f));
-
-		public virtual void println()
-		{
-			write(Environment.NewLine);
-			if (autoFlush) flush();
-		}
-
-		public virtual void println(string s) { print(s); println(); }
-		public virtual void println(object o) { print(o); println(); }
-		public virtual void println(char c) { print(c); println(); }
-		public virtual void println(int i) { print(i); println(); }
-		public virtual void println(long l) { print(l); println(); }
-		public virtual void println(bool b) { print(b); println(); }
-		public virtual void println(double d) { print(d); println(); }
-		public virtual void println(float f) { print(f); println(); }
-
-		public virtual PrintWriter printf(string format, params object[] args) { write(java.lang.String.format(format, args)); if (autoFlush) flush(); return this; }
-		public virtual PrintWriter format(string format, params object[] args) => printf(format, args);
 	}
 }

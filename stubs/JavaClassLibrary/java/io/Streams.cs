@@ -23,8 +23,6 @@ namespace java.io
 
 		public virtual int read(byte[] b, int off, int len)
 		{
-			if (b == null) throw new NullPointerException();
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			int c = read();
 			if (c == -1) return -1;
@@ -55,7 +53,7 @@ namespace java.io
 		public virtual int available() => 0;
 		public virtual void close() { }
 		public virtual void mark(int readlimit) { }
-		public virtual void reset() => throw new IOException("mark/reset not supported");
+		public virtual void reset() => throw new IOException("no mark to go back to");
 		public virtual bool markSupported() => false;
 
 		internal SysStream AsStream() => this is DotNetInputStream d ? d.Inner : new InputStreamAdapter(this);
@@ -68,15 +66,11 @@ namespace java.io
 
 		public virtual void write(byte[] b, int off, int len)
 		{
-			if (b == null) throw new NullPointerException();
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			for (int i = 0; i < len; i++) write(b[off + i]);
 		}
 
 		public virtual void flush() { }
 		public virtual void close() { }
-
-		internal SysStream AsStream() => this is DotNetOutputStream d ? d.Inner : new OutputStreamAdapter(this);
 	}
 
 	// A java.io.InputStream over a System.IO.Stream.
@@ -91,12 +85,11 @@ namespace java.io
 		{
 			try { return Inner.ReadByte(); }
 			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
-			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+			catch (ObjectDisposedException) { throw new IOException("closed"); }
 		}
 
 		public override int read(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			try
 			{
@@ -104,7 +97,7 @@ namespace java.io
 				return n == 0 ? -1 : n;
 			}
 			catch (System.IO.IOException e) { throw Mapped(e); }
-			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+			catch (ObjectDisposedException) { throw new IOException("closed"); }
 		}
 
 		private static IOException Mapped(System.IO.IOException e)
@@ -138,7 +131,7 @@ namespace java.io
 		public override void mark(int readlimit) { if (Inner.CanSeek) markPos = Inner.Position; }
 		public override void reset()
 		{
-			if (!Inner.CanSeek || markPos < 0) throw new IOException("Resetting to invalid mark");
+			if (!Inner.CanSeek || markPos < 0) throw new IOException("no mark to go back to");
 			Inner.Position = markPos;
 		}
 
@@ -156,15 +149,14 @@ namespace java.io
 		{
 			try { Inner.WriteByte((byte)b); }
 			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
-			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+			catch (ObjectDisposedException) { throw new IOException("closed"); }
 		}
 
 		public override void write(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			try { Inner.Write(b, off, len); }
 			catch (System.IO.IOException e) { throw new IOException(e.Message, e); }
-			catch (ObjectDisposedException) { throw new IOException("Stream closed"); }
+			catch (ObjectDisposedException) { throw new IOException("closed"); }
 		}
 
 		public override void flush()
@@ -258,7 +250,6 @@ namespace java.io
 		public override void write(int b) => @out.write(b);
 		public override void write(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			for (int i = 0; i < len; i++) write(b[off + i]);
 		}
 		public override void flush() => @out.flush();
@@ -271,133 +262,84 @@ namespace java.io
 
 	public class ByteArrayInputStream : InputStream
 	{
-		protected byte[] buf;
-		protected int pos;
-		protected int count;
-		protected int _mark;
+		private readonly byte[] data;
+		private readonly int end;
+		private int next;
+		private int marked;
 
 		public ByteArrayInputStream(byte[] buf) : this(buf, 0, buf.Length) { }
 		public ByteArrayInputStream(byte[] buf, int offset, int length)
 		{
-			this.buf = buf;
-			pos = offset;
-			count = System.Math.Min(offset + length, buf.Length);
-			_mark = offset;
+			data = buf;
+			next = marked = offset;
+			end = System.Math.Min(offset + length, buf.Length);
 		}
 
-		public override int read() => pos < count ? buf[pos++] : -1;
+		public override int read() => next < end ? data[next++] : -1;
 
 		public override int read(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
-			if (pos >= count) return -1;
-			int n = System.Math.Min(len, count - pos);
-			if (n <= 0) return 0;
-			Buffer.BlockCopy(buf, pos, b, off, n);
-			pos += n;
+			if (next >= end) return -1;
+			int n = System.Math.Min(len, end - next);
+			Buffer.BlockCopy(data, next, b, off, n);
+			next += n;
 			return n;
 		}
 
 		public override long skip(long n)
 		{
-			long k = System.Math.Max(0, System.Math.Min(n, count - pos));
-			pos += (int)k;
+			int k = (int)System.Math.Max(0, System.Math.Min(n, end - next));
+			next += k;
 			return k;
 		}
 
-		public override int available() => count - pos;
+		public override int available() => end - next;
 		public override bool markSupported() => true;
-		public override void mark(int readlimit) => _mark = pos;
-		public override void reset() => pos = _mark;
+		public override void mark(int readlimit) => marked = next;
+		public override void reset() => next = marked;
 	}
 
+	// Collects what is written in a System.IO.MemoryStream.
 	public class ByteArrayOutputStream : OutputStream
 	{
-		protected byte[] buf;
-		protected int count;
+		private readonly System.IO.MemoryStream bytes;
 
-		public ByteArrayOutputStream() : this(32) { }
-		public ByteArrayOutputStream(int size)
-		{
-			if (size < 0) throw new IllegalArgumentException("Negative initial size: " + size);
-			buf = new byte[size];
-		}
+		public ByteArrayOutputStream() { bytes = new System.IO.MemoryStream(); }
+		public ByteArrayOutputStream(int size) { bytes = new System.IO.MemoryStream(size); }
 
-		private void Ensure(int min)
-		{
-			if (min > buf.Length) Array.Resize(ref buf, System.Math.Max(min, buf.Length * 2));
-		}
-
-		public override void write(int b)
-		{
-			lock (this)
-			{
-				Ensure(count + 1);
-				buf[count++] = (byte)b;
-			}
-		}
-
-		public override void write(byte[] b, int off, int len)
-		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
-			lock (this)
-			{
-				Ensure(count + len);
-				Buffer.BlockCopy(b, off, buf, count, len);
-				count += len;
-			}
-		}
-
-		public virtual void writeTo(OutputStream @out) => @out.write(buf, 0, count);
-		public virtual void reset() => count = 0;
-		public virtual byte[] toByteArray()
-		{
-			lock (this)
-			{
-				byte[] r = new byte[count];
-				Buffer.BlockCopy(buf, 0, r, 0, count);
-				return r;
-			}
-		}
-		public virtual int size() => count;
-		public override string toString() => System.Text.Encoding.UTF8.GetString(buf, 0, count);
-		public virtual string toString(string charsetName) => java.nio.charset.Charset.EncodingFor(charsetName).GetString(buf, 0, count);
+		public override void write(int b) { lock (bytes) bytes.WriteByte((byte)b); }
+		public override void write(byte[] b, int off, int len) { lock (bytes) bytes.Write(b, off, len); }
+		public virtual byte[] toByteArray() { lock (bytes) return bytes.ToArray(); }
+		public virtual int size() { lock (bytes) return (int)bytes.Length; }
+		public override string toString() => System.Text.Encoding.UTF8.GetString(toByteArray());
 	}
 
+	// Reads ahead in chunks. After mark(limit), the bytes read from then on stay in the chunk buffer
+	// (up to limit of them) so that reset() can hand them out again.
 	public class BufferedInputStream : FilterInputStream
 	{
-		private byte[] buffer;
-		private int pos, count, markPos = -1, markLimit;
+		private byte[] data;
+		private int next, end;        // data[next..end) is read ahead and not yet handed out
+		private int markedAt = -1;    // index in data of the marked byte, -1 when there is no mark
+		private int markLimit;
 
 		public BufferedInputStream(InputStream @in) : this(@in, 8192) { }
-		public BufferedInputStream(InputStream @in, int size) : base(@in)
-		{
-			if (size <= 0) throw new IllegalArgumentException("Buffer size <= 0");
-			buffer = new byte[size];
-		}
+		public BufferedInputStream(InputStream @in, int size) : base(@in) { data = new byte[size]; }
 
-		// Reads more bytes into the buffer, keeping the bytes from the mark on while the mark is valid.
-		private bool Fill()
+		private bool ReadAhead()
 		{
-			if (markPos < 0 || pos - markPos >= markLimit)
+			if (markedAt >= 0 && next - markedAt > markLimit) markedAt = -1;
+			int keepFrom = markedAt >= 0 ? markedAt : next;
+			if (keepFrom > 0)
 			{
-				markPos = -1;
-				pos = count = 0;
+				Buffer.BlockCopy(data, keepFrom, data, 0, end - keepFrom);
+				next -= keepFrom;
+				end -= keepFrom;
+				if (markedAt >= 0) markedAt = 0;
 			}
-			else
-			{
-				if (markPos > 0)
-				{
-					int keep = count - markPos;
-					Buffer.BlockCopy(buffer, markPos, buffer, 0, keep);
-					pos -= markPos;
-					count = keep;
-					markPos = 0;
-				}
-				if (count >= buffer.Length) Array.Resize(ref buffer, buffer.Length * 2);
-			}
-			int n = @in.read(buffer, count, buffer.Length - count);
-			if (n > 0) count += n;
+			if (end == data.Length) Array.Resize(ref data, data.Length * 2);
+			int n = @in.read(data, end, data.Length - end);
+			if (n > 0) end += n;
 			return n > 0;
 		}
 
@@ -405,50 +347,49 @@ namespace java.io
 		{
 			lock (this)
 			{
-				if (pos >= count && !Fill()) return -1;
-				return buffer[pos++];
+				if (next == end && !ReadAhead()) return -1;
+				return data[next++];
 			}
 		}
 
 		public override int read(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			lock (this)
 			{
-				if (pos >= count)
-				{
-					if (len >= buffer.Length && markPos < 0) return @in.read(b, off, len);
-					if (!Fill()) return -1;
-				}
-				int n = System.Math.Min(len, count - pos);
-				Buffer.BlockCopy(buffer, pos, b, off, n);
-				pos += n;
+				if (next == end && !ReadAhead()) return -1;
+				int n = System.Math.Min(len, end - next);
+				Buffer.BlockCopy(data, next, b, off, n);
+				next += n;
 				return n;
 			}
 		}
 
-		public override int available() => (count - pos) + @in.available();
+		public override int available() => (end - next) + @in.available();
 
 		public override long skip(long n)
 		{
-			if (n <= 0) return 0;
-			long avail = count - pos;
-			if (avail > 0)
+			lock (this)
 			{
-				long k = System.Math.Min(avail, n);
-				pos += (int)k;
+				if (n <= 0) return 0;
+				if (next == end && markedAt < 0) return @in.skip(n);
+				if (next == end && !ReadAhead()) return 0;
+				int k = (int)System.Math.Min(n, end - next);
+				next += k;
 				return k;
 			}
-			return markPos < 0 ? @in.skip(n) : base.skip(n);
 		}
 
 		public override bool markSupported() => true;
-		public override void mark(int readlimit) { markLimit = readlimit; markPos = pos; }
+		public override void mark(int readlimit) { lock (this) { markedAt = next; markLimit = readlimit; } }
+
 		public override void reset()
 		{
-			if (markPos < 0) throw new IOException("Resetting to invalid mark");
-			pos = markPos;
+			lock (this)
+			{
+				if (markedAt < 0) throw new IOException("no mark to go back to");
+				next = markedAt;
+			}
 		}
 	}
 
@@ -502,7 +443,6 @@ namespace java.io
 		public override int read() => fs.ReadByte();
 		public override int read(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			int n = fs.Read(b, off, len);
 			return n == 0 ? -1 : n;
@@ -539,7 +479,6 @@ namespace java.io
 		public override void write(int b) => fs.WriteByte((byte)b);
 		public override void write(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			fs.Write(b, off, len);
 		}
 		public override void flush() => fs.Flush();

@@ -31,7 +31,6 @@ namespace java.lang
 		public static Class forName(string className, ikvm.@internal.CallerID callerId) => forName(className, true, callerId == null ? null : callerId.getCallerClassLoader());
 		public static Class forName(string className, bool initialize, ClassLoader loader)
 		{
-			if (className == null) throw new NullPointerException();
 			SysType t = FindType(className, loader == null ? null : loader.Assembly);
 			if (t == null) throw new ClassNotFoundException(className);
 			if (initialize) global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
@@ -87,28 +86,8 @@ namespace java.lang
 			return n.Substring(i + 1);
 		}
 
-		public string getCanonicalName() => getName().Replace('$', '.');
-
-		public Package getPackage() => type.Namespace == null ? null : new Package(type.Namespace);
-
 		public bool isInstance(object o) => o != null && type.IsInstanceOfType(o);
-		public bool isAssignableFrom(Class c) => type.IsAssignableFrom(c.type);
-		public bool isInterface() => type.IsInterface;
-		public bool isArray() => type.IsArray;
-		public bool isPrimitive() => type.IsPrimitive || type == typeof(void);
-		public Class getComponentType() => type.IsArray ? FromType(type.GetElementType()) : null;
 		public Class getSuperclass() => type.IsInterface ? null : FromType(type.BaseType == typeof(object) && type != typeof(Object) ? typeof(Object) : type.BaseType);
-		public Class[] getInterfaces() => global::System.Array.ConvertAll(type.GetInterfaces(), FromType);
-		public Class getDeclaringClass() => FromType(type.DeclaringType);
-		public int getModifiers() => java.lang.reflect.Modifier.Of(type);
-
-		public object cast(object o)
-		{
-			if (o != null && !type.IsInstanceOfType(o)) throw new ClassCastException("Cannot cast " + Object.instancehelper_getClass(o).getName() + " to " + getName());
-			return o;
-		}
-
-		public object newInstance() => newInstance(null);
 
 		public object newInstance(ikvm.@internal.CallerID callerId)
 		{
@@ -130,8 +109,6 @@ namespace java.lang
 		public ClassLoader getClassLoader() => ClassLoader.ForAssembly(type.Assembly);
 		public ClassLoader getClassLoader(ikvm.@internal.CallerID callerId) => getClassLoader();
 
-		public java.lang.reflect.Method getMethod(string name, params Class[] parameterTypes) => getMethod(name, parameterTypes, null);
-
 		public java.lang.reflect.Method getMethod(string name, Class[] parameterTypes, ikvm.@internal.CallerID callerId)
 		{
 			var m = type.GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy, null, ToTypes(parameterTypes), null);
@@ -139,16 +116,12 @@ namespace java.lang
 			return new java.lang.reflect.Method(m);
 		}
 
-		public java.lang.reflect.Method getDeclaredMethod(string name, params Class[] parameterTypes) => getDeclaredMethod(name, parameterTypes, null);
-
 		public java.lang.reflect.Method getDeclaredMethod(string name, Class[] parameterTypes, ikvm.@internal.CallerID callerId)
 		{
 			var m = type.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly, null, ToTypes(parameterTypes), null);
 			if (m == null) throw new NoSuchMethodException(getName() + "." + name);
 			return new java.lang.reflect.Method(m);
 		}
-
-		public java.lang.reflect.Constructor getConstructor(params Class[] parameterTypes) => getConstructor(parameterTypes, null);
 
 		public java.lang.reflect.Constructor getConstructor(Class[] parameterTypes, ikvm.@internal.CallerID callerId)
 		{
@@ -162,20 +135,6 @@ namespace java.lang
 			var c = type.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, ToTypes(parameterTypes), null);
 			if (c == null) throw new NoSuchMethodException(getName() + ".<init>");
 			return new java.lang.reflect.Constructor(c);
-		}
-
-		public java.lang.reflect.Field getField(string name)
-		{
-			var f = type.GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-			if (f == null) throw new NoSuchFieldException(name);
-			return new java.lang.reflect.Field(f);
-		}
-
-		public java.lang.reflect.Field getDeclaredField(string name)
-		{
-			var f = type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
-			if (f == null) throw new NoSuchFieldException(name);
-			return new java.lang.reflect.Field(f);
 		}
 
 		internal static SysType[] ToTypes(Class[] classes)
@@ -221,9 +180,6 @@ namespace java.lang
 	{
 		private readonly string name;
 		internal Package(string name) { this.name = name; }
-		public string getName() => name;
-		public string getImplementationVersion() => null;
-		public string getSpecificationVersion() => null;
 	}
 
 	public class ClassFormatError : LinkageError
@@ -246,22 +202,8 @@ namespace java.lang
 
 		public static ClassLoader getSystemClassLoader() => ForAssembly(Assembly.GetEntryAssembly() ?? typeof(ClassLoader).Assembly);
 
-		public ClassLoader getParent() => parent;
-
-		public virtual Class loadClass(string name)
-		{
-			global::System.Type t = Class.FindType(name, Assembly);
-			if (t == null) throw new ClassNotFoundException(name);
-			return Class.FromType(t);
-		}
-
 		// .NET can't load JVM class files, so a class can't be defined from bytes here.
 		protected Class defineClass(string name, byte[] b, int off, int len) => throw new ClassFormatError(name + ": class files can't be defined on .NET");
-
-		public virtual java.net.URL getResource(string name) => FindResource(Assembly, name.StartsWith("/") ? name.Substring(1) : name);
-		public virtual java.io.InputStream getResourceAsStream(string name) => OpenResource(Assembly, name.StartsWith("/") ? name.Substring(1) : name);
-		public static java.net.URL getSystemResource(string name) => getSystemClassLoader().getResource(name);
-		public static java.io.InputStream getSystemResourceAsStream(string name) => getSystemClassLoader().getResourceAsStream(name);
 
 		// Resource names are the Java path; a build on Windows may have embedded them with '\\' separators.
 		internal static string ManifestName(Assembly a, string path)

@@ -11,15 +11,10 @@ namespace java.lang
 		public abstract long longValue();
 		public abstract float floatValue();
 		public abstract double doubleValue();
-		public virtual short shortValue() => (short)intValue();
-		public virtual byte byteValue() => (byte)intValue();
 	}
 
 	public sealed class Integer : Number, Comparable
 	{
-		public const int MAX_VALUE = int.MaxValue;
-		public const int MIN_VALUE = int.MinValue;
-		public static readonly Class TYPE = Class.FromType(typeof(int));
 		private readonly int value;
 
 		public Integer(int value) { this.value = value; }
@@ -27,7 +22,6 @@ namespace java.lang
 
 		public static Integer valueOf(int i) => new Integer(i);
 		public static Integer valueOf(string s) => new Integer(parseInt(s, 10));
-		public static Integer valueOf(string s, int radix) => new Integer(parseInt(s, radix));
 		public static int parseInt(string s) => parseInt(s, 10);
 		public static int parseInt(string s, int radix)
 		{
@@ -35,34 +29,21 @@ namespace java.lang
 			return (int)v;
 		}
 
-		public static Integer decode(string nm)
+		// An optional sign, then "0x", "0X" or "#" for hex, a leading 0 for octal, else decimal.
+		public static Integer decode(string text)
 		{
-			if (nm == null || nm.Length == 0) throw new NumberFormatException("Zero length string");
-			int i = 0;
-			bool neg = false;
-			if (nm[0] == '-' || nm[0] == '+') { neg = nm[0] == '-'; i++; }
+			string sign = text.StartsWith("-") || text.StartsWith("+") ? text.Substring(0, 1) : "";
+			string rest = text.Substring(sign.Length);
 			int radix = 10;
-			if (string.CompareOrdinal(nm, i, "0x", 0, 2) == 0 || string.CompareOrdinal(nm, i, "0X", 0, 2) == 0) { radix = 16; i += 2; }
-			else if (i < nm.Length && nm[i] == '#') { radix = 16; i++; }
-			else if (i + 1 < nm.Length && nm[i] == '0') { radix = 8; i++; }
-			string digits = nm.Substring(i);
-			if (digits.StartsWith("-") || digits.StartsWith("+")) throw NumberFormatException.ForInput(nm);
-			try
-			{
-				return new Integer(parseInt(neg ? "-" + digits : digits, radix));
-			}
-			catch (NumberFormatException)
-			{
-				throw NumberFormatException.ForInput(nm);
-			}
+			if (rest.StartsWith("0x") || rest.StartsWith("0X")) { radix = 16; rest = rest.Substring(2); }
+			else if (rest.StartsWith("#")) { radix = 16; rest = rest.Substring(1); }
+			else if (rest.Length > 1 && rest[0] == '0') { radix = 8; rest = rest.Substring(1); }
+			if (rest.Length == 0 || rest[0] == '-' || rest[0] == '+') throw NumberFormatException.ForInput(text);
+			return new Integer((int)Long.ParseRadix(sign + rest, radix, int.MinValue, int.MaxValue));
 		}
 
 		public static string toString(int i) => i.ToString(CultureInfo.InvariantCulture);
-		public static string toString(int i, int radix) => Long.toString(i, radix);
 		public static string toHexString(int i) => ((uint)i).ToString("x");
-		public static string toOctalString(int i) => global::System.Convert.ToString(i, 8);
-		public static string toBinaryString(int i) => global::System.Convert.ToString(i, 2);
-		public static int signum(int i) => global::System.Math.Sign(i);
 		public static int compare(int x, int y) => x < y ? -1 : (x == y ? 0 : 1);
 
 		public override int intValue() => value;
@@ -77,22 +58,17 @@ namespace java.lang
 
 	public sealed class Long : Number, Comparable
 	{
-		public const long MAX_VALUE = long.MaxValue;
-		public const long MIN_VALUE = long.MinValue;
-		public static readonly Class TYPE = Class.FromType(typeof(long));
 		private readonly long value;
 
 		public Long(long value) { this.value = value; }
 		public Long(string s) { value = parseLong(s); }
 
 		public static Long valueOf(long l) => new Long(l);
-		public static Long valueOf(string s) => new Long(parseLong(s));
 		public static long parseLong(string s) => ParseRadix(s, 10, long.MinValue, long.MaxValue);
-		public static long parseLong(string s, int radix) => ParseRadix(s, radix, long.MinValue, long.MaxValue);
 
 		internal static long ParseRadix(string s, int radix, long min, long max)
 		{
-			if (s == null) throw new NumberFormatException("null");
+			if (s == null) throw NumberFormatException.ForInput(s);
 			if (s.Length == 0) throw NumberFormatException.ForInput(s);
 			int i = 0;
 			bool neg = false;
@@ -116,22 +92,6 @@ namespace java.lang
 		}
 
 		public static string toString(long l) => l.ToString(CultureInfo.InvariantCulture);
-		public static string toString(long l, int radix)
-		{
-			if (radix < 2 || radix > 36) radix = 10;
-			if (radix == 10) return toString(l);
-			bool neg = l < 0;
-			global::System.Numerics.BigInteger v = global::System.Numerics.BigInteger.Abs(l);
-			var sb = new global::System.Text.StringBuilder();
-			do
-			{
-				sb.Insert(0, Character.forDigit((int)(v % radix), radix));
-				v /= radix;
-			} while (v > 0);
-			if (neg) sb.Insert(0, '-');
-			return sb.ToString();
-		}
-		public static string toHexString(long l) => ((ulong)l).ToString("x");
 		public static int compare(long x, long y) => x < y ? -1 : (x == y ? 0 : 1);
 
 		public override int intValue() => (int)value;
@@ -146,20 +106,15 @@ namespace java.lang
 
 	public sealed class Short : Number, Comparable
 	{
-		public const short MAX_VALUE = short.MaxValue;
-		public const short MIN_VALUE = short.MinValue;
 		private readonly short value;
 
 		public Short(short value) { this.value = value; }
-		public static Short valueOf(short s) => new Short(s);
-		public static short parseShort(string s) => (short)Long.ParseRadix(s, 10, short.MinValue, short.MaxValue);
 		public static string toString(short s) => s.ToString(CultureInfo.InvariantCulture);
 
 		public override int intValue() => value;
 		public override long longValue() => value;
 		public override float floatValue() => value;
 		public override double doubleValue() => value;
-		public override short shortValue() => value;
 		public int compareTo(object o) => value - ((Short)o).value;
 		public override bool equals(object obj) => obj is Short s && s.value == value;
 		public override int hashCode() => value;
@@ -168,20 +123,15 @@ namespace java.lang
 
 	public sealed class Byte : Number, Comparable
 	{
-		public const sbyte MAX_VALUE = sbyte.MaxValue;
-		public const sbyte MIN_VALUE = sbyte.MinValue;
 		private readonly byte value;
 
 		public Byte(byte value) { this.value = value; }
-		public static Byte valueOf(byte b) => new Byte(b);
-		public static byte parseByte(string s) => (byte)(sbyte)Long.ParseRadix(s, 10, sbyte.MinValue, sbyte.MaxValue);
 		public static string toString(byte b) => ((sbyte)b).ToString(CultureInfo.InvariantCulture);
 
 		public override int intValue() => (sbyte)value;
 		public override long longValue() => (sbyte)value;
 		public override float floatValue() => (sbyte)value;
 		public override double doubleValue() => (sbyte)value;
-		public override byte byteValue() => value;
 		public int compareTo(object o) => (sbyte)value - (sbyte)((Byte)o).value;
 		public override bool equals(object obj) => obj is Byte b && b.value == value;
 		public override int hashCode() => (sbyte)value;
@@ -190,18 +140,11 @@ namespace java.lang
 
 	public sealed class Double : Number, Comparable
 	{
-		public const double MAX_VALUE = double.MaxValue;
-		public const double MIN_VALUE = double.Epsilon;
-		public const double POSITIVE_INFINITY = double.PositiveInfinity;
-		public const double NEGATIVE_INFINITY = double.NegativeInfinity;
-		public const double NaN = double.NaN;
-		public static readonly Class TYPE = Class.FromType(typeof(double));
 		private readonly double value;
 
 		public Double(double value) { this.value = value; }
 		public Double(string s) { value = parseDouble(s); }
 
-		public static Double valueOf(double d) => new Double(d);
 		public static Double valueOf(string s) => new Double(parseDouble(s));
 
 		public static double parseDouble(string s)
@@ -217,19 +160,15 @@ namespace java.lang
 			}
 			if (t.Length == 0 || t.IndexOfAny(new[] { ',', ' ', '_' }) >= 0 || t.Contains("∞"))
 			{
-				throw new NumberFormatException(t.Length == 0 ? "empty String" : "For input string: \"" + s + "\"");
+				throw NumberFormatException.ForInput(s);
 			}
 			if (t.StartsWith("0x") || t.StartsWith("0X")) throw NumberFormatException.ForInput(s);
 			if (double.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out double d)) return d;
 			throw NumberFormatException.ForInput(s);
 		}
 
-		public static bool isNaN(double d) => double.IsNaN(d);
-		public static bool isInfinite(double d) => double.IsInfinity(d);
 		public static int compare(double a, double b) => a.CompareTo(b);
 		public static long doubleToLongBits(double d) => double.IsNaN(d) ? 0x7ff8000000000000L : global::System.BitConverter.DoubleToInt64Bits(d);
-		public static long doubleToRawLongBits(double d) => global::System.BitConverter.DoubleToInt64Bits(d);
-		public static double longBitsToDouble(long l) => global::System.BitConverter.Int64BitsToDouble(l);
 
 		public static string toString(double d)
 		{
@@ -285,7 +224,6 @@ namespace java.lang
 			return sb.ToString();
 		}
 
-		public bool isNaN() => double.IsNaN(value);
 		public override int intValue() => IKVM.Runtime.ByteCodeHelper.d2i(value);
 		public override long longValue() => IKVM.Runtime.ByteCodeHelper.d2l(value);
 		public override float floatValue() => (float)value;
@@ -298,26 +236,15 @@ namespace java.lang
 
 	public sealed class Float : Number, Comparable
 	{
-		public const float MAX_VALUE = float.MaxValue;
-		public const float MIN_VALUE = float.Epsilon;
-		public const float POSITIVE_INFINITY = float.PositiveInfinity;
-		public const float NEGATIVE_INFINITY = float.NegativeInfinity;
-		public const float NaN = float.NaN;
-		public static readonly Class TYPE = Class.FromType(typeof(float));
 		private readonly float value;
 
 		public Float(float value) { this.value = value; }
 		public Float(double value) { this.value = (float)value; }
 
 		public static Float valueOf(float f) => new Float(f);
-		public static Float valueOf(string s) => new Float(parseFloat(s));
 		public static float parseFloat(string s) => (float)Double.parseDouble(s);
-		public static bool isNaN(float f) => float.IsNaN(f);
-		public static bool isInfinite(float f) => float.IsInfinity(f);
 		public static int compare(float a, float b) => a.CompareTo(b);
 		public static int floatToIntBits(float f) => float.IsNaN(f) ? 0x7fc00000 : global::System.BitConverter.SingleToInt32Bits(f);
-		public static int floatToRawIntBits(float f) => global::System.BitConverter.SingleToInt32Bits(f);
-		public static float intBitsToFloat(int i) => global::System.BitConverter.Int32BitsToSingle(i);
 
 		public static string toString(float f)
 		{
@@ -342,7 +269,6 @@ namespace java.lang
 	{
 		public static readonly Boolean TRUE = new Boolean(true);
 		public static readonly Boolean FALSE = new Boolean(false);
-		public static readonly Class TYPE = Class.FromType(typeof(bool));
 		private readonly bool value;
 
 		public Boolean(bool value) { this.value = value; }
@@ -352,7 +278,6 @@ namespace java.lang
 		public static Boolean valueOf(string s) => parseBoolean(s) ? TRUE : FALSE;
 		public static bool parseBoolean(string s) => s != null && s.Equals("true", global::System.StringComparison.OrdinalIgnoreCase);
 		public static string toString(bool b) => b ? "true" : "false";
-		public static bool getBoolean(string name) => parseBoolean(System.getProperty(name));
 
 		public bool booleanValue() => value;
 		public int compareTo(object o) => value == ((Boolean)o).value ? 0 : (value ? 1 : -1);
@@ -363,30 +288,13 @@ namespace java.lang
 
 	public sealed class Character : Object, java.io.Serializable, Comparable
 	{
-		public const char MAX_VALUE = '\uffff';
-		public const char MIN_VALUE = '\0';
 		public const int MIN_RADIX = 2;
 		public const int MAX_RADIX = 36;
 		private readonly char value;
 
 		public Character(char value) { this.value = value; }
-		public static Character valueOf(char c) => new Character(c);
-		public char charValue() => value;
 
 		public static bool isLetterOrDigit(char c) => char.IsLetterOrDigit(c);
-		public static bool isLetter(char c) => char.IsLetter(c);
-		public static bool isDigit(char c) => char.IsDigit(c);
-		public static bool isWhitespace(char c) => c != '\u00a0' && c != '\u2007' && c != '\u202f' && (char.IsWhiteSpace(c) || (c >= '\u001c' && c <= '\u001f'));
-		public static bool isSpaceChar(char c) => char.IsSeparator(c);
-		public static bool isUpperCase(char c) => char.IsUpper(c);
-		public static bool isLowerCase(char c) => char.IsLower(c);
-		public static bool isISOControl(char c) => c <= '\u001f' || (c >= '\u007f' && c <= '\u009f');
-		public static bool isDefined(char c) => global::System.Globalization.CharUnicodeInfo.GetUnicodeCategory(c) != global::System.Globalization.UnicodeCategory.OtherNotAssigned;
-		public static bool isJavaIdentifierStart(char c) => char.IsLetter(c) || c == '_' || c == '$';
-		public static bool isJavaIdentifierPart(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '$';
-		public static char toUpperCase(char c) => char.ToUpperInvariant(c);
-		public static char toLowerCase(char c) => char.ToLowerInvariant(c);
-		public static string toString(char c) => c.ToString();
 
 		public static int digit(char c, int radix)
 		{
@@ -398,12 +306,6 @@ namespace java.lang
 			else if (char.IsDigit(c)) d = (int)char.GetNumericValue(c);
 			else return -1;
 			return d < radix ? d : -1;
-		}
-
-		public static char forDigit(int digit, int radix)
-		{
-			if (digit < 0 || digit >= radix || radix < MIN_RADIX || radix > MAX_RADIX) return '\0';
-			return digit < 10 ? (char)('0' + digit) : (char)('a' + digit - 10);
 		}
 
 		public int compareTo(object o) => value - ((Character)o).value;

@@ -33,17 +33,8 @@ namespace java.lang
 		public override bool Equals(object obj) => equals(obj);
 		public override int GetHashCode() => hashCode();
 
-		protected virtual object clone()
-		{
-			if (!(this is Cloneable)) throw new CloneNotSupportedException(getClass().getName());
-			return MemberwiseClone();
-		}
-
-		protected virtual void finalize() { }
-
 		public void wait() => instancehelper_wait(this);
 		public void wait(long timeout) => instancehelper_wait(this, timeout);
-		public void notify() => instancehelper_notify(this);
 		public void notifyAll() => instancehelper_notifyAll(this);
 
 		// Helpers IKVM emits for Object calls on references typed as System.Object (strings, boxes, arrays, .NET objects).
@@ -90,18 +81,10 @@ namespace java.lang
 			return Class.FromType(o.GetType());
 		}
 
-		public static object instancehelper_clone(object o)
-		{
-			if (o is global::System.Array a) return a.Clone();
-			if (o is Object jo) return jo.clone();
-			throw new CloneNotSupportedException();
-		}
-
 		public static void instancehelper_wait(object o) => instancehelper_wait(o, 0);
 
 		public static void instancehelper_wait(object o, long timeout)
 		{
-			if (!global::System.Threading.Monitor.IsEntered(o)) throw new IllegalMonitorStateException("current thread is not owner");
 			Thread.Blocking(() =>
 			{
 				if (timeout == 0) global::System.Threading.Monitor.Wait(o);
@@ -109,17 +92,13 @@ namespace java.lang
 			}, null);
 		}
 
-		public static void instancehelper_wait(object o, long timeout, int nanos) => instancehelper_wait(o, timeout + (nanos > 0 ? 1 : 0));
-
 		public static void instancehelper_notify(object o)
 		{
-			if (!global::System.Threading.Monitor.IsEntered(o)) throw new IllegalMonitorStateException("current thread is not owner");
 			global::System.Threading.Monitor.Pulse(o);
 		}
 
 		public static void instancehelper_notifyAll(object o)
 		{
-			if (!global::System.Threading.Monitor.IsEntered(o)) throw new IllegalMonitorStateException("current thread is not owner");
 			global::System.Threading.Monitor.PulseAll(o);
 		}
 	}
@@ -170,8 +149,6 @@ namespace java.io
 		public interface __Interface : Serializable
 		{
 		}
-
-		public static Serializable Cast(object o) => (Serializable)o;
 	}
 }
 

@@ -10,7 +10,6 @@ namespace java.lang
 	{
 		public static readonly java.io.PrintStream @out = new java.io.PrintStream(new java.io.ConsoleOutputStream(false), true);
 		public static readonly java.io.PrintStream err = new java.io.PrintStream(new java.io.ConsoleOutputStream(true), true);
-		public static readonly java.io.InputStream @in = new java.io.DotNetInputStream(global::System.Console.OpenStandardInput());
 
 		private static readonly object propsLock = new object();
 		private static java.util.Properties props;
@@ -50,21 +49,13 @@ namespace java.lang
 
 		public static string getProperty(string key) => Props().getProperty(key);
 		public static string getProperty(string key, string def) => Props().getProperty(key, def);
-		public static string setProperty(string key, string value) => (string)Props().setProperty(key, value);
-		public static string clearProperty(string key) => (string)Props().remove(key);
-		public static java.util.Properties getProperties() => Props();
-		public static string getenv(string name) => SysEnv.GetEnvironmentVariable(name);
 
 		public static long currentTimeMillis() => global::System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		public static long nanoTime() => (long)(global::System.Diagnostics.Stopwatch.GetTimestamp() * (1e9 / global::System.Diagnostics.Stopwatch.Frequency));
 
 		public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
 		{
-			if (src == null || dest == null) throw new NullPointerException();
 			var s = src as global::System.Array;
 			var d = dest as global::System.Array;
-			if (s == null || d == null) throw new ArrayStoreException();
-			if (srcPos < 0 || destPos < 0 || length < 0 || srcPos > s.Length - length || destPos > d.Length - length) throw new ArrayIndexOutOfBoundsException("arraycopy: last source index " + (srcPos + length) + " out of bounds");
 			try
 			{
 				global::System.Array.Copy(s, srcPos, d, destPos, length);
@@ -82,17 +73,11 @@ namespace java.lang
 		public static void exit(int status) => Runtime.getRuntime().exit(status);
 		public static void gc() => global::System.GC.Collect();
 		public static SecurityManager getSecurityManager() => null;
-		public static int identityHashCode(object o) => o == null ? 0 : global::System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o);
-		public static string lineSeparator() => SysEnv.NewLine;
 	}
 
 	public class SecurityManager : Object
 	{
-		public virtual void checkPermission(java.security.Permission perm) { }
-		public virtual void checkPrintJobAccess() { }
 		public virtual void checkSystemClipboardAccess() { }
-		public virtual void checkPropertiesAccess() { }
-		public virtual void checkExit(int status) { }
 	}
 
 	public class Runtime : Object
@@ -110,17 +95,14 @@ namespace java.lang
 			SysEnv.Exit(status);
 		}
 
-		public virtual void gc() => global::System.GC.Collect();
 		public virtual long freeMemory() => global::System.Math.Max(0, totalMemory() - global::System.GC.GetTotalMemory(false));
 		public virtual long totalMemory() => global::System.GC.GetGCMemoryInfo().TotalCommittedBytes > 0 ? global::System.GC.GetGCMemoryInfo().TotalCommittedBytes : global::System.GC.GetTotalMemory(false);
 		public virtual long maxMemory() => global::System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
-		public virtual int availableProcessors() => SysEnv.ProcessorCount;
 
 		public virtual Process exec(string command) => exec(new java.util.StringTokenizer(command).ToArray());
 
 		public virtual Process exec(string[] cmdarray)
 		{
-			if (cmdarray == null || cmdarray.Length == 0) throw new IndexOutOfBoundsException();
 			var psi = new global::System.Diagnostics.ProcessStartInfo(cmdarray[0])
 			{
 				UseShellExecute = false,
@@ -135,7 +117,7 @@ namespace java.lang
 			}
 			catch (global::System.ComponentModel.Win32Exception e)
 			{
-				throw new java.io.IOException("Cannot run program \"" + cmdarray[0] + "\": " + e.Message);
+				throw new java.io.IOException(cmdarray[0] + " could not be started: " + e.Message);
 			}
 		}
 	}
@@ -151,21 +133,6 @@ namespace java.lang
 			process.WaitForExit();
 			return process.ExitCode;
 		}
-
-		public virtual int exitValue()
-		{
-			if (!process.HasExited) throw new IllegalThreadStateException("process hasn't exited");
-			return process.ExitCode;
-		}
-
-		public virtual void destroy()
-		{
-			try { process.Kill(); } catch (global::System.InvalidOperationException) { }
-		}
-
-		public virtual java.io.InputStream getInputStream() => new java.io.DotNetInputStream(process.StandardOutput.BaseStream);
-		public virtual java.io.InputStream getErrorStream() => new java.io.DotNetInputStream(process.StandardError.BaseStream);
-		public virtual java.io.OutputStream getOutputStream() => new java.io.DotNetOutputStream(process.StandardInput.BaseStream);
 	}
 
 	public class IllegalThreadStateException : IllegalArgumentException

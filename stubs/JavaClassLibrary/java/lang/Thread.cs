@@ -6,9 +6,7 @@ namespace java.lang
 {
 	public class Thread : Object, Runnable
 	{
-		public const int MIN_PRIORITY = 1;
 		public const int NORM_PRIORITY = 5;
-		public const int MAX_PRIORITY = 10;
 
 		private static int threadNumber;
 		[global::System.ThreadStatic] private static Thread current;
@@ -61,7 +59,6 @@ namespace java.lang
 		{
 			lock (stateLock)
 			{
-				if (started) throw new IllegalThreadStateException();
 				started = true;
 				thread = new SysThread(Body) { IsBackground = daemon, Name = name };
 				thread.Start();
@@ -133,61 +130,23 @@ namespace java.lang
 
 		public virtual bool isInterrupted() => interruptFlag;
 
-		public static bool interrupted()
-		{
-			Thread t = currentThread();
-			bool was = t.interruptFlag;
-			ClearInterrupt();
-			return was;
-		}
-
-		internal static void ClearInterrupt() => currentThread().interruptFlag = false;
-
 		public static void sleep(long millis)
 		{
-			if (millis < 0) throw new IllegalArgumentException("timeout value is negative");
 			Blocking(() => SysThread.Sleep(global::System.TimeSpan.FromMilliseconds(millis)), "sleep interrupted");
 		}
 
-		public static void sleep(long millis, int nanos) => sleep(millis + (nanos > 0 ? 1 : 0));
 		public static void yield() => SysThread.Yield();
-		public static void MemoryBarrier() => SysThread.MemoryBarrier();
-
-		public void join() => join(0);
-
-		public void join(long millis)
-		{
-			SysThread t = thread;
-			if (t == null || !started || ReferenceEquals(t, SysThread.CurrentThread)) return;
-			Blocking(() =>
-			{
-				if (millis == 0) t.Join();
-				else t.Join(global::System.TimeSpan.FromMilliseconds(millis));
-			}, null);
-		}
 
 		public bool isAlive() => started && !finished && thread != null && thread.IsAlive;
-		public bool isDaemon() => daemon;
 
 		public void setDaemon(bool on)
 		{
-			if (started && thread != null && thread.IsAlive && !ReferenceEquals(thread, SysThread.CurrentThread)) throw new IllegalThreadStateException();
 			daemon = on;
 			if (thread != null) thread.IsBackground = on;
 		}
 
-		public string getName() => name;
-
-		public void setName(string name)
-		{
-			this.name = name;
-		}
-
-		public int getPriority() => priority;
-
 		public void setPriority(int newPriority)
 		{
-			if (newPriority < MIN_PRIORITY || newPriority > MAX_PRIORITY) throw new IllegalArgumentException();
 			priority = newPriority;
 			if (thread != null)
 			{
@@ -195,13 +154,6 @@ namespace java.lang
 				catch (global::System.Threading.ThreadStateException) { }
 			}
 		}
-
-		public long getId() => thread == null ? 0 : thread.ManagedThreadId;
-		public ThreadGroup getThreadGroup() => ThreadGroup.Main;
-		public ClassLoader getContextClassLoader() => ClassLoader.getSystemClassLoader();
-		public void setContextClassLoader(ClassLoader cl) { }
-
-		public void setUncaughtExceptionHandler(UncaughtExceptionHandler h) => handler = h;
 
 		public override string toString() => "Thread[" + name + "," + priority + ",main]";
 
@@ -213,10 +165,8 @@ namespace java.lang
 
 	public class ThreadGroup : Object
 	{
-		internal static readonly ThreadGroup Main = new ThreadGroup("main");
 		private readonly string name;
 		public ThreadGroup(string name) { this.name = name; }
-		public string getName() => name;
 	}
 
 	public class ThreadLocal : Object
@@ -226,8 +176,5 @@ namespace java.lang
 		public ThreadLocal() { slot = new global::System.Threading.ThreadLocal<object>(() => initialValue()); }
 
 		protected virtual object initialValue() => null;
-		public virtual object get() => slot.Value;
-		public virtual void set(object value) => slot.Value = value;
-		public virtual void remove() => slot.Value = initialValue();
 	}
 }

@@ -6,33 +6,27 @@ namespace java.lang
 {
 	public class Throwable : SysException
 	{
-		private string detailMessage;
+		private string text;
 		private SysException cause;
-		private bool causeSet;
-		private StackTraceElement[] stackTrace;
 
 		public Throwable() { }
-		public Throwable(string message) { detailMessage = message; }
-		public Throwable(string message, SysException cause) : base(message, cause) { detailMessage = message; this.cause = cause; causeSet = true; }
+		public Throwable(string message) { text = message; }
+		public Throwable(string message, SysException cause) : base(message, cause) { text = message; this.cause = cause; }
 		public Throwable(SysException cause) : base(cause == null ? null : cause.ToString(), cause)
 		{
-			detailMessage = cause == null ? null : instancehelper_toString(cause);
+			text = cause == null ? null : instancehelper_toString(cause);
 			this.cause = cause;
-			causeSet = true;
 		}
 		protected Throwable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 
-		public virtual string getMessage() => detailMessage;
+		public virtual string getMessage() => text;
 		public virtual string getLocalizedMessage() => getMessage();
 		public virtual Throwable getCause() => cause == null ? null : IKVM.Runtime.ByteCodeHelper.MapException<Throwable>(cause, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 		internal SysException getCauseRaw() => cause ?? InnerException;
 
 		public virtual Throwable initCause(SysException c)
 		{
-			if (causeSet) throw new IllegalStateException("Can't overwrite cause");
-			if (ReferenceEquals(c, this)) throw new IllegalArgumentException("Self-causation not permitted");
 			cause = c;
-			causeSet = true;
 			return this;
 		}
 
@@ -46,16 +40,6 @@ namespace java.lang
 		public virtual void printStackTrace() => printStackTrace(java.lang.System.err);
 		public virtual void printStackTrace(java.io.PrintStream s) => s.print(FormatTrace(this));
 		public virtual void printStackTrace(java.io.PrintWriter s) => s.print(FormatTrace(this));
-
-		public virtual Throwable fillInStackTrace() => this;
-
-		public virtual StackTraceElement[] getStackTrace()
-		{
-			if (stackTrace != null) return (StackTraceElement[])stackTrace.Clone();
-			return StackTraceElement.From(this);
-		}
-
-		public virtual void setStackTrace(StackTraceElement[] trace) { stackTrace = (StackTraceElement[])trace.Clone(); }
 
 		public override string Message => getMessage() ?? "";
 		public override string ToString() => toString();
@@ -106,8 +90,6 @@ namespace java.lang
 			return e.InnerException == null ? null : IKVM.Runtime.ByteCodeHelper.MapException<Throwable>(e.InnerException, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 		}
 		public static Throwable instancehelper_initCause(SysException e, SysException cause) => e is Throwable t ? t.initCause(cause) : null;
-		public static StackTraceElement[] instancehelper_getStackTrace(SysException e) => e is Throwable t ? t.getStackTrace() : StackTraceElement.From(e);
-		public static Throwable instancehelper_fillInStackTrace(SysException e) => e as Throwable;
 
 		private static global::System.Type MapTypeName(SysException e) => e.GetType();
 	}
@@ -122,26 +104,7 @@ namespace java.lang
 			this.declaringClass = declaringClass; this.methodName = methodName; this.fileName = fileName; this.lineNumber = lineNumber;
 		}
 
-		public string getClassName() => declaringClass;
-		public string getMethodName() => methodName;
-		public string getFileName() => fileName;
-		public int getLineNumber() => lineNumber;
 		public override string toString() => declaringClass + "." + methodName + "(" + (fileName ?? "Unknown Source") + (lineNumber >= 0 && fileName != null ? ":" + lineNumber : "") + ")";
-
-		internal static StackTraceElement[] From(SysException e)
-		{
-			var st = new global::System.Diagnostics.StackTrace(e, true);
-			var list = new global::System.Collections.Generic.List<StackTraceElement>();
-			foreach (var f in st.GetFrames())
-			{
-				var m = f.GetMethod();
-				if (m == null) continue;
-				string file = f.GetFileName();
-				list.Add(new StackTraceElement(m.DeclaringType == null ? "" : m.DeclaringType.FullName, m.Name,
-					file == null ? null : global::System.IO.Path.GetFileName(file), file == null ? -1 : f.GetFileLineNumber()));
-			}
-			return list.ToArray();
-		}
 	}
 
 	public class Exception : Throwable
@@ -183,7 +146,7 @@ namespace java.lang
 	{
 		public NumberFormatException() { }
 		public NumberFormatException(string message) : base(message) { }
-		internal static NumberFormatException ForInput(string s) => new NumberFormatException("For input string: \"" + s + "\"");
+		internal static NumberFormatException ForInput(string s) => new NumberFormatException("\"" + s + "\" is not a number");
 	}
 
 	public class IllegalStateException : RuntimeException
@@ -222,14 +185,14 @@ namespace java.lang
 	{
 		public ArrayIndexOutOfBoundsException() { }
 		public ArrayIndexOutOfBoundsException(string message) : base(message) { }
-		public ArrayIndexOutOfBoundsException(int index) : base("Array index out of range: " + index) { }
+		public ArrayIndexOutOfBoundsException(int index) : base(index + " is outside the array") { }
 	}
 
 	public class StringIndexOutOfBoundsException : IndexOutOfBoundsException
 	{
 		public StringIndexOutOfBoundsException() { }
 		public StringIndexOutOfBoundsException(string message) : base(message) { }
-		public StringIndexOutOfBoundsException(int index) : base("String index out of range: " + index) { }
+		public StringIndexOutOfBoundsException(int index) : base(index + " is outside the string") { }
 	}
 
 	public class NegativeArraySizeException : RuntimeException

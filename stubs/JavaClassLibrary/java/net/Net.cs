@@ -72,13 +72,12 @@ namespace java.net
 
 		public URL(URL context, string spec)
 		{
-			if (spec == null) throw new MalformedURLException("null");
-			string s = spec.Trim();
+						string s = spec.Trim();
 			if (s.StartsWith("url:", StringComparison.OrdinalIgnoreCase)) s = s.Substring(4);
 			string proto = SchemeOf(s);
 			if (proto == null)
 			{
-				if (context == null) throw new MalformedURLException("no protocol: " + spec);
+				if (context == null) throw new MalformedURLException(spec + " names no protocol");
 				s = Resolve(context, s);
 				proto = SchemeOf(s);
 			}
@@ -109,7 +108,7 @@ namespace java.net
 				{
 					string p = hp.Substring(colon + 1);
 					hp = hp.Substring(0, colon);
-					if (p.Length > 0 && !int.TryParse(p, out port)) throw new MalformedURLException("For input string: \"" + p + "\"");
+					if (p.Length > 0 && !int.TryParse(p, out port)) throw new MalformedURLException("bad port " + p);
 					if (p.Length == 0) port = -1;
 				}
 				host = hp;
@@ -139,7 +138,7 @@ namespace java.net
 			switch (p)
 			{
 				case "http": case "https": case "file": case "jar": case "ikvmres": case "ftp": case "mailto": return;
-				default: throw new MalformedURLException("unknown protocol: " + p);
+				default: throw new MalformedURLException(p + " is not a known protocol");
 			}
 		}
 
@@ -149,7 +148,7 @@ namespace java.net
 			{
 				string ctx = context.toExternalForm();
 				int bang = ctx.IndexOf("!/");
-				if (bang < 0) throw new MalformedURLException("no !/ in spec");
+				if (bang < 0) throw new MalformedURLException("a jar URL needs !/");
 				if (spec.StartsWith("/")) return ctx.Substring(0, bang + 1) + spec;
 				string inner = ctx.Substring(bang + 1);
 				int h = inner.IndexOf('#'); if (h >= 0) inner = inner.Substring(0, h);
@@ -175,14 +174,8 @@ namespace java.net
 
 		public string getProtocol() => protocol;
 		public string getHost() => host;
-		public int getPort() => port;
-		public int getDefaultPort() => protocol == "http" ? 80 : protocol == "https" ? 443 : protocol == "ftp" ? 21 : -1;
 		public string getFile() => file;
 		public string getPath() { int q = file.IndexOf('?'); return q < 0 ? file : file.Substring(0, q); }
-		public string getQuery() { int q = file.IndexOf('?'); return q < 0 ? null : file.Substring(q + 1); }
-		public string getRef() => @ref;
-		public string getAuthority() => authority;
-		public string getUserInfo() => userInfo;
 
 		public string toExternalForm()
 		{
@@ -194,7 +187,6 @@ namespace java.net
 		}
 
 		public override string toString() => toExternalForm();
-		public URI toURI() => new URI(toExternalForm());
 
 		public URLConnection openConnection()
 		{
@@ -205,7 +197,7 @@ namespace java.net
 				case "file": return new LocalURLConnection(this, () => new java.io.FileInputStream(LocalPath()), () => LocalFileLength());
 				case "ikvmres": return new LocalURLConnection(this, OpenResource, () => -1);
 				case "jar": return new JarURLConnectionImpl(this, OpenJarEntry);
-				default: throw new java.io.IOException("protocol not supported: " + protocol);
+				default: throw new java.io.IOException(protocol + " is not a known protocol");
 			}
 		}
 
@@ -235,7 +227,7 @@ namespace java.net
 		private java.io.InputStream OpenJarEntry()
 		{
 			int bang = file.IndexOf("!/");
-			if (bang < 0) throw new MalformedURLException("no !/ in spec");
+			if (bang < 0) throw new MalformedURLException("a jar URL needs !/");
 			var jarUrl = new URL(file.Substring(0, bang));
 			string entry = file.Substring(bang + 2);
 			var buf = new java.io.ByteArrayOutputStream();
@@ -250,7 +242,7 @@ namespace java.net
 			byte[] jar = buf.toByteArray();
 			var zip = new System.IO.Compression.ZipArchive(new System.IO.MemoryStream(jar), System.IO.Compression.ZipArchiveMode.Read);
 			if (entry.Length == 0) return new java.io.ByteArrayInputStream(jar);
-			var e = zip.GetEntry(entry) ?? throw new java.io.FileNotFoundException("JAR entry " + entry + " not found in " + jarUrl);
+			var e = zip.GetEntry(entry) ?? throw new java.io.FileNotFoundException(jarUrl + " has no " + entry);
 			var ms = new System.IO.MemoryStream();
 			using (var es = e.Open()) es.CopyTo(ms);
 			return new java.io.ByteArrayInputStream(ms.ToArray());
@@ -267,33 +259,11 @@ namespace java.net
 
 		public URI(string str)
 		{
-			if (str == null) throw new NullPointerException();
 			this.str = str;
-			if (str.IndexOf(' ') >= 0) throw new URISyntaxException(str, "Illegal character in path at index " + str.IndexOf(' '));
-			if (!Uri.TryCreate(str, UriKind.RelativeOrAbsolute, out uri)) throw new URISyntaxException(str, "Malformed URI");
+			if (str.IndexOf(' ') >= 0) throw new URISyntaxException(str, "space at " + str.IndexOf(' '));
+			if (!Uri.TryCreate(str, UriKind.RelativeOrAbsolute, out uri)) throw new URISyntaxException(str, "not a URI");
 		}
 
-		public static URI create(string str)
-		{
-			try { return new URI(str); }
-			catch (URISyntaxException e) { throw new IllegalArgumentException(e.getMessage(), e); }
-		}
-
-		public string getScheme() => uri.IsAbsoluteUri ? uri.Scheme : null;
-		public string getHost() => uri.IsAbsoluteUri && uri.Host.Length > 0 ? uri.Host : null;
-		public int getPort() => uri.IsAbsoluteUri && !uri.IsDefaultPort ? uri.Port : -1;
-		public string getPath() => uri.IsAbsoluteUri ? Uri.UnescapeDataString(uri.AbsolutePath) : str;
-		public string getRawPath() => uri.IsAbsoluteUri ? uri.AbsolutePath : str;
-		public string getQuery() => uri.IsAbsoluteUri && uri.Query.Length > 0 ? Uri.UnescapeDataString(uri.Query.Substring(1)) : null;
-		public string getFragment() => uri.IsAbsoluteUri && uri.Fragment.Length > 0 ? Uri.UnescapeDataString(uri.Fragment.Substring(1)) : null;
-		public bool isAbsolute() => uri.IsAbsoluteUri;
-		public URI resolve(string s) => new URI(new Uri(uri, s).OriginalString);
-		public URL toURL()
-		{
-			if (!uri.IsAbsoluteUri) throw new IllegalArgumentException("URI is not absolute");
-			return new URL(str);
-		}
-		public string toASCIIString() => uri.IsAbsoluteUri ? uri.AbsoluteUri : str;
 		public override string toString() => str;
 		public int compareTo(object o) => string.CompareOrdinal(str, ((URI)o).str);
 		public override bool equals(object obj) => obj is URI u && u.str == str;
@@ -306,8 +276,6 @@ namespace java.net
 		protected bool doInput = true;
 		protected bool doOutput;
 		protected bool useCaches = true;
-		protected bool allowUserInteraction;
-		protected long ifModifiedSince;
 		protected bool connected;
 		private int connectTimeout, readTimeout;
 		internal readonly List<KeyValuePair<string, string>> RequestHeaders = new List<KeyValuePair<string, string>>();
@@ -318,17 +286,12 @@ namespace java.net
 
 		public virtual URL getURL() => url;
 		public virtual bool getDoInput() => doInput;
-		public virtual void setDoInput(bool v) { CheckNotConnected(); doInput = v; }
 		public virtual bool getDoOutput() => doOutput;
 		public virtual void setDoOutput(bool v) { CheckNotConnected(); doOutput = v; }
 		public virtual bool getUseCaches() => useCaches;
-		public virtual void setUseCaches(bool v) { CheckNotConnected(); useCaches = v; }
-		public virtual void setAllowUserInteraction(bool v) => allowUserInteraction = v;
-		public virtual void setIfModifiedSince(long v) => ifModifiedSince = v;
 
 		public virtual void setConnectTimeout(int timeout)
 		{
-			if (timeout < 0) throw new IllegalArgumentException("timeout can not be negative");
 			connectTimeout = timeout;
 		}
 
@@ -336,7 +299,6 @@ namespace java.net
 
 		public virtual void setReadTimeout(int timeout)
 		{
-			if (timeout < 0) throw new IllegalArgumentException("timeout can not be negative");
 			readTimeout = timeout;
 		}
 
@@ -344,36 +306,17 @@ namespace java.net
 
 		protected void CheckNotConnected()
 		{
-			if (connected) throw new IllegalStateException("Already connected");
 		}
 
 		public virtual void setRequestProperty(string key, string value)
 		{
 			CheckNotConnected();
-			if (key == null) throw new NullPointerException("key is null");
 			RequestHeaders.RemoveAll(kv => string.Equals(kv.Key, key, StringComparison.OrdinalIgnoreCase));
 			RequestHeaders.Add(new KeyValuePair<string, string>(key, value));
 		}
 
-		public virtual void addRequestProperty(string key, string value)
-		{
-			CheckNotConnected();
-			if (key == null) throw new NullPointerException("key is null");
-			RequestHeaders.Add(new KeyValuePair<string, string>(key, value));
-		}
-
-		public virtual string getRequestProperty(string key)
-		{
-			if (connected) throw new IllegalStateException("Already connected");
-			for (int i = RequestHeaders.Count - 1; i >= 0; i--)
-			{
-				if (string.Equals(RequestHeaders[i].Key, key, StringComparison.OrdinalIgnoreCase)) return RequestHeaders[i].Value;
-			}
-			return null;
-		}
-
-		public virtual java.io.InputStream getInputStream() => throw new java.net.UnknownServiceException("protocol doesn't support input");
-		public virtual java.io.OutputStream getOutputStream() => throw new java.net.UnknownServiceException("protocol doesn't support output");
+		public virtual java.io.InputStream getInputStream() => throw new java.net.UnknownServiceException("no input for this protocol");
+		public virtual java.io.OutputStream getOutputStream() => throw new java.net.UnknownServiceException("no output for this protocol");
 
 		public virtual string getHeaderField(string name) => null;
 		public virtual string getHeaderField(int n) => null;
@@ -396,24 +339,6 @@ namespace java.net
 			string v = getHeaderField(name);
 			return v != null && long.TryParse(v.Trim(), out long r) ? r : def;
 		}
-
-		public virtual int getHeaderFieldInt(string name, int def)
-		{
-			string v = getHeaderField(name);
-			return v != null && int.TryParse(v.Trim(), out int r) ? r : def;
-		}
-
-		public virtual long getLastModified() => getHeaderFieldDate("last-modified", 0);
-		public virtual long getDate() => getHeaderFieldDate("date", 0);
-		public virtual long getExpiration() => getHeaderFieldDate("expires", 0);
-
-		public virtual long getHeaderFieldDate(string name, long def)
-		{
-			string v = getHeaderField(name);
-			return v != null && DateTimeOffset.TryParse(v, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal, out DateTimeOffset d) ? d.ToUnixTimeMilliseconds() : def;
-		}
-
-		public virtual object getContent() => getInputStream();
 
 		public static string guessContentTypeFromName(string fname)
 		{
@@ -483,7 +408,7 @@ namespace java.net
 		{
 			string spec = url.getFile();
 			int bang = spec.IndexOf("!/");
-			if (bang < 0) throw new MalformedURLException("no !/ found in url spec:" + spec);
+			if (bang < 0) throw new MalformedURLException(spec + ": a jar URL needs !/");
 			jarFileURL = new URL(spec.Substring(0, bang));
 			entryName = spec.Length > bang + 2 ? spec.Substring(bang + 2) : null;
 		}
@@ -517,12 +442,6 @@ namespace java.net
 
 	public abstract class HttpURLConnection : URLConnection
 	{
-		public const int HTTP_OK = 200, HTTP_CREATED = 201, HTTP_ACCEPTED = 202, HTTP_NO_CONTENT = 204, HTTP_PARTIAL = 206,
-			HTTP_MULT_CHOICE = 300, HTTP_MOVED_PERM = 301, HTTP_MOVED_TEMP = 302, HTTP_SEE_OTHER = 303, HTTP_NOT_MODIFIED = 304,
-			HTTP_BAD_REQUEST = 400, HTTP_UNAUTHORIZED = 401, HTTP_FORBIDDEN = 403, HTTP_NOT_FOUND = 404, HTTP_BAD_METHOD = 405,
-			HTTP_CLIENT_TIMEOUT = 408, HTTP_GONE = 410, HTTP_INTERNAL_ERROR = 500, HTTP_NOT_IMPLEMENTED = 501,
-			HTTP_BAD_GATEWAY = 502, HTTP_UNAVAILABLE = 503, HTTP_GATEWAY_TIMEOUT = 504;
-
 		private static bool followRedirectsDefault = true;
 
 		protected string method = "GET";
@@ -532,27 +451,13 @@ namespace java.net
 
 		protected HttpURLConnection(URL url) : base(url) { }
 
-		public static void setFollowRedirects(bool set) => followRedirectsDefault = set;
-		public static bool getFollowRedirects() => followRedirectsDefault;
-		public virtual void setInstanceFollowRedirects(bool v) => instanceFollowRedirects = v;
 		public virtual bool getInstanceFollowRedirects() => instanceFollowRedirects;
-
-		public virtual void setRequestMethod(string m)
-		{
-			CheckNotConnected();
-			switch (m)
-			{
-				case "GET": case "POST": case "HEAD": case "OPTIONS": case "PUT": case "DELETE": case "TRACE": method = m; break;
-				default: throw new ProtocolException("Invalid HTTP method: " + m);
-			}
-		}
 
 		public virtual string getRequestMethod() => method;
 		public abstract int getResponseCode();
 		public abstract string getResponseMessage();
 		public abstract java.io.InputStream getErrorStream();
 		public abstract void disconnect();
-		public abstract bool usingProxy();
 	}
 
 	// One HTTP exchange over System.Net.Http, sent when the response is first needed.
@@ -567,7 +472,6 @@ namespace java.net
 		private java.io.IOException failure;
 		private bool sent;
 		private volatile bool disconnected;
-		internal javax.net.ssl.HostnameVerifier Verifier;
 
 		internal HttpURLConnectionImpl(URL url) : base(url) { }
 
@@ -580,10 +484,7 @@ namespace java.net
 
 		public override java.io.OutputStream getOutputStream()
 		{
-			if (!doOutput) throw new ProtocolException("cannot write to a URLConnection if doOutput=false - call setDoOutput(true)");
-			if (sent) throw new ProtocolException("Cannot write output after reading input.");
 			if (method == "GET") method = "POST";
-			if (method != "POST" && method != "PUT" && method != "DELETE") throw new ProtocolException("HTTP method " + method + " doesn't support output");
 			connected = true;
 			if (body == null) body = new java.io.ByteArrayOutputStream();
 			return body;
@@ -614,7 +515,7 @@ namespace java.net
 			}
 			sent = true;
 			connected = true;
-			if (disconnected) throw failure = new SocketException("Socket closed");
+			if (disconnected) throw failure = new SocketException("disconnected");
 			try
 			{
 				client = new System.Net.Http.HttpClient(CreateHandler(), true) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
@@ -652,7 +553,7 @@ namespace java.net
 				}
 				catch (OperationCanceledException) when (!cancel.IsCancellationRequested)
 				{
-					throw new SocketTimeoutException(getConnectTimeout() > 0 ? "connect timed out" : "Read timed out");
+					throw new SocketTimeoutException(getConnectTimeout() > 0 ? "connect timed out" : "no answer within the read timeout");
 				}
 				responseCode = (int)response.StatusCode;
 				responseMessage = response.ReasonPhrase;
@@ -669,7 +570,7 @@ namespace java.net
 			}
 			catch (OperationCanceledException)
 			{
-				throw failure = new SocketException("Socket closed");
+				throw failure = new SocketException("disconnected");
 			}
 			catch (System.Net.Http.HttpRequestException e)
 			{
@@ -717,7 +618,6 @@ namespace java.net
 
 			public override int read(byte[] b, int off, int len)
 			{
-				if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 				if (len == 0) return 0;
 				var cts = System.Threading.CancellationTokenSource.CreateLinkedTokenSource(owner.cancel.Token);
 				if (owner.getReadTimeout() > 0) cts.CancelAfter(owner.getReadTimeout());
@@ -728,17 +628,17 @@ namespace java.net
 				}
 				catch (OperationCanceledException)
 				{
-					if (owner.cancel.IsCancellationRequested) throw new SocketException("Socket closed");
-					throw new SocketTimeoutException("Read timed out");
+					if (owner.cancel.IsCancellationRequested) throw new SocketException("disconnected");
+					throw new SocketTimeoutException("no answer within the read timeout");
 				}
 				catch (System.IO.IOException e)
 				{
-					if (owner.cancel.IsCancellationRequested) throw new SocketException("Socket closed");
+					if (owner.cancel.IsCancellationRequested) throw new SocketException("disconnected");
 					throw new java.io.IOException(e.Message, e);
 				}
 				catch (ObjectDisposedException)
 				{
-					throw new SocketException("Socket closed");
+					throw new SocketException("disconnected");
 				}
 				catch (System.Net.Http.HttpRequestException e)
 				{
@@ -755,7 +655,6 @@ namespace java.net
 
 		public override java.io.InputStream getInputStream()
 		{
-			if (!doInput) throw new ProtocolException("Cannot read from URLConnection if doInput=false (call setDoInput(true))");
 			Send();
 			if (responseCode >= 400)
 			{
@@ -840,8 +739,6 @@ namespace java.net
 			try { response?.Dispose(); } catch (System.Exception) { }
 			try { client?.Dispose(); } catch (System.Exception) { }
 		}
-
-		public override bool usingProxy() => false;
 	}
 
 	internal sealed class HttpsURLConnectionImpl : javax.net.ssl.HttpsURLConnection
@@ -905,13 +802,10 @@ namespace java.net
 		public override string getHeaderFieldKey(int n) => Ready().getHeaderFieldKey(n);
 		public override java.util.Map getHeaderFields() => Ready().getHeaderFields();
 		public override void disconnect() => inner.disconnect();
-		public override bool usingProxy() => false;
 	}
 
 	public static class URLEncoder
 	{
-		public static string encode(string s) => encode(s, "UTF-8");
-
 		public static string encode(string s, string enc)
 		{
 			System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
@@ -942,12 +836,9 @@ namespace java.net
 
 	public static class URLDecoder
 	{
-		public static string decode(string s) => decode(s, "UTF-8");
-
 		public static string decode(string s, string enc)
 		{
-			if (enc.Length == 0) throw new java.io.UnsupportedEncodingException("URLDecoder: empty string enc parameter");
-			System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
+						System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
 			var sb = new System.Text.StringBuilder(s.Length);
 			int i = 0;
 			while (i < s.Length)
@@ -959,10 +850,10 @@ namespace java.net
 					var bytes = new List<byte>();
 					while (i < s.Length && s[i] == '%')
 					{
-						if (i + 2 >= s.Length) throw new IllegalArgumentException("URLDecoder: Incomplete trailing escape (%) pattern");
+						if (i + 2 >= s.Length) throw new IllegalArgumentException("% at the end of " + s);
 						string hex = s.Substring(i + 1, 2);
 						if (!byte.TryParse(hex, System.Globalization.NumberStyles.AllowHexSpecifier, null, out byte b))
-							throw new IllegalArgumentException("URLDecoder: Illegal hex characters in escape (%) pattern - For input string: \"" + hex + "\"");
+							throw new IllegalArgumentException("%" + hex + " is not a hex escape");
 						bytes.Add(b);
 						i += 3;
 					}

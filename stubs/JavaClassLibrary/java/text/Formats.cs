@@ -33,13 +33,7 @@ namespace java.text
 	public class FieldPosition : JObject
 	{
 		private readonly int field;
-		private int beginIndex, endIndex;
 		public FieldPosition(int field) { this.field = field; }
-		public virtual int getField() => field;
-		public virtual int getBeginIndex() => beginIndex;
-		public virtual int getEndIndex() => endIndex;
-		public virtual void setBeginIndex(int i) => beginIndex = i;
-		public virtual void setEndIndex(int i) => endIndex = i;
 	}
 
 	public abstract class Format : JObject, java.io.Serializable, Cloneable
@@ -55,7 +49,7 @@ namespace java.text
 		{
 			var pos = new ParsePosition(0);
 			object result = parseObject(source, pos);
-			if (pos.getIndex() == 0) throw new ParseException("Format.parseObject(String) failed", pos.getErrorIndex());
+			if (pos.getIndex() == 0) throw new ParseException("cannot parse " + source, pos.getErrorIndex());
 			return result;
 		}
 
@@ -74,13 +68,10 @@ namespace java.text
 		public static DateFormat getDateInstance() => getDateInstance(DEFAULT, Locale.getDefault());
 		public static DateFormat getDateInstance(int style) => getDateInstance(style, Locale.getDefault());
 		public static DateFormat getDateInstance(int style, Locale l) => new SimpleDateFormat(Patterns.Date(style, l), l);
-		public static DateFormat getTimeInstance() => getTimeInstance(DEFAULT, Locale.getDefault());
 		public static DateFormat getTimeInstance(int style) => getTimeInstance(style, Locale.getDefault());
 		public static DateFormat getTimeInstance(int style, Locale l) => new SimpleDateFormat(Patterns.Time(style, l), l);
-		public static DateFormat getDateTimeInstance() => getDateTimeInstance(DEFAULT, DEFAULT, Locale.getDefault());
 		public static DateFormat getDateTimeInstance(int dateStyle, int timeStyle) => getDateTimeInstance(dateStyle, timeStyle, Locale.getDefault());
 		public static DateFormat getDateTimeInstance(int dateStyle, int timeStyle, Locale l) => new SimpleDateFormat(Patterns.Date(dateStyle, l) + " " + Patterns.Time(timeStyle, l), l);
-		public static DateFormat getInstance() => getDateTimeInstance(SHORT, SHORT);
 
 		public string format(Date date) => format(date, new StringBuffer(), new FieldPosition(0)).toString();
 
@@ -88,7 +79,7 @@ namespace java.text
 		{
 			if (obj is Date d) return format(d, toAppendTo, pos);
 			if (obj is Number n) return format(new Date(n.longValue()), toAppendTo, pos);
-			throw new IllegalArgumentException("Cannot format given Object as a Date");
+			throw new IllegalArgumentException("not a date: " + obj);
 		}
 
 		public abstract StringBuffer format(Date date, StringBuffer toAppendTo, FieldPosition pos);
@@ -98,20 +89,11 @@ namespace java.text
 		{
 			var pos = new ParsePosition(0);
 			Date result = parse(source, pos);
-			if (pos.getIndex() == 0) throw new ParseException("Unparseable date: \"" + source + "\"", pos.getErrorIndex());
+			if (pos.getIndex() == 0) throw new ParseException("not a date: " + source, pos.getErrorIndex());
 			return result;
 		}
 
 		public override object parseObject(string source, ParsePosition pos) => parse(source, pos);
-
-		public virtual Calendar getCalendar() => calendar;
-		public virtual void setCalendar(Calendar c) => calendar = c;
-		public virtual TimeZone getTimeZone() => calendar.getTimeZone();
-		public virtual void setTimeZone(TimeZone zone) => calendar.setTimeZone(zone);
-		public virtual void setLenient(bool lenient) => calendar.setLenient(lenient);
-		public virtual bool isLenient() => calendar.isLenient();
-		public virtual NumberFormat getNumberFormat() => numberFormat;
-		public virtual void setNumberFormat(NumberFormat nf) => numberFormat = nf;
 
 		public override object clone()
 		{
@@ -210,8 +192,6 @@ namespace java.text
 		private readonly System.Globalization.DateTimeFormatInfo info;
 		public DateFormatSymbols() : this(Locale.getDefault()) { }
 		public DateFormatSymbols(Locale l) { info = l.ToCulture().DateTimeFormat; }
-		public static DateFormatSymbols getInstance() => new DateFormatSymbols();
-		public static DateFormatSymbols getInstance(Locale l) => new DateFormatSymbols(l);
 		public string[] getMonths() => Slice(info.MonthNames, 13);
 		public string[] getShortMonths() => Slice(info.AbbreviatedMonthNames, 13);
 		public string[] getWeekdays() => Prepend(info.DayNames);
@@ -221,7 +201,6 @@ namespace java.text
 		private static string Or(string a, string b) => string.IsNullOrEmpty(a) ? b : a;
 		private static string[] Slice(string[] a, int n) { var r = new string[n]; Array.Copy(a, r, System.Math.Min(n, a.Length)); for (int i = 0; i < n; i++) r[i] ??= ""; return r; }
 		private static string[] Prepend(string[] a) { var r = new string[8]; r[0] = ""; Array.Copy(a, 0, r, 1, 7); return r; }
-		public object clone() => MemberwiseClone();
 	}
 
 	public class SimpleDateFormat : DateFormat
@@ -235,7 +214,6 @@ namespace java.text
 		public SimpleDateFormat(string pattern) : this(pattern, Locale.getDefault()) { }
 		public SimpleDateFormat(string pattern, Locale locale)
 		{
-			if (pattern == null || locale == null) throw new NullPointerException();
 			this.locale = locale;
 			symbols = new DateFormatSymbols(locale);
 			calendar = Calendar.getInstance(locale);
@@ -255,8 +233,6 @@ namespace java.text
 		}
 
 		public virtual string toPattern() => pattern;
-		public virtual DateFormatSymbols getDateFormatSymbols() => (DateFormatSymbols)symbols.clone();
-		public virtual void setDateFormatSymbols(DateFormatSymbols s) => symbols = s;
 
 		// A compiled pattern: letter runs (letter, count) and literal text (letter '\0').
 		private List<KeyValuePair<char, object>> parts;
@@ -275,7 +251,7 @@ namespace java.text
 					var q = new System.Text.StringBuilder();
 					while (true)
 					{
-						if (end >= p.Length) throw new IllegalArgumentException("Unterminated quote");
+						if (end >= p.Length) throw new IllegalArgumentException("quote not closed in " + p);
 						if (p[end] == '\'')
 						{
 							if (end + 1 < p.Length && p[end + 1] == '\'') { q.Append('\''); end += 2; continue; }
@@ -288,7 +264,7 @@ namespace java.text
 				}
 				else if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z'))
 				{
-					if ("GyYMLwWDdFEuaHkKhmsSzZX".IndexOf(c) < 0) throw new IllegalArgumentException("Illegal pattern character '" + c + "'");
+					if ("GyYMLwWDdFEuaHkKhmsSzZX".IndexOf(c) < 0) throw new IllegalArgumentException(c + " is not a date pattern letter");
 					if (lit.Length > 0) { list.Add(new KeyValuePair<char, object>('\0', lit.ToString())); lit.Clear(); }
 					int n = 1;
 					while (i + n < p.Length && p[i + n] == c) n++;
@@ -537,7 +513,7 @@ namespace java.text
 
 	public class DecimalFormatSymbols : JObject, Cloneable
 	{
-		private char decimalSeparator = '.', groupingSeparator = ',', minusSign = '-', percent = '%', zeroDigit = '0';
+		private char decimalSeparator = '.', groupingSeparator = ',', minusSign = '-';
 
 		public DecimalFormatSymbols() : this(Locale.getDefault()) { }
 		public DecimalFormatSymbols(Locale l)
@@ -548,23 +524,14 @@ namespace java.text
 			if (nf.NegativeSign.Length == 1) minusSign = nf.NegativeSign[0];
 		}
 
-		public static DecimalFormatSymbols getInstance() => new DecimalFormatSymbols();
-		public static DecimalFormatSymbols getInstance(Locale l) => new DecimalFormatSymbols(l);
 		public char getDecimalSeparator() => decimalSeparator;
-		public void setDecimalSeparator(char c) => decimalSeparator = c;
 		public char getGroupingSeparator() => groupingSeparator;
-		public void setGroupingSeparator(char c) => groupingSeparator = c;
 		public char getMinusSign() => minusSign;
-		public void setMinusSign(char c) => minusSign = c;
-		public char getPercent() => percent;
-		public char getZeroDigit() => zeroDigit;
 		public object clone() => MemberwiseClone();
 	}
 
 	public abstract class NumberFormat : Format
 	{
-		public const int INTEGER_FIELD = 0, FRACTION_FIELD = 1;
-
 		private bool groupingUsed = true;
 		private bool parseIntegerOnly;
 		private int maxInt = 40, minInt = 1, maxFrac = 3, minFrac;
@@ -574,7 +541,6 @@ namespace java.text
 		public static NumberFormat getNumberInstance() => getNumberInstance(Locale.getDefault());
 		public static NumberFormat getNumberInstance(Locale l) => new DecimalFormat("#,##0.###", new DecimalFormatSymbols(l));
 
-		public static NumberFormat getIntegerInstance() => getIntegerInstance(Locale.getDefault());
 		public static NumberFormat getIntegerInstance(Locale l)
 		{
 			var f = new DecimalFormat("#,##0", new DecimalFormatSymbols(l));
@@ -585,7 +551,6 @@ namespace java.text
 		public static NumberFormat getPercentInstance() => getPercentInstance(Locale.getDefault());
 		public static NumberFormat getPercentInstance(Locale l) => new DecimalFormat("#,##0%", new DecimalFormatSymbols(l));
 
-		public static NumberFormat getCurrencyInstance() => getCurrencyInstance(Locale.getDefault());
 		public static NumberFormat getCurrencyInstance(Locale l)
 		{
 			var nf = l.ToCulture().NumberFormat;
@@ -594,7 +559,6 @@ namespace java.text
 		}
 
 		public string format(double number) => format(number, new StringBuffer(), new FieldPosition(0)).toString();
-		public string format(long number) => format(number, new StringBuffer(), new FieldPosition(0)).toString();
 
 		public override StringBuffer format(object number, StringBuffer toAppendTo, FieldPosition pos)
 		{
@@ -606,7 +570,7 @@ namespace java.text
 				case long l: return format(l, toAppendTo, pos);
 				case double d: return format(d, toAppendTo, pos);
 				case float f: return format((double)f, toAppendTo, pos);
-				default: throw new IllegalArgumentException("Cannot format given Object as a Number");
+				default: throw new IllegalArgumentException("not a number: " + number);
 			}
 		}
 
@@ -618,7 +582,7 @@ namespace java.text
 		{
 			var pos = new ParsePosition(0);
 			Number result = parse(source, pos);
-			if (pos.getIndex() == 0) throw new ParseException("Unparseable number: \"" + source + "\"", pos.getErrorIndex());
+			if (pos.getIndex() == 0) throw new ParseException("not a number: " + source, pos.getErrorIndex());
 			return result;
 		}
 
@@ -687,7 +651,7 @@ namespace java.text
 			while (i < positive.Length && "#0,.".IndexOf(positive[i]) >= 0) i++;
 			string body = positive.Substring(bodyStart, i - bodyStart);
 			posSuffix = ReadAffix(positive, ref i);
-			if (body.Length == 0) throw new IllegalArgumentException("Malformed pattern \"" + p + "\"");
+			if (body.Length == 0) throw new IllegalArgumentException("no digits in pattern " + p);
 			int dot = body.IndexOf('.');
 			string intPart = dot < 0 ? body : body.Substring(0, dot);
 			string fracPart = dot < 0 ? "" : body.Substring(dot + 1);
@@ -753,19 +717,7 @@ namespace java.text
 			return sb.ToString();
 		}
 
-		public virtual string toPattern() => pattern;
-		public virtual DecimalFormatSymbols getDecimalFormatSymbols() => (DecimalFormatSymbols)symbols.clone();
-		public virtual void setDecimalFormatSymbols(DecimalFormatSymbols s) => symbols = (DecimalFormatSymbols)s.clone();
 		public virtual void setDecimalSeparatorAlwaysShown(bool v) => decimalSeparatorAlwaysShown = v;
-		public virtual bool isDecimalSeparatorAlwaysShown() => decimalSeparatorAlwaysShown;
-		public virtual int getGroupingSize() => groupingSize;
-		public virtual void setGroupingSize(int v) => groupingSize = v;
-		public virtual int getMultiplier() => multiplier;
-		public virtual void setMultiplier(int v) => multiplier = v;
-		public virtual void setPositivePrefix(string s) => posPrefix = s;
-		public virtual void setNegativePrefix(string s) { negPrefix = s; explicitNegative = true; }
-		public virtual void setPositiveSuffix(string s) => posSuffix = s;
-		public virtual void setNegativeSuffix(string s) { negSuffix = s; explicitNegative = true; }
 
 		public override StringBuffer format(double number, StringBuffer sb, FieldPosition pos)
 		{
@@ -907,11 +859,6 @@ namespace java.text
 
 		public static string format(string pattern, params object[] arguments) => new MessageFormat(pattern).format(arguments, new StringBuffer(), new FieldPosition(0)).toString();
 
-		public virtual void applyPattern(string p) => pattern = p;
-		public virtual string toPattern() => pattern;
-		public virtual void setLocale(Locale l) => locale = l;
-		public virtual Locale getLocale() => locale;
-
 		public override StringBuffer format(object obj, StringBuffer sb, FieldPosition pos)
 		{
 			object[] args = obj as object[] ?? new[] { obj };
@@ -936,10 +883,10 @@ namespace java.text
 						else if (pattern[j] == '}') depth--;
 						if (depth > 0) j++;
 					}
-					if (depth != 0) throw new IllegalArgumentException("Unmatched braces in the pattern.");
+					if (depth != 0) throw new IllegalArgumentException("braces not closed in " + pattern);
 					string spec = pattern.Substring(i + 1, j - i - 1);
 					string[] p = spec.Split(new[] { ',' }, 3);
-					if (!int.TryParse(p[0].Trim(), out int index) || index < 0) throw new IllegalArgumentException("can't parse argument number: " + p[0]);
+					if (!int.TryParse(p[0].Trim(), out int index) || index < 0) throw new IllegalArgumentException(p[0] + " is not an argument number");
 					if (index >= args.Length) sb.append("{" + index + "}");
 					else sb.append(FormatArg(args[index], p.Length > 1 ? p[1].Trim() : null, p.Length > 2 ? p[2].Trim() : null));
 					i = j + 1;
@@ -999,7 +946,7 @@ namespace java.text
 			return result ?? "";
 		}
 
-		public override object parseObject(string source, ParsePosition pos) => throw new UnsupportedOperationException("MessageFormat parsing");
+		public override object parseObject(string source, ParsePosition pos) => throw new UnsupportedOperationException("MessageFormat does not parse here");
 	}
 
 	// ---------------- character iterators ----------------
@@ -1009,32 +956,19 @@ namespace java.text
 		public const char DONE = '\uffff';
 
 		char first();
-		char last();
 		char current();
 		char next();
-		char previous();
-		char setIndex(int position);
-		int getBeginIndex();
-		int getEndIndex();
-		int getIndex();
 	}
 
 	public interface AttributedCharacterIterator : CharacterIterator
 	{
 		Map getAttributes();
 		object getAttribute(Attribute attribute);
-		int getRunStart();
-		int getRunLimit();
 
 		public class Attribute : JObject, java.io.Serializable
 		{
-			public static readonly Attribute LANGUAGE = new Attribute("language");
-			public static readonly Attribute READING = new Attribute("reading");
-			public static readonly Attribute INPUT_METHOD_SEGMENT = new Attribute("input_method_segment");
-
 			private readonly string name;
 			protected Attribute(string name) { this.name = name; }
-			protected virtual string getName() => name;
 			public override string toString() => GetType().FullName + "(" + name + ")";
 		}
 	}
@@ -1049,20 +983,13 @@ namespace java.text
 		public StringCharacterIterator(string text, int pos) : this(text, 0, text.Length, pos) { }
 		public StringCharacterIterator(string text, int begin, int end, int pos)
 		{
-			this.text = text ?? throw new NullPointerException();
+			this.text = text;
 			this.begin = begin; this.end = end; this.pos = pos;
 		}
 
 		public char first() { pos = begin; return current(); }
-		public char last() { pos = end > begin ? end - 1 : end; return current(); }
 		public char current() => pos >= begin && pos < end ? text[pos] : CharacterIterator.DONE;
 		public char next() { if (pos < end - 1) { pos++; return text[pos]; } pos = end; return CharacterIterator.DONE; }
-		public char previous() { if (pos > begin) { pos--; return text[pos]; } return CharacterIterator.DONE; }
-		public char setIndex(int p) { if (p < begin || p > end) throw new IllegalArgumentException("Invalid index"); pos = p; return current(); }
-		public int getBeginIndex() => begin;
-		public int getEndIndex() => end;
-		public int getIndex() => pos;
-		public object clone() => MemberwiseClone();
 	}
 
 	public class AttributedString : JObject
@@ -1071,7 +998,7 @@ namespace java.text
 		// Attribute runs: (attribute, value, begin, end).
 		private readonly List<(AttributedCharacterIterator.Attribute key, object value, int begin, int end)> runs = new List<(AttributedCharacterIterator.Attribute, object, int, int)>();
 
-		public AttributedString(string text) { this.text = text ?? throw new NullPointerException(); }
+		public AttributedString(string text) { this.text = text; }
 
 		public AttributedString(string text, Map attributes) : this(text)
 		{
@@ -1086,18 +1013,7 @@ namespace java.text
 
 		public virtual void addAttribute(AttributedCharacterIterator.Attribute attribute, object value, int beginIndex, int endIndex)
 		{
-			if (attribute == null) throw new NullPointerException();
-			if (beginIndex < 0 || endIndex > text.Length || beginIndex >= endIndex) throw new IllegalArgumentException("Invalid substring range");
 			runs.Add((attribute, value, beginIndex, endIndex));
-		}
-
-		public virtual void addAttributes(Map attributes, int beginIndex, int endIndex)
-		{
-			for (Iterator it = attributes.entrySet().iterator(); it.hasNext();)
-			{
-				var e = (Map.Entry)it.next();
-				addAttribute((AttributedCharacterIterator.Attribute)e.getKey(), e.getValue(), beginIndex, endIndex);
-			}
 		}
 
 		public virtual AttributedCharacterIterator getIterator() => new Iter(this);
@@ -1110,15 +1026,8 @@ namespace java.text
 			internal Iter(AttributedString s) { this.s = s; }
 
 			public char first() { pos = 0; return current(); }
-			public char last() { pos = s.text.Length > 0 ? s.text.Length - 1 : 0; return current(); }
 			public char current() => pos < s.text.Length ? s.text[pos] : CharacterIterator.DONE;
 			public char next() { if (pos < s.text.Length - 1) { pos++; return s.text[pos]; } pos = s.text.Length; return CharacterIterator.DONE; }
-			public char previous() { if (pos > 0) { pos--; return s.text[pos]; } return CharacterIterator.DONE; }
-			public char setIndex(int p) { if (p < 0 || p > s.text.Length) throw new IllegalArgumentException("Invalid index"); pos = p; return current(); }
-			public int getBeginIndex() => 0;
-			public int getEndIndex() => s.text.Length;
-			public int getIndex() => pos;
-			public object clone() => MemberwiseClone();
 
 			public Map getAttributes()
 			{
@@ -1131,28 +1040,6 @@ namespace java.text
 			}
 
 			public object getAttribute(AttributedCharacterIterator.Attribute a) => getAttributes().get(a);
-
-			public int getRunStart()
-			{
-				int start = 0;
-				foreach (var r in s.runs)
-				{
-					if (r.begin <= pos && r.begin > start) start = r.begin;
-					if (r.end <= pos && r.end > start) start = r.end;
-				}
-				return start;
-			}
-
-			public int getRunLimit()
-			{
-				int limit = s.text.Length;
-				foreach (var r in s.runs)
-				{
-					if (r.begin > pos && r.begin < limit) limit = r.begin;
-					if (r.end > pos && r.end < limit) limit = r.end;
-				}
-				return limit;
-			}
 		}
 	}
 }

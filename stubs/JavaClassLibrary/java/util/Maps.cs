@@ -18,14 +18,6 @@ namespace java.util
 		public object getKey() => key;
 		public object getValue() => value;
 
-		public object setValue(object v)
-		{
-			object old = value;
-			value = v;
-			map?.put(key, v);
-			return old;
-		}
-
 		public override bool equals(object obj) => obj is Map.Entry e && Util.Eq(key, e.getKey()) && Util.Eq(value, e.getValue());
 		public override int hashCode() => Util.Hash(key) ^ Util.Hash(value);
 		public override string toString() => java.lang.String.valueOf(key) + "=" + java.lang.String.valueOf(value);
@@ -148,7 +140,6 @@ namespace java.util
 				private readonly ViewSet view;
 				private readonly List<KeyValuePair<object, object>> items;
 				private int i;
-				private bool canRemove;
 
 				internal Itr(ViewSet view) { this.view = view; items = view.map.Snapshot(); }
 
@@ -158,7 +149,6 @@ namespace java.util
 				{
 					if (i >= items.Count) throw new NoSuchElementException();
 					var kv = items[i++];
-					canRemove = true;
 					if (view.kind == 0) return kv.Key;
 					if (view.kind == 1) return kv.Value;
 					return new Entry(view.map, kv.Key, kv.Value);
@@ -166,8 +156,6 @@ namespace java.util
 
 				public void remove()
 				{
-					if (!canRemove) throw new IllegalStateException();
-					canRemove = false;
 					view.map.remove(items[i - 1].Key);
 				}
 			}
@@ -182,7 +170,7 @@ namespace java.util
 		private LinkedList<KeyValuePair<object, object>> order = new LinkedList<KeyValuePair<object, object>>();
 
 		public HashMap() { }
-		public HashMap(int initialCapacity) { if (initialCapacity < 0) throw new IllegalArgumentException("Illegal initial capacity: " + initialCapacity); }
+		public HashMap(int initialCapacity) { }
 		public HashMap(int initialCapacity, float loadFactor) : this(initialCapacity) { }
 		public HashMap(Map m) { putAll(m); }
 
@@ -222,15 +210,6 @@ namespace java.util
 		}
 
 		public override void clear() { dict.Clear(); order.Clear(); }
-
-		public virtual object clone()
-		{
-			var c = (HashMap)MemberwiseClone();
-			c.dict = new Dictionary<object, LinkedListNode<KeyValuePair<object, object>>>(JavaEq.Instance);
-			c.order = new LinkedList<KeyValuePair<object, object>>();
-			foreach (var kv in order) c.dict[K(kv.Key)] = c.order.AddLast(kv);
-			return c;
-		}
 	}
 
 	public class LinkedHashMap : HashMap
@@ -238,10 +217,6 @@ namespace java.util
 		public LinkedHashMap() { }
 		public LinkedHashMap(int initialCapacity) : base(initialCapacity) { }
 		public LinkedHashMap(Map m) : base(m) { }
-	}
-
-	public class IdentityHashMap : HashMap
-	{
 	}
 
 	public class TreeMap : AbstractMap, SortedMap, Cloneable, java.io.Serializable
@@ -276,7 +251,6 @@ namespace java.util
 
 		public override object put(object key, object value)
 		{
-			if (key == null && comparator == null) throw new NullPointerException();
 			int i = Find(key);
 			if (i >= 0)
 			{
@@ -298,17 +272,12 @@ namespace java.util
 		}
 
 		public override void clear() => items.Clear();
-		public virtual object firstKey() { if (items.Count == 0) throw new NoSuchElementException(); return items[0].Key; }
-		public virtual object lastKey() { if (items.Count == 0) throw new NoSuchElementException(); return items[items.Count - 1].Key; }
-		public virtual Comparator comparator_() => comparator;
 	}
 
 	public abstract class Dictionary : JObject
 	{
 		public abstract int size();
-		public abstract bool isEmpty();
 		public abstract Enumeration keys();
-		public abstract Enumeration elements();
 		public abstract object get(object key);
 		public abstract object put(object key, object value);
 		public abstract object remove(object key);
@@ -319,16 +288,15 @@ namespace java.util
 		private HashMap map = new HashMap();
 
 		public Hashtable() { }
-		public Hashtable(int initialCapacity) { if (initialCapacity < 0) throw new IllegalArgumentException("Illegal Capacity: " + initialCapacity); }
+		public Hashtable(int initialCapacity) { }
 		public Hashtable(int initialCapacity, float loadFactor) : this(initialCapacity) { }
 		public Hashtable(Map m) { putAll(m); }
 
 		public override int size() { lock (this) return map.size(); }
-		public override bool isEmpty() { lock (this) return map.isEmpty(); }
+		public virtual bool isEmpty() { lock (this) return map.isEmpty(); }
 
 		public override object get(object key)
 		{
-			if (key == null) throw new NullPointerException();
 			lock (this) return map.get(key);
 		}
 
@@ -340,35 +308,21 @@ namespace java.util
 
 		public override object remove(object key)
 		{
-			if (key == null) throw new NullPointerException();
 			lock (this) return map.remove(key);
 		}
 
 		public virtual bool containsKey(object key)
 		{
-			if (key == null) throw new NullPointerException();
 			lock (this) return map.containsKey(key);
 		}
 
 		public virtual bool containsValue(object value) { lock (this) return map.containsValue(value); }
-		public virtual bool contains(object value) => containsValue(value);
 		public virtual void putAll(Map m) { lock (this) { for (Iterator it = m.entrySet().iterator(); it.hasNext();) { var e = (Map.Entry)it.next(); put(e.getKey(), e.getValue()); } } }
 		public virtual void clear() { lock (this) map.clear(); }
 		public virtual Set keySet() => map.keySet();
 		public virtual Collection values() => map.values();
 		public virtual Set entrySet() => map.entrySet();
 		public override Enumeration keys() { lock (this) return new Vector.Enumerator(map.keySet().toArray()); }
-		public override Enumeration elements() { lock (this) return new Vector.Enumerator(map.values().toArray()); }
-
-		public virtual object clone()
-		{
-			lock (this)
-			{
-				var c = (Hashtable)MemberwiseClone();
-				c.map = (HashMap)map.clone();
-				return c;
-			}
-		}
 
 		public override bool equals(object obj) => ReferenceEquals(obj, this) || map.equals(obj);
 		public override int hashCode() => map.hashCode();
@@ -383,12 +337,12 @@ namespace java.util
 		public WeakHashMap() { }
 		public WeakHashMap(int initialCapacity) { }
 
-		private void Expunge() => items.RemoveAll(kv => kv.Key.Target == null && !ReferenceEquals(kv.Key, NullRef));
+		private void DropCollected() => items.RemoveAll(kv => kv.Key.Target == null && !ReferenceEquals(kv.Key, NullRef));
 		private static readonly WeakReference NullRef = new WeakReference(null);
 
 		private int Find(object key)
 		{
-			Expunge();
+			DropCollected();
 			if (key == null) return items.FindIndex(kv => ReferenceEquals(kv.Key, NullRef));
 			int h = Util.Hash(key);
 			return items.FindIndex(kv => { object k = kv.Key.Target; return k != null && Util.Hash(k) == h && Util.Eq(key, k); });
@@ -396,7 +350,7 @@ namespace java.util
 
 		internal override IEnumerable<KeyValuePair<object, object>> Pairs()
 		{
-			Expunge();
+			DropCollected();
 			var r = new List<KeyValuePair<object, object>>();
 			foreach (var kv in items)
 			{
@@ -406,7 +360,7 @@ namespace java.util
 			return r;
 		}
 
-		public override int size() { Expunge(); return items.Count; }
+		public override int size() { DropCollected(); return items.Count; }
 		public override object get(object key) { int i = Find(key); return i >= 0 ? items[i].Value : null; }
 		public override bool containsKey(object key) => Find(key) >= 0;
 
@@ -466,13 +420,6 @@ namespace java.util
 		public override bool add(object o) { if (map.containsKey(o)) return false; map.put(o, JObject.instancehelper_getClass(this)); return true; }
 		public override bool remove(object o) { if (!map.containsKey(o)) return false; map.remove(o); return true; }
 		public override void clear() => map.clear();
-
-		public virtual object clone()
-		{
-			var c = (HashSet)MemberwiseClone();
-			c.map = (HashMap)map.clone();
-			return c;
-		}
 	}
 
 	public class LinkedHashSet : HashSet
@@ -495,7 +442,5 @@ namespace java.util
 		public override bool add(object o) { if (map.containsKey(o)) return false; map.put(o, java.lang.Boolean.TRUE); return true; }
 		public override bool remove(object o) { if (!map.containsKey(o)) return false; map.remove(o); return true; }
 		public override void clear() => map.clear();
-		public virtual object first() => map.firstKey();
-		public virtual object last() => map.lastKey();
 	}
 }

@@ -17,9 +17,6 @@ namespace java.util
 			this.className = className;
 			this.key = key;
 		}
-
-		public virtual string getClassName() => className;
-		public virtual string getKey() => key;
 	}
 
 	public abstract class ResourceBundle : JObject
@@ -33,55 +30,23 @@ namespace java.util
 		public abstract Enumeration getKeys();
 
 		protected virtual void setParent(ResourceBundle parent) => this.parent = parent;
-		public virtual Locale getLocale() => locale;
 
 		public object getObject(string key)
 		{
-			if (key == null) throw new NullPointerException();
 			for (ResourceBundle b = this; b != null; b = b.parent)
 			{
 				object o = b.handleGetObject(key);
 				if (o != null) return o;
 			}
-			throw new MissingResourceException("Can't find resource for bundle " + GetType().FullName + ", key " + key, GetType().FullName, key);
+			throw new MissingResourceException("no " + key + " in " + GetType().FullName, GetType().FullName, key);
 		}
 
 		public string getString(string key) => (string)getObject(key);
-		public string[] getStringArray(string key) => (string[])getObject(key);
 
-		public virtual bool containsKey(string key)
-		{
-			for (ResourceBundle b = this; b != null; b = b.parent)
-			{
-				if (b.handleGetObject(key) != null) return true;
-			}
-			return false;
-		}
-
-		public virtual Set keySet()
-		{
-			var s = new HashSet();
-			for (ResourceBundle b = this; b != null; b = b.parent)
-			{
-				for (Enumeration e = b.getKeys(); e.hasMoreElements();) s.add(e.nextElement());
-			}
-			return s;
-		}
-
-		public static ResourceBundle getBundle(string baseName) => Load(baseName, Locale.getDefault(), null);
 		public static ResourceBundle getBundle(string baseName, ikvm.@internal.CallerID callerId) => Load(baseName, Locale.getDefault(), callerId?.getCallerType().Assembly);
-		public static ResourceBundle getBundle(string baseName, Locale locale) => Load(baseName, locale, null);
-		public static ResourceBundle getBundle(string baseName, Locale locale, ikvm.@internal.CallerID callerId) => Load(baseName, locale, callerId?.getCallerType().Assembly);
-		public static ResourceBundle getBundle(string baseName, Locale locale, ClassLoader loader) => Load(baseName, locale, loader?.Assembly);
-
-		public static void clearCache()
-		{
-			lock (cache) cache.Clear();
-		}
 
 		private static ResourceBundle Load(string baseName, Locale locale, System.Reflection.Assembly preferred)
 		{
-			if (baseName == null || locale == null) throw new NullPointerException();
 			string key = baseName + "|" + locale + "|" + (preferred == null ? "" : preferred.FullName);
 			lock (cache)
 			{
@@ -114,7 +79,7 @@ namespace java.util
 			}
 			if (found.Count == 0)
 			{
-				throw new MissingResourceException("Can't find bundle for base name " + baseName + ", locale " + locale, baseName + "_" + locale, "");
+				throw new MissingResourceException("no resources " + baseName + " for " + locale, baseName + "_" + locale, "");
 			}
 			for (int i = 0; i < found.Count - 1; i++)
 			{
@@ -174,7 +139,6 @@ namespace java.util
 
 		protected override object handleGetObject(string key)
 		{
-			if (key == null) throw new NullPointerException();
 			return lookup.TryGetValue(key, out object v) ? v : null;
 		}
 

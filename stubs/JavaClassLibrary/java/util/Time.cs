@@ -10,21 +10,7 @@ namespace java.util
 {
 	public sealed class Locale : JObject, Cloneable, java.io.Serializable
 	{
-		public static readonly Locale ENGLISH = new Locale("en", "");
 		public static readonly Locale US = new Locale("en", "US");
-		public static readonly Locale UK = new Locale("en", "GB");
-		public static readonly Locale GERMAN = new Locale("de", "");
-		public static readonly Locale GERMANY = new Locale("de", "DE");
-		public static readonly Locale FRENCH = new Locale("fr", "");
-		public static readonly Locale FRANCE = new Locale("fr", "FR");
-		public static readonly Locale ITALIAN = new Locale("it", "");
-		public static readonly Locale ITALY = new Locale("it", "IT");
-		public static readonly Locale JAPANESE = new Locale("ja", "");
-		public static readonly Locale JAPAN = new Locale("ja", "JP");
-		public static readonly Locale CHINESE = new Locale("zh", "");
-		public static readonly Locale CHINA = new Locale("zh", "CN");
-		public static readonly Locale KOREAN = new Locale("ko", "");
-		public static readonly Locale CANADA = new Locale("en", "CA");
 		public static readonly Locale ROOT = new Locale("", "");
 
 		private static Locale defaultLocale;
@@ -34,7 +20,6 @@ namespace java.util
 		public Locale(string language, string country) : this(language, country, "") { }
 		public Locale(string language, string country, string variant)
 		{
-			if (language == null || country == null || variant == null) throw new NullPointerException();
 			this.language = language.ToLowerInvariant();
 			this.country = country.ToUpperInvariant();
 			this.variant = variant;
@@ -55,12 +40,8 @@ namespace java.util
 			return defaultLocale;
 		}
 
-		public static void setDefault(Locale l) => defaultLocale = l ?? throw new NullPointerException();
-		public static Locale[] getAvailableLocales() => new[] { US, UK, ENGLISH, GERMANY, FRANCE, ITALY, JAPAN, CHINA };
-
 		public string getLanguage() => language;
 		public string getCountry() => country;
-		public string getVariant() => variant;
 
 		internal CultureInfo ToCulture()
 		{
@@ -75,14 +56,6 @@ namespace java.util
 			}
 		}
 
-		public string getDisplayLanguage() => language.Length == 0 ? "" : ToCulture().Parent.EnglishName ?? language;
-		public string getDisplayCountry() => country;
-		public string getDisplayName()
-		{
-			CultureInfo c = ToCulture();
-			return c == CultureInfo.InvariantCulture ? toString() : c.EnglishName;
-		}
-
 		public override string toString()
 		{
 			string s = language;
@@ -93,7 +66,6 @@ namespace java.util
 
 		public override bool equals(object obj) => obj is Locale l && l.language == language && l.country == country && l.variant == variant;
 		public override int hashCode() => java.lang.String.instancehelper_hashCode(toString());
-		public object clone() => this;
 	}
 
 	public class TimeZone : JObject, Cloneable, java.io.Serializable
@@ -122,11 +94,8 @@ namespace java.util
 			return (TimeZone)defaultZone.clone();
 		}
 
-		public static void setDefault(TimeZone zone) => defaultZone = zone;
-
 		public static TimeZone getTimeZone(string id)
 		{
-			if (id == null) throw new NullPointerException();
 			if (id == "GMT" || id == "UTC" || id == "UT") return new TimeZone(id, TimeZoneInfo.Utc);
 			if ((id.StartsWith("GMT+") || id.StartsWith("GMT-")) && id.Length > 4)
 			{
@@ -159,15 +128,7 @@ namespace java.util
 			}
 		}
 
-		public static string[] getAvailableIDs()
-		{
-			var ids = new System.Collections.Generic.List<string>();
-			foreach (var z in TimeZoneInfo.GetSystemTimeZones()) ids.Add(z.Id);
-			return ids.ToArray();
-		}
-
 		public virtual string getID() => id;
-		public virtual void setID(string id) => this.id = id;
 
 		public virtual int getRawOffset() => Info == null ? fixedOffset : (int)Info.BaseUtcOffset.TotalMilliseconds;
 
@@ -193,11 +154,8 @@ namespace java.util
 			return DateTimeOffset.FromUnixTimeMilliseconds(m).UtcDateTime;
 		}
 
-		public virtual bool inDaylightTime(Date date) => Info != null && Info.IsDaylightSavingTime(ClampUtc(date.getTime()));
 		public virtual bool useDaylightTime() => Info != null && Info.SupportsDaylightSavingTime;
 		public virtual int getDSTSavings() => useDaylightTime() ? 3600000 : 0;
-
-		public string getDisplayName() => getDisplayName(false, LONG);
 
 		public virtual string getDisplayName(bool daylight, int style)
 		{
@@ -248,7 +206,6 @@ namespace java.util
 		public virtual int compareTo(object o) => Long.compare(fastTime, ((Date)o).fastTime);
 		public override bool equals(object obj) => obj is Date d && d.getTime() == getTime();
 		public override int hashCode() => (int)fastTime ^ (int)(fastTime >> 32);
-		public virtual object clone() => MemberwiseClone();
 
 		private Calendar Cal()
 		{
@@ -257,27 +214,12 @@ namespace java.util
 			return c;
 		}
 
-		private void Change(int field, int value)
-		{
-			var c = Cal();
-			c.set(field, value);
-			fastTime = c.getTimeInMillis();
-		}
-
 		public virtual int getYear() => Cal().get(Calendar.YEAR) - 1900;
 		public virtual int getMonth() => Cal().get(Calendar.MONTH);
 		public virtual int getDate() => Cal().get(Calendar.DATE);
-		public virtual int getDay() => Cal().get(Calendar.DAY_OF_WEEK) - 1;
 		public virtual int getHours() => Cal().get(Calendar.HOUR_OF_DAY);
 		public virtual int getMinutes() => Cal().get(Calendar.MINUTE);
 		public virtual int getSeconds() => Cal().get(Calendar.SECOND);
-		public virtual void setYear(int year) => Change(Calendar.YEAR, year + 1900);
-		public virtual void setMonth(int month) => Change(Calendar.MONTH, month);
-		public virtual void setDate(int date) => Change(Calendar.DATE, date);
-		public virtual void setHours(int hours) => Change(Calendar.HOUR_OF_DAY, hours);
-		public virtual void setMinutes(int minutes) => Change(Calendar.MINUTE, minutes);
-		public virtual void setSeconds(int seconds) => Change(Calendar.SECOND, seconds);
-		public virtual int getTimezoneOffset() => -TimeZone.getDefault().getOffset(fastTime) / 60000;
 
 		private static readonly string[] Days = { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" };
 		private static readonly string[] Months = { "Jan", "Feb", "Mar", "Apr", "May", "Jun", "Jul", "Aug", "Sep", "Oct", "Nov", "Dec" };
@@ -299,16 +241,11 @@ namespace java.util
 		public const int ERA = 0, YEAR = 1, MONTH = 2, WEEK_OF_YEAR = 3, WEEK_OF_MONTH = 4, DATE = 5, DAY_OF_MONTH = 5, DAY_OF_YEAR = 6,
 			DAY_OF_WEEK = 7, DAY_OF_WEEK_IN_MONTH = 8, AM_PM = 9, HOUR = 10, HOUR_OF_DAY = 11, MINUTE = 12, SECOND = 13, MILLISECOND = 14,
 			ZONE_OFFSET = 15, DST_OFFSET = 16, FIELD_COUNT = 17;
-		public const int SUNDAY = 1, MONDAY = 2, TUESDAY = 3, WEDNESDAY = 4, THURSDAY = 5, FRIDAY = 6, SATURDAY = 7;
-		public const int JANUARY = 0, FEBRUARY = 1, MARCH = 2, APRIL = 3, MAY = 4, JUNE = 5, JULY = 6, AUGUST = 7, SEPTEMBER = 8,
-			OCTOBER = 9, NOVEMBER = 10, DECEMBER = 11, UNDECIMBER = 12;
+		public const int SUNDAY = 1;
 		public const int AM = 0, PM = 1;
-		public const int SHORT = 1, LONG = 2;
 
 		public static Calendar getInstance() => new GregorianCalendar();
 		public static Calendar getInstance(Locale l) => new GregorianCalendar(TimeZone.getDefault(), l);
-		public static Calendar getInstance(TimeZone z) => new GregorianCalendar(z);
-		public static Calendar getInstance(TimeZone z, Locale l) => new GregorianCalendar(z, l);
 
 		public abstract long getTimeInMillis();
 		public abstract void setTimeInMillis(long millis);
@@ -317,14 +254,8 @@ namespace java.util
 		public abstract void add(int field, int amount);
 		public abstract void clear();
 		public abstract TimeZone getTimeZone();
-		public abstract void setTimeZone(TimeZone z);
 		public abstract int getFirstDayOfWeek();
 		public abstract int getActualMaximum(int field);
-		public abstract int getActualMinimum(int field);
-		public abstract void roll(int field, int amount);
-		public abstract void setLenient(bool lenient);
-		public abstract bool isLenient();
-		public void roll(int field, bool up) => roll(field, up ? 1 : -1);
 
 		public void set(int year, int month, int date) { set(YEAR, year); set(MONTH, month); set(DATE, date); }
 		public void set(int year, int month, int date, int hourOfDay, int minute) { set(year, month, date); set(HOUR_OF_DAY, hourOfDay); set(MINUTE, minute); }
@@ -343,14 +274,13 @@ namespace java.util
 	{
 		public const int BC = 0, AD = 1;
 
-		private const int Unset = 0, Computed = 1;
-		private int[] fields = new int[FIELD_COUNT];
-		private int[] stamp = new int[FIELD_COUNT];
-		private int nextStamp = 2;
+		private const int NotSet = 0, FromTime = 1;
+		private int[] values = new int[FIELD_COUNT];
+		private int[] setOrder = new int[FIELD_COUNT];
+		private int nextOrder = 2;
 		private long time;
-		private bool timeValid;
+		private bool timeCurrent;
 		private TimeZone zone;
-		private bool lenient = true;
 		private int firstDayOfWeek;
 		private int minimalDays;
 
@@ -400,7 +330,6 @@ namespace java.util
 
 		private static long FloorDiv(long a, long b) => a >= 0 ? a / b : -((-a + b - 1) / b);
 		private static int DayOfWeek(long epochDay) => (int)(((epochDay + 4) % 7 + 7) % 7) + 1; // 1970-01-01 was a Thursday (5)
-		public virtual bool isLeapYear(int year) => (year % 4 == 0 && year % 100 != 0) || year % 400 == 0;
 		private int MonthLength(long y, int month0) => (int)(DaysFromCivil(month0 == 11 ? y + 1 : y, month0 == 11 ? 1 : month0 + 2, 1) - DaysFromCivil(y, month0 + 1, 1));
 
 		// First day of week 1 in a period that starts at startDay.
@@ -428,52 +357,45 @@ namespace java.util
 			long day = FloorDiv(local, 86400000L);
 			int msOfDay = (int)(local - day * 86400000L);
 			CivilFromDays(day, out long y, out int m, out int d);
-			fields[ERA] = y > 0 ? AD : BC;
-			fields[YEAR] = (int)(y > 0 ? y : 1 - y);
-			fields[MONTH] = m - 1;
-			fields[DATE] = d;
-			fields[DAY_OF_YEAR] = (int)(day - DaysFromCivil(y, 1, 1)) + 1;
-			fields[DAY_OF_WEEK] = DayOfWeek(day);
-			fields[WEEK_OF_YEAR] = WeekOfYear(day, y);
+			values[ERA] = y > 0 ? AD : BC;
+			values[YEAR] = (int)(y > 0 ? y : 1 - y);
+			values[MONTH] = m - 1;
+			values[DATE] = d;
+			values[DAY_OF_YEAR] = (int)(day - DaysFromCivil(y, 1, 1)) + 1;
+			values[DAY_OF_WEEK] = DayOfWeek(day);
+			values[WEEK_OF_YEAR] = WeekOfYear(day, y);
 			long mStart = DaysFromCivil(y, m, 1);
 			long mw = Week1Start(mStart);
-			fields[WEEK_OF_MONTH] = (int)FloorDiv(day - mw, 7) + 1;
-			fields[DAY_OF_WEEK_IN_MONTH] = (d - 1) / 7 + 1;
-			fields[HOUR_OF_DAY] = msOfDay / 3600000;
-			fields[AM_PM] = fields[HOUR_OF_DAY] >= 12 ? PM : AM;
-			fields[HOUR] = fields[HOUR_OF_DAY] % 12;
-			fields[MINUTE] = msOfDay / 60000 % 60;
-			fields[SECOND] = msOfDay / 1000 % 60;
-			fields[MILLISECOND] = msOfDay % 1000;
-			fields[ZONE_OFFSET] = zone.getRawOffset();
-			fields[DST_OFFSET] = offset - zone.getRawOffset();
-			for (int i = 0; i < FIELD_COUNT; i++) stamp[i] = Computed;
-			nextStamp = 2;
+			values[WEEK_OF_MONTH] = (int)FloorDiv(day - mw, 7) + 1;
+			values[DAY_OF_WEEK_IN_MONTH] = (d - 1) / 7 + 1;
+			values[HOUR_OF_DAY] = msOfDay / 3600000;
+			values[AM_PM] = values[HOUR_OF_DAY] >= 12 ? PM : AM;
+			values[HOUR] = values[HOUR_OF_DAY] % 12;
+			values[MINUTE] = msOfDay / 60000 % 60;
+			values[SECOND] = msOfDay / 1000 % 60;
+			values[MILLISECOND] = msOfDay % 1000;
+			values[ZONE_OFFSET] = zone.getRawOffset();
+			values[DST_OFFSET] = offset - zone.getRawOffset();
+			for (int i = 0; i < FIELD_COUNT; i++) setOrder[i] = FromTime;
+			nextOrder = 2;
 		}
 
-		private int F(int field, int def) => stamp[field] == Unset ? def : fields[field];
+		private int F(int field, int def) => setOrder[field] == NotSet ? def : values[field];
 
 		private void ComputeTime()
 		{
-			if (!lenient)
-			{
-				for (int i = 0; i < ZONE_OFFSET; i++)
-				{
-					if (stamp[i] > Computed && !InRange(i, fields[i])) throw new IllegalArgumentException(FieldName(i));
-				}
-			}
 			long y = F(YEAR, 1970);
-			if (stamp[ERA] != Unset && fields[ERA] == BC) y = 1 - y;
+			if (setOrder[ERA] != NotSet && values[ERA] == BC) y = 1 - y;
 			// Java's field resolution: the date group holding the most recently set field wins; when the day of
 			// the week made several groups equally recent, the group whose own field was set last wins.
-			int dowStamp = stamp[DAY_OF_WEEK];
+			int dowStamp = setOrder[DAY_OF_WEEK];
 			int[,] cand =
 			{
-				{ stamp[DAY_OF_MONTH], stamp[DAY_OF_MONTH] },
-				{ System.Math.Max(stamp[WEEK_OF_MONTH], dowStamp), stamp[WEEK_OF_MONTH] },
-				{ System.Math.Max(stamp[DAY_OF_WEEK_IN_MONTH], dowStamp), stamp[DAY_OF_WEEK_IN_MONTH] },
-				{ stamp[DAY_OF_YEAR], stamp[DAY_OF_YEAR] },
-				{ System.Math.Max(stamp[WEEK_OF_YEAR], dowStamp), stamp[WEEK_OF_YEAR] },
+				{ setOrder[DAY_OF_MONTH], setOrder[DAY_OF_MONTH] },
+				{ System.Math.Max(setOrder[WEEK_OF_MONTH], dowStamp), setOrder[WEEK_OF_MONTH] },
+				{ System.Math.Max(setOrder[DAY_OF_WEEK_IN_MONTH], dowStamp), setOrder[DAY_OF_WEEK_IN_MONTH] },
+				{ setOrder[DAY_OF_YEAR], setOrder[DAY_OF_YEAR] },
+				{ System.Math.Max(setOrder[WEEK_OF_YEAR], dowStamp), setOrder[WEEK_OF_YEAR] },
 			};
 			int group = 0;
 			for (int g = 1; g < 5; g++)
@@ -521,56 +443,36 @@ namespace java.util
 			}
 
 			long hour;
-			int hodStamp = stamp[HOUR_OF_DAY];
-			int hStamp = System.Math.Max(stamp[HOUR], stamp[AM_PM]);
+			int hodStamp = setOrder[HOUR_OF_DAY];
+			int hStamp = System.Math.Max(setOrder[HOUR], setOrder[AM_PM]);
 			if (hStamp > hodStamp) hour = F(AM_PM, AM) * 12L + F(HOUR, 0);
 			else hour = F(HOUR_OF_DAY, 0);
 			long ms = ((hour * 60 + F(MINUTE, 0)) * 60 + F(SECOND, 0)) * 1000 + F(MILLISECOND, 0);
 			long local = day * 86400000L + ms;
 			int offset;
-			if (stamp[ZONE_OFFSET] > Computed || stamp[DST_OFFSET] > Computed) offset = F(ZONE_OFFSET, zone.getRawOffset()) + F(DST_OFFSET, 0);
+			if (setOrder[ZONE_OFFSET] > FromTime || setOrder[DST_OFFSET] > FromTime) offset = F(ZONE_OFFSET, zone.getRawOffset()) + F(DST_OFFSET, 0);
 			else offset = zone.OffsetForLocal(local);
 			time = local - offset;
 		}
 
-		private bool InRange(int field, int value)
-		{
-			switch (field)
-			{
-				case MONTH: return value >= 0 && value <= 11;
-				case DATE: return value >= 1 && value <= 31;
-				case HOUR_OF_DAY: return value >= 0 && value <= 23;
-				case HOUR: return value >= 0 && value <= 11;
-				case MINUTE: case SECOND: return value >= 0 && value <= 59;
-				case MILLISECOND: return value >= 0 && value <= 999;
-				case DAY_OF_WEEK: return value >= 1 && value <= 7;
-				case AM_PM: return value == 0 || value == 1;
-				case DAY_OF_YEAR: return value >= 1 && value <= 366;
-				case WEEK_OF_YEAR: return value >= 1 && value <= 53;
-				default: return true;
-			}
-		}
-
-		private static string FieldName(int f) => new[] { "ERA", "YEAR", "MONTH", "WEEK_OF_YEAR", "WEEK_OF_MONTH", "DAY_OF_MONTH", "DAY_OF_YEAR", "DAY_OF_WEEK", "DAY_OF_WEEK_IN_MONTH", "AM_PM", "HOUR", "HOUR_OF_DAY", "MINUTE", "SECOND", "MILLISECOND", "ZONE_OFFSET", "DST_OFFSET" }[f];
-
 		private void Complete()
 		{
-			if (!timeValid)
+			if (!timeCurrent)
 			{
 				ComputeTime();
-				timeValid = true;
+				timeCurrent = true;
 			}
 			bool allComputed = true;
-			for (int i = 0; i < FIELD_COUNT; i++) if (stamp[i] != Computed) { allComputed = false; break; }
+			for (int i = 0; i < FIELD_COUNT; i++) if (setOrder[i] != FromTime) { allComputed = false; break; }
 			if (!allComputed) ComputeFields();
 		}
 
 		public override long getTimeInMillis()
 		{
-			if (!timeValid)
+			if (!timeCurrent)
 			{
 				ComputeTime();
-				timeValid = true;
+				timeCurrent = true;
 				ComputeFields();
 			}
 			return time;
@@ -579,43 +481,34 @@ namespace java.util
 		public override void setTimeInMillis(long millis)
 		{
 			time = millis;
-			timeValid = true;
+			timeCurrent = true;
 			ComputeFields();
 		}
 
 		public override int get(int field)
 		{
 			Complete();
-			return fields[field];
+			return values[field];
 		}
 
 		public override void set(int field, int value)
 		{
-			if (timeValid)
+			if (timeCurrent)
 			{
 				bool allComputed = true;
-				for (int i = 0; i < FIELD_COUNT; i++) if (stamp[i] == Unset) { allComputed = false; break; }
+				for (int i = 0; i < FIELD_COUNT; i++) if (setOrder[i] == NotSet) { allComputed = false; break; }
 				if (!allComputed) { ComputeTime(); ComputeFields(); }
 			}
-			fields[field] = value;
-			stamp[field] = nextStamp++;
-			timeValid = false;
+			values[field] = value;
+			setOrder[field] = nextOrder++;
+			timeCurrent = false;
 		}
 
 		public override void clear()
 		{
-			for (int i = 0; i < FIELD_COUNT; i++) { fields[i] = 0; stamp[i] = Unset; }
-			timeValid = false;
+			for (int i = 0; i < FIELD_COUNT; i++) { values[i] = 0; setOrder[i] = NotSet; }
+			timeCurrent = false;
 		}
-
-		public void clear(int field)
-		{
-			fields[field] = 0;
-			stamp[field] = Unset;
-			timeValid = false;
-		}
-
-		public bool isSet(int field) => stamp[field] != Unset;
 
 		public override void add(int field, int amount)
 		{
@@ -626,11 +519,11 @@ namespace java.util
 				case YEAR:
 				case MONTH:
 				{
-					long months = ProlepticYear() * 12 + fields[MONTH] + (field == YEAR ? (long)amount * 12 : amount);
+					long months = ProlepticYear() * 12 + values[MONTH] + (field == YEAR ? (long)amount * 12 : amount);
 					long y = FloorDiv(months, 12);
 					int m0 = (int)(months - y * 12);
-					int d = System.Math.Min(fields[DATE], MonthLength(y, m0));
-					int hod = fields[HOUR_OF_DAY], min = fields[MINUTE], sec = fields[SECOND], ms = fields[MILLISECOND];
+					int d = System.Math.Min(values[DATE], MonthLength(y, m0));
+					int hod = values[HOUR_OF_DAY], min = values[MINUTE], sec = values[SECOND], ms = values[MILLISECOND];
 					clear();
 					set(YEAR, (int)y); set(MONTH, m0); set(DATE, d);
 					set(HOUR_OF_DAY, hod); set(MINUTE, min); set(SECOND, sec); set(MILLISECOND, ms);
@@ -663,21 +556,7 @@ namespace java.util
 			}
 		}
 
-		private long ProlepticYear() => fields[ERA] == BC ? 1 - (long)fields[YEAR] : fields[YEAR];
-
-		
-		public override void roll(int field, int amount)
-		{
-			Complete();
-			int min = getActualMinimum(field), max = getActualMaximum(field);
-			int range = max - min + 1;
-			int v = fields[field] - min + amount;
-			v = (int)(((long)v % range + range) % range) + min;
-			set(field, v);
-			getTimeInMillis();
-		}
-
-		public override int getActualMinimum(int field) => field == DATE || field == DAY_OF_YEAR || field == DAY_OF_WEEK || field == WEEK_OF_YEAR || field == YEAR ? 1 : 0;
+		private long ProlepticYear() => values[ERA] == BC ? 1 - (long)values[YEAR] : values[YEAR];
 
 		public override int getActualMaximum(int field)
 		{
@@ -685,7 +564,7 @@ namespace java.util
 			long y = ProlepticYear();
 			switch (field)
 			{
-				case DATE: return MonthLength(y, fields[MONTH]);
+				case DATE: return MonthLength(y, values[MONTH]);
 				case DAY_OF_YEAR: return (int)(DaysFromCivil(y + 1, 1, 1) - DaysFromCivil(y, 1, 1));
 				case MONTH: return 11;
 				case DAY_OF_WEEK: return 7;
@@ -702,45 +581,30 @@ namespace java.util
 				}
 				case WEEK_OF_MONTH:
 				{
-					long last = DaysFromCivil(y, fields[MONTH] + 1, MonthLength(y, fields[MONTH]));
-					return (int)FloorDiv(last - Week1Start(DaysFromCivil(y, fields[MONTH] + 1, 1)), 7) + 1;
+					long last = DaysFromCivil(y, values[MONTH] + 1, MonthLength(y, values[MONTH]));
+					return (int)FloorDiv(last - Week1Start(DaysFromCivil(y, values[MONTH] + 1, 1)), 7) + 1;
 				}
-				case DAY_OF_WEEK_IN_MONTH: return (MonthLength(y, fields[MONTH]) - 1) / 7 + 1;
+				case DAY_OF_WEEK_IN_MONTH: return (MonthLength(y, values[MONTH]) - 1) / 7 + 1;
 				case YEAR: return 292278994;
-				default: return fields[field];
+				default: return values[field];
 			}
 		}
 
-		public virtual int getMaximum(int field) => field == DATE ? 31 : field == DAY_OF_YEAR ? 366 : field == WEEK_OF_YEAR ? 53 : getActualMaximum(field);
-		public virtual int getMinimum(int field) => getActualMinimum(field);
-
 		public override TimeZone getTimeZone() => zone;
 
-		public override void setTimeZone(TimeZone z)
-		{
-			long t = getTimeInMillis();
-			zone = z;
-			setTimeInMillis(t);
-		}
-
 		public override int getFirstDayOfWeek() => firstDayOfWeek;
-		public virtual void setFirstDayOfWeek(int value) { Complete(); firstDayOfWeek = value; ComputeFields(); }
-		public virtual int getMinimalDaysInFirstWeek() => minimalDays;
-		public virtual void setMinimalDaysInFirstWeek(int value) { Complete(); minimalDays = value; ComputeFields(); }
-		public override void setLenient(bool lenient) => this.lenient = lenient;
-		public override bool isLenient() => lenient;
 
 		internal override object MemberwiseCloneDeep()
 		{
 			var c = (GregorianCalendar)MemberwiseClone();
-			c.fields = (int[])fields.Clone();
-			c.stamp = (int[])stamp.Clone();
+			c.values = (int[])values.Clone();
+			c.setOrder = (int[])setOrder.Clone();
 			c.zone = (TimeZone)zone.clone();
 			return c;
 		}
 
-		public override bool equals(object obj) => obj is GregorianCalendar g && g.getTimeInMillis() == getTimeInMillis() && g.zone.equals(zone) && g.firstDayOfWeek == firstDayOfWeek && g.lenient == lenient;
+		public override bool equals(object obj) => obj is GregorianCalendar g && g.getTimeInMillis() == getTimeInMillis() && g.zone.equals(zone) && g.firstDayOfWeek == firstDayOfWeek;
 		public override int hashCode() => (int)getTimeInMillis() ^ (firstDayOfWeek << 1);
-		public override string toString() => "java.util.GregorianCalendar[time=" + (timeValid ? time.ToString() : "?") + "]";
+		public override string toString() => "java.util.GregorianCalendar[time=" + (timeCurrent ? time.ToString() : "?") + "]";
 	}
 }

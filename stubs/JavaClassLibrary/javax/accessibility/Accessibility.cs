@@ -12,7 +12,6 @@ namespace javax.accessibility
 	public abstract class AccessibleContext : java.lang.Object
 	{
 		protected internal string accessibleName;
-		protected internal string accessibleDescription;
 		protected internal Accessible accessibleParent;
 
 		public virtual string getAccessibleName() => accessibleName;
@@ -22,19 +21,7 @@ namespace javax.accessibility
 			accessibleName = s;
 		}
 
-		public virtual string getAccessibleDescription() => accessibleDescription;
-
-		public virtual void setAccessibleDescription(string s)
-		{
-			accessibleDescription = s;
-		}
-
 		public virtual Accessible getAccessibleParent() => accessibleParent;
-
-		public virtual void setAccessibleParent(Accessible a)
-		{
-			accessibleParent = a;
-		}
 
 		public abstract AccessibleRole getAccessibleRole();
 
@@ -58,7 +45,6 @@ namespace javax.accessibility
 		public static readonly AccessibleRole FRAME = new AccessibleRole("frame");
 		public static readonly AccessibleRole PANEL = new AccessibleRole("panel");
 		public static readonly AccessibleRole DIALOG = new AccessibleRole("dialog");
-		public static readonly AccessibleRole WINDOW = new AccessibleRole("window");
 		public static readonly AccessibleRole ROOT_PANE = new AccessibleRole("root pane");
 		public static readonly AccessibleRole PUSH_BUTTON = new AccessibleRole("push button");
 		public static readonly AccessibleRole LABEL = new AccessibleRole("label");
@@ -88,11 +74,6 @@ namespace javax.accessibility
 
 		public AccessibleStateSet()
 		{
-		}
-
-		public AccessibleStateSet(AccessibleState[] states)
-		{
-			foreach (AccessibleState s in states) add(s);
 		}
 
 		public virtual bool add(AccessibleState state)

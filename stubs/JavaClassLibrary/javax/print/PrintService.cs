@@ -13,11 +13,7 @@ namespace javax.print
 	{
 		string getName();
 
-		DocFlavor[] getSupportedDocFlavors();
-
 		bool isDocFlavorSupported(DocFlavor flavor);
-
-		Class[] getSupportedAttributeCategories();
 
 		bool isAttributeCategorySupported(Class category);
 
@@ -37,22 +33,8 @@ namespace javax.print
 
 		public DocFlavor(string mimeType, string className)
 		{
-			if (mimeType == null || className == null)
-			{
-				throw new java.lang.NullPointerException();
-			}
 			this.mimeType = mimeType;
 			this.className = className;
-		}
-
-		public string getMimeType()
-		{
-			return mimeType;
-		}
-
-		public string getRepresentationClassName()
-		{
-			return className;
 		}
 
 		public override bool equals(object obj)
@@ -140,27 +122,13 @@ namespace javax.print
 			return "Stand-in Printer";
 		}
 
-		public DocFlavor[] getSupportedDocFlavors()
-		{
-			return (DocFlavor[])Flavors.Clone();
-		}
-
 		public bool isDocFlavorSupported(DocFlavor flavor)
 		{
 			return global::System.Array.IndexOf(Flavors, flavor) >= 0 || (flavor != null && global::System.Array.Exists(Flavors, f => f.equals(flavor)));
 		}
 
-		public Class[] getSupportedAttributeCategories()
-		{
-			return global::System.Array.ConvertAll(Categories, Class.FromType);
-		}
-
 		public bool isAttributeCategorySupported(Class category)
 		{
-			if (category == null)
-			{
-				throw new java.lang.NullPointerException("category");
-			}
 			return global::System.Array.IndexOf(Categories, category.ToType()) >= 0;
 		}
 
@@ -175,10 +143,6 @@ namespace javax.print
 
 		public object getDefaultAttributeValue(Class category)
 		{
-			if (category == null)
-			{
-				throw new java.lang.NullPointerException("category");
-			}
 			global::System.Type type = category.ToType();
 			if (type == typeof(Copies)) return new Copies(1);
 			if (type == typeof(PageRanges)) return new PageRanges(1, int.MaxValue);
@@ -225,14 +189,6 @@ namespace javax.print
 
 		public object getSupportedAttributeValues(Class category, DocFlavor flavor, AttributeSet attributes)
 		{
-			if (category == null)
-			{
-				throw new java.lang.NullPointerException("category");
-			}
-			if (flavor != null && !isDocFlavorSupported(flavor))
-			{
-				throw new java.lang.IllegalArgumentException("flavor " + flavor + " is not supported");
-			}
 			global::System.Type type = category.ToType();
 			if (type == typeof(Copies)) return new CopiesSupported(1, 999);
 			if (type == typeof(PageRanges)) return new[] { new PageRanges(1, int.MaxValue) };
@@ -262,10 +218,6 @@ namespace javax.print
 
 		public bool isAttributeValueSupported(Attribute attribute, DocFlavor flavor, AttributeSet attributes)
 		{
-			if (attribute == null)
-			{
-				throw new java.lang.NullPointerException("attribute");
-			}
 			if (flavor != null && !isDocFlavorSupported(flavor))
 			{
 				return false;

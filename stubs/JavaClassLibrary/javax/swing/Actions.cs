@@ -19,7 +19,6 @@ namespace javax.swing
 		public const string DEFAULT = "Default";
 		public const string NAME = "Name";
 		public const string SHORT_DESCRIPTION = "ShortDescription";
-		public const string LONG_DESCRIPTION = "LongDescription";
 		public const string SMALL_ICON = "SmallIcon";
 		public const string ACTION_COMMAND_KEY = "ActionCommandKey";
 		public const string ACCELERATOR_KEY = "AcceleratorKey";
@@ -31,13 +30,10 @@ namespace javax.swing
 		public const string DEFAULT = "Default";
 		public const string NAME = "Name";
 		public const string SHORT_DESCRIPTION = "ShortDescription";
-		public const string LONG_DESCRIPTION = "LongDescription";
 		public const string SMALL_ICON = "SmallIcon";
-		public const string LARGE_ICON_KEY = "SwingLargeIconKey";
 		public const string ACTION_COMMAND_KEY = "ActionCommandKey";
 		public const string ACCELERATOR_KEY = "AcceleratorKey";
 		public const string MNEMONIC_KEY = "MnemonicKey";
-		public const string SELECTED_KEY = "SwingSelectedKey";
 
 		protected internal bool enabled = true;
 		private readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -179,8 +175,6 @@ namespace javax.swing
 			return m & (1 | 2 | 4 | 8 | 32 | 64 | 128 | 256 | 512 | 8192);
 		}
 
-		public static KeyStroke getKeyStroke(char keyChar) => get(keyChar, 0, 0, false);
-
 		public static KeyStroke getKeyStroke(int keyCode, int modifiers) => get('\uffff', keyCode, modifiers, false);
 
 		public static KeyStroke getKeyStroke(int keyCode, int modifiers, bool onKeyRelease) => get('\uffff', keyCode, modifiers, onKeyRelease);
@@ -203,10 +197,8 @@ namespace javax.swing
 		public char getKeyChar() => keyChar;
 		public int getKeyCode() => keyCode;
 		public int getModifiers() => modifiers;
-		public bool isOnKeyRelease() => onKeyRelease;
-		public int getKeyEventType() => keyCode == 0 ? KeyEvent.KEY_TYPED : (onKeyRelease ? KeyEvent.KEY_RELEASED : KeyEvent.KEY_PRESSED);
 
-		public override int hashCode() => (keyChar + 1) * 2 * (keyCode + 1) * (modifiers + 1) + (onKeyRelease ? 1 : 2);
+		public override int hashCode() => System.HashCode.Combine(keyChar, keyCode, modifiers, onKeyRelease);
 
 		public override bool equals(object obj) => obj is KeyStroke k && k.keyChar == keyChar && k.keyCode == keyCode && k.modifiers == modifiers && k.onKeyRelease == onKeyRelease;
 
@@ -272,7 +264,7 @@ namespace javax.swing
 
 		public ComponentInputMap(JComponent component)
 		{
-			this.component = component ?? throw new java.lang.IllegalArgumentException("ComponentInputMaps must be associated with a non-null JComponent");
+			this.component = component;
 		}
 
 		public virtual JComponent getComponent() => component;

@@ -82,13 +82,6 @@ namespace javax.swing
 
 		public virtual Icon getDisabledIcon() => disabledIcon;
 
-		public virtual void setDisabledIcon(Icon icon)
-		{
-			Icon old = disabledIcon;
-			disabledIcon = icon;
-			firePropertyChange("disabledIcon", old, icon);
-		}
-
 		public virtual void setDisplayedMnemonic(int key)
 		{
 			int old = mnemonic;
@@ -101,10 +94,6 @@ namespace javax.swing
 			setDisplayedMnemonic((int)char.ToUpperInvariant(aChar));
 		}
 
-		public virtual int getDisplayedMnemonic() => mnemonic;
-
-		public virtual int getHorizontalAlignment() => horizontalAlignment;
-
 		public virtual void setHorizontalAlignment(int alignment)
 		{
 			int old = horizontalAlignment;
@@ -113,8 +102,6 @@ namespace javax.swing
 			repaint();
 		}
 
-		public virtual int getVerticalAlignment() => verticalAlignment;
-
 		public virtual void setVerticalAlignment(int alignment)
 		{
 			int old = verticalAlignment;
@@ -122,16 +109,12 @@ namespace javax.swing
 			firePropertyChange("verticalAlignment", old, alignment);
 		}
 
-		public virtual int getHorizontalTextPosition() => horizontalTextPosition;
-
 		public virtual void setHorizontalTextPosition(int textPosition)
 		{
 			int old = horizontalTextPosition;
 			horizontalTextPosition = textPosition;
 			firePropertyChange("horizontalTextPosition", old, textPosition);
 		}
-
-		public virtual int getVerticalTextPosition() => verticalTextPosition;
 
 		public virtual void setVerticalTextPosition(int textPosition)
 		{
@@ -148,8 +131,6 @@ namespace javax.swing
 			this.iconTextGap = iconTextGap;
 			firePropertyChange("iconTextGap", old, iconTextGap);
 		}
-
-		public virtual Component getLabelFor() => labelFor;
 
 		public virtual void setLabelFor(Component c)
 		{
@@ -308,63 +289,32 @@ namespace javax.swing
 		}
 	}
 
+	// At most one button of a group is selected: choosing one unselects the one chosen before.
 	public class ButtonGroup : java.lang.Object, java.io.Serializable
 	{
-		protected internal java.util.Vector buttons = new java.util.Vector();
 		private ButtonModel selection;
 
-		public ButtonGroup()
-		{
-		}
-
+		// A selected button that joins a group which already has its choice is unselected.
 		public virtual void add(AbstractButton b)
 		{
-			if (b == null) return;
-			buttons.addElement(b);
-			if (b.isSelected())
+			ButtonModel m = b.getModel();
+			if (m.isSelected())
 			{
-				if (selection == null) selection = b.getModel();
-				else b.setSelected(false);
+				if (selection == null) selection = m;
+				else m.setSelected(false);
 			}
-			b.getModel().setGroup(this);
-		}
-
-		public virtual void remove(AbstractButton b)
-		{
-			if (b == null) return;
-			buttons.removeElement(b);
-			if (b.getModel() == selection) selection = null;
-			b.getModel().setGroup(null);
-		}
-
-		public virtual void clearSelection()
-		{
-			if (selection != null)
-			{
-				ButtonModel old = selection;
-				selection = null;
-				old.setSelected(false);
-			}
-		}
-
-		public virtual java.util.Enumeration getElements() => buttons.elements();
-
-		public virtual ButtonModel getSelection() => selection;
-
-		public virtual void setSelected(ButtonModel m, bool b)
-		{
-			if (b && m != null && m != selection)
-			{
-				ButtonModel old = selection;
-				selection = m;
-				old?.setSelected(false);
-				m.setSelected(true);
-			}
+			m.setGroup(this);
 		}
 
 		public virtual bool isSelected(ButtonModel m) => m == selection;
 
-		public virtual int getButtonCount() => buttons.size();
+		internal void Choose(ButtonModel m)
+		{
+			if (m == selection) return;
+			ButtonModel old = selection;
+			selection = m;
+			old?.setSelected(false);
+		}
 	}
 
 	public abstract class AbstractButton : JComponent, ItemSelectable, SwingConstants
@@ -376,14 +326,9 @@ namespace javax.swing
 		protected internal ButtonModel model;
 		private string text = "";
 		private Icon defaultIcon;
-		private Icon pressedIcon;
 		private Icon disabledIcon;
-		private Icon selectedIcon;
-		private Icon rolloverIcon;
 		private Insets margin = new Insets(2, 14, 2, 14);
 		private bool borderPainted = true;
-		private bool focusPainted = true;
-		private bool contentAreaFilled = true;
 		private bool rolloverEnabled;
 		private int horizontalAlignment = CENTER;
 		private int verticalAlignment = CENTER;
@@ -475,12 +420,6 @@ namespace javax.swing
 			}
 		}
 
-		[System.Obsolete]
-		public virtual string getLabel() => getText();
-
-		[System.Obsolete]
-		public virtual void setLabel(string label) => setText(label);
-
 		public virtual Icon getIcon() => defaultIcon;
 
 		public virtual void setIcon(Icon icon)
@@ -493,16 +432,7 @@ namespace javax.swing
 			repaint();
 		}
 
-		public virtual Icon getPressedIcon() => pressedIcon;
-		public virtual void setPressedIcon(Icon icon) { Icon old = pressedIcon; pressedIcon = icon; firePropertyChange("pressedIcon", old, icon); }
-		public virtual Icon getSelectedIcon() => selectedIcon;
-		public virtual void setSelectedIcon(Icon icon) { Icon old = selectedIcon; selectedIcon = icon; firePropertyChange("selectedIcon", old, icon); }
-		public virtual Icon getRolloverIcon() => rolloverIcon;
-		public virtual void setRolloverIcon(Icon icon) { Icon old = rolloverIcon; rolloverIcon = icon; setRolloverEnabled(true); firePropertyChange("rolloverIcon", old, icon); }
 		public virtual Icon getDisabledIcon() => disabledIcon;
-		public virtual void setDisabledIcon(Icon icon) { Icon old = disabledIcon; disabledIcon = icon; firePropertyChange("disabledIcon", old, icon); }
-
-		public virtual Insets getMargin() => margin == null ? null : (Insets)margin.clone();
 
 		public virtual void setMargin(Insets m)
 		{
@@ -512,21 +442,11 @@ namespace javax.swing
 			revalidate();
 		}
 
-		public virtual bool isBorderPainted() => borderPainted;
 		public virtual void setBorderPainted(bool b) { bool old = borderPainted; borderPainted = b; firePropertyChange("borderPainted", old, b); }
-		public virtual bool isFocusPainted() => focusPainted;
-		public virtual void setFocusPainted(bool b) { bool old = focusPainted; focusPainted = b; firePropertyChange("focusPainted", old, b); }
-		public virtual bool isContentAreaFilled() => contentAreaFilled;
-		public virtual void setContentAreaFilled(bool b) { bool old = contentAreaFilled; contentAreaFilled = b; firePropertyChange("contentAreaFilled", old, b); }
-		public virtual bool isRolloverEnabled() => rolloverEnabled;
 		public virtual void setRolloverEnabled(bool b) { bool old = rolloverEnabled; rolloverEnabled = b; firePropertyChange("rolloverEnabled", old, b); }
-		public virtual int getHorizontalAlignment() => horizontalAlignment;
 		public virtual void setHorizontalAlignment(int alignment) { int old = horizontalAlignment; horizontalAlignment = alignment; firePropertyChange("horizontalAlignment", old, alignment); repaint(); }
-		public virtual int getVerticalAlignment() => verticalAlignment;
 		public virtual void setVerticalAlignment(int alignment) { int old = verticalAlignment; verticalAlignment = alignment; firePropertyChange("verticalAlignment", old, alignment); }
-		public virtual int getHorizontalTextPosition() => horizontalTextPosition;
 		public virtual void setHorizontalTextPosition(int textPosition) { int old = horizontalTextPosition; horizontalTextPosition = textPosition; firePropertyChange("horizontalTextPosition", old, textPosition); }
-		public virtual int getVerticalTextPosition() => verticalTextPosition;
 		public virtual void setVerticalTextPosition(int textPosition) { int old = verticalTextPosition; verticalTextPosition = textPosition; firePropertyChange("verticalTextPosition", old, textPosition); }
 		public virtual int getIconTextGap() => iconTextGap;
 		public virtual void setIconTextGap(int gap) { int old = iconTextGap; iconTextGap = gap; firePropertyChange("iconTextGap", old, gap); revalidate(); }
@@ -574,48 +494,38 @@ namespace javax.swing
 			lock (actionListeners) return actionListeners.Contains(a);
 		}
 
+		// The button shows what the action says: enabled state, text (unless hidden), icon, tooltip, command, mnemonic.
 		protected internal virtual void configurePropertiesFromAction(Action a)
 		{
 			setEnabled(a == null || a.isEnabled());
 			setToolTipText(a?.getValue(Action.SHORT_DESCRIPTION) as string);
-			if (HideActionText())
-			{
-				setText(null);
-			}
-			else
-			{
-				setText(a?.getValue(Action.NAME) as string);
-			}
+			setText(hideActionText ? null : a?.getValue(Action.NAME) as string);
 			setIcon(a?.getValue(Action.SMALL_ICON) as Icon);
 			setActionCommand(a?.getValue(Action.ACTION_COMMAND_KEY) as string);
-			object m = a?.getValue(Action.MNEMONIC_KEY);
-			if (m is java.lang.Integer mi) setMnemonic(mi.intValue());
+			if (a?.getValue(Action.MNEMONIC_KEY) is java.lang.Integer m) setMnemonic(m.intValue());
 		}
 
 		private bool hideActionText;
 
-		private bool HideActionText() => hideActionText;
-
-		public virtual bool getHideActionText() => hideActionText;
-
-		public virtual void setHideActionText(bool hideActionText)
+		public virtual void setHideActionText(bool hide)
 		{
-			if (hideActionText == this.hideActionText) return;
-			this.hideActionText = hideActionText;
-			if (action != null) setText(hideActionText ? null : action.getValue(Action.NAME) as string);
-			firePropertyChange("hideActionText", !hideActionText, hideActionText);
+			if (hide == hideActionText) return;
+			hideActionText = hide;
+			if (action != null) setText(hide ? null : action.getValue(Action.NAME) as string);
+			firePropertyChange("hideActionText", !hide, hide);
 		}
 
+		// A later change to the action shows on the button the same way.
 		protected internal virtual void actionPropertyChanged(Action a, string propertyName)
 		{
 			switch (propertyName)
 			{
 				case "enabled": setEnabled(a.isEnabled()); break;
-				case Action.NAME: if (!HideActionText()) setText(a.getValue(Action.NAME) as string); break;
+				case Action.NAME: if (!hideActionText) setText(a.getValue(Action.NAME) as string); break;
 				case Action.SMALL_ICON: setIcon(a.getValue(Action.SMALL_ICON) as Icon); break;
 				case Action.SHORT_DESCRIPTION: setToolTipText(a.getValue(Action.SHORT_DESCRIPTION) as string); break;
 				case Action.ACTION_COMMAND_KEY: setActionCommand(a.getValue(Action.ACTION_COMMAND_KEY) as string); break;
-				case Action.MNEMONIC_KEY: if (a.getValue(Action.MNEMONIC_KEY) is java.lang.Integer mi) setMnemonic(mi.intValue()); break;
+				case Action.MNEMONIC_KEY: if (a.getValue(Action.MNEMONIC_KEY) is java.lang.Integer m) setMnemonic(m.intValue()); break;
 			}
 		}
 
@@ -766,14 +676,6 @@ namespace javax.swing
 
 		public override string getUIClassID() => "ButtonUI";
 
-		public virtual bool isDefaultButton()
-		{
-			JRootPane root = SwingUtilities.getRootPane(this);
-			return root != null && root.getDefaultButton() == this;
-		}
-
-		public virtual bool isDefaultCapable() => defaultCapable;
-
 		public virtual void setDefaultCapable(bool defaultCapable)
 		{
 			bool old = this.defaultCapable;
@@ -793,15 +695,13 @@ namespace javax.swing
 
 			public override bool isSelected() => Has(SELECTED);
 
+			// In a group the chosen button stays selected until another one is chosen (which unselects it first).
 			public override void setSelected(bool b)
 			{
 				ButtonGroup g = getGroup();
-				if (g != null)
-				{
-					g.setSelected(this, b);
-					b = g.isSelected(this);
-				}
+				if (g != null && !b && g.isSelected(this)) return;
 				if (isSelected() == b) return;
+				if (b) g?.Choose(this);
 				Set(SELECTED, b);
 				fireStateChanged();
 				fireItemStateChanged(new ItemEvent(this, ItemEvent.ITEM_STATE_CHANGED, this, b ? ItemEvent.SELECTED : ItemEvent.DESELECTED));
@@ -822,10 +722,7 @@ namespace javax.swing
 
 		public JToggleButton() : this(null, null, false) { }
 		public JToggleButton(Icon icon) : this(null, icon, false) { }
-		public JToggleButton(Icon icon, bool selected) : this(null, icon, selected) { }
 		public JToggleButton(string text) : this(text, null, false) { }
-		public JToggleButton(string text, bool selected) : this(text, null, selected) { }
-		public JToggleButton(string text, Icon icon) : this(text, icon, false) { }
 
 		public JToggleButton(Action a) : this()
 		{
@@ -854,10 +751,7 @@ namespace javax.swing
 	{
 		public JCheckBox() : this(null, null, false) { }
 		public JCheckBox(Icon icon) : this(null, icon, false) { }
-		public JCheckBox(Icon icon, bool selected) : this(null, icon, selected) { }
 		public JCheckBox(string text) : this(text, null, false) { }
-		public JCheckBox(string text, bool selected) : this(text, null, selected) { }
-		public JCheckBox(string text, Icon icon) : this(text, icon, false) { }
 
 		public JCheckBox(Action a) : this()
 		{
@@ -883,10 +777,7 @@ namespace javax.swing
 	{
 		public JRadioButton() : this(null, null, false) { }
 		public JRadioButton(Icon icon) : this(null, icon, false) { }
-		public JRadioButton(Icon icon, bool selected) : this(null, icon, selected) { }
 		public JRadioButton(string text) : this(text, null, false) { }
-		public JRadioButton(string text, bool selected) : this(text, null, selected) { }
-		public JRadioButton(string text, Icon icon) : this(text, icon, false) { }
 
 		public JRadioButton(Action a) : this()
 		{
@@ -945,8 +836,6 @@ namespace javax.swing
 			firePropertyChange("accelerator", old, keyStroke);
 		}
 
-		public virtual KeyStroke getAccelerator() => accelerator;
-
 		protected internal override void configurePropertiesFromAction(Action a)
 		{
 			base.configurePropertiesFromAction(a);
@@ -971,17 +860,12 @@ namespace javax.swing
 	public class JCheckBoxMenuItem : JMenuItem
 	{
 		public JCheckBoxMenuItem() : this(null, null, false) { }
-		public JCheckBoxMenuItem(string text) : this(text, null, false) { }
-		public JCheckBoxMenuItem(string text, bool b) : this(text, null, b) { }
 
 		public JCheckBoxMenuItem(string text, Icon icon, bool b) : base(text, icon)
 		{
 			setModel(new JToggleButton.ToggleButtonModel());
 			setSelected(b);
 		}
-
-		public virtual bool getState() => isSelected();
-		public virtual void setState(bool b) => setSelected(b);
 
 		internal override string PictureText() => (isSelected() ? "[x] " : "[ ] ") + (javax.swing.plaf.basic.TextMeasure.PlainText(getText()) ?? "");
 	}

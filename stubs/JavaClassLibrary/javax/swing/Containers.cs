@@ -43,25 +43,15 @@ namespace javax.swing
 		public const int PAGE_AXIS = 3;
 
 		private readonly int axis;
-		private readonly Container target;
 
 		public BoxLayout(Container target, int axis)
 		{
-			if (axis != X_AXIS && axis != Y_AXIS && axis != LINE_AXIS && axis != PAGE_AXIS)
-			{
-				throw new java.awt.AWTError("Invalid axis");
-			}
 			this.axis = axis;
-			this.target = target;
 		}
 
 		protected BoxLayout(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
 		}
-
-		public Container getTarget() => target;
-
-		public int getAxis() => axis;
 
 		private bool Horizontal(Container c)
 		{
@@ -87,13 +77,7 @@ namespace javax.swing
 			invalidateLayout(comp.getParent());
 		}
 
-		public virtual void invalidateLayout(Container target)
-		{
-			if (target != null && this.target != null && target != this.target)
-			{
-				throw new java.awt.AWTError("BoxLayout can't be shared");
-			}
-		}
+		public virtual void invalidateLayout(Container target) { }
 
 		private Dimension Sum(Container parent, System.Func<Component, Dimension> size)
 		{
@@ -208,19 +192,9 @@ namespace javax.swing
 
 	public class Box : JComponent
 	{
-		public Box(int axis)
-		{
-			setLayout(new BoxLayout(this, axis));
-		}
 
-		public static Box createHorizontalBox() => new Box(BoxLayout.X_AXIS);
-		public static Box createVerticalBox() => new Box(BoxLayout.Y_AXIS);
 		public static Component createRigidArea(Dimension d) => new Filler(d, d, d);
-		public static Component createHorizontalStrut(int width) => new Filler(new Dimension(width, 0), new Dimension(width, 0), new Dimension(width, short.MaxValue));
-		public static Component createVerticalStrut(int height) => new Filler(new Dimension(0, height), new Dimension(0, height), new Dimension(short.MaxValue, height));
-		public static Component createGlue() => new Filler(new Dimension(0, 0), new Dimension(0, 0), new Dimension(short.MaxValue, short.MaxValue));
 		public static Component createHorizontalGlue() => new Filler(new Dimension(0, 0), new Dimension(0, 0), new Dimension(short.MaxValue, 0));
-		public static Component createVerticalGlue() => new Filler(new Dimension(0, 0), new Dimension(0, 0), new Dimension(0, short.MaxValue));
 
 		public class Filler : JComponent
 		{
@@ -231,13 +205,6 @@ namespace javax.swing
 				setMaximumSize(max);
 			}
 
-			public virtual void changeShape(Dimension min, Dimension pref, Dimension max)
-			{
-				setMinimumSize(min);
-				setPreferredSize(pref);
-				setMaximumSize(max);
-				revalidate();
-			}
 		}
 	}
 
@@ -323,29 +290,6 @@ namespace javax.swing
 			return b;
 		}
 
-		public virtual void addSeparator() => addSeparator(null);
-
-		public virtual void addSeparator(Dimension size)
-		{
-			add(new Separator(size));
-		}
-
-		public virtual int getComponentIndex(Component c)
-		{
-			Component[] comps = getComponents();
-			for (int i = 0; i < comps.Length; i++)
-			{
-				if (comps[i] == c) return i;
-			}
-			return -1;
-		}
-
-		public virtual Component getComponentAtIndex(int i)
-		{
-			Component[] comps = getComponents();
-			return i >= 0 && i < comps.Length ? comps[i] : null;
-		}
-
 		public virtual int getOrientation() => orientation;
 
 		public virtual void setOrientation(int o)
@@ -358,13 +302,10 @@ namespace javax.swing
 			revalidate();
 		}
 
-		public virtual bool isFloatable() => floatable;
 		public virtual void setFloatable(bool b) { bool old = floatable; floatable = b; firePropertyChange("floatable", old, b); }
 		public virtual bool isRollover() => rollover;
 		public virtual void setRollover(bool b) { bool old = rollover; rollover = b; firePropertyChange("JToolBar.isRollover", old, b); }
-		public virtual bool isBorderPainted() => borderPainted;
 		public virtual void setBorderPainted(bool b) { bool old = borderPainted; borderPainted = b; firePropertyChange("borderPainted", old, b); }
-		public virtual Insets getMargin() => margin ?? new Insets(0, 0, 0, 0);
 		public virtual void setMargin(Insets m) { Insets old = margin; margin = m; firePropertyChange("margin", old, m); }
 
 		public class Separator : JSeparator
@@ -384,8 +325,6 @@ namespace javax.swing
 				revalidate();
 			}
 
-			public virtual Dimension getSeparatorSize() => separatorSize;
-
 			public override Dimension getPreferredSize() => isPreferredSizeSet() ? base.getPreferredSize() : new Dimension(separatorSize.width, separatorSize.height);
 			public override Dimension getMinimumSize() => isMinimumSizeSet() ? base.getMinimumSize() : getPreferredSize();
 			public override Dimension getMaximumSize() => isMaximumSizeSet() ? base.getMaximumSize() : getPreferredSize();
@@ -401,40 +340,24 @@ namespace javax.swing
 		public const string RIGHT = "right";
 		public const string TOP = "top";
 		public const string BOTTOM = "bottom";
-		public const string DIVIDER = "divider";
 		public const string DIVIDER_LOCATION_PROPERTY = "dividerLocation";
 		public const string DIVIDER_SIZE_PROPERTY = "dividerSize";
 		public const string ONE_TOUCH_EXPANDABLE_PROPERTY = "oneTouchExpandable";
-		public const string RESIZE_WEIGHT_PROPERTY = "resizeWeight";
 		public const string ORIENTATION_PROPERTY = "orientation";
-		public const string CONTINUOUS_LAYOUT_PROPERTY = "continuousLayout";
 
 		protected internal int orientation;
-		protected internal bool continuousLayout;
 		protected internal Component leftComponent;
 		protected internal Component rightComponent;
 		protected internal int dividerSize = 8;
 		protected internal bool oneTouchExpandable;
 		private int dividerLocation = -1;
-		private int lastDividerLocation;
-		private double resizeWeight;
 
-		public JSplitPane() : this(HORIZONTAL_SPLIT, false, new JButton("left button"), new JButton("right button")) { }
-		public JSplitPane(int newOrientation) : this(newOrientation, false, null, null) { }
-		public JSplitPane(int newOrientation, bool newContinuousLayout) : this(newOrientation, newContinuousLayout, null, null) { }
-		public JSplitPane(int newOrientation, Component newLeftComponent, Component newRightComponent) : this(newOrientation, false, newLeftComponent, newRightComponent) { }
-
-		public JSplitPane(int newOrientation, bool newContinuousLayout, Component newLeftComponent, Component newRightComponent)
+		public JSplitPane(int orientation, Component left, Component right)
 		{
-			if (newOrientation != HORIZONTAL_SPLIT && newOrientation != VERTICAL_SPLIT)
-			{
-				throw new java.lang.IllegalArgumentException("orientation must be one of: VERTICAL_SPLIT or HORIZONTAL_SPLIT");
-			}
-			orientation = newOrientation;
-			continuousLayout = newContinuousLayout;
+			this.orientation = orientation;
 			setLayout(new SplitLayout(this));
-			if (newLeftComponent != null) setLeftComponent(newLeftComponent);
-			if (newRightComponent != null) setRightComponent(newRightComponent);
+			if (left != null) setLeftComponent(left);
+			if (right != null) setRightComponent(right);
 		}
 
 		public override string getUIClassID() => "SplitPaneUI";
@@ -455,10 +378,6 @@ namespace javax.swing
 			}
 		}
 
-		public virtual Component getLeftComponent() => leftComponent;
-		public virtual void setTopComponent(Component comp) => setLeftComponent(comp);
-		public virtual Component getTopComponent() => leftComponent;
-
 		public virtual void setRightComponent(Component comp)
 		{
 			if (comp == null)
@@ -475,17 +394,12 @@ namespace javax.swing
 			}
 		}
 
-		public virtual Component getRightComponent() => rightComponent;
-		public virtual void setBottomComponent(Component comp) => setRightComponent(comp);
-		public virtual Component getBottomComponent() => rightComponent;
-
 		protected internal override void addImpl(Component comp, object constraints, int index)
 		{
 			string where = constraints as string;
 			if (where == null)
 			{
 				where = leftComponent == null ? LEFT : (rightComponent == null ? RIGHT : null);
-				if (where == null) throw new java.lang.IllegalArgumentException("cannot add to layout: unknown constraint: " + constraints);
 			}
 			if (where == LEFT || where == TOP)
 			{
@@ -496,10 +410,6 @@ namespace javax.swing
 			{
 				if (rightComponent != null && rightComponent != comp) remove(rightComponent);
 				rightComponent = comp;
-			}
-			else if (where != DIVIDER)
-			{
-				throw new java.lang.IllegalArgumentException("cannot add to layout: unknown constraint: " + constraints);
 			}
 			base.addImpl(comp, where, index);
 			revalidate();
@@ -533,21 +443,8 @@ namespace javax.swing
 			revalidate();
 		}
 
-		public virtual bool isContinuousLayout() => continuousLayout;
-		public virtual void setContinuousLayout(bool b) { bool old = continuousLayout; continuousLayout = b; firePropertyChange(CONTINUOUS_LAYOUT_PROPERTY, old, b); }
-		public virtual int getDividerSize() => dividerSize;
 		public virtual void setDividerSize(int newSize) { int old = dividerSize; dividerSize = newSize; firePropertyChange(DIVIDER_SIZE_PROPERTY, old, newSize); revalidate(); }
-		public virtual bool isOneTouchExpandable() => oneTouchExpandable;
 		public virtual void setOneTouchExpandable(bool b) { bool old = oneTouchExpandable; oneTouchExpandable = b; firePropertyChange(ONE_TOUCH_EXPANDABLE_PROPERTY, old, b); }
-		public virtual double getResizeWeight() => resizeWeight;
-
-		public virtual void setResizeWeight(double value)
-		{
-			if (value < 0 || value > 1) throw new java.lang.IllegalArgumentException("JSplitPane weight must be between 0 and 1");
-			double old = resizeWeight;
-			resizeWeight = value;
-			firePropertyChange(RESIZE_WEIGHT_PROPERTY, old, value);
-		}
 
 		public virtual int getDividerLocation() => dividerLocation;
 
@@ -555,7 +452,6 @@ namespace javax.swing
 		{
 			int old = dividerLocation;
 			dividerLocation = location;
-			setLastDividerLocation(old);
 			firePropertyChange(DIVIDER_LOCATION_PROPERTY, old, location);
 			revalidate();
 			repaint();
@@ -563,38 +459,8 @@ namespace javax.swing
 
 		public virtual void setDividerLocation(double proportionalLocation)
 		{
-			if (proportionalLocation < 0.0 || proportionalLocation > 1.0)
-			{
-				throw new java.lang.IllegalArgumentException("proportional location must be between 0.0 and 1.0.");
-			}
 			int extent = orientation == VERTICAL_SPLIT ? getHeight() : getWidth();
 			setDividerLocation((int)((extent - dividerSize) * proportionalLocation));
-		}
-
-		public virtual int getLastDividerLocation() => lastDividerLocation;
-
-		public virtual void setLastDividerLocation(int newLastLocation)
-		{
-			int old = lastDividerLocation;
-			lastDividerLocation = newLastLocation;
-			firePropertyChange("lastDividerLocation", old, newLastLocation);
-		}
-
-		public virtual int getMinimumDividerLocation()
-		{
-			Insets i = getInsets();
-			if (leftComponent == null || !leftComponent.isVisible()) return orientation == VERTICAL_SPLIT ? i.top : i.left;
-			Dimension m = leftComponent.getMinimumSize();
-			return orientation == VERTICAL_SPLIT ? i.top + m.height : i.left + m.width;
-		}
-
-		public virtual int getMaximumDividerLocation()
-		{
-			Insets i = getInsets();
-			int extent = orientation == VERTICAL_SPLIT ? getHeight() - i.bottom : getWidth() - i.right;
-			if (rightComponent == null || !rightComponent.isVisible()) return extent - dividerSize;
-			Dimension m = rightComponent.getMinimumSize();
-			return extent - dividerSize - (orientation == VERTICAL_SPLIT ? m.height : m.width);
 		}
 
 		public virtual void resetToPreferredSizes()
@@ -724,42 +590,35 @@ namespace javax.swing
 	public class JTabbedPane : JComponent, SwingConstants
 	{
 		public const int WRAP_TAB_LAYOUT = 0;
-		public const int SCROLL_TAB_LAYOUT = 1;
 
 		private sealed class Page
 		{
 			internal string title;
 			internal Icon icon;
-			internal Icon disabledIcon;
 			internal Component component;
 			internal string tip;
 			internal bool enabled = true;
-			internal Color background;
-			internal Color foreground;
 		}
 
 		private readonly List<Page> pages = new List<Page>();
 		protected internal int tabPlacement = TOP;
-		private int tabLayoutPolicy;
 		protected internal SingleSelectionModel model;
 		private readonly List<ChangeListener> changeListeners = new List<ChangeListener>();
 		private readonly ChangeRelay relay;
-		private Component visComp;
+		// The page component now shown; the others are hidden.
+		private Component shown;
 
-		public JTabbedPane() : this(TOP, WRAP_TAB_LAYOUT) { }
-		public JTabbedPane(int tabPlacement) : this(tabPlacement, WRAP_TAB_LAYOUT) { }
-
+		// Headless: tabs are laid out in one row whatever the layout policy.
 		public JTabbedPane(int tabPlacement, int tabLayoutPolicy)
 		{
 			relay = new ChangeRelay(this);
 			this.tabPlacement = tabPlacement;
-			this.tabLayoutPolicy = tabLayoutPolicy;
 			setModel(new DefaultSingleSelectionModel());
 			setLayout(new TabbedLayout(this));
 			setUI(new javax.swing.plaf.basic.BasicTabbedPaneUI());
 		}
 
-		protected JTabbedPane(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : this() { }
+		protected JTabbedPane(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : this(TOP, WRAP_TAB_LAYOUT) { }
 
 		public virtual TabbedPaneUI getUI() => (TabbedPaneUI)ui;
 		public virtual void setUI(TabbedPaneUI ui) => base.setUI(ui);
@@ -793,15 +652,9 @@ namespace javax.swing
 		{
 			int index = getSelectedIndex();
 			Component selected = index >= 0 && index < pages.Count ? pages[index].component : null;
-			if (visComp != null && visComp != selected && visComp.getParent() == this)
-			{
-				visComp.setVisible(false);
-			}
-			if (selected != null)
-			{
-				selected.setVisible(true);
-			}
-			visComp = selected;
+			if (shown != null && shown != selected && shown.getParent() == this) shown.setVisible(false);
+			selected?.setVisible(true);
+			shown = selected;
 			revalidate();
 			repaint();
 		}
@@ -819,31 +672,10 @@ namespace javax.swing
 
 		public virtual int getTabPlacement() => tabPlacement;
 
-		public virtual void setTabPlacement(int placement)
-		{
-			int old = tabPlacement;
-			tabPlacement = placement;
-			firePropertyChange("tabPlacement", old, placement);
-			revalidate();
-		}
-
-		public virtual int getTabLayoutPolicy() => tabLayoutPolicy;
-
-		public virtual void setTabLayoutPolicy(int policy)
-		{
-			int old = tabLayoutPolicy;
-			tabLayoutPolicy = policy;
-			firePropertyChange("tabLayoutPolicy", old, policy);
-		}
-
 		public virtual int getSelectedIndex() => model.getSelectedIndex();
 
 		public virtual void setSelectedIndex(int index)
 		{
-			if (index != -1 && (index < 0 || index >= pages.Count))
-			{
-				throw new java.lang.IndexOutOfBoundsException("Index: " + index + ", Tab count: " + pages.Count);
-			}
 			model.setSelectedIndex(index);
 		}
 
@@ -856,13 +688,10 @@ namespace javax.swing
 		public virtual void setSelectedComponent(Component c)
 		{
 			int index = indexOfComponent(c);
-			if (index == -1) throw new java.lang.IllegalArgumentException("component not found in tabbed pane");
 			setSelectedIndex(index);
 		}
 
 		public virtual int getTabCount() => pages.Count;
-
-		public virtual int getTabRunCount() => getUI()?.getTabRunCount(this) ?? (pages.Count > 0 ? 1 : 0);
 
 		public virtual void insertTab(string title, Icon icon, Component component, string tip, int index)
 		{
@@ -932,7 +761,6 @@ namespace javax.swing
 
 		public virtual void removeTabAt(int index)
 		{
-			if (index < 0 || index >= pages.Count) throw new java.lang.IndexOutOfBoundsException("Index: " + index + ", Tab count: " + pages.Count);
 			int selected = getSelectedIndex();
 			Component component = pages[index].component;
 			pages.RemoveAt(index);
@@ -953,7 +781,7 @@ namespace javax.swing
 			}
 			if (component != null)
 			{
-				if (component == visComp) visComp = null;
+				if (component == shown) shown = null;
 				// By child index: Container.remove(Component) would land in this class's remove(int), which takes a tab index.
 				int child = getComponentZOrder(component);
 				if (child >= 0) base.remove(child);
@@ -990,24 +818,6 @@ namespace javax.swing
 			return -1;
 		}
 
-		public virtual int indexOfTab(string title)
-		{
-			for (int i = 0; i < pages.Count; i++)
-			{
-				if (pages[i].title == (title ?? "")) return i;
-			}
-			return -1;
-		}
-
-		public virtual int indexOfTab(Icon icon)
-		{
-			for (int i = 0; i < pages.Count; i++)
-			{
-				if (pages[i].icon == icon) return i;
-			}
-			return -1;
-		}
-
 		public virtual int indexAtLocation(int x, int y) => getUI()?.tabForCoordinate(this, x, y) ?? -1;
 
 		public virtual string getTitleAt(int index) => pages[index].title;
@@ -1023,19 +833,6 @@ namespace javax.swing
 
 		public virtual Icon getIconAt(int index) => pages[index].icon;
 
-		public virtual void setIconAt(int index, Icon icon)
-		{
-			Icon old = pages[index].icon;
-			pages[index].icon = icon;
-			if (old != icon) pages[index].disabledIcon = null;
-			revalidate();
-			repaint();
-		}
-
-		public virtual Icon getDisabledIconAt(int index) => pages[index].disabledIcon;
-		public virtual void setDisabledIconAt(int index, Icon icon) => pages[index].disabledIcon = icon;
-		public virtual string getToolTipTextAt(int index) => pages[index].tip;
-
 		public virtual void setToolTipTextAt(int index, string toolTipText)
 		{
 			pages[index].tip = toolTipText;
@@ -1043,34 +840,8 @@ namespace javax.swing
 		}
 
 		public virtual bool isEnabledAt(int index) => pages[index].enabled;
-		public virtual void setEnabledAt(int index, bool enabled) { pages[index].enabled = enabled; repaint(); }
-		public virtual Color getBackgroundAt(int index) => pages[index].background ?? getBackground();
-		public virtual void setBackgroundAt(int index, Color background) { pages[index].background = background; repaint(); }
-		public virtual Color getForegroundAt(int index) => pages[index].foreground ?? getForeground();
-		public virtual void setForegroundAt(int index, Color foreground) { pages[index].foreground = foreground; repaint(); }
 
 		public virtual Component getComponentAt(int index) => pages[index].component;
-
-		public virtual void setComponentAt(int index, Component component)
-		{
-			Page page = pages[index];
-			if (component == page.component) return;
-			bool selected = index == getSelectedIndex();
-			if (page.component != null)
-			{
-				if (page.component == visComp) visComp = null;
-				base.remove(page.component);
-			}
-			page.component = component;
-			if (component != null)
-			{
-				component.setVisible(selected);
-				addImpl(component, null, -1);
-				if (selected) visComp = component;
-			}
-			revalidate();
-			repaint();
-		}
 
 		protected internal override void processMouseEvent(MouseEvent e)
 		{
@@ -1208,17 +979,10 @@ namespace javax.swing
 
 		public DefaultBoundedRangeModel(int value, int extent, int min, int max)
 		{
-			if (max >= min && value >= min && value + extent >= value && value + extent <= max)
-			{
-				this.value = value;
-				this.extent = extent;
-				this.min = min;
-				this.max = max;
-			}
-			else
-			{
-				throw new java.lang.IllegalArgumentException("invalid range properties");
-			}
+			this.value = value;
+			this.extent = extent;
+			this.min = min;
+			this.max = max;
 		}
 
 		public virtual int getValue() => value;
@@ -1227,56 +991,34 @@ namespace javax.swing
 		public virtual int getMaximum() => max;
 		public virtual bool getValueIsAdjusting() => isAdjusting;
 
-		public virtual void setValue(int n)
-		{
-			n = System.Math.Min(n, int.MaxValue - extent);
-			int newValue = System.Math.Max(n, min);
-			if (newValue + extent > max) newValue = max - extent;
-			setRangeProperties(newValue, extent, min, max, isAdjusting);
-		}
-
-		public virtual void setExtent(int n)
-		{
-			int newExtent = System.Math.Max(0, n);
-			if (value + newExtent > max) newExtent = max - value;
-			setRangeProperties(value, newExtent, min, max, isAdjusting);
-		}
-
-		public virtual void setMinimum(int n)
-		{
-			int newMax = System.Math.Max(n, max);
-			int newValue = System.Math.Max(n, value);
-			int newExtent = System.Math.Min(newMax - newValue, extent);
-			setRangeProperties(newValue, newExtent, n, newMax, isAdjusting);
-		}
+		// Each setter keeps the others as far as it can; Set keeps min <= value <= value + extent <= max.
+		public virtual void setValue(int n) => Set(System.Math.Max(min, System.Math.Min(n, max - extent)), extent, min, max, isAdjusting);
+		public virtual void setExtent(int n) => Set(value, n, min, max, isAdjusting);
+		public virtual void setMinimum(int n) => Set(value, extent, n, System.Math.Max(n, max), isAdjusting);
 
 		public virtual void setMaximum(int n)
 		{
+			// The extent is kept where it fits; the value moves down to make room for it.
 			int newMin = System.Math.Min(n, min);
-			int newExtent = System.Math.Min(n - newMin, extent);
-			int newValue = System.Math.Min(n - newExtent, value);
-			setRangeProperties(newValue, newExtent, newMin, n, isAdjusting);
+			int newExtent = System.Math.Min(extent, n - newMin);
+			Set(System.Math.Min(value, n - newExtent), newExtent, newMin, n, isAdjusting);
 		}
 
-		public virtual void setValueIsAdjusting(bool b) => setRangeProperties(value, extent, min, max, b);
+		public virtual void setValueIsAdjusting(bool b) => Set(value, extent, min, max, b);
+		public virtual void setRangeProperties(int newValue, int newExtent, int newMin, int newMax, bool adjusting) => Set(newValue, newExtent, newMin, newMax, adjusting);
 
-		public virtual void setRangeProperties(int newValue, int newExtent, int newMin, int newMax, bool adjusting)
+		private void Set(int newValue, int newExtent, int newMin, int newMax, bool adjusting)
 		{
-			if (newMin > newMax) newMin = newMax;
-			if (newValue > newMax) newMax = newValue;
-			if (newValue < newMin) newMin = newValue;
-			if ((long)newExtent + newValue > newMax) newExtent = newMax - newValue;
-			if (newExtent < 0) newExtent = 0;
-			bool changed = newValue != value || newExtent != extent || newMin != min || newMax != max || adjusting != isAdjusting;
-			if (changed)
-			{
-				value = newValue;
-				extent = newExtent;
-				min = newMin;
-				max = newMax;
-				isAdjusting = adjusting;
-				fireStateChanged();
-			}
+			newMax = System.Math.Max(newMax, newMin);
+			newValue = System.Math.Max(newMin, System.Math.Min(newValue, newMax));
+			newExtent = System.Math.Max(0, System.Math.Min(newExtent, newMax - newValue));
+			if (newValue == value && newExtent == extent && newMin == min && newMax == max && adjusting == isAdjusting) return;
+			value = newValue;
+			extent = newExtent;
+			min = newMin;
+			max = newMax;
+			isAdjusting = adjusting;
+			fireStateChanged();
 		}
 
 		public virtual void addChangeListener(ChangeListener l) { lock (listeners) listeners.Add(l); }
@@ -1299,26 +1041,16 @@ namespace javax.swing
 		protected internal int orientation;
 		protected internal bool paintString;
 		protected internal string progressString;
-		private bool indeterminate;
 		private readonly List<ChangeListener> listeners = new List<ChangeListener>();
 		private readonly ProgressRelay relay;
 
 		public JProgressBar() : this(HORIZONTAL, 0, 100) { }
-		public JProgressBar(int orient) : this(orient, 0, 100) { }
-		public JProgressBar(int min, int max) : this(HORIZONTAL, min, max) { }
 
 		public JProgressBar(int orient, int min, int max)
 		{
 			relay = new ProgressRelay(this);
 			orientation = orient;
 			setModel(new DefaultBoundedRangeModel(min, 0, min, max));
-		}
-
-		public JProgressBar(BoundedRangeModel newModel)
-		{
-			relay = new ProgressRelay(this);
-			orientation = HORIZONTAL;
-			setModel(newModel);
 		}
 
 		private sealed class ProgressRelay : java.lang.Object, ChangeListener
@@ -1347,11 +1079,6 @@ namespace javax.swing
 		public virtual void setMaximum(int n) => model.setMaximum(n);
 		public virtual int getOrientation() => orientation;
 		public virtual void setOrientation(int o) { int old = orientation; orientation = o; firePropertyChange("orientation", old, o); }
-		public virtual bool isStringPainted() => paintString;
-		public virtual void setStringPainted(bool b) { bool old = paintString; paintString = b; firePropertyChange("stringPainted", old, b); repaint(); }
-		public virtual void setString(string s) { string old = progressString; progressString = s; firePropertyChange("string", old, s); repaint(); }
-		public virtual bool isIndeterminate() => indeterminate;
-		public virtual void setIndeterminate(bool b) { bool old = indeterminate; indeterminate = b; firePropertyChange("indeterminate", old, b); }
 
 		public virtual double getPercentComplete()
 		{
@@ -1386,7 +1113,6 @@ namespace javax.swing
 		private Component invoker;
 		private bool shown;
 		private JWindow popupWindow;
-		private bool lightWeightPopupEnabled = true;
 		private string label;
 		private readonly List<PopupMenuListener> popupListeners = new List<PopupMenuListener>();
 		private int desiredX;
@@ -1427,28 +1153,13 @@ namespace javax.swing
 		private const int TRAILING_POS = 11;
 		private const int CENTER_POS = 0;
 
-		public virtual void addSeparator() => add(new Separator());
-
 		public virtual void insert(Component component, int index)
 		{
 			base.add(component, index);
 		}
 
-		public virtual string getLabel() => label;
-		public virtual void setLabel(string label) { string old = this.label; this.label = label; firePropertyChange("label", old, label); }
-		public virtual Component getInvoker() => invoker;
 		public virtual void setInvoker(Component invoker) { Component old = this.invoker; this.invoker = invoker; firePropertyChange("invoker", old, invoker); }
-		public virtual bool isLightWeightPopupEnabled() => lightWeightPopupEnabled;
-		public virtual void setLightWeightPopupEnabled(bool aFlag) => lightWeightPopupEnabled = aFlag;
 		public virtual bool isPopupTrigger(MouseEvent e) => e.isPopupTrigger();
-
-		public virtual void setPopupSize(Dimension d)
-		{
-			setPreferredSize(d);
-			if (popupWindow != null) popupWindow.pack();
-		}
-
-		public virtual void setPopupSize(int width, int height) => setPopupSize(new Dimension(width, height));
 
 		public virtual void pack()
 		{
@@ -1472,13 +1183,6 @@ namespace javax.swing
 			PopupMenuListener[] copy = getPopupMenuListeners();
 			PopupMenuEvent e = new PopupMenuEvent(this);
 			for (int i = copy.Length - 1; i >= 0; i--) copy[i].popupMenuWillBecomeInvisible(e);
-		}
-
-		protected internal virtual void firePopupMenuCanceled()
-		{
-			PopupMenuListener[] copy = getPopupMenuListeners();
-			PopupMenuEvent e = new PopupMenuEvent(this);
-			for (int i = copy.Length - 1; i >= 0; i--) copy[i].popupMenuCanceled(e);
 		}
 
 		public virtual void show(Component invoker, int x, int y)

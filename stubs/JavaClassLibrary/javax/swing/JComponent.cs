@@ -15,7 +15,6 @@ namespace javax.swing
 		public const int WHEN_FOCUSED = 0;
 		public const int WHEN_ANCESTOR_OF_FOCUSED_COMPONENT = 1;
 		public const int WHEN_IN_FOCUSED_WINDOW = 2;
-		public const int UNDEFINED_CONDITION = -1;
 		public const string TOOL_TIP_TEXT_KEY = "ToolTipText";
 
 		protected internal ComponentUI ui;
@@ -24,7 +23,6 @@ namespace javax.swing
 		private string toolTipText;
 		private bool requestFocusEnabled = true;
 		private bool doubleBuffered;
-		private bool autoscrolls;
 		private bool inheritsPopupMenu;
 		private JPopupMenu componentPopupMenu;
 		private float alignmentX = -1f;
@@ -74,7 +72,6 @@ namespace javax.swing
 				return base.getAccessibleName();
 			}
 
-			public override string getAccessibleDescription() => accessibleDescription ?? owner.getToolTipText();
 		}
 
 		private static java.util.Locale defaultLocale;
@@ -101,8 +98,6 @@ namespace javax.swing
 		}
 
 		public static java.util.Locale getDefaultLocale() => defaultLocale ?? java.util.Locale.getDefault();
-
-		public static void setDefaultLocale(java.util.Locale l) => defaultLocale = l;
 
 		protected JComponent(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
@@ -152,17 +147,6 @@ namespace javax.swing
 			return base.getInsets();
 		}
 
-		public virtual Insets getInsets(Insets insets)
-		{
-			Insets i = getInsets();
-			if (insets == null) return i;
-			insets.top = i.top;
-			insets.left = i.left;
-			insets.bottom = i.bottom;
-			insets.right = i.right;
-			return insets;
-		}
-
 		public override bool isOpaque() => opaque;
 
 		public virtual void setOpaque(bool isOpaque)
@@ -178,13 +162,6 @@ namespace javax.swing
 		}
 
 		public override bool isDoubleBuffered() => doubleBuffered;
-
-		public virtual void setAutoscrolls(bool flag)
-		{
-			autoscrolls = flag;
-		}
-
-		public virtual bool getAutoscrolls() => autoscrolls;
 
 		public virtual void setRequestFocusEnabled(bool requestFocusEnabled)
 		{
@@ -202,26 +179,6 @@ namespace javax.swing
 		}
 
 		public override float getAlignmentY() => alignmentYSet ? alignmentY : base.getAlignmentY();
-
-		public virtual void setAlignmentY(float alignmentY)
-		{
-			this.alignmentY = System.Math.Max(0f, System.Math.Min(1f, alignmentY));
-			alignmentYSet = true;
-		}
-
-		public virtual void setInheritsPopupMenu(bool value)
-		{
-			inheritsPopupMenu = value;
-		}
-
-		public virtual bool getInheritsPopupMenu() => inheritsPopupMenu;
-
-		public virtual void setComponentPopupMenu(JPopupMenu popup)
-		{
-			JPopupMenu old = componentPopupMenu;
-			componentPopupMenu = popup;
-			firePropertyChange("componentPopupMenu", old, popup);
-		}
 
 		public virtual JPopupMenu getComponentPopupMenu()
 		{
@@ -281,13 +238,6 @@ namespace javax.swing
 
 		public virtual Point getToolTipLocation(MouseEvent e) => null;
 
-		public virtual JToolTip createToolTip()
-		{
-			JToolTip tip = new JToolTip();
-			tip.setComponent(this);
-			return tip;
-		}
-
 		// ---- client properties ----
 
 		public object getClientProperty(object key)
@@ -327,8 +277,6 @@ namespace javax.swing
 
 		// ---- key bindings ----
 
-		public InputMap getInputMap() => getInputMap(WHEN_FOCUSED);
-
 		public InputMap getInputMap(int condition)
 		{
 			return getInputMap(condition, true);
@@ -348,18 +296,7 @@ namespace javax.swing
 					if (windowInputMap == null && create) windowInputMap = new ComponentInputMap(this);
 					return windowInputMap;
 				default:
-					throw new java.lang.IllegalArgumentException("condition must be one of JComponent.WHEN_IN_FOCUSED_WINDOW, JComponent.WHEN_FOCUSED or JComponent.WHEN_ANCESTOR_OF_FOCUSED_COMPONENT");
-			}
-		}
-
-		public void setInputMap(int condition, InputMap map)
-		{
-			switch (condition)
-			{
-				case WHEN_FOCUSED: focusInputMap = map; break;
-				case WHEN_ANCESTOR_OF_FOCUSED_COMPONENT: ancestorInputMap = map; break;
-				case WHEN_IN_FOCUSED_WINDOW: windowInputMap = map; break;
-				default: throw new java.lang.IllegalArgumentException("bad condition");
+					return null;
 			}
 		}
 
@@ -369,36 +306,12 @@ namespace javax.swing
 			return actionMap;
 		}
 
-		public void setActionMap(ActionMap am)
-		{
-			actionMap = am;
-		}
-
 		public virtual void registerKeyboardAction(java.awt.@event.ActionListener anAction, string aCommand, KeyStroke aKeyStroke, int aCondition)
 		{
 			InputMap im = getInputMap(aCondition);
 			ActionListenerAction bound = new ActionListenerAction(anAction, aCommand);
 			im.put(aKeyStroke, bound);
 			getActionMap().put(bound, bound);
-		}
-
-		public virtual void registerKeyboardAction(java.awt.@event.ActionListener anAction, KeyStroke aKeyStroke, int aCondition)
-		{
-			registerKeyboardAction(anAction, null, aKeyStroke, aCondition);
-		}
-
-		public virtual void unregisterKeyboardAction(KeyStroke aKeyStroke)
-		{
-			for (int c = WHEN_FOCUSED; c <= WHEN_IN_FOCUSED_WINDOW; c++)
-			{
-				InputMap im = getInputMap(c, false);
-				if (im != null)
-				{
-					object key = im.get(aKeyStroke);
-					im.remove(aKeyStroke);
-					if (key != null && actionMap != null) actionMap.remove(key);
-				}
-			}
 		}
 
 		protected internal override void processKeyEvent(KeyEvent e)
@@ -451,11 +364,6 @@ namespace javax.swing
 
 		// ---- painting through the recording Graphics ----
 
-		public override void update(Graphics g)
-		{
-			paint(g);
-		}
-
 		public override void paint(Graphics g)
 		{
 			if (getWidth() <= 0 || getHeight() <= 0) return;
@@ -507,21 +415,6 @@ namespace javax.swing
 			}
 		}
 
-		public virtual void paintImmediately(int x, int y, int w, int h)
-		{
-			repaint(x, y, w, h);
-		}
-
-		public virtual void paintImmediately(Rectangle r)
-		{
-			repaint(r.x, r.y, r.width, r.height);
-		}
-
-		public virtual void repaint(Rectangle r)
-		{
-			repaint(r.x, r.y, r.width, r.height);
-		}
-
 		// ---- layout ----
 
 		public override void revalidate()
@@ -547,15 +440,6 @@ namespace javax.swing
 
 		public virtual JRootPane getRootPane() => SwingUtilities.getRootPane(this);
 
-		public virtual Container getTopLevelAncestor()
-		{
-			for (Container p = this; p != null; p = p.getParent())
-			{
-				if (p is Window) return p;
-			}
-			return null;
-		}
-
 		public virtual Rectangle getVisibleRect()
 		{
 			Rectangle visible = new Rectangle(0, 0, getWidth(), getHeight());
@@ -577,12 +461,6 @@ namespace javax.swing
 			return visible;
 		}
 
-		public virtual void computeVisibleRect(Rectangle visibleRect)
-		{
-			Rectangle r = getVisibleRect();
-			visibleRect.setBounds(r.x, r.y, r.width, r.height);
-		}
-
 		public virtual void scrollRectToVisible(Rectangle aRect)
 		{
 			int dx = getX();
@@ -599,15 +477,6 @@ namespace javax.swing
 				jc.scrollRectToVisible(new Rectangle(aRect.x + dx, aRect.y + dy, aRect.width, aRect.height));
 			}
 		}
-
-		public virtual void grabFocus()
-		{
-			requestFocus();
-		}
-
-		public virtual bool isValidateRoot() => false;
-
-		public virtual bool isOptimizedDrawingEnabled() => true;
 
 		protected internal override string paramString()
 		{

@@ -16,7 +16,6 @@ namespace javax.swing
 		public const string TREE_MODEL_PROPERTY = "model";
 		public const string ROOT_VISIBLE_PROPERTY = "rootVisible";
 		public const string SHOWS_ROOT_HANDLES_PROPERTY = "showsRootHandles";
-		public const string ROW_HEIGHT_PROPERTY = "rowHeight";
 		public const string SELECTION_MODEL_PROPERTY = "selectionModel";
 		public const string VISIBLE_ROW_COUNT_PROPERTY = "visibleRowCount";
 
@@ -32,7 +31,6 @@ namespace javax.swing
 		private bool scrollsOnExpand = true;
 		private readonly HashSet<TreePath> expanded = new HashSet<TreePath>();
 		private readonly List<TreeSelectionListener> selectionListeners = new List<TreeSelectionListener>();
-		private readonly List<TreeExpansionListener> expansionListeners = new List<TreeExpansionListener>();
 		private readonly SelectionRelay selectionRelay;
 		private readonly ModelHandler modelHandler;
 
@@ -118,11 +116,7 @@ namespace javax.swing
 			return items;
 		}
 
-		protected internal static TreeModel getDefaultTreeModel() => CreateSampleModel();
-
 		private static TreeModel CreateSampleModel() => new DefaultTreeModel(new DefaultMutableTreeNode("JTree"));
-
-		protected internal static TreeModel createTreeModel(object value) => CreateTreeModel(value is object[] a ? a : new object[] { value });
 
 		private static TreeModel CreateTreeModel(object[] value)
 		{
@@ -180,17 +174,6 @@ namespace javax.swing
 
 		public virtual int getRowHeight() => rowHeight;
 
-		public virtual void setRowHeight(int rowHeight)
-		{
-			int old = this.rowHeight;
-			this.rowHeight = rowHeight;
-			firePropertyChange(ROW_HEIGHT_PROPERTY, old, rowHeight);
-			revalidate();
-		}
-
-		public virtual bool isFixedRowHeight() => rowHeight > 0;
-		public virtual int getVisibleRowCount() => visibleRowCount;
-
 		public virtual void setVisibleRowCount(int newCount)
 		{
 			int old = visibleRowCount;
@@ -200,10 +183,6 @@ namespace javax.swing
 
 		public virtual bool isEditable() => editable;
 		public virtual void setEditable(bool flag) { bool old = editable; editable = flag; firePropertyChange("editable", old, flag); }
-		public virtual int getToggleClickCount() => toggleClickCount;
-		public virtual void setToggleClickCount(int clickCount) { int old = toggleClickCount; toggleClickCount = clickCount; firePropertyChange("toggleClickCount", old, clickCount); }
-		public virtual bool getScrollsOnExpand() => scrollsOnExpand;
-		public virtual void setScrollsOnExpand(bool newValue) { bool old = scrollsOnExpand; scrollsOnExpand = newValue; firePropertyChange("scrollsOnExpand", old, newValue); }
 
 		public virtual TreeCellRenderer getCellRenderer() => cellRenderer;
 
@@ -216,15 +195,7 @@ namespace javax.swing
 			repaint();
 		}
 
-		public virtual string convertValueToText(object value, bool selected, bool expanded, bool leaf, int row, bool hasFocus)
-		{
-			if (value != null)
-			{
-				string sValue = value.ToString();
-				if (sValue != null) return sValue;
-			}
-			return "";
-		}
+		public virtual string convertValueToText(object value, bool selected, bool expanded, bool leaf, int row, bool hasFocus) => value?.ToString() ?? "";
 
 		// ---- rows ----
 
@@ -287,14 +258,6 @@ namespace javax.swing
 		}
 
 		public virtual bool isExpanded(int row) => isExpanded(getPathForRow(row));
-		public virtual bool isCollapsed(TreePath path) => !isExpanded(path);
-		public virtual bool isCollapsed(int row) => !isExpanded(row);
-
-		public virtual bool isVisible(TreePath path)
-		{
-			TreePath parent = path?.getParentPath();
-			return parent == null || isExpanded(parent);
-		}
 
 		public virtual void makeVisible(TreePath path)
 		{
@@ -312,7 +275,6 @@ namespace javax.swing
 			}
 			if (changed)
 			{
-				fireTreeExpanded(path);
 				revalidate();
 				repaint();
 			}
@@ -324,31 +286,9 @@ namespace javax.swing
 		{
 			if (path != null && expanded.Remove(path))
 			{
-				fireTreeCollapsed(path);
 				revalidate();
 				repaint();
 			}
-		}
-
-		public virtual void collapseRow(int row) => collapsePath(getPathForRow(row));
-
-		public virtual void addTreeExpansionListener(TreeExpansionListener tel) { if (tel != null) lock (expansionListeners) expansionListeners.Add(tel); }
-		public virtual void removeTreeExpansionListener(TreeExpansionListener tel) { lock (expansionListeners) expansionListeners.Remove(tel); }
-
-		public virtual void fireTreeExpanded(TreePath path)
-		{
-			TreeExpansionListener[] copy;
-			lock (expansionListeners) copy = expansionListeners.ToArray();
-			TreeExpansionEvent e = new TreeExpansionEvent(this, path);
-			for (int i = copy.Length - 1; i >= 0; i--) copy[i].treeExpanded(e);
-		}
-
-		public virtual void fireTreeCollapsed(TreePath path)
-		{
-			TreeExpansionListener[] copy;
-			lock (expansionListeners) copy = expansionListeners.ToArray();
-			TreeExpansionEvent e = new TreeExpansionEvent(this, path);
-			for (int i = copy.Length - 1; i >= 0; i--) copy[i].treeCollapsed(e);
 		}
 
 		// ---- selection ----
@@ -427,9 +367,7 @@ namespace javax.swing
 
 		public virtual void addSelectionPath(TreePath path) => selectionModel.addSelectionPath(path);
 		public virtual void addSelectionPaths(TreePath[] paths) => selectionModel.addSelectionPaths(paths);
-		public virtual void addSelectionRow(int row) { TreePath p = getPathForRow(row); if (p != null) addSelectionPath(p); }
 		public virtual void removeSelectionPath(TreePath path) => selectionModel.removeSelectionPath(path);
-		public virtual void removeSelectionRow(int row) { TreePath p = getPathForRow(row); if (p != null) removeSelectionPath(p); }
 		public virtual TreePath getSelectionPath() => selectionModel.getSelectionPath();
 		public virtual TreePath[] getSelectionPaths() => selectionModel.getSelectionPaths();
 		public virtual int[] getSelectionRows() => selectionModel.getSelectionRows();
@@ -442,7 +380,6 @@ namespace javax.swing
 		public virtual bool isRowSelected(int row) => selectionModel.isRowSelected(row);
 		public virtual bool isSelectionEmpty() => selectionModel.isSelectionEmpty();
 		public virtual void clearSelection() => selectionModel?.clearSelection();
-		public virtual object getLastSelectedPathComponent() => getSelectionPath()?.getLastPathComponent();
 
 		// ---- geometry ----
 
@@ -464,9 +401,7 @@ namespace javax.swing
 			return r != null && x >= r.x && x < r.x + r.width && y >= r.y && y < r.y + r.height ? closest : null;
 		}
 
-		public virtual int getRowForLocation(int x, int y) => getRowForPath(getPathForLocation(x, y));
 		public virtual TreePath getClosestPathForLocation(int x, int y) => getUI()?.getClosestPathForLocation(this, x, y);
-		public virtual int getClosestRowForLocation(int x, int y) => getRowForPath(getClosestPathForLocation(x, y));
 
 		public virtual void scrollPathToVisible(TreePath path)
 		{

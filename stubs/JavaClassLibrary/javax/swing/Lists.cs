@@ -72,8 +72,6 @@ namespace javax.swing
 		public virtual int indexOf(object elem) => IndexOf(elem);
 		public virtual object elementAt(int index) => delegates[index];
 		public virtual object get(int index) => delegates[index];
-		public virtual object firstElement() => delegates[0];
-		public virtual object lastElement() => delegates[delegates.Count - 1];
 		public virtual object[] toArray() => delegates.ToArray();
 
 		private int IndexOf(object elem)
@@ -92,8 +90,6 @@ namespace javax.swing
 			fireContentsChanged(this, index, index);
 			return old;
 		}
-
-		public virtual void setElementAt(object element, int index) => set(index, element);
 
 		public virtual void addElement(object element)
 		{
@@ -226,17 +222,10 @@ namespace javax.swing
 
 		public virtual void removeAllElements()
 		{
-			if (objects.Count > 0)
-			{
-				int lastIndex = objects.Count - 1;
-				objects.Clear();
-				selectedObject = null;
-				fireIntervalRemoved(this, 0, lastIndex);
-			}
-			else
-			{
-				selectedObject = null;
-			}
+			int count = objects.Count;
+			objects.Clear();
+			selectedObject = null;
+			if (count > 0) fireIntervalRemoved(this, 0, count - 1);
 		}
 	}
 
@@ -294,7 +283,6 @@ namespace javax.swing
 
 		public virtual void setSelectionMode(int selectionMode)
 		{
-			if (selectionMode < 0 || selectionMode > 2) throw new java.lang.IllegalArgumentException("invalid selectionMode");
 			this.selectionMode = selectionMode;
 		}
 
@@ -314,8 +302,6 @@ namespace javax.swing
 			lastChanged = -1;
 			fireValueChanged(first, last, isAdjusting);
 		}
-
-		protected internal virtual void fireValueChanged(int firstIndex, int lastIndex) => fireValueChanged(firstIndex, lastIndex, getValueIsAdjusting());
 
 		protected internal virtual void fireValueChanged(int firstIndex, int lastIndex, bool isAdjusting)
 		{
@@ -416,47 +402,44 @@ namespace javax.swing
 			FireIfNeeded();
 		}
 
+		// Rows were added to the list: selected rows at or after the first new row move down by the number added.
 		public virtual void insertIndexInterval(int index, int length, bool before)
 		{
-			int insMinIndex = before ? index : index + 1;
-			List<int> moved = new List<int>();
-			foreach (int i in selected)
+			int first = before ? index : index + 1;
+			List<int> old = new List<int>(selected);
+			selected.Clear();
+			foreach (int i in old) selected.Add(i >= first ? i + length : i);
+			if (old.Count > 0 && old[old.Count - 1] >= first)
 			{
-				if (i >= insMinIndex) moved.Add(i);
-			}
-			foreach (int i in moved) selected.Remove(i);
-			foreach (int i in moved) selected.Add(i + length);
-			if (moved.Count > 0)
-			{
-				MarkChanged(insMinIndex);
-				MarkChanged(moved[moved.Count - 1] + length);
+				MarkChanged(first);
+				MarkChanged(old[old.Count - 1] + length);
 			}
 			FireIfNeeded();
 		}
 
+		// Rows were taken out of the list: their selection goes, later rows move up.
 		public virtual void removeIndexInterval(int index0, int index1)
 		{
 			int lo = System.Math.Min(index0, index1);
 			int hi = System.Math.Max(index0, index1);
-			int gap = hi - lo + 1;
-			List<int> all = new List<int>(selected);
+			List<int> old = new List<int>(selected);
 			selected.Clear();
-			foreach (int i in all)
+			foreach (int i in old)
 			{
-				if (i < lo) selected.Add(i);
-				else if (i > hi) selected.Add(i - gap);
+				if (i < lo || i > hi) selected.Add(AfterRemoval(i, lo, hi));
 			}
-			if (all.Count > 0)
+			if (old.Count > 0)
 			{
 				MarkChanged(lo);
-				MarkChanged(all[all.Count - 1]);
+				MarkChanged(old[old.Count - 1]);
 			}
-			if (leadIndex > hi) leadIndex -= gap;
-			else if (leadIndex >= lo) leadIndex = lo - 1;
-			if (anchorIndex > hi) anchorIndex -= gap;
-			else if (anchorIndex >= lo) anchorIndex = lo - 1;
+			leadIndex = AfterRemoval(leadIndex, lo, hi);
+			anchorIndex = AfterRemoval(anchorIndex, lo, hi);
 			FireIfNeeded();
 		}
+
+		// Where an index ends up after rows lo..hi are removed; one inside the run lands just before it.
+		private static int AfterRemoval(int i, int lo, int hi) => i > hi ? i - (hi - lo + 1) : (i >= lo ? lo - 1 : i);
 
 		public virtual void setValueIsAdjusting(bool isAdjusting)
 		{
@@ -483,7 +466,6 @@ namespace javax.swing
 		}
 
 		public virtual void setLeadAnchorNotificationEnabled(bool flag) => leadAnchorNotificationEnabled = flag;
-		public virtual bool isLeadAnchorNotificationEnabled() => leadAnchorNotificationEnabled;
 
 		public virtual object clone()
 		{
@@ -528,36 +510,26 @@ namespace javax.swing
 				setBackground(list.getBackground());
 				setForeground(list.getForeground());
 			}
-			if (value is Icon icon)
-			{
-				setIcon(icon);
-				setText("");
-			}
-			else
-			{
-				setIcon(null);
-				setText(value == null ? "" : value.ToString());
-			}
+			// An icon value is shown as the icon; anything else as its text.
+			setIcon(value as Icon);
+			setText(value == null || value is Icon ? "" : value.ToString());
 			setEnabled(list.isEnabled());
 			setFont(list.getFont());
 			setBorder(noFocusBorder);
 			return this;
 		}
 
-		// A renderer is only a rubber stamp: Swing's renderer skips these notifications for speed.
+		// The renderer is only used to stamp cells: of its own changes it reports the text alone, and it never
+		// asks for layout or painting (that would only make the list paint again).
 		protected internal override void firePropertyChange(string propertyName, object oldValue, object newValue)
 		{
-			if (propertyName == "text" || ((propertyName == "font" || propertyName == "foreground") && oldValue != newValue && getClientProperty("html") != null))
-			{
-				base.firePropertyChange(propertyName, oldValue, newValue);
-			}
+			if (propertyName == "text") base.firePropertyChange(propertyName, oldValue, newValue);
 		}
 
 		public override void validate() { }
 		public override void invalidate() { }
 		public override void revalidate() { }
 		public override void repaint(long tm, int x, int y, int width, int height) { }
-		public override void repaint(Rectangle r) { }
 		public override void repaint() { }
 
 		public class UIResource : DefaultListCellRenderer, javax.swing.plaf.UIResource
@@ -578,8 +550,6 @@ namespace javax.swing
 	public class JList : JComponent, Scrollable
 	{
 		public const int VERTICAL = 0;
-		public const int VERTICAL_WRAP = 1;
-		public const int HORIZONTAL_WRAP = 2;
 
 		private ListModel dataModel;
 		private ListSelectionModel selectionModel;
@@ -590,15 +560,12 @@ namespace javax.swing
 		private object prototypeCellValue;
 		private Color selectionForeground;
 		private Color selectionBackground;
-		private int layoutOrientation = VERTICAL;
-		private bool dragEnabled;
 		private readonly List<ListSelectionListener> selectionListeners = new List<ListSelectionListener>();
 		private readonly SelectionRelay selectionRelay;
 		private readonly DataRelay dataRelay;
 
 		public JList(ListModel dataModel)
 		{
-			if (dataModel == null) throw new java.lang.IllegalArgumentException("dataModel must be non null");
 			selectionRelay = new SelectionRelay(this);
 			dataRelay = new DataRelay(this);
 			selectionForeground = UIManager.getColor("List.selectionForeground");
@@ -670,7 +637,6 @@ namespace javax.swing
 
 		public virtual void setModel(ListModel model)
 		{
-			if (model == null) throw new java.lang.IllegalArgumentException("model must be non null");
 			ListModel old = dataModel;
 			old?.removeListDataListener(dataRelay);
 			dataModel = model;
@@ -688,7 +654,6 @@ namespace javax.swing
 
 		public virtual void setSelectionModel(ListSelectionModel selectionModel)
 		{
-			if (selectionModel == null) throw new java.lang.IllegalArgumentException("selectionModel must be non null");
 			ListSelectionModel old = this.selectionModel;
 			old?.removeListSelectionListener(selectionRelay);
 			this.selectionModel = selectionModel;
@@ -708,21 +673,10 @@ namespace javax.swing
 		}
 
 		public virtual Color getSelectionForeground() => selectionForeground;
-		public virtual void setSelectionForeground(Color c) { Color old = selectionForeground; selectionForeground = c; firePropertyChange("selectionForeground", old, c); }
 		public virtual Color getSelectionBackground() => selectionBackground;
-		public virtual void setSelectionBackground(Color c) { Color old = selectionBackground; selectionBackground = c; firePropertyChange("selectionBackground", old, c); }
-		public virtual int getVisibleRowCount() => visibleRowCount;
 		public virtual void setVisibleRowCount(int n) { int old = visibleRowCount; visibleRowCount = System.Math.Max(0, n); firePropertyChange("visibleRowCount", old, n); }
-		public virtual int getFixedCellWidth() => fixedCellWidth;
-		public virtual void setFixedCellWidth(int width) { int old = fixedCellWidth; fixedCellWidth = width; firePropertyChange("fixedCellWidth", old, width); }
-		public virtual int getFixedCellHeight() => fixedCellHeight;
 		public virtual void setFixedCellHeight(int height) { int old = fixedCellHeight; fixedCellHeight = height; firePropertyChange("fixedCellHeight", old, height); }
-		public virtual object getPrototypeCellValue() => prototypeCellValue;
 		public virtual void setPrototypeCellValue(object v) { object old = prototypeCellValue; prototypeCellValue = v; firePropertyChange("prototypeCellValue", old, v); }
-		public virtual int getLayoutOrientation() => layoutOrientation;
-		public virtual void setLayoutOrientation(int o) { int old = layoutOrientation; layoutOrientation = o; firePropertyChange("layoutOrientation", old, o); }
-		public virtual bool getDragEnabled() => dragEnabled;
-		public virtual void setDragEnabled(bool b) => dragEnabled = b;
 		public virtual int getSelectionMode() => selectionModel.getSelectionMode();
 		public virtual void setSelectionMode(int selectionMode) => selectionModel.setSelectionMode(selectionMode);
 		public virtual bool getValueIsAdjusting() => selectionModel.getValueIsAdjusting();
@@ -797,16 +751,6 @@ namespace javax.swing
 			selectionModel.setSelectionInterval(index, index);
 		}
 
-		public virtual void setSelectedIndices(int[] indices)
-		{
-			selectionModel.clearSelection();
-			int size = getModel().getSize();
-			foreach (int i in indices)
-			{
-				if (i < size) selectionModel.addSelectionInterval(i, i);
-			}
-		}
-
 		public virtual int[] getSelectedIndices()
 		{
 			List<int> list = new List<int>();
@@ -824,38 +768,6 @@ namespace javax.swing
 		{
 			int i = getMinSelectionIndex();
 			return i == -1 || i >= dataModel.getSize() ? null : dataModel.getElementAt(i);
-		}
-
-		public virtual object[] getSelectedValues()
-		{
-			int[] indices = getSelectedIndices();
-			List<object> values = new List<object>();
-			foreach (int i in indices)
-			{
-				if (i < dataModel.getSize()) values.Add(dataModel.getElementAt(i));
-			}
-			return values.ToArray();
-		}
-
-		public virtual void setSelectedValue(object anObject, bool shouldScroll)
-		{
-			if (anObject == null)
-			{
-				setSelectedIndex(-1);
-				return;
-			}
-			if (anObject.Equals(getSelectedValue())) return;
-			for (int i = 0; i < dataModel.getSize(); i++)
-			{
-				if (anObject.Equals(dataModel.getElementAt(i)))
-				{
-					setSelectedIndex(i);
-					if (shouldScroll) ensureIndexIsVisible(i);
-					repaint();
-					return;
-				}
-			}
-			setSelectedIndex(-1);
 		}
 
 		// ---- mouse: the look and feel's list listener selects the row under the pointer on press ----
@@ -942,18 +854,6 @@ namespace javax.swing
 		{
 			Rectangle cellBounds = getCellBounds(index, index);
 			if (cellBounds != null) scrollRectToVisible(cellBounds);
-		}
-
-		public virtual int getFirstVisibleIndex()
-		{
-			Rectangle r = getVisibleRect();
-			return dataModel.getSize() == 0 ? -1 : locationToIndex(new Point(r.x, r.y));
-		}
-
-		public virtual int getLastVisibleIndex()
-		{
-			Rectangle r = getVisibleRect();
-			return dataModel.getSize() == 0 ? -1 : locationToIndex(new Point(r.x, r.y + r.height - 1));
 		}
 
 		public override Dimension getPreferredSize()
@@ -1132,8 +1032,6 @@ namespace javax.swing
 			repaint();
 		}
 
-		public virtual ListCellRenderer getRenderer() => renderer;
-		public virtual void setRenderer(ListCellRenderer aRenderer) { ListCellRenderer old = renderer; renderer = aRenderer; firePropertyChange("renderer", old, aRenderer); repaint(); }
 		public virtual ComboBoxEditor getEditor() => editor;
 
 		public virtual void setEditor(ComboBoxEditor anEditor)
@@ -1176,9 +1074,7 @@ namespace javax.swing
 			revalidate();
 		}
 
-		public virtual int getMaximumRowCount() => maximumRowCount;
 		public virtual void setMaximumRowCount(int count) { int old = maximumRowCount; maximumRowCount = count; firePropertyChange("maximumRowCount", old, count); }
-		public virtual object getPrototypeDisplayValue() => prototypeDisplayValue;
 		public virtual void setPrototypeDisplayValue(object v) { object old = prototypeDisplayValue; prototypeDisplayValue = v; firePropertyChange("prototypeDisplayValue", old, v); revalidate(); }
 		public virtual void setActionCommand(string aCommand) => actionCommand = aCommand;
 		public virtual string getActionCommand() => actionCommand;
@@ -1232,30 +1128,13 @@ namespace javax.swing
 
 		public virtual int getSelectedIndex()
 		{
-			object sObject = dataModel.getSelectedItem();
-			for (int i = 0; i < dataModel.getSize(); i++)
-			{
-				object obj = dataModel.getElementAt(i);
-				if (obj != null && obj.Equals(sObject)) return i;
-			}
-			return -1;
+			object selected = dataModel.getSelectedItem();
+			return selected == null ? -1 : IndexInModel(selected);
 		}
 
 		public virtual void setSelectedIndex(int anIndex)
 		{
-			int size = dataModel.getSize();
-			if (anIndex == -1)
-			{
-				setSelectedItem(null);
-			}
-			else if (anIndex < -1 || anIndex >= size)
-			{
-				throw new java.lang.IllegalArgumentException("setSelectedIndex: " + anIndex + " out of bounds");
-			}
-			else
-			{
-				setSelectedItem(dataModel.getElementAt(anIndex));
-			}
+			setSelectedItem(anIndex == -1 ? null : dataModel.getElementAt(anIndex));
 		}
 
 		public virtual object[] getSelectedObjects()
@@ -1267,20 +1146,11 @@ namespace javax.swing
 		public virtual int getItemCount() => dataModel.getSize();
 		public virtual object getItemAt(int index) => dataModel.getElementAt(index);
 
-		private MutableComboBoxModel Mutable()
-		{
-			if (!(dataModel is MutableComboBoxModel m)) throw new java.lang.RuntimeException("Cannot use this method with a non-Mutable data model.");
-			return m;
-		}
-
-		public virtual void addItem(object anObject) => Mutable().addElement(anObject);
-		public virtual void insertItemAt(object anObject, int index) => Mutable().insertElementAt(anObject, index);
-		public virtual void removeItem(object anObject) => Mutable().removeElement(anObject);
-		public virtual void removeItemAt(int anIndex) => Mutable().removeElementAt(anIndex);
+		public virtual void addItem(object anObject) => ((MutableComboBoxModel)dataModel).addElement(anObject);
 
 		public virtual void removeAllItems()
 		{
-			MutableComboBoxModel model = Mutable();
+			MutableComboBoxModel model = (MutableComboBoxModel)dataModel;
 			if (model is DefaultComboBoxModel d)
 			{
 				d.removeAllElements();
@@ -1350,13 +1220,6 @@ namespace javax.swing
 			PopupMenuListener[] copy = getPopupMenuListeners();
 			PopupMenuEvent e = new PopupMenuEvent(this);
 			for (int i = copy.Length - 1; i >= 0; i--) copy[i].popupMenuWillBecomeInvisible(e);
-		}
-
-		public virtual void firePopupMenuCanceled()
-		{
-			PopupMenuListener[] copy = getPopupMenuListeners();
-			PopupMenuEvent e = new PopupMenuEvent(this);
-			for (int i = copy.Length - 1; i >= 0; i--) copy[i].popupMenuCanceled(e);
 		}
 
 		public virtual bool isPopupVisible() => popupVisible;
@@ -1430,7 +1293,6 @@ namespace javax.swing
 		}
 
 		public virtual void showPopup() => setPopupVisible(true);
-		public virtual void hidePopup() => setPopupVisible(false);
 
 		// The editor's Enter: the typed text becomes the selected item.
 		public virtual void actionPerformed(ActionEvent e)

@@ -21,12 +21,8 @@ namespace javax.swing
 
 	public class JViewport : JComponent
 	{
-		public const int BLIT_SCROLL_MODE = 1;
-		public const int BACKINGSTORE_SCROLL_MODE = 2;
-		public const int SIMPLE_SCROLL_MODE = 0;
 
 		private readonly List<ChangeListener> changeListeners = new List<ChangeListener>();
-		private int scrollMode = BLIT_SCROLL_MODE;
 
 		public JViewport()
 		{
@@ -56,9 +52,6 @@ namespace javax.swing
 		{
 			setView(child);
 		}
-
-		public virtual int getScrollMode() => scrollMode;
-		public virtual void setScrollMode(int mode) => scrollMode = mode;
 
 		public virtual Dimension getViewSize()
 		{
@@ -103,26 +96,12 @@ namespace javax.swing
 
 		public virtual Dimension getExtentSize() => getSize();
 
-		public virtual void setExtentSize(Dimension newExtent)
-		{
-			Dimension old = getExtentSize();
-			if (old.width != newExtent.width || old.height != newExtent.height)
-			{
-				setSize(newExtent.width, newExtent.height);
-				fireStateChanged();
-			}
-		}
-
 		public virtual Rectangle getViewRect()
 		{
 			Point p = getViewPosition();
 			Dimension e = getExtentSize();
 			return new Rectangle(p.x, p.y, e.width, e.height);
 		}
-
-		public virtual Dimension toViewCoordinates(Dimension size) => new Dimension(size.width, size.height);
-
-		public virtual Point toViewCoordinates(Point p) => new Point(p.x, p.y);
 
 		public override void scrollRectToVisible(Rectangle contentRect)
 		{
@@ -223,7 +202,6 @@ namespace javax.swing
 		public JScrollBar(int orientation, int value, int extent, int min, int max)
 		{
 			modelListener = new ModelListener(this);
-			if (orientation != HORIZONTAL && orientation != VERTICAL) throw new java.lang.IllegalArgumentException("orientation must be one of: VERTICAL, HORIZONTAL");
 			this.orientation = orientation;
 			blockIncrement = extent == 0 ? 1 : extent;
 			setModel(new DefaultBoundedRangeModel(value, extent, min, max));
@@ -259,12 +237,10 @@ namespace javax.swing
 		public virtual int getUnitIncrement() => unitIncrement;
 		public virtual void setUnitIncrement(int unitIncrement) { int old = this.unitIncrement; this.unitIncrement = unitIncrement; firePropertyChange("unitIncrement", old, unitIncrement); }
 		public virtual int getBlockIncrement(int direction) => blockIncrement;
-		public virtual int getBlockIncrement() => blockIncrement;
 		public virtual void setBlockIncrement(int blockIncrement) { int old = this.blockIncrement; this.blockIncrement = blockIncrement; firePropertyChange("blockIncrement", old, blockIncrement); }
 		public virtual int getValue() => model.getValue();
 		public virtual void setValue(int value) => model.setValue(value);
 		public virtual int getVisibleAmount() => model.getExtent();
-		public virtual void setVisibleAmount(int extent) => model.setExtent(extent);
 		public virtual int getMinimum() => model.getMinimum();
 		public virtual void setMinimum(int minimum) => model.setMinimum(minimum);
 		public virtual int getMaximum() => model.getMaximum();
@@ -278,7 +254,6 @@ namespace javax.swing
 		}
 
 		public virtual void addAdjustmentListener(AdjustmentListener l) { if (l != null) lock (adjustmentListeners) adjustmentListeners.Add(l); }
-		public virtual void removeAdjustmentListener(AdjustmentListener l) { lock (adjustmentListeners) adjustmentListeners.Remove(l); }
 		public virtual AdjustmentListener[] getAdjustmentListeners() { lock (adjustmentListeners) return adjustmentListeners.ToArray(); }
 
 		protected internal virtual void fireAdjustmentValueChanged(int id, int type, int value)
@@ -306,7 +281,6 @@ namespace javax.swing
 		private sealed class ModelListener : java.lang.Object, ChangeListener
 		{
 			private readonly JScrollBar bar;
-			private int lastValue;
 
 			internal ModelListener(JScrollBar bar)
 			{
@@ -315,9 +289,7 @@ namespace javax.swing
 
 			public void stateChanged(ChangeEvent e)
 			{
-				int value = bar.getValue();
-				lastValue = value;
-				bar.fireAdjustmentValueChanged(AdjustmentEvent.ADJUSTMENT_VALUE_CHANGED, AdjustmentEvent.TRACK, value);
+				bar.fireAdjustmentValueChanged(AdjustmentEvent.ADJUSTMENT_VALUE_CHANGED, AdjustmentEvent.TRACK, bar.getValue());
 				bar.repaint();
 			}
 		}
@@ -371,16 +343,10 @@ namespace javax.swing
 
 		public virtual JScrollBar createHorizontalScrollBar() => new ScrollBar(this, JScrollBar.HORIZONTAL);
 
-		public override bool isValidateRoot() => true;
-
 		public virtual int getVerticalScrollBarPolicy() => verticalScrollBarPolicy;
 
 		public virtual void setVerticalScrollBarPolicy(int policy)
 		{
-			if (policy != VERTICAL_SCROLLBAR_AS_NEEDED && policy != VERTICAL_SCROLLBAR_NEVER && policy != VERTICAL_SCROLLBAR_ALWAYS)
-			{
-				throw new java.lang.IllegalArgumentException("invalid verticalScrollBarPolicy");
-			}
 			int old = verticalScrollBarPolicy;
 			verticalScrollBarPolicy = policy;
 			firePropertyChange("verticalScrollBarPolicy", old, policy);
@@ -392,10 +358,6 @@ namespace javax.swing
 
 		public virtual void setHorizontalScrollBarPolicy(int policy)
 		{
-			if (policy != HORIZONTAL_SCROLLBAR_AS_NEEDED && policy != HORIZONTAL_SCROLLBAR_NEVER && policy != HORIZONTAL_SCROLLBAR_ALWAYS)
-			{
-				throw new java.lang.IllegalArgumentException("invalid horizontalScrollBarPolicy");
-			}
 			int old = horizontalScrollBarPolicy;
 			horizontalScrollBarPolicy = policy;
 			firePropertyChange("horizontalScrollBarPolicy", old, policy);
@@ -479,8 +441,6 @@ namespace javax.swing
 			firePropertyChange("viewportBorder", old, border);
 		}
 
-		public virtual bool isWheelScrollingEnabled() => wheelScrollingEnabled;
-
 		public virtual void setWheelScrollingEnabled(bool handleWheel)
 		{
 			bool old = wheelScrollingEnabled;
@@ -490,26 +450,6 @@ namespace javax.swing
 
 		public virtual JViewport getRowHeader() => rowHeader;
 		public virtual JViewport getColumnHeader() => columnHeader;
-
-		public virtual void setColumnHeaderView(Component view)
-		{
-			if (columnHeader == null)
-			{
-				columnHeader = createViewport();
-				add(columnHeader, "COLUMN_HEADER");
-			}
-			columnHeader.setView(view);
-		}
-
-		public virtual void setRowHeaderView(Component view)
-		{
-			if (rowHeader == null)
-			{
-				rowHeader = createViewport();
-				add(rowHeader, "ROW_HEADER");
-			}
-			rowHeader.setView(view);
-		}
 
 		protected internal override void processMouseWheelEvent(MouseWheelEvent e)
 		{

@@ -47,11 +47,6 @@ namespace javax.swing
 
 		public SpinnerDateModel(java.util.Date value, java.lang.Comparable start, java.lang.Comparable end, int calendarField)
 		{
-			if (value == null) throw new java.lang.IllegalArgumentException("value is null");
-			if (!(start == null || start.compareTo(value) <= 0) || !(end == null || end.compareTo(value) >= 0))
-			{
-				throw new java.lang.IllegalArgumentException("(start <= value <= end) is false");
-			}
 			this.start = start;
 			this.end = end;
 			this.value = java.util.Calendar.getInstance();
@@ -60,13 +55,6 @@ namespace javax.swing
 		}
 
 		public SpinnerDateModel() : this(new java.util.Date(), null, null, java.util.Calendar.DAY_OF_MONTH) { }
-
-		public virtual void setStart(java.lang.Comparable start) { this.start = start; fireStateChanged(); }
-		public virtual java.lang.Comparable getStart() => start;
-		public virtual void setEnd(java.lang.Comparable end) { this.end = end; fireStateChanged(); }
-		public virtual java.lang.Comparable getEnd() => end;
-		public virtual void setCalendarField(int calendarField) { this.calendarField = calendarField; fireStateChanged(); }
-		public virtual int getCalendarField() => calendarField;
 
 		public override object getNextValue()
 		{
@@ -92,7 +80,7 @@ namespace javax.swing
 
 		public override void setValue(object value)
 		{
-			if (!(value is java.util.Date d)) throw new java.lang.IllegalArgumentException("illegal value");
+			java.util.Date d = (java.util.Date)value;
 			if (!d.equals(this.value.getTime()))
 			{
 				this.value.setTime(d);
@@ -110,7 +98,6 @@ namespace javax.swing
 
 		public SpinnerNumberModel(java.lang.Number value, java.lang.Comparable minimum, java.lang.Comparable maximum, java.lang.Number stepSize)
 		{
-			if (value == null || stepSize == null) throw new java.lang.IllegalArgumentException("value and stepSize must be non-null");
 			this.value = value;
 			this.minimum = minimum;
 			this.maximum = maximum;
@@ -125,11 +112,8 @@ namespace javax.swing
 		public virtual java.lang.Comparable getMinimum() => minimum;
 		public virtual void setMaximum(java.lang.Comparable maximum) { this.maximum = maximum; fireStateChanged(); }
 		public virtual java.lang.Comparable getMaximum() => maximum;
-		public virtual void setStepSize(java.lang.Number stepSize) { this.stepSize = stepSize; fireStateChanged(); }
-		public virtual java.lang.Number getStepSize() => stepSize;
-		public virtual java.lang.Number getNumber() => value;
 
-		private object IncrValue(int dir)
+		private object Step(int dir)
 		{
 			java.lang.Number newValue;
 			if (value is java.lang.Float || value is java.lang.Double)
@@ -147,13 +131,13 @@ namespace javax.swing
 			return newValue;
 		}
 
-		public override object getNextValue() => IncrValue(1);
-		public override object getPreviousValue() => IncrValue(-1);
+		public override object getNextValue() => Step(1);
+		public override object getPreviousValue() => Step(-1);
 		public override object getValue() => value;
 
 		public override void setValue(object value)
 		{
-			if (!(value is java.lang.Number n)) throw new java.lang.IllegalArgumentException("illegal value");
+			java.lang.Number n = (java.lang.Number)value;
 			if (!n.equals(this.value))
 			{
 				this.value = n;
@@ -171,7 +155,6 @@ namespace javax.swing
 
 		public JSpinner(SpinnerModel model)
 		{
-			if (model == null) throw new java.lang.NullPointerException("model cannot be null");
 			modelListener = new ModelListener(this);
 			this.model = model;
 			model.addChangeListener(modelListener);
@@ -194,7 +177,6 @@ namespace javax.swing
 
 		public virtual void setModel(SpinnerModel model)
 		{
-			if (model == null) throw new java.lang.IllegalArgumentException("null model");
 			if (model == this.model) return;
 			SpinnerModel old = this.model;
 			old.removeChangeListener(modelListener);
@@ -219,7 +201,6 @@ namespace javax.swing
 
 		public virtual void setEditor(JComponent editor)
 		{
-			if (editor == null) throw new java.lang.IllegalArgumentException("null editor");
 			if (editor == this.editor) return;
 			JComponent old = this.editor;
 			if (old != null)
@@ -356,7 +337,6 @@ namespace javax.swing
 
 			private DateEditor(JSpinner spinner, java.text.SimpleDateFormat format) : base(spinner, new text.DateFormatter(format))
 			{
-				if (!(spinner.getModel() is SpinnerDateModel)) throw new java.lang.IllegalArgumentException("model not a SpinnerDateModel");
 				this.format = format;
 				getTextField().setEditable(true);
 			}
@@ -375,7 +355,6 @@ namespace javax.swing
 
 			private NumberEditor(JSpinner spinner, java.text.DecimalFormat format) : base(spinner, new text.NumberFormatter(format))
 			{
-				if (!(spinner.getModel() is SpinnerNumberModel)) throw new java.lang.IllegalArgumentException("model not a SpinnerNumberModel");
 				this.format = format;
 				getTextField().setEditable(true);
 			}

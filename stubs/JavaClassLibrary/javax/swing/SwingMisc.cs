@@ -14,19 +14,13 @@ namespace javax.swing
 		public const int BOTTOM = 3;
 		public const int RIGHT = 4;
 		public const int NORTH = 1;
-		public const int NORTH_EAST = 2;
 		public const int EAST = 3;
-		public const int SOUTH_EAST = 4;
 		public const int SOUTH = 5;
-		public const int SOUTH_WEST = 6;
 		public const int WEST = 7;
-		public const int NORTH_WEST = 8;
 		public const int HORIZONTAL = 0;
 		public const int VERTICAL = 1;
 		public const int LEADING = 10;
 		public const int TRAILING = 11;
-		public const int NEXT = 12;
-		public const int PREVIOUS = 13;
 
 		public static class __Fields
 		{
@@ -36,19 +30,13 @@ namespace javax.swing
 			public const int BOTTOM = 3;
 			public const int RIGHT = 4;
 			public const int NORTH = 1;
-			public const int NORTH_EAST = 2;
 			public const int EAST = 3;
-			public const int SOUTH_EAST = 4;
 			public const int SOUTH = 5;
-			public const int SOUTH_WEST = 6;
 			public const int WEST = 7;
-			public const int NORTH_WEST = 8;
 			public const int HORIZONTAL = 0;
 			public const int VERTICAL = 1;
 			public const int LEADING = 10;
 			public const int TRAILING = 11;
-			public const int NEXT = 12;
-			public const int PREVIOUS = 13;
 		}
 	}
 
@@ -78,14 +66,6 @@ namespace javax.swing
 		public const int HIDE_ON_CLOSE = 1;
 		public const int DISPOSE_ON_CLOSE = 2;
 		public const int EXIT_ON_CLOSE = 3;
-
-		public static class __Fields
-		{
-			public const int DO_NOTHING_ON_CLOSE = 0;
-			public const int HIDE_ON_CLOSE = 1;
-			public const int DISPOSE_ON_CLOSE = 2;
-			public const int EXIT_ON_CLOSE = 3;
-		}
 	}
 
 	public interface Icon
@@ -172,11 +152,6 @@ namespace javax.swing
 
 		public virtual string getDescription() => description;
 
-		public virtual void setDescription(string description)
-		{
-			this.description = description;
-		}
-
 		public virtual int getIconWidth() => width;
 
 		public virtual int getIconHeight() => height;
@@ -185,8 +160,6 @@ namespace javax.swing
 		{
 			if (image != null) g.drawImage(image, x, y, null);
 		}
-
-		public virtual int getImageLoadStatus() => image != null ? 8 : 4;
 
 		public override string toString() => description ?? base.toString();
 	}
@@ -259,17 +232,9 @@ namespace javax.swing
 		}
 	}
 
-	public class GrayFilter : java.awt.image.RGBImageFilter
+	public class GrayFilter : java.lang.Object
 	{
-		private readonly bool brighter;
-		private readonly int percent;
-
-		public GrayFilter(bool b, int p)
-		{
-			brighter = b;
-			percent = p;
-		}
-
+		// Headless: no pixels are drawn, so the disabled look is a blank image of the same size.
 		public static Image createDisabledImage(Image i)
 		{
 			if (i == null) return null;
@@ -278,15 +243,6 @@ namespace javax.swing
 			if (w <= 0 || h <= 0) return i;
 			return new BufferedImage(w, h, BufferedImage.TYPE_INT_ARGB);
 		}
-
-		public override int filterRGB(int x, int y, int rgb)
-		{
-			int gray = (int)((0.30 * ((rgb >> 16) & 0xff) + 0.59 * ((rgb >> 8) & 0xff) + 0.11 * (rgb & 0xff)) / 3);
-			if (brighter) gray = 255 - ((255 - gray) * (100 - percent) / 100);
-			else gray = gray * (100 - percent) / 100;
-			gray = System.Math.Max(0, System.Math.Min(255, gray));
-			return (rgb & unchecked((int)0xff000000)) | (gray << 16) | (gray << 8) | gray;
-		}
 	}
 
 	public class ToolTipManager : java.lang.Object
@@ -294,7 +250,6 @@ namespace javax.swing
 		private static readonly ToolTipManager shared = new ToolTipManager();
 		private int initialDelay = 750;
 		private int reshowDelay = 500;
-		private int dismissDelay = 4000;
 		private bool enabled = true;
 
 		public static ToolTipManager sharedInstance() => shared;
@@ -310,11 +265,7 @@ namespace javax.swing
 		}
 
 		public virtual void setInitialDelay(int milliseconds) => initialDelay = milliseconds;
-		public virtual int getInitialDelay() => initialDelay;
 		public virtual void setReshowDelay(int milliseconds) => reshowDelay = milliseconds;
-		public virtual int getReshowDelay() => reshowDelay;
-		public virtual void setDismissDelay(int milliseconds) => dismissDelay = milliseconds;
-		public virtual int getDismissDelay() => dismissDelay;
 		public virtual void setEnabled(bool flag) => enabled = flag;
 		public virtual bool isEnabled() => enabled;
 	}
@@ -337,13 +288,6 @@ namespace javax.swing
 			repaint();
 		}
 
-		public virtual string getTipText() => tipText;
-
-		public virtual void setComponent(JComponent c)
-		{
-			component = c;
-		}
-
 		public virtual JComponent getComponent() => component;
 
 		public override string getUIClassID() => "ToolTipUI";
@@ -357,14 +301,8 @@ namespace javax.swing
 
 		public static PopupFactory getSharedInstance() => shared;
 
-		public static void setSharedInstance(PopupFactory factory)
-		{
-			shared = factory ?? throw new java.lang.IllegalArgumentException("PopupFactory can not be null");
-		}
-
 		public virtual Popup getPopup(Component owner, Component contents, int x, int y)
 		{
-			if (contents == null) throw new java.lang.IllegalArgumentException("Popup.getPopup must be passed non-null contents");
 			return new Popup(owner, contents, x, y);
 		}
 	}

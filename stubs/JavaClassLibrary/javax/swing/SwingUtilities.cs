@@ -31,19 +31,6 @@ namespace javax.swing
 			return null;
 		}
 
-		public static Window windowForComponent(Component c) => getWindowAncestor(c);
-
-		public static Component getRoot(Component c)
-		{
-			Component top = null;
-			for (Component p = c; p != null; p = p.getParent())
-			{
-				if (p is Window) return p;
-				top = p;
-			}
-			return null;
-		}
-
 		public static JRootPane getRootPane(Component c)
 		{
 			if (c is RootPaneContainer rpc) return rpc.getRootPane();
@@ -54,30 +41,7 @@ namespace javax.swing
 			return null;
 		}
 
-		public static Container getAncestorOfClass(java.lang.Class c, Component comp)
-		{
-			if (comp == null || c == null) return null;
-			for (Container p = comp.getParent(); p != null; p = p.getParent())
-			{
-				if (c.isInstance(p)) return p;
-			}
-			return null;
-		}
-
-		public static bool isDescendingFrom(Component a, Component b)
-		{
-			for (Component p = a; p != null; p = p.getParent())
-			{
-				if (p == b) return true;
-			}
-			return false;
-		}
-
 		public static bool isLeftMouseButton(MouseEvent e) => e.getButton() == MouseEvent.BUTTON1 || (e.getModifiers() & InputEvent.BUTTON1_MASK) != 0;
-
-		public static bool isRightMouseButton(MouseEvent e) => e.getButton() == MouseEvent.BUTTON3 || (e.getModifiers() & InputEvent.BUTTON3_MASK) != 0;
-
-		public static bool isMiddleMouseButton(MouseEvent e) => e.getButton() == MouseEvent.BUTTON2 || (e.getModifiers() & InputEvent.BUTTON2_MASK) != 0;
 
 		// Location of a component's origin relative to its top-most ancestor (a window counts its own location).
 		private static Point OriginInRoot(Component c)
@@ -93,11 +57,6 @@ namespace javax.swing
 			return new Point(x, y);
 		}
 
-		public static Point convertPoint(Component source, Point aPoint, Component destination)
-		{
-			return convertPoint(source, aPoint.x, aPoint.y, destination);
-		}
-
 		public static Point convertPoint(Component source, int x, int y, Component destination)
 		{
 			Point s = source == null ? new Point(0, 0) : OriginInRoot(source);
@@ -105,30 +64,11 @@ namespace javax.swing
 			return new Point(x + s.x - d.x, y + s.y - d.y);
 		}
 
-		public static Rectangle convertRectangle(Component source, Rectangle aRectangle, Component destination)
-		{
-			Point p = convertPoint(source, aRectangle.x, aRectangle.y, destination);
-			return new Rectangle(p.x, p.y, aRectangle.width, aRectangle.height);
-		}
-
 		public static void convertPointToScreen(Point p, Component c)
 		{
 			Point o = OriginInRoot(c);
 			p.x += o.x;
 			p.y += o.y;
-		}
-
-		public static void convertPointFromScreen(Point p, Component c)
-		{
-			Point o = OriginInRoot(c);
-			p.x -= o.x;
-			p.y -= o.y;
-		}
-
-		public static MouseEvent convertMouseEvent(Component source, MouseEvent sourceEvent, Component destination)
-		{
-			Point p = convertPoint(source, sourceEvent.getX(), sourceEvent.getY(), destination);
-			return new MouseEvent(destination ?? source, sourceEvent.getID(), sourceEvent.getWhen(), sourceEvent.getModifiers(), p.x, p.y, sourceEvent.getClickCount(), sourceEvent.isPopupTrigger(), sourceEvent.getButton());
 		}
 
 		public static Component getDeepestComponentAt(Component parent, int x, int y)
@@ -159,25 +99,6 @@ namespace javax.swing
 			c.validate();
 			c.repaint();
 		}
-
-		public static Rectangle computeIntersection(int x, int y, int width, int height, Rectangle dest)
-		{
-			int x1 = System.Math.Max(x, dest.x);
-			int x2 = System.Math.Min(x + width, dest.x + dest.width);
-			int y1 = System.Math.Max(y, dest.y);
-			int y2 = System.Math.Min(y + height, dest.y + dest.height);
-			dest.x = x1;
-			dest.y = y1;
-			dest.width = x2 - x1;
-			dest.height = y2 - y1;
-			if (dest.width < 0 || dest.height < 0)
-			{
-				dest.x = dest.y = dest.width = dest.height = 0;
-			}
-			return dest;
-		}
-
-		public static int computeStringWidth(FontMetrics fm, string str) => fm == null || str == null ? 0 : fm.stringWidth(str);
 
 		public static bool notifyAction(Action action, KeyStroke ks, KeyEvent e, object sender, int modifiers)
 		{
@@ -303,7 +224,6 @@ namespace javax.swing
 
 		public virtual void setDelay(int delay)
 		{
-			if (delay < 0) throw new java.lang.IllegalArgumentException("Invalid delay: " + delay);
 			this.delay = delay;
 		}
 
@@ -311,16 +231,9 @@ namespace javax.swing
 
 		public virtual void setInitialDelay(int initialDelay)
 		{
-			if (initialDelay < 0) throw new java.lang.IllegalArgumentException("Invalid initial delay: " + initialDelay);
 			this.initialDelay = initialDelay;
 		}
 
-		public virtual int getInitialDelay() => initialDelay;
-
-		public virtual void setRepeats(bool flag) => repeats = flag;
-		public virtual bool isRepeats() => repeats;
-		public virtual void setCoalesce(bool flag) => coalesce = flag;
-		public virtual bool isCoalesce() => coalesce;
 		public virtual void setActionCommand(string command) => actionCommand = command;
 		public virtual string getActionCommand() => actionCommand;
 

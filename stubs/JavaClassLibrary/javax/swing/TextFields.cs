@@ -28,7 +28,6 @@ namespace javax.swing
 
 		public JTextField(Document doc, string text, int columns)
 		{
-			if (columns < 0) throw new java.lang.IllegalArgumentException("columns less than zero.");
 			this.columns = columns;
 			if (doc == null) doc = createDefaultModel();
 			setDocument(doc);
@@ -44,12 +43,9 @@ namespace javax.swing
 
 		protected internal virtual Document createDefaultModel() => new PlainDocument();
 
-		public virtual int getColumns() => columns;
-
 		public virtual void setColumns(int columns)
 		{
 			int old = this.columns;
-			if (columns < 0) throw new java.lang.IllegalArgumentException("columns less than zero.");
 			if (columns != old)
 			{
 				this.columns = columns;
@@ -58,8 +54,6 @@ namespace javax.swing
 		}
 
 		protected internal virtual int getColumnWidth() => ColumnWidth();
-
-		public virtual int getHorizontalAlignment() => horizontalAlignment;
 
 		public virtual void setHorizontalAlignment(int alignment)
 		{
@@ -157,23 +151,10 @@ namespace javax.swing
 		private char echoChar = '*';
 
 		public JPasswordField() : this(null, null, 0) { }
-		public JPasswordField(string text) : this(null, text, 0) { }
-		public JPasswordField(int columns) : this(null, null, columns) { }
 		public JPasswordField(string text, int columns) : this(null, text, columns) { }
 		public JPasswordField(Document doc, string txt, int columns) : base(doc, txt, columns) { }
 
 		public override string getUIClassID() => "PasswordFieldUI";
-
-		public virtual char getEchoChar() => echoChar;
-
-		public virtual void setEchoChar(char c)
-		{
-			echoChar = c;
-			repaint();
-			revalidate();
-		}
-
-		public virtual bool echoCharIsSet() => echoChar != 0;
 
 		public virtual char[] getPassword()
 		{
@@ -193,7 +174,6 @@ namespace javax.swing
 		public const int COMMIT = 0;
 		public const int COMMIT_OR_REVERT = 1;
 		public const int REVERT = 2;
-		public const int PERSIST = 3;
 
 		private object value;
 		private AbstractFormatterFactory factory;
@@ -247,14 +227,8 @@ namespace javax.swing
 
 		public virtual void setFocusLostBehavior(int behavior)
 		{
-			if (behavior != COMMIT && behavior != COMMIT_OR_REVERT && behavior != PERSIST && behavior != REVERT)
-			{
-				throw new java.lang.IllegalArgumentException("setFocusLostBehavior must be one of: JFormattedTextField.COMMIT, JFormattedTextField.COMMIT_OR_REVERT, JFormattedTextField.PERSIST or JFormattedTextField.REVERT");
-			}
 			focusLostBehavior = behavior;
 		}
-
-		public virtual int getFocusLostBehavior() => focusLostBehavior;
 
 		public virtual void setFormatterFactory(AbstractFormatterFactory tf)
 		{
@@ -264,8 +238,6 @@ namespace javax.swing
 			setFormatter(tf?.getFormatter(this));
 			RefreshText();
 		}
-
-		public virtual AbstractFormatterFactory getFormatterFactory() => factory;
 
 		protected internal virtual void setFormatter(AbstractFormatter format)
 		{
@@ -329,19 +301,6 @@ namespace javax.swing
 			if (format != null)
 			{
 				SetValueInternal(format.stringToValue(getText()), false);
-			}
-		}
-
-		public virtual bool isEditValid()
-		{
-			try
-			{
-				formatter?.stringToValue(getText());
-				return true;
-			}
-			catch (java.text.ParseException)
-			{
-				return false;
 			}
 		}
 
@@ -439,15 +398,9 @@ namespace javax.swing
 				ftf = null;
 			}
 
-			protected internal virtual JFormattedTextField getFormattedTextField() => ftf;
-
 			protected internal virtual void invalidEdit()
 			{
 				ftf?.invalidEdit();
-			}
-
-			protected internal virtual void setEditValid(bool valid)
-			{
 			}
 
 			public abstract object stringToValue(string text);
@@ -467,18 +420,12 @@ namespace javax.swing
 		private int columns;
 		private bool wrap;
 		private bool word;
-		private int tabSize = 8;
 
 		public JTextArea() : this(null, null, 0, 0) { }
-		public JTextArea(string text) : this(null, text, 0, 0) { }
-		public JTextArea(int rows, int columns) : this(null, null, rows, columns) { }
 		public JTextArea(string text, int rows, int columns) : this(null, text, rows, columns) { }
-		public JTextArea(Document doc) : this(doc, null, 0, 0) { }
 
 		public JTextArea(Document doc, string text, int rows, int columns)
 		{
-			if (rows < 0) throw new java.lang.IllegalArgumentException("rows: " + rows);
-			if (columns < 0) throw new java.lang.IllegalArgumentException("columns: " + columns);
 			this.rows = rows;
 			this.columns = columns;
 			setDocument(doc ?? createDefaultModel());
@@ -491,12 +438,9 @@ namespace javax.swing
 
 		protected internal virtual Document createDefaultModel() => new PlainDocument();
 
-		public virtual int getRows() => rows;
-
 		public virtual void setRows(int rows)
 		{
 			int old = this.rows;
-			if (rows < 0) throw new java.lang.IllegalArgumentException("rows less than zero.");
 			if (rows != old)
 			{
 				this.rows = rows;
@@ -504,12 +448,9 @@ namespace javax.swing
 			}
 		}
 
-		public virtual int getColumns() => columns;
-
 		public virtual void setColumns(int columns)
 		{
 			int old = this.columns;
-			if (columns < 0) throw new java.lang.IllegalArgumentException("columns less than zero.");
 			if (columns != old)
 			{
 				this.columns = columns;
@@ -517,14 +458,8 @@ namespace javax.swing
 			}
 		}
 
-		public virtual bool getLineWrap() => wrap;
 		public virtual void setLineWrap(bool wrap) { bool old = this.wrap; this.wrap = wrap; firePropertyChange("lineWrap", old, wrap); }
-		public virtual bool getWrapStyleWord() => word;
 		public virtual void setWrapStyleWord(bool word) { bool old = this.word; this.word = word; firePropertyChange("wrapStyleWord", old, word); }
-		public virtual int getTabSize() => tabSize;
-		public virtual void setTabSize(int size) { int old = tabSize; tabSize = size; firePropertyChange("tabSize", old, size); }
-
-		public virtual int getLineCount() => getDocument().getDefaultRootElement().getElementCount();
 
 		public virtual void append(string str)
 		{
@@ -536,18 +471,6 @@ namespace javax.swing
 		{
 			Document doc = getDocument();
 			if (doc != null) doc.insertString(pos, str, null);
-		}
-
-		public virtual void replaceRange(string str, int start, int end)
-		{
-			if (end < start) throw new java.lang.IllegalArgumentException("end before start");
-			Document doc = getDocument();
-			if (doc is AbstractDocument ad) ad.replace(start, end - start, str, null);
-			else
-			{
-				doc.remove(start, end - start);
-				doc.insertString(start, str, null);
-			}
 		}
 
 		public override Dimension getPreferredSize()
@@ -580,7 +503,6 @@ namespace javax.swing.text
 		private bool allowsInvalid = true;
 		private bool overwriteMode = true;
 		private bool commitOnEdit;
-		private java.lang.Class valueClass;
 
 		public DefaultFormatter()
 		{
@@ -589,11 +511,7 @@ namespace javax.swing.text
 		public virtual void setCommitsOnValidEdit(bool commit) => commitOnEdit = commit;
 		public virtual bool getCommitsOnValidEdit() => commitOnEdit;
 		public virtual void setOverwriteMode(bool overwriteMode) => this.overwriteMode = overwriteMode;
-		public virtual bool getOverwriteMode() => overwriteMode;
 		public virtual void setAllowsInvalid(bool allowsInvalid) => this.allowsInvalid = allowsInvalid;
-		public virtual bool getAllowsInvalid() => allowsInvalid;
-		public virtual void setValueClass(java.lang.Class valueClass) => this.valueClass = valueClass;
-		public virtual java.lang.Class getValueClass() => valueClass;
 
 		public override object stringToValue(string @string) => @string;
 
@@ -636,8 +554,9 @@ namespace javax.swing.text
 			java.text.Format f = getFormat();
 			object value = f == null ? text : f.parseObject(text);
 			value = ConvertValue(value);
-			if (value != null && min != null && min.compareTo(value) > 0) throw new java.text.ParseException("Value not within min/max range", 0);
-			if (value != null && max != null && max.compareTo(value) < 0) throw new java.text.ParseException("Value not within min/max range", 0);
+			bool tooLow = value != null && min != null && min.compareTo(value) > 0;
+			bool tooHigh = value != null && max != null && max.compareTo(value) < 0;
+			if (tooLow || tooHigh) throw new java.text.ParseException(text + " is out of range", 0);
 			return value;
 		}
 
@@ -698,9 +617,6 @@ namespace javax.swing.text
 			this.editFormat = editFormat;
 			this.nullFormat = nullFormat;
 		}
-
-		public virtual void setDefaultFormatter(JFormattedTextField.AbstractFormatter atf) => defaultFormat = atf;
-		public virtual JFormattedTextField.AbstractFormatter getDefaultFormatter() => defaultFormat;
 
 		public override JFormattedTextField.AbstractFormatter getFormatter(JFormattedTextField source)
 		{

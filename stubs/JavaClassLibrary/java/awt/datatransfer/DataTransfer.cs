@@ -32,14 +32,8 @@ namespace java.awt.datatransfer
 
 	public class DataFlavor : java.lang.Object, java.io.Serializable, java.lang.Cloneable
 	{
-		public const string javaJVMLocalObjectMimeType = "application/x-java-jvm-local-objectref";
-		public const string javaSerializedObjectMimeType = "application/x-java-serialized-object";
-
 		public static readonly DataFlavor stringFlavor = new DataFlavor("application/x-java-serialized-object; class=java.lang.String", "Unicode String", typeof(string));
 		public static readonly DataFlavor imageFlavor = new DataFlavor("image/x-java-image; class=java.awt.Image", "Image", typeof(Image));
-		public static readonly DataFlavor javaFileListFlavor = new DataFlavor("application/x-java-file-list; class=java.util.List", "application/x-java-file-list", typeof(java.util.List));
-		[System.Obsolete] public static readonly DataFlavor plainTextFlavor = new DataFlavor("text/plain; charset=unicode; class=java.io.InputStream", "Plain Text", typeof(java.io.InputStream));
-		public static readonly DataFlavor allHtmlFlavor = new DataFlavor("text/html; document=all; class=java.lang.String", "HTML", typeof(string));
 
 		private readonly string mimeType;
 		private string humanName;
@@ -77,17 +71,9 @@ namespace java.awt.datatransfer
 			}
 		}
 
-		public virtual string getMimeType() { return mimeType; }
-		public virtual string getPrimaryType() { return BaseType().Split('/')[0]; }
-		public virtual string getSubType() { string[] p = BaseType().Split('/'); return p.Length > 1 ? p[1] : ""; }
 		private string BaseType() { return mimeType.Split(';')[0].Trim(); }
 		public virtual string getHumanPresentableName() { return humanName ?? BaseType(); }
-		public virtual void setHumanPresentableName(string name) { humanName = name; }
 		public virtual java.lang.Class getRepresentationClass() { return java.lang.Class.FromType(representation); }
-		public virtual bool isMimeTypeEqual(string other) { return other != null && BaseType() == other.Split(';')[0].Trim(); }
-		public virtual bool isMimeTypeEqual(DataFlavor other) { return other != null && BaseType() == other.BaseType(); }
-		public virtual bool isFlavorTextType() { return representation == typeof(string) || BaseType().StartsWith("text/"); }
-		public virtual object clone() { return MemberwiseClone(); }
 
 		public virtual bool equals(DataFlavor that)
 		{
@@ -107,8 +93,6 @@ namespace java.awt.datatransfer
 		private readonly List<FlavorListener> flavorListeners = new List<FlavorListener>();
 
 		public Clipboard(string name) { this.name = name; }
-
-		public virtual string getName() { return name; }
 
 		public virtual void setContents(Transferable contents, ClipboardOwner owner)
 		{
@@ -134,31 +118,6 @@ namespace java.awt.datatransfer
 		{
 			lock (this) return contents;
 		}
-
-		public virtual DataFlavor[] getAvailableDataFlavors()
-		{
-			Transferable t = getContents(null);
-			return t == null ? new DataFlavor[0] : t.getTransferDataFlavors();
-		}
-
-		public virtual bool isDataFlavorAvailable(DataFlavor flavor)
-		{
-			if (flavor == null) throw new java.lang.NullPointerException("flavor");
-			Transferable t = getContents(null);
-			return t != null && t.isDataFlavorSupported(flavor);
-		}
-
-		public virtual object getData(DataFlavor flavor)
-		{
-			if (flavor == null) throw new java.lang.NullPointerException("flavor");
-			Transferable t = getContents(null);
-			if (t == null) throw new UnsupportedFlavorException(flavor);
-			return t.getTransferData(flavor);
-		}
-
-		public virtual void addFlavorListener(FlavorListener l) { if (l != null) lock (flavorListeners) flavorListeners.Add(l); }
-		public virtual void removeFlavorListener(FlavorListener l) { lock (flavorListeners) flavorListeners.Remove(l); }
-		public virtual FlavorListener[] getFlavorListeners() { lock (flavorListeners) return flavorListeners.ToArray(); }
 	}
 
 	public class StringSelection : java.lang.Object, Transferable, ClipboardOwner

@@ -3,7 +3,6 @@ namespace java.awt.@event
 {
 	public class ComponentEvent : java.awt.AWTEvent
 	{
-		public const int COMPONENT_FIRST = 100;
 		public const int COMPONENT_MOVED = 100;
 		public const int COMPONENT_RESIZED = 101;
 		public const int COMPONENT_SHOWN = 102;
@@ -21,15 +20,12 @@ namespace java.awt.@event
 		private readonly java.awt.Component child;
 
 		public ContainerEvent(java.awt.Component source, int id, java.awt.Component child) : base(source, id) { this.child = child; }
-
-		public virtual java.awt.Container getContainer() { return getSource() as java.awt.Container; }
-		public virtual java.awt.Component getChild() { return child; }
 	}
 
 	public class HierarchyEvent : java.awt.AWTEvent
 	{
 		public const int HIERARCHY_CHANGED = 1400;
-		public const long PARENT_CHANGED = 1, DISPLAYABILITY_CHANGED = 2, SHOWING_CHANGED = 4;
+		public const long PARENT_CHANGED = 1;
 		private readonly java.awt.Component changed;
 		private readonly java.awt.Container changedParent;
 		private readonly long flags;
@@ -38,11 +34,6 @@ namespace java.awt.@event
 		{
 			this.changed = changed; this.changedParent = changedParent; this.flags = changeFlags;
 		}
-
-		public virtual java.awt.Component getComponent() { return getSource() as java.awt.Component; }
-		public virtual java.awt.Component getChanged() { return changed; }
-		public virtual java.awt.Container getChangedParent() { return changedParent; }
-		public virtual long getChangeFlags() { return flags; }
 	}
 
 	public class FocusEvent : ComponentEvent
@@ -60,7 +51,6 @@ namespace java.awt.@event
 		}
 
 		public virtual bool isTemporary() { return temporary; }
-		public virtual java.awt.Component getOppositeComponent() { return opposite; }
 	}
 
 	public class WindowEvent : ComponentEvent
@@ -85,11 +75,6 @@ namespace java.awt.@event
 		{
 			this.opposite = opposite; this.oldState = oldState; this.newState = newState;
 		}
-
-		public virtual java.awt.Window getWindow() { return getSource() as java.awt.Window; }
-		public virtual java.awt.Window getOppositeWindow() { return opposite; }
-		public virtual int getOldState() { return oldState; }
-		public virtual int getNewState() { return newState; }
 	}
 
 	public abstract class InputEvent : ComponentEvent
@@ -100,7 +85,6 @@ namespace java.awt.@event
 		public const int ALT_MASK = 8;
 		public const int ALT_GRAPH_MASK = 32;
 		public const int BUTTON1_MASK = 16;
-		public const int BUTTON2_MASK = 8;
 		public const int BUTTON3_MASK = 4;
 		public const int SHIFT_DOWN_MASK = 64;
 		public const int CTRL_DOWN_MASK = 128;
@@ -123,11 +107,6 @@ namespace java.awt.@event
 		public virtual long getWhen() { return when; }
 		public virtual int getModifiers() { return ToOld(modifiers); }
 		public virtual int getModifiersEx() { return ToEx(modifiers); }
-		public virtual bool isShiftDown() { return (getModifiersEx() & SHIFT_DOWN_MASK) != 0; }
-		public virtual bool isControlDown() { return (getModifiersEx() & CTRL_DOWN_MASK) != 0; }
-		public virtual bool isMetaDown() { return (getModifiersEx() & META_DOWN_MASK) != 0; }
-		public virtual bool isAltDown() { return (getModifiersEx() & ALT_DOWN_MASK) != 0; }
-		public virtual bool isAltGraphDown() { return (getModifiersEx() & ALT_GRAPH_DOWN_MASK) != 0; }
 
 		// Accepts both the old (xxx_MASK) and the extended (xxx_DOWN_MASK) modifier styles.
 		internal static int ToEx(int m)
@@ -153,35 +132,24 @@ namespace java.awt.@event
 			if ((m & BUTTON1_DOWN_MASK) != 0) old |= BUTTON1_MASK;
 			return old;
 		}
-
-		public static string getModifiersExText(int modifiers)
-		{
-			return KeyEvent.getKeyModifiersText(ToOld(modifiers));
-		}
 	}
 
 	public class KeyEvent : InputEvent
 	{
-		public const int KEY_FIRST = 400;
 		public const int KEY_TYPED = 400;
 		public const int KEY_PRESSED = 401;
 		public const int KEY_RELEASED = 402;
 		public const char CHAR_UNDEFINED = '\uffff';
-		public const int VK_UNDEFINED = 0;
-		public const int KEY_LOCATION_UNKNOWN = 0, KEY_LOCATION_STANDARD = 1;
+		public const int KEY_LOCATION_UNKNOWN = 0;
 
 		public const int VK_ENTER = 10, VK_BACK_SPACE = 8, VK_TAB = 9, VK_CANCEL = 3, VK_CLEAR = 12, VK_SHIFT = 16,
 			VK_CONTROL = 17, VK_ALT = 18, VK_PAUSE = 19, VK_CAPS_LOCK = 20, VK_ESCAPE = 27, VK_SPACE = 32,
 			VK_PAGE_UP = 33, VK_PAGE_DOWN = 34, VK_END = 35, VK_HOME = 36, VK_LEFT = 37, VK_UP = 38, VK_RIGHT = 39,
-			VK_DOWN = 40, VK_COMMA = 44, VK_MINUS = 45, VK_PERIOD = 46, VK_SLASH = 47, VK_0 = 48, VK_1 = 49,
-			VK_2 = 50, VK_3 = 51, VK_4 = 52, VK_5 = 53, VK_6 = 54, VK_7 = 55, VK_8 = 56, VK_9 = 57, VK_SEMICOLON = 59,
-			VK_EQUALS = 61, VK_A = 65, VK_B = 66, VK_C = 67, VK_D = 68, VK_E = 69, VK_F = 70, VK_G = 71, VK_H = 72,
-			VK_I = 73, VK_J = 74, VK_K = 75, VK_L = 76, VK_M = 77, VK_N = 78, VK_O = 79, VK_P = 80, VK_Q = 81,
-			VK_R = 82, VK_S = 83, VK_T = 84, VK_U = 85, VK_V = 86, VK_W = 87, VK_X = 88, VK_Y = 89, VK_Z = 90,
+			VK_DOWN = 40, VK_COMMA = 44, VK_MINUS = 45, VK_PERIOD = 46, VK_SLASH = 47, VK_0 = 48, VK_9 = 57, VK_SEMICOLON = 59,
+			VK_EQUALS = 61, VK_A = 65, VK_C = 67, VK_Z = 90,
 			VK_OPEN_BRACKET = 91, VK_BACK_SLASH = 92, VK_CLOSE_BRACKET = 93, VK_NUMPAD0 = 96, VK_MULTIPLY = 106,
 			VK_ADD = 107, VK_SUBTRACT = 109, VK_DECIMAL = 110, VK_DIVIDE = 111, VK_DELETE = 127, VK_F1 = 112,
-			VK_F2 = 113, VK_F3 = 114, VK_F4 = 115, VK_F5 = 116, VK_F6 = 117, VK_F7 = 118, VK_F8 = 119, VK_F9 = 120,
-			VK_F10 = 121, VK_F11 = 122, VK_F12 = 123, VK_INSERT = 155, VK_HELP = 156, VK_META = 157,
+			VK_F12 = 123, VK_INSERT = 155, VK_HELP = 156, VK_META = 157,
 			VK_KP_UP = 224, VK_KP_DOWN = 225, VK_KP_LEFT = 226, VK_KP_RIGHT = 227, VK_PLUS = 521;
 
 		private int keyCode;
@@ -198,10 +166,7 @@ namespace java.awt.@event
 		}
 
 		public virtual int getKeyCode() { return keyCode; }
-		public virtual void setKeyCode(int keyCode) { this.keyCode = keyCode; }
 		public virtual char getKeyChar() { return keyChar; }
-		public virtual void setKeyChar(char keyChar) { this.keyChar = keyChar; }
-		public virtual int getKeyLocation() { return keyLocation; }
 
 		public virtual bool isActionKey()
 		{
@@ -262,7 +227,7 @@ namespace java.awt.@event
 				case VK_INSERT: return "Insert";
 				case VK_HELP: return "Help";
 			}
-			return "Unknown keyCode: 0x" + keyCode.ToString("x");
+			return "key 0x" + keyCode.ToString("x");
 		}
 
 		public static string getKeyModifiersText(int modifiers)
@@ -279,7 +244,6 @@ namespace java.awt.@event
 
 	public class MouseEvent : InputEvent
 	{
-		public const int MOUSE_FIRST = 500;
 		public const int MOUSE_CLICKED = 500;
 		public const int MOUSE_PRESSED = 501;
 		public const int MOUSE_RELEASED = 502;
@@ -287,7 +251,6 @@ namespace java.awt.@event
 		public const int MOUSE_ENTERED = 504;
 		public const int MOUSE_EXITED = 505;
 		public const int MOUSE_DRAGGED = 506;
-		public const int MOUSE_WHEEL = 507;
 		public const int NOBUTTON = 0, BUTTON1 = 1, BUTTON2 = 2, BUTTON3 = 3;
 
 		private int x, y;
@@ -316,11 +279,7 @@ namespace java.awt.@event
 
 		public virtual int getX() { return x; }
 		public virtual int getY() { return y; }
-		public virtual int getXOnScreen() { return xAbs; }
-		public virtual int getYOnScreen() { return yAbs; }
 		public virtual java.awt.Point getPoint() { return new java.awt.Point(x, y); }
-		public virtual java.awt.Point getLocationOnScreen() { return new java.awt.Point(xAbs, yAbs); }
-		public virtual void translatePoint(int dx, int dy) { x += dx; y += dy; }
 		public virtual int getClickCount() { return clickCount; }
 		public virtual int getButton() { return button; }
 		public virtual bool isPopupTrigger() { return popupTrigger; }
@@ -328,8 +287,6 @@ namespace java.awt.@event
 
 	public class MouseWheelEvent : MouseEvent
 	{
-		public const int WHEEL_UNIT_SCROLL = 0;
-		public const int WHEEL_BLOCK_SCROLL = 1;
 		private readonly int scrollType, scrollAmount, wheelRotation;
 
 		public MouseWheelEvent(java.awt.Component source, int id, long when, int modifiers, int x, int y, int clickCount, bool popupTrigger,
@@ -342,15 +299,12 @@ namespace java.awt.@event
 		public virtual int getScrollType() { return scrollType; }
 		public virtual int getScrollAmount() { return scrollAmount; }
 		public virtual int getWheelRotation() { return wheelRotation; }
-		public virtual double getPreciseWheelRotation() { return wheelRotation; }
 		public virtual int getUnitsToScroll() { return scrollAmount * wheelRotation; }
 	}
 
 	public class ActionEvent : java.awt.AWTEvent
 	{
-		public const int ACTION_FIRST = 1001;
 		public const int ACTION_PERFORMED = 1001;
-		public const int SHIFT_MASK = 1, CTRL_MASK = 2, META_MASK = 4, ALT_MASK = 8;
 		private readonly string command;
 		private readonly long when;
 		private readonly int modifiers;
@@ -380,7 +334,6 @@ namespace java.awt.@event
 			this.item = item; this.stateChange = stateChange;
 		}
 
-		public virtual java.awt.ItemSelectable getItemSelectable() { return getSource() as java.awt.ItemSelectable; }
 		public virtual object getItem() { return item; }
 		public virtual int getStateChange() { return stateChange; }
 	}
@@ -397,29 +350,18 @@ namespace java.awt.@event
 		{
 			this.type = type; this.value = value; this.adjusting = isAdjusting;
 		}
-
-		public virtual java.awt.Adjustable getAdjustable() { return getSource() as java.awt.Adjustable; }
-		public virtual int getValue() { return value; }
-		public virtual int getAdjustmentType() { return type; }
-		public virtual bool getValueIsAdjusting() { return adjusting; }
 	}
 
 	public class TextEvent : java.awt.AWTEvent
 	{
-		public const int TEXT_VALUE_CHANGED = 900;
 		public TextEvent(object source, int id) : base(source, id) { }
 	}
 
 	public class PaintEvent : ComponentEvent
 	{
-		public const int PAINT = 800;
-		public const int UPDATE = 801;
 		private java.awt.Rectangle rect;
 
 		public PaintEvent(java.awt.Component source, int id, java.awt.Rectangle updateRect) : base(source, id) { rect = updateRect; }
-
-		public virtual java.awt.Rectangle getUpdateRect() { return rect; }
-		public virtual void setUpdateRect(java.awt.Rectangle r) { rect = r; }
 	}
 
 	public class InvocationEvent : java.awt.AWTEvent, java.awt.ActiveEvent
@@ -462,6 +404,5 @@ namespace java.awt.@event
 
 		public virtual bool isDispatched() { return dispatched; }
 		internal System.Exception CaughtException => exception;
-		public virtual System.Exception getException() { return exception; }
 	}
 }

@@ -90,16 +90,6 @@ namespace java.awt.@event
 		void adjustmentValueChanged(AdjustmentEvent e);
 	}
 
-	public interface TextListener : java.util.EventListener
-	{
-		void textValueChanged(TextEvent e);
-	}
-
-	public interface AWTEventListener : java.util.EventListener
-	{
-		void eventDispatched(java.awt.AWTEvent e);
-	}
-
 	public abstract class MouseAdapter : java.lang.Object, MouseListener, MouseMotionListener, MouseWheelListener
 	{
 		public virtual void mouseClicked(MouseEvent e) { }
@@ -125,24 +115,12 @@ namespace java.awt.@event
 		public virtual void keyReleased(KeyEvent e) { }
 	}
 
-	public abstract class FocusAdapter : java.lang.Object, FocusListener
-	{
-		public virtual void focusGained(FocusEvent e) { }
-		public virtual void focusLost(FocusEvent e) { }
-	}
-
 	public abstract class ComponentAdapter : java.lang.Object, ComponentListener
 	{
 		public virtual void componentResized(ComponentEvent e) { }
 		public virtual void componentMoved(ComponentEvent e) { }
 		public virtual void componentShown(ComponentEvent e) { }
 		public virtual void componentHidden(ComponentEvent e) { }
-	}
-
-	public abstract class ContainerAdapter : java.lang.Object, ContainerListener
-	{
-		public virtual void componentAdded(ContainerEvent e) { }
-		public virtual void componentRemoved(ContainerEvent e) { }
 	}
 
 	public abstract class WindowAdapter : java.lang.Object, WindowListener, WindowFocusListener, WindowStateListener

@@ -8,9 +8,6 @@ namespace java.awt.geom
 
 	public class AffineTransform : java.lang.Object, java.lang.Cloneable, java.io.Serializable
 	{
-		public const int TYPE_IDENTITY = 0, TYPE_TRANSLATION = 1, TYPE_UNIFORM_SCALE = 2, TYPE_GENERAL_SCALE = 4,
-			TYPE_FLIP = 64, TYPE_QUADRANT_ROTATION = 8, TYPE_GENERAL_ROTATION = 16, TYPE_GENERAL_TRANSFORM = 32;
-
 		// x' = m00*x + m01*y + m02 ; y' = m10*x + m11*y + m12
 		private double m00 = 1, m10, m01, m11 = 1, m02, m12;
 
@@ -29,15 +26,11 @@ namespace java.awt.geom
 		public static AffineTransform getScaleInstance(double sx, double sy) { var t = new AffineTransform(); t.setToScale(sx, sy); return t; }
 		public static AffineTransform getRotateInstance(double theta) { var t = new AffineTransform(); t.setToRotation(theta); return t; }
 		public static AffineTransform getRotateInstance(double theta, double ax, double ay) { var t = new AffineTransform(); t.setToRotation(theta, ax, ay); return t; }
-		public static AffineTransform getShearInstance(double shx, double shy) { var t = new AffineTransform(); t.setToShear(shx, shy); return t; }
-		public static AffineTransform getQuadrantRotateInstance(int n) { var t = new AffineTransform(); t.setToQuadrantRotation(n); return t; }
 
 		public virtual double getScaleX() { return m00; }
 		public virtual double getScaleY() { return m11; }
 		public virtual double getShearX() { return m01; }
 		public virtual double getShearY() { return m10; }
-		public virtual double getTranslateX() { return m02; }
-		public virtual double getTranslateY() { return m12; }
 		public virtual double getDeterminant() { return m00 * m11 - m01 * m10; }
 
 		public virtual void getMatrix(double[] m)
@@ -46,28 +39,8 @@ namespace java.awt.geom
 			if (m.Length > 5) { m[4] = m02; m[5] = m12; }
 		}
 
-		public virtual int getType()
-		{
-			if (isIdentity()) return TYPE_IDENTITY;
-			int t = 0;
-			if (m02 != 0 || m12 != 0) t |= TYPE_TRANSLATION;
-			if (m01 == 0 && m10 == 0)
-			{
-				if (m00 < 0 != m11 < 0) t |= TYPE_FLIP;
-				if (m00 == m11 || m00 == -m11) { if (System.Math.Abs(m00) != 1) t |= TYPE_UNIFORM_SCALE; }
-				else t |= TYPE_GENERAL_SCALE;
-			}
-			else if (m00 == 0 && m11 == 0) t |= TYPE_QUADRANT_ROTATION;
-			else t |= TYPE_GENERAL_TRANSFORM;
-			return t;
-		}
-
-		public virtual bool isIdentity() { return m00 == 1 && m11 == 1 && m01 == 0 && m10 == 0 && m02 == 0 && m12 == 0; }
-
-		public virtual void setToIdentity() { setTransform(1, 0, 0, 1, 0, 0); }
 		public virtual void setToTranslation(double tx, double ty) { setTransform(1, 0, 0, 1, tx, ty); }
 		public virtual void setToScale(double sx, double sy) { setTransform(sx, 0, 0, sy, 0, 0); }
-		public virtual void setToShear(double shx, double shy) { setTransform(1, shy, shx, 1, 0, 0); }
 
 		public virtual void setToRotation(double theta)
 		{
@@ -83,8 +56,6 @@ namespace java.awt.geom
 			m02 = ax - (m00 * ax + m01 * ay);
 			m12 = ay - (m10 * ax + m11 * ay);
 		}
-
-		public virtual void setToQuadrantRotation(int n) { setToRotation(((n % 4) + 4) % 4 * System.Math.PI / 2); }
 
 		public virtual void setTransform(AffineTransform t) { setTransform(t.m00, t.m10, t.m01, t.m11, t.m02, t.m12); }
 
@@ -106,8 +77,6 @@ namespace java.awt.geom
 
 		public virtual void rotate(double theta) { concatenate(getRotateInstance(theta)); }
 		public virtual void rotate(double theta, double ax, double ay) { concatenate(getRotateInstance(theta, ax, ay)); }
-		public virtual void shear(double shx, double shy) { concatenate(getShearInstance(shx, shy)); }
-		public virtual void quadrantRotate(int n) { concatenate(getQuadrantRotateInstance(n)); }
 
 		// this = this x t (t applied first)
 		public virtual void concatenate(AffineTransform t)
@@ -128,62 +97,16 @@ namespace java.awt.geom
 		public virtual AffineTransform createInverse()
 		{
 			double det = getDeterminant();
-			if (det == 0 || double.IsNaN(det) || double.IsInfinity(det)) throw new NoninvertibleTransformException("Determinant is " + det);
+			if (det == 0 || double.IsNaN(det) || double.IsInfinity(det)) throw new NoninvertibleTransformException("no inverse (determinant " + det + ")");
 			return new AffineTransform(m11 / det, -m10 / det, -m01 / det, m00 / det,
 				(m01 * m12 - m11 * m02) / det, (m10 * m02 - m00 * m12) / det);
 		}
-
-		public virtual void invert() { setTransform(createInverse()); }
 
 		public virtual Point2D transform(Point2D src, Point2D dst)
 		{
 			double x = src.getX(), y = src.getY();
 			if (dst == null) dst = src is Point2D.Float ? new Point2D.Float() : (Point2D)new Point2D.Double();
 			dst.setLocation(m00 * x + m01 * y + m02, m10 * x + m11 * y + m12);
-			return dst;
-		}
-
-		public virtual void transform(double[] src, int srcOff, double[] dst, int dstOff, int numPts)
-		{
-			var tmp = new double[numPts * 2];
-			for (int i = 0; i < numPts; i++)
-			{
-				double x = src[srcOff + 2 * i], y = src[srcOff + 2 * i + 1];
-				tmp[2 * i] = m00 * x + m01 * y + m02;
-				tmp[2 * i + 1] = m10 * x + m11 * y + m12;
-			}
-			System.Array.Copy(tmp, 0, dst, dstOff, tmp.Length);
-		}
-
-		public virtual void transform(float[] src, int srcOff, float[] dst, int dstOff, int numPts)
-		{
-			var tmp = new float[numPts * 2];
-			for (int i = 0; i < numPts; i++)
-			{
-				double x = src[srcOff + 2 * i], y = src[srcOff + 2 * i + 1];
-				tmp[2 * i] = (float)(m00 * x + m01 * y + m02);
-				tmp[2 * i + 1] = (float)(m10 * x + m11 * y + m12);
-			}
-			System.Array.Copy(tmp, 0, dst, dstOff, tmp.Length);
-		}
-
-		public virtual void transform(float[] src, int srcOff, double[] dst, int dstOff, int numPts)
-		{
-			for (int i = 0; i < numPts; i++)
-			{
-				double x = src[srcOff + 2 * i], y = src[srcOff + 2 * i + 1];
-				dst[dstOff + 2 * i] = m00 * x + m01 * y + m02;
-				dst[dstOff + 2 * i + 1] = m10 * x + m11 * y + m12;
-			}
-		}
-
-		public virtual Point2D inverseTransform(Point2D src, Point2D dst) { return createInverse().transform(src, dst); }
-
-		public virtual Point2D deltaTransform(Point2D src, Point2D dst)
-		{
-			double x = src.getX(), y = src.getY();
-			if (dst == null) dst = new Point2D.Double();
-			dst.setLocation(m00 * x + m01 * y, m10 * x + m11 * y);
 			return dst;
 		}
 

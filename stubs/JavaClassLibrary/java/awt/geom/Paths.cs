@@ -6,18 +6,11 @@ namespace java.awt.geom
 {
 	public interface PathIterator
 	{
-		const int WIND_EVEN_ODD = 0;
 		const int WIND_NON_ZERO = 1;
-		const int SEG_MOVETO = 0;
-		const int SEG_LINETO = 1;
-		const int SEG_QUADTO = 2;
-		const int SEG_CUBICTO = 3;
-		const int SEG_CLOSE = 4;
 
 		int getWindingRule();
 		bool isDone();
 		void next();
-		int currentSegment(float[] coords);
 		int currentSegment(double[] coords);
 	}
 
@@ -87,14 +80,6 @@ namespace java.awt.geom
 				}
 				return t;
 			}
-
-			public int currentSegment(float[] c)
-			{
-				var d = new double[6];
-				int t = currentSegment(d);
-				for (int i = 0; i < 6; i++) c[i] = (float)d[i];
-				return t;
-			}
 		}
 	}
 
@@ -111,30 +96,6 @@ namespace java.awt.geom
 		public virtual void quadTo(double x1, double y1, double x2, double y2) { path.QuadTo(x1, y1, x2, y2); }
 		public virtual void curveTo(double x1, double y1, double x2, double y2, double x3, double y3) { path.CurveTo(x1, y1, x2, y2, x3, y3); }
 		public virtual void closePath() { path.Close(); }
-		public virtual void reset() { path = new PathBuilder(); }
-		public virtual int getWindingRule() { return windingRule; }
-		public virtual void setWindingRule(int rule) { windingRule = rule; }
-		public virtual void append(java.awt.Shape s, bool connect) { path.Append(s.getPathIterator(null), connect); }
-		public virtual void append(PathIterator pi, bool connect) { path.Append(pi, connect); }
-
-		public virtual Point2D getCurrentPoint()
-		{
-			int n = path.Coords.Count;
-			if (path.Types.Count == 0 || n < 2) return null;
-			return new Point2D.Double(path.Coords[n - 2], path.Coords[n - 1]);
-		}
-
-		public virtual void transform(AffineTransform at)
-		{
-			for (int i = 0; i + 1 < path.Coords.Count; i += 2)
-			{
-				double x = path.Coords[i], y = path.Coords[i + 1];
-				at.Apply(ref x, ref y);
-				path.Coords[i] = x; path.Coords[i + 1] = y;
-			}
-		}
-
-		public virtual java.awt.Shape createTransformedShape(AffineTransform at) { return new Double(this, at); }
 
 		public virtual Rectangle2D getBounds2D()
 		{
@@ -190,9 +151,7 @@ namespace java.awt.geom
 			return result;
 		}
 
-		public virtual bool contains(Point2D p) { return contains(p.getX(), p.getY()); }
 		public virtual bool contains(double x, double y, double w, double h) { return contains(x, y) && contains(x + w, y) && contains(x, y + h) && contains(x + w, y + h); }
-		public virtual bool contains(Rectangle2D r) { return contains(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 		public virtual bool intersects(double x, double y, double w, double h)
 		{
 			if (!getBounds2D().intersects(x, y, w, h)) return false;
@@ -210,16 +169,6 @@ namespace java.awt.geom
 		}
 		public virtual bool intersects(Rectangle2D r) { return intersects(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 		public virtual PathIterator getPathIterator(AffineTransform at) { return path.Iterator(at, windingRule); }
-		public virtual PathIterator getPathIterator(AffineTransform at, double flatness) { return getPathIterator(at); }
-
-		public virtual object clone()
-		{
-			var c = (Path2D)MemberwiseClone();
-			c.path = new PathBuilder();
-			c.path.Types.AddRange(path.Types);
-			c.path.Coords.AddRange(path.Coords);
-			return c;
-		}
 
 		public class Double : Path2D
 		{
@@ -300,28 +249,7 @@ namespace java.awt.geom
 			parts = result;
 		}
 
-		public virtual void exclusiveOr(Area other)
-		{
-			var a = Subtract(parts, other.parts);
-			var b = Subtract(other.parts, parts);
-			a.AddRange(b);
-			parts = a;
-		}
-
-		public virtual void reset() { parts.Clear(); }
 		public virtual bool isEmpty() { return parts.Count == 0; }
-
-		public virtual bool isRectangular()
-		{
-			if (parts.Count <= 1) return true;
-			var b = getBounds2D();
-			double area = 0;
-			foreach (var r in parts) area += r.getWidth() * r.getHeight();
-			return System.Math.Abs(area - b.getWidth() * b.getHeight()) < 1e-9;
-		}
-
-		public virtual bool isPolygonal() { return true; }
-		public virtual bool isSingular() { return parts.Count <= 1; }
 
 		public virtual void transform(AffineTransform at)
 		{
@@ -332,13 +260,6 @@ namespace java.awt.geom
 				if (!b.isEmpty()) result.Add(b);
 			}
 			parts = result;
-		}
-
-		public virtual Area createTransformedArea(AffineTransform at)
-		{
-			var a = (Area)clone();
-			a.transform(at);
-			return a;
 		}
 
 		// Rectangle difference: each rectangle of 'from' minus every rectangle of 'minus', as disjoint pieces.
@@ -381,16 +302,12 @@ namespace java.awt.geom
 			return false;
 		}
 
-		public virtual bool contains(Point2D p) { return contains(p.getX(), p.getY()); }
-
 		public virtual bool contains(double x, double y, double w, double h)
 		{
 			if (w <= 0 || h <= 0) return false;
 			var rest = Subtract(new List<Rectangle2D> { new Rectangle2D.Double(x, y, w, h) }, parts);
 			return rest.Count == 0;
 		}
-
-		public virtual bool contains(Rectangle2D r) { return contains(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 
 		public virtual bool intersects(double x, double y, double w, double h)
 		{
@@ -405,21 +322,6 @@ namespace java.awt.geom
 			var p = new PathBuilder();
 			foreach (var r in parts) p.Append(r.getPathIterator(null), false);
 			return p.Iterator(at, Path2D.WIND_NON_ZERO);
-		}
-
-		public virtual PathIterator getPathIterator(AffineTransform at, double flatness) { return getPathIterator(at); }
-
-		public virtual object clone()
-		{
-			var a = new Area();
-			foreach (var r in parts) a.parts.Add(r.getBounds2D());
-			return a;
-		}
-
-		public virtual bool equals(Area other)
-		{
-			if (other == null) return false;
-			return Subtract(parts, other.parts).Count == 0 && Subtract(other.parts, parts).Count == 0;
 		}
 	}
 }

@@ -9,26 +9,14 @@ namespace java.awt.geom
 		public abstract double getY();
 		public abstract void setLocation(double x, double y);
 
-		public virtual void setLocation(Point2D p) { setLocation(p.getX(), p.getY()); }
-
 		public static double distance(double x1, double y1, double x2, double y2)
 		{
 			double dx = x2 - x1, dy = y2 - y1;
 			return System.Math.Sqrt(dx * dx + dy * dy);
 		}
 
-		public static double distanceSq(double x1, double y1, double x2, double y2)
-		{
-			double dx = x2 - x1, dy = y2 - y1;
-			return dx * dx + dy * dy;
-		}
-
 		public virtual double distance(double px, double py) { return distance(getX(), getY(), px, py); }
 		public virtual double distance(Point2D p) { return distance(getX(), getY(), p.getX(), p.getY()); }
-		public virtual double distanceSq(double px, double py) { return distanceSq(getX(), getY(), px, py); }
-		public virtual double distanceSq(Point2D p) { return distanceSq(getX(), getY(), p.getX(), p.getY()); }
-
-		public virtual object clone() { return MemberwiseClone(); }
 
 		public override bool equals(object obj)
 		{
@@ -56,7 +44,6 @@ namespace java.awt.geom
 			public override double getX() { return x; }
 			public override double getY() { return y; }
 			public override void setLocation(double x, double y) { this.x = (float)x; this.y = (float)y; }
-			public virtual void setLocation(float x, float y) { this.x = x; this.y = y; }
 			public override string toString() { return "Point2D.Float[" + x + ", " + y + "]"; }
 		}
 	}
@@ -64,9 +51,6 @@ namespace java.awt.geom
 	public abstract class Dimension2D : java.lang.Object, java.lang.Cloneable
 	{
 		public abstract double getWidth();
-		public abstract double getHeight();
-		public abstract void setSize(double width, double height);
-		public virtual void setSize(Dimension2D d) { setSize(d.getWidth(), d.getHeight()); }
 		public virtual object clone() { return MemberwiseClone(); }
 	}
 
@@ -91,18 +75,8 @@ namespace java.awt.geom
 		public virtual double getMaxY() { return getY() + getHeight(); }
 		public virtual double getCenterX() { return getX() + getWidth() / 2.0; }
 		public virtual double getCenterY() { return getY() + getHeight() / 2.0; }
-		public virtual Rectangle2D getFrame() { return new Rectangle2D.Double(getX(), getY(), getWidth(), getHeight()); }
-		public virtual void setFrame(Point2D loc, Dimension2D size) { setFrame(loc.getX(), loc.getY(), size.getWidth(), size.getHeight()); }
-		public virtual void setFrame(Rectangle2D r) { setFrame(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 
-		public virtual void setFrameFromDiagonal(double x1, double y1, double x2, double y2)
-		{
-			setFrame(System.Math.Min(x1, x2), System.Math.Min(y1, y2), System.Math.Abs(x2 - x1), System.Math.Abs(y2 - y1));
-		}
-
-		public virtual bool contains(Point2D p) { return contains(p.getX(), p.getY()); }
 		public virtual bool intersects(Rectangle2D r) { return intersects(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
-		public virtual bool contains(Rectangle2D r) { return contains(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 
 		public virtual java.awt.Rectangle getBounds()
 		{
@@ -113,23 +87,17 @@ namespace java.awt.geom
 			return new java.awt.Rectangle((int)x1, (int)y1, (int)(x2 - x1), (int)(y2 - y1));
 		}
 
-		public virtual PathIterator getPathIterator(AffineTransform at, double flatness) { return getPathIterator(at); }
 		public virtual object clone() { return MemberwiseClone(); }
 	}
 
 	public abstract class Rectangle2D : RectangularShape
 	{
-		public const int OUT_LEFT = 1, OUT_TOP = 2, OUT_RIGHT = 4, OUT_BOTTOM = 8;
-
 		public abstract void setRect(double x, double y, double w, double h);
-		public abstract int outcode(double x, double y);
 		public abstract Rectangle2D createIntersection(Rectangle2D r);
-		public abstract Rectangle2D createUnion(Rectangle2D r);
 
 		public virtual void setRect(Rectangle2D r) { setRect(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 		public override void setFrame(double x, double y, double w, double h) { setRect(x, y, w, h); }
 		public override Rectangle2D getBounds2D() { return (Rectangle2D)clone(); }
-		public virtual int outcode(Point2D p) { return outcode(p.getX(), p.getY()); }
 
 		public override bool contains(double x, double y)
 		{
@@ -156,17 +124,6 @@ namespace java.awt.geom
 			return Line2D.RectIntersectsLine(getX(), getY(), getWidth(), getHeight(), x1, y1, x2, y2);
 		}
 
-		public virtual bool intersectsLine(Line2D l) { return intersectsLine(l.getX1(), l.getY1(), l.getX2(), l.getY2()); }
-
-		public virtual void add(double px, double py)
-		{
-			double x1 = System.Math.Min(getMinX(), px), x2 = System.Math.Max(getMaxX(), px);
-			double y1 = System.Math.Min(getMinY(), py), y2 = System.Math.Max(getMaxY(), py);
-			setRect(x1, y1, x2 - x1, y2 - y1);
-		}
-
-		public virtual void add(Point2D p) { add(p.getX(), p.getY()); }
-
 		public virtual void add(Rectangle2D r)
 		{
 			double x1 = System.Math.Min(getMinX(), r.getMinX()), x2 = System.Math.Max(getMaxX(), r.getMaxX());
@@ -179,26 +136,6 @@ namespace java.awt.geom
 			double x1 = System.Math.Max(a.getMinX(), b.getMinX()), y1 = System.Math.Max(a.getMinY(), b.getMinY());
 			double x2 = System.Math.Min(a.getMaxX(), b.getMaxX()), y2 = System.Math.Min(a.getMaxY(), b.getMaxY());
 			dest.setFrame(x1, y1, x2 - x1, y2 - y1);
-		}
-
-		public static void union(Rectangle2D a, Rectangle2D b, Rectangle2D dest)
-		{
-			double x1 = System.Math.Min(a.getMinX(), b.getMinX()), y1 = System.Math.Min(a.getMinY(), b.getMinY());
-			double x2 = System.Math.Max(a.getMaxX(), b.getMaxX()), y2 = System.Math.Max(a.getMaxY(), b.getMaxY());
-			dest.setFrameFromDiagonal(x1, y1, x2, y2);
-		}
-
-		internal int Outcode(double px, double py)
-		{
-			int o = 0;
-			double x = getX(), y = getY(), w = getWidth(), h = getHeight();
-			if (w <= 0) o |= OUT_LEFT | OUT_RIGHT;
-			else if (px < x) o |= OUT_LEFT;
-			else if (px > x + w) o |= OUT_RIGHT;
-			if (h <= 0) o |= OUT_TOP | OUT_BOTTOM;
-			else if (py < y) o |= OUT_TOP;
-			else if (py > y + h) o |= OUT_BOTTOM;
-			return o;
 		}
 
 		public override PathIterator getPathIterator(AffineTransform at)
@@ -230,10 +167,8 @@ namespace java.awt.geom
 			public override double getHeight() { return height; }
 			public override bool isEmpty() { return width <= 0 || height <= 0; }
 			public override void setRect(double x, double y, double w, double h) { this.x = x; this.y = y; width = w; height = h; }
-			public override int outcode(double px, double py) { return Outcode(px, py); }
 			public override Rectangle2D getBounds2D() { return new Double(x, y, width, height); }
 			public override Rectangle2D createIntersection(Rectangle2D r) { var d = new Double(); intersect(this, r, d); return d; }
-			public override Rectangle2D createUnion(Rectangle2D r) { var d = new Double(); union(this, r, d); return d; }
 			public override string toString() { return "java.awt.geom.Rectangle2D$Double[x=" + x + ",y=" + y + ",w=" + width + ",h=" + height + "]"; }
 		}
 
@@ -249,10 +184,8 @@ namespace java.awt.geom
 			public override bool isEmpty() { return width <= 0 || height <= 0; }
 			public virtual void setRect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
 			public override void setRect(double x, double y, double w, double h) { this.x = (float)x; this.y = (float)y; width = (float)w; height = (float)h; }
-			public override int outcode(double px, double py) { return Outcode(px, py); }
 			public override Rectangle2D getBounds2D() { return new Float(x, y, width, height); }
 			public override Rectangle2D createIntersection(Rectangle2D r) { var d = new Double(); intersect(this, r, d); return d; }
-			public override Rectangle2D createUnion(Rectangle2D r) { var d = new Double(); union(this, r, d); return d; }
 			public override string toString() { return "java.awt.geom.Rectangle2D$Float[x=" + x + ",y=" + y + ",w=" + width + ",h=" + height + "]"; }
 		}
 	}
@@ -418,29 +351,21 @@ namespace java.awt.geom
 		public abstract double getY1();
 		public abstract double getX2();
 		public abstract double getY2();
-		public abstract Point2D getP1();
-		public abstract Point2D getP2();
 		public abstract void setLine(double x1, double y1, double x2, double y2);
 		public abstract Rectangle2D getBounds2D();
 
 		public virtual void setLine(Point2D p1, Point2D p2) { setLine(p1.getX(), p1.getY(), p2.getX(), p2.getY()); }
-		public virtual void setLine(Line2D l) { setLine(l.getX1(), l.getY1(), l.getX2(), l.getY2()); }
 
+		// Which side of the line through (x1,y1)-(x2,y2) the point is on, by the sign of the cross product.
+		// A point on that line gives -1 before the start, 1 past the end and 0 on the segment.
 		public static int relativeCCW(double x1, double y1, double x2, double y2, double px, double py)
 		{
-			x2 -= x1; y2 -= y1; px -= x1; py -= y1;
-			double ccw = px * y2 - py * x2;
-			if (ccw == 0.0)
-			{
-				ccw = px * x2 + py * y2;
-				if (ccw > 0.0)
-				{
-					px -= x2; py -= y2;
-					ccw = px * x2 + py * y2;
-					if (ccw < 0.0) ccw = 0.0;
-				}
-			}
-			return ccw < 0.0 ? -1 : (ccw > 0.0 ? 1 : 0);
+			double dx = x2 - x1, dy = y2 - y1, qx = px - x1, qy = py - y1;
+			double cross = qx * dy - qy * dx;
+			if (cross != 0.0) return cross > 0.0 ? 1 : -1;
+			double along = qx * dx + qy * dy;
+			if (along < 0.0) return -1;
+			return along > dx * dx + dy * dy ? 1 : 0;
 		}
 
 		public static bool linesIntersect(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4)
@@ -458,49 +383,8 @@ namespace java.awt.geom
 				|| linesIntersect(x1, y1, x2, y2, rx, ry + rh, rx + rw, ry + rh) || linesIntersect(x1, y1, x2, y2, rx, ry, rx, ry + rh);
 		}
 
-		public virtual bool intersectsLine(double x1, double y1, double x2, double y2)
-		{
-			return linesIntersect(x1, y1, x2, y2, getX1(), getY1(), getX2(), getY2());
-		}
-
-		public virtual bool intersectsLine(Line2D l) { return intersectsLine(l.getX1(), l.getY1(), l.getX2(), l.getY2()); }
-
-		public static double ptSegDistSq(double x1, double y1, double x2, double y2, double px, double py)
-		{
-			double dx = x2 - x1, dy = y2 - y1, len = dx * dx + dy * dy;
-			double t = len == 0 ? 0 : ((px - x1) * dx + (py - y1) * dy) / len;
-			t = System.Math.Max(0, System.Math.Min(1, t));
-			double cx = x1 + t * dx - px, cy = y1 + t * dy - py;
-			return cx * cx + cy * cy;
-		}
-
-		public static double ptSegDist(double x1, double y1, double x2, double y2, double px, double py)
-		{
-			return System.Math.Sqrt(ptSegDistSq(x1, y1, x2, y2, px, py));
-		}
-
-		public virtual double ptSegDist(double px, double py) { return ptSegDist(getX1(), getY1(), getX2(), getY2(), px, py); }
-		public virtual double ptSegDist(Point2D p) { return ptSegDist(p.getX(), p.getY()); }
-
-		public static double ptLineDistSq(double x1, double y1, double x2, double y2, double px, double py)
-		{
-			double dx = x2 - x1, dy = y2 - y1, len = dx * dx + dy * dy;
-			if (len == 0) return Point2D.distanceSq(x1, y1, px, py);
-			double cross = (px - x1) * dy - (py - y1) * dx;
-			return cross * cross / len;
-		}
-
-		public static double ptLineDist(double x1, double y1, double x2, double y2, double px, double py)
-		{
-			return System.Math.Sqrt(ptLineDistSq(x1, y1, x2, y2, px, py));
-		}
-
-		public virtual double ptLineDist(double px, double py) { return ptLineDist(getX1(), getY1(), getX2(), getY2(), px, py); }
-
 		public virtual bool contains(double x, double y) { return false; }
-		public virtual bool contains(Point2D p) { return false; }
 		public virtual bool contains(double x, double y, double w, double h) { return false; }
-		public virtual bool contains(Rectangle2D r) { return false; }
 		public virtual bool intersects(double x, double y, double w, double h) { return RectIntersectsLine(x, y, w, h, getX1(), getY1(), getX2(), getY2()); }
 		public virtual bool intersects(Rectangle2D r) { return intersects(r.getX(), r.getY(), r.getWidth(), r.getHeight()); }
 		public virtual java.awt.Rectangle getBounds() { return getBounds2D().getBounds(); }
@@ -512,9 +396,6 @@ namespace java.awt.geom
 			return p.Iterator(at, PathIterator.WIND_NON_ZERO);
 		}
 
-		public virtual PathIterator getPathIterator(AffineTransform at, double flatness) { return getPathIterator(at); }
-		public virtual object clone() { return MemberwiseClone(); }
-
 		public class Double : Line2D
 		{
 			public double x1, y1, x2, y2;
@@ -525,8 +406,6 @@ namespace java.awt.geom
 			public override double getY1() { return y1; }
 			public override double getX2() { return x2; }
 			public override double getY2() { return y2; }
-			public override Point2D getP1() { return new Point2D.Double(x1, y1); }
-			public override Point2D getP2() { return new Point2D.Double(x2, y2); }
 			public override void setLine(double x1, double y1, double x2, double y2) { this.x1 = x1; this.y1 = y1; this.x2 = x2; this.y2 = y2; }
 			public override Rectangle2D getBounds2D()
 			{
@@ -543,8 +422,6 @@ namespace java.awt.geom
 			public override double getY1() { return y1; }
 			public override double getX2() { return x2; }
 			public override double getY2() { return y2; }
-			public override Point2D getP1() { return new Point2D.Float(x1, y1); }
-			public override Point2D getP2() { return new Point2D.Float(x2, y2); }
 			public override void setLine(double x1, double y1, double x2, double y2) { this.x1 = (float)x1; this.y1 = (float)y1; this.x2 = (float)x2; this.y2 = (float)y2; }
 			public override Rectangle2D getBounds2D()
 			{

@@ -8,33 +8,13 @@ namespace java.awt
 {
 	public abstract class Image : java.lang.Object
 	{
-		public const int SCALE_DEFAULT = 1, SCALE_FAST = 2, SCALE_SMOOTH = 4, SCALE_REPLICATE = 8, SCALE_AREA_AVERAGING = 16;
-		public static readonly object UndefinedProperty = new java.lang.Object();
-
 		protected Image() { }
 
 		public abstract int getWidth(java.awt.image.ImageObserver observer);
 		public abstract int getHeight(java.awt.image.ImageObserver observer);
-		public abstract java.awt.image.ImageProducer getSource();
 		public abstract Graphics getGraphics();
-		public abstract object getProperty(string name, java.awt.image.ImageObserver observer);
-
-		public virtual Image getScaledInstance(int width, int height, int hints)
-		{
-			int w = getWidth(null), h = getHeight(null);
-			if (width < 0 && height < 0) { width = w; height = h; }
-			else if (width < 0) width = h <= 0 ? w : (int)((long)w * height / h);
-			else if (height < 0) height = w <= 0 ? h : (int)((long)h * width / w);
-			var scaled = new java.awt.image.BufferedImage(System.Math.Max(width, 1), System.Math.Max(height, 1), java.awt.image.BufferedImage.TYPE_INT_ARGB);
-			Graphics g = scaled.getGraphics();
-			g.drawImage(this, 0, 0, width, height, null);
-			g.dispose();
-			return scaled;
-		}
 
 		public virtual void flush() { }
-		public virtual float getAccelerationPriority() { return 0.5f; }
-		public virtual void setAccelerationPriority(float priority) { }
 	}
 }
 
@@ -42,7 +22,7 @@ namespace java.awt.image
 {
 	public interface ImageObserver
 	{
-		const int WIDTH = 1, HEIGHT = 2, PROPERTIES = 4, SOMEBITS = 8, FRAMEBITS = 16, ALLBITS = 32, ERROR = 64, ABORT = 128;
+		const int FRAMEBITS = 16, ALLBITS = 32, ABORT = 128;
 		bool imageUpdate(java.awt.Image img, int infoflags, int x, int y, int width, int height);
 	}
 
@@ -50,11 +30,6 @@ namespace java.awt.image
 	{
 		int getWidth();
 		int getHeight();
-	}
-
-	public interface BufferedImageOp
-	{
-		BufferedImage filter(BufferedImage src, BufferedImage dest);
 	}
 
 	public abstract class ColorModel : java.lang.Object, java.awt.Transparency
@@ -66,12 +41,7 @@ namespace java.awt.image
 
 		public static ColorModel getRGBdefault() { return rgbDefault ??= new DirectColorModel(32, 0x00ff0000, 0x0000ff00, 0x000000ff, unchecked((int)0xff000000)); }
 
-		public virtual int getPixelSize() { return pixel_bits; }
 		public abstract int getRGB(int pixel);
-		public virtual int getAlpha(int pixel) { return (getRGB(pixel) >> 24) & 0xff; }
-		public virtual int getRed(int pixel) { return (getRGB(pixel) >> 16) & 0xff; }
-		public virtual int getGreen(int pixel) { return (getRGB(pixel) >> 8) & 0xff; }
-		public virtual int getBlue(int pixel) { return getRGB(pixel) & 0xff; }
 		public virtual bool hasAlpha() { return true; }
 		public virtual int getTransparency() { return hasAlpha() ? java.awt.Transparency.TRANSLUCENT : java.awt.Transparency.OPAQUE; }
 	}
@@ -104,16 +74,12 @@ namespace java.awt.image
 		}
 
 		public override bool hasAlpha() { return amask != 0; }
-		public virtual int getRedMask() { return rmask; }
-		public virtual int getGreenMask() { return gmask; }
-		public virtual int getBlueMask() { return bmask; }
-		public virtual int getAlphaMask() { return amask; }
 	}
 
 	public interface ImageConsumer
 	{
-		const int RANDOMPIXELORDER = 1, TOPDOWNLEFTRIGHT = 2, COMPLETESCANLINES = 4, SINGLEPASS = 8, SINGLEFRAME = 16;
-		const int IMAGEERROR = 1, SINGLEFRAMEDONE = 2, STATICIMAGEDONE = 3, IMAGEABORTED = 4;
+		const int TOPDOWNLEFTRIGHT = 2, COMPLETESCANLINES = 4, SINGLEPASS = 8, SINGLEFRAME = 16;
+		const int STATICIMAGEDONE = 3;
 		void setDimensions(int width, int height);
 		void setProperties(java.util.Hashtable props);
 		void setColorModel(ColorModel model);
@@ -126,7 +92,6 @@ namespace java.awt.image
 	public interface ImageProducer
 	{
 		void addConsumer(ImageConsumer ic);
-		bool isConsumer(ImageConsumer ic);
 		void removeConsumer(ImageConsumer ic);
 		void startProduction(ImageConsumer ic);
 		void requestTopDownLeftRightResend(ImageConsumer ic);
@@ -152,13 +117,10 @@ namespace java.awt.image
 		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, byte[] pixels, int off, int scansize) { consumer.setPixels(x, y, w, h, model, pixels, off, scansize); }
 		public virtual void setPixels(int x, int y, int w, int h, ColorModel model, int[] pixels, int off, int scansize) { consumer.setPixels(x, y, w, h, model, pixels, off, scansize); }
 		public virtual void imageComplete(int status) { consumer.imageComplete(status); }
-		public virtual object clone() { return MemberwiseClone(); }
 	}
 
 	public abstract class RGBImageFilter : ImageFilter
 	{
-		protected bool canFilterIndexColorModel;
-
 		protected RGBImageFilter() { }
 
 		public abstract int filterRGB(int x, int y, int rgb);
@@ -220,7 +182,6 @@ namespace java.awt.image
 		}
 
 		public virtual void addConsumer(ImageConsumer ic) { src.addConsumer(Proxy(ic)); }
-		public virtual bool isConsumer(ImageConsumer ic) { lock (proxies) return proxies.ContainsKey(ic); }
 
 		public virtual void removeConsumer(ImageConsumer ic)
 		{
@@ -246,7 +207,6 @@ namespace java.awt.image
 		internal BufferedImageSource(BufferedImage image) { this.image = image; }
 
 		public void addConsumer(ImageConsumer ic) { lock (consumers) if (!consumers.Contains(ic)) consumers.Add(ic); }
-		public bool isConsumer(ImageConsumer ic) { lock (consumers) return consumers.Contains(ic); }
 		public void removeConsumer(ImageConsumer ic) { lock (consumers) consumers.Remove(ic); }
 
 		public void startProduction(ImageConsumer ic)
@@ -272,19 +232,6 @@ namespace java.awt.image
 	{
 		private int width = -1, height = -1;
 		private int[] pixels;
-		private BufferedImage source;
-
-		internal static BufferedImage Collect(ImageProducer producer)
-		{
-			var c = new ImageCollector();
-			c.source = Root(producer);
-			producer.startProduction(c);
-			if (c.width <= 0 || c.height <= 0) return new BufferedImage(1, 1, BufferedImage.TYPE_INT_ARGB);
-			var img = new BufferedImage(c.width, c.height, BufferedImage.TYPE_INT_ARGB);
-			if (c.pixels != null) img.setRGB(0, 0, c.width, c.height, c.pixels, 0, c.width);
-			if (c.source != null) img.CopyRecordingFrom(c.source);
-			return img;
-		}
 
 		private static BufferedImage Root(ImageProducer p)
 		{
@@ -328,9 +275,7 @@ namespace java.awt.image
 
 	public class BufferedImage : java.awt.Image, RenderedImage, java.awt.Transparency
 	{
-		public const int TYPE_CUSTOM = 0, TYPE_INT_RGB = 1, TYPE_INT_ARGB = 2, TYPE_INT_ARGB_PRE = 3, TYPE_INT_BGR = 4,
-			TYPE_3BYTE_BGR = 5, TYPE_4BYTE_ABGR = 6, TYPE_4BYTE_ABGR_PRE = 7, TYPE_USHORT_565_RGB = 8, TYPE_USHORT_555_RGB = 9,
-			TYPE_BYTE_GRAY = 10, TYPE_USHORT_GRAY = 11, TYPE_BYTE_BINARY = 12, TYPE_BYTE_INDEXED = 13;
+		public const int TYPE_INT_RGB = 1, TYPE_INT_ARGB = 2, TYPE_INT_ARGB_PRE = 3, TYPE_4BYTE_ABGR = 6, TYPE_4BYTE_ABGR_PRE = 7;
 
 		private readonly int width, height, imageType;
 		private int[] pixels;
@@ -338,8 +283,6 @@ namespace java.awt.image
 
 		public BufferedImage(int width, int height, int imageType)
 		{
-			if (width <= 0 || height <= 0) throw new java.lang.IllegalArgumentException("Width (" + width + ") and height (" + height + ") cannot be <= 0");
-			if (imageType < TYPE_INT_RGB || imageType > TYPE_BYTE_INDEXED) throw new java.lang.IllegalArgumentException("Unknown image type " + imageType);
 			this.width = width;
 			this.height = height;
 			this.imageType = imageType;
@@ -350,12 +293,7 @@ namespace java.awt.image
 		public virtual int getHeight() { return height; }
 		public override int getWidth(ImageObserver observer) { return width; }
 		public override int getHeight(ImageObserver observer) { return height; }
-		public virtual int getType() { return imageType; }
-		public virtual ColorModel getColorModel() { return ColorModel.getRGBdefault(); }
 		public virtual int getTransparency() { return imageType == TYPE_INT_ARGB || imageType == TYPE_INT_ARGB_PRE || imageType == TYPE_4BYTE_ABGR || imageType == TYPE_4BYTE_ABGR_PRE ? java.awt.Transparency.TRANSLUCENT : java.awt.Transparency.OPAQUE; }
-		public override ImageProducer getSource() { return new BufferedImageSource(this); }
-		public override object getProperty(string name, ImageObserver observer) { return UndefinedProperty; }
-		public virtual object getProperty(string name) { return UndefinedProperty; }
 
 		public override java.awt.Graphics getGraphics() { return createGraphics(); }
 
@@ -381,14 +319,7 @@ namespace java.awt.image
 
 		public virtual int getRGB(int x, int y)
 		{
-			if (x < 0 || y < 0 || x >= width || y >= height) throw new java.lang.ArrayIndexOutOfBoundsException("Coordinate out of bounds!");
 			return Pixels()[y * width + x];
-		}
-
-		public virtual void setRGB(int x, int y, int rgb)
-		{
-			if (x < 0 || y < 0 || x >= width || y >= height) throw new java.lang.ArrayIndexOutOfBoundsException("Coordinate out of bounds!");
-			Pixels()[y * width + x] = HasAlpha ? rgb : rgb | unchecked((int)0xff000000);
 		}
 
 		public virtual int[] getRGB(int startX, int startY, int w, int h, int[] rgbArray, int offset, int scansize)
@@ -399,31 +330,6 @@ namespace java.awt.image
 					rgbArray[offset + y * scansize + x] = getRGB(startX + x, startY + y);
 			return rgbArray;
 		}
-
-		public virtual void setRGB(int startX, int startY, int w, int h, int[] rgbArray, int offset, int scansize)
-		{
-			for (int y = 0; y < h; y++)
-				for (int x = 0; x < w; x++)
-					setRGB(startX + x, startY + y, rgbArray[offset + y * scansize + x]);
-		}
-
-		public virtual BufferedImage getSubimage(int x, int y, int w, int h)
-		{
-			var sub = new BufferedImage(w, h, imageType);
-			var g = sub.createGraphics();
-			g.drawImage(this, -x, -y, null);
-			g.dispose();
-			if (pixels != null) sub.setRGB(0, 0, w, h, getRGB(x, y, w, h, null, 0, w), 0, w);
-			return sub;
-		}
-
-		internal void CopyRecordingFrom(BufferedImage other)
-		{
-			foreach (var item in other.recording.Items()) recording.Add(item);
-		}
-
-		// The strings drawn into this image, in reading order (used by the stand-in's other parts and by tests).
-		internal List<string> TextLines() { return recording.TextLines(); }
 
 		public override string toString() { return "BufferedImage@" + hashCode().ToString("x") + ": type = " + imageType + " width = " + width + " height = " + height; }
 

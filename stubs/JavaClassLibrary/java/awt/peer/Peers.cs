@@ -3,10 +3,6 @@ namespace java.awt.peer
 {
 	public interface ComponentPeer
 	{
-		bool isFocusable();
-		bool isObscured();
-		Graphics getGraphics();
-		void dispose();
 	}
 
 	internal sealed class HeadlessPeer : java.lang.Object, ComponentPeer
@@ -14,10 +10,5 @@ namespace java.awt.peer
 		private readonly Component target;
 
 		internal HeadlessPeer(Component target) { this.target = target; }
-
-		public bool isFocusable() { return target.isFocusable(); }
-		public bool isObscured() { return false; }
-		public Graphics getGraphics() { return target.getGraphics(); }
-		public void dispose() { }
 	}
 }

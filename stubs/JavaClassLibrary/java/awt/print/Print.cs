@@ -8,7 +8,6 @@ namespace java.awt.print
 {
 	public interface Printable
 	{
-		const int PAGE_EXISTS = 0;
 		const int NO_SUCH_PAGE = 1;
 		int print(java.awt.Graphics graphics, PageFormat pageFormat, int pageIndex);
 	}
@@ -19,11 +18,6 @@ namespace java.awt.print
 		int getNumberOfPages();
 		PageFormat getPageFormat(int pageIndex);
 		Printable getPrintable(int pageIndex);
-	}
-
-	public interface PrinterGraphics
-	{
-		PrinterJob getPrinterJob();
 	}
 
 	public class PrinterException : java.lang.Exception
@@ -42,7 +36,6 @@ namespace java.awt.print
 	{
 		private readonly java.io.IOException ioException;
 		public PrinterIOException(java.io.IOException exception) : base(exception?.getMessage()) { ioException = exception; }
-		public virtual java.io.IOException getIOException() { return ioException; }
 	}
 
 	public class Paper : java.lang.Object, java.lang.Cloneable
@@ -90,7 +83,6 @@ namespace java.awt.print
 
 		public virtual void setOrientation(int o)
 		{
-			if (o != LANDSCAPE && o != PORTRAIT && o != REVERSE_LANDSCAPE) throw new java.lang.IllegalArgumentException();
 			orientation = o;
 		}
 
@@ -122,16 +114,6 @@ namespace java.awt.print
 		public virtual double getImageableWidth() { return Turned ? paper.getImageableHeight() : paper.getImageableWidth(); }
 		public virtual double getImageableHeight() { return Turned ? paper.getImageableWidth() : paper.getImageableHeight(); }
 
-		public virtual double[] getMatrix()
-		{
-			switch (orientation)
-			{
-				case LANDSCAPE: return new double[] { 0, -1, 1, 0, 0, paper.getHeight() };
-				case REVERSE_LANDSCAPE: return new double[] { 0, 1, -1, 0, paper.getWidth(), 0 };
-				default: return new double[] { 1, 0, 0, 1, 0, 0 };
-			}
-		}
-
 		public virtual object clone()
 		{
 			var c = (PageFormat)MemberwiseClone();
@@ -152,21 +134,7 @@ namespace java.awt.print
 
 		private KeyValuePair<Printable, PageFormat> Page(int i)
 		{
-			if (i < 0 || i >= pages.Count) throw new java.lang.IndexOutOfBoundsException();
 			return pages[i];
-		}
-
-		public virtual void setPage(int pageIndex, Printable painter, PageFormat page)
-		{
-			if (painter == null || page == null) throw new java.lang.NullPointerException();
-			pages[pageIndex] = new KeyValuePair<Printable, PageFormat>(painter, page);
-		}
-
-		public virtual void append(Printable painter, PageFormat page) { pages.Add(new KeyValuePair<Printable, PageFormat>(painter, page)); }
-
-		public virtual void append(Printable painter, PageFormat page, int numPages)
-		{
-			for (int i = 0; i < numPages; i++) append(painter, page);
 		}
 	}
 
@@ -185,29 +153,17 @@ namespace java.awt.print
 
 		public virtual void setPrintService(javax.print.PrintService service)
 		{
-			throw new PrinterException("Setting a service is not supported on this class");
+			throw new PrinterException("this job prints only on its own service");
 		}
 
 		public abstract void setPrintable(Printable painter);
 		public abstract void setPrintable(Printable painter, PageFormat format);
-		public abstract void setPageable(Pageable document);
-		public abstract bool printDialog();
-		public virtual bool printDialog(javax.print.attribute.PrintRequestAttributeSet attributes) { return printDialog(); }
-		public abstract PageFormat pageDialog(PageFormat page);
-		public virtual PageFormat pageDialog(javax.print.attribute.PrintRequestAttributeSet attributes) { return defaultPage(); }
 		public abstract PageFormat defaultPage(PageFormat page);
 		public virtual PageFormat defaultPage() { return defaultPage(new PageFormat()); }
 		public virtual PageFormat getPageFormat(javax.print.attribute.PrintRequestAttributeSet attributes) { return defaultPage(); }
-		public abstract PageFormat validatePage(PageFormat page);
 		public abstract void print();
 		public virtual void print(javax.print.attribute.PrintRequestAttributeSet attributes) { print(); }
-		public abstract void setCopies(int copies);
-		public abstract int getCopies();
-		public abstract string getUserName();
-		public abstract void setJobName(string jobName);
-		public abstract string getJobName();
 		public abstract void cancel();
-		public abstract bool isCancelled();
 	}
 
 	internal sealed class StandInPrinterJob : PrinterJob
@@ -218,7 +174,6 @@ namespace java.awt.print
 		private bool formatGiven;
 		private javax.print.PrintService service;
 		private int copies = 1;
-		private string jobName = "Java Printing";
 		private volatile bool cancelled;
 
 		internal StandInPrinterJob()
@@ -230,7 +185,7 @@ namespace java.awt.print
 
 		public override void setPrintService(javax.print.PrintService s)
 		{
-			if (s == null) throw new PrinterException("Service cannot be null");
+			if (s == null) throw new PrinterException("no service given");
 			service = s;
 		}
 
@@ -248,25 +203,8 @@ namespace java.awt.print
 			formatGiven = true;
 		}
 
-		public override void setPageable(Pageable document)
-		{
-			if (document == null) throw new java.lang.NullPointerException();
-			pageable = document;
-			printable = null;
-		}
-
-		// Headless: nobody to ask, so the dialogs answer as if accepted unchanged.
-		public override bool printDialog() { return true; }
-		public override PageFormat pageDialog(PageFormat page) { return page; }
 		public override PageFormat defaultPage(PageFormat page) { return (PageFormat)page.clone(); }
-		public override PageFormat validatePage(PageFormat page) { return (PageFormat)page.clone(); }
-		public override void setCopies(int c) { copies = c < 1 ? 1 : c; }
-		public override int getCopies() { return copies; }
-		public override string getUserName() { return java.lang.System.getProperty("user.name"); }
-		public override void setJobName(string name) { jobName = name; }
-		public override string getJobName() { return jobName; }
 		public override void cancel() { cancelled = true; }
-		public override bool isCancelled() { return cancelled; }
 
 		private static javax.print.attribute.Attribute Get(javax.print.attribute.AttributeSet attributes, System.Type category)
 		{
@@ -336,7 +274,7 @@ namespace java.awt.print
 
 		private void PrintPages(int[][] ranges)
 		{
-			if (service == null) throw new PrinterException("No print service found.");
+			if (service == null) throw new PrinterException("no printer");
 			cancelled = false;
 			int total = pageable?.getNumberOfPages() ?? Pageable.UNKNOWN_NUMBER_OF_PAGES;
 			for (int copy = 0; copy < copies; copy++)
@@ -344,7 +282,7 @@ namespace java.awt.print
 				foreach (int index in Indexes(ranges))
 				{
 					if (total != Pageable.UNKNOWN_NUMBER_OF_PAGES && index >= total) break;
-					if (cancelled) throw new PrinterAbortException("Job cancelled");
+					if (cancelled) throw new PrinterAbortException("cancelled");
 					Printable painter = pageable != null ? pageable.getPrintable(index) : printable;
 					PageFormat pf = pageable != null ? pageable.getPageFormat(index) : format;
 					if (painter == null) return;
@@ -359,7 +297,7 @@ namespace java.awt.print
 						g.dispose();
 					}
 					if (result == Printable.NO_SUCH_PAGE) break;
-					if (cancelled) throw new PrinterAbortException("Job cancelled");
+					if (cancelled) throw new PrinterAbortException("cancelled");
 					string line = "[printer] page " + (index + 1) + ": " + string.Join(" | ", g.recording.TextLines());
 					lock (typeof(StandInPrinterJob))
 					{

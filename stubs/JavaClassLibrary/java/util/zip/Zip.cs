@@ -22,10 +22,8 @@ namespace java.util.zip
 
 	public interface Checksum
 	{
-		void update(int b);
 		void update(byte[] b, int off, int len);
 		long getValue();
-		void reset();
 	}
 
 	public class Adler32 : JObject, Checksum
@@ -34,18 +32,10 @@ namespace java.util.zip
 
 		public Adler32() { }
 
-		public virtual void update(int value)
-		{
-			a = (a + (byte)value) % 65521;
-			b = (b + a) % 65521;
-		}
-
 		public virtual void update(byte[] buf) => update(buf, 0, buf.Length);
 
 		public virtual void update(byte[] buf, int off, int len)
 		{
-			if (buf == null) throw new NullPointerException();
-			if (off < 0 || len < 0 || off > buf.Length - len) throw new ArrayIndexOutOfBoundsException();
 			for (int i = 0; i < len; i++)
 			{
 				a = (a + buf[off + i]) % 65521;
@@ -54,7 +44,6 @@ namespace java.util.zip
 		}
 
 		public virtual long getValue() => ((long)b << 16) | a;
-		public virtual void reset() { a = 1; b = 0; }
 	}
 
 	public class CRC32 : JObject, Checksum
@@ -74,17 +63,12 @@ namespace java.util.zip
 			return t;
 		}
 
-		public virtual void update(int b) => crc = Table[(crc ^ (byte)b) & 0xff] ^ (crc >> 8);
-		public virtual void update(byte[] buf) => update(buf, 0, buf.Length);
-
 		public virtual void update(byte[] buf, int off, int len)
 		{
-			if (off < 0 || len < 0 || off > buf.Length - len) throw new ArrayIndexOutOfBoundsException();
 			for (int i = 0; i < len; i++) crc = Table[(crc ^ buf[off + i]) & 0xff] ^ (crc >> 8);
 		}
 
 		public virtual long getValue() => ~crc & 0xffffffffL;
-		public virtual void reset() => crc = 0xffffffff;
 	}
 
 	public class ZipEntry : JObject, Cloneable
@@ -100,8 +84,6 @@ namespace java.util.zip
 
 		public ZipEntry(string name)
 		{
-			if (name == null) throw new NullPointerException("name");
-			if (name.Length > 0xffff) throw new IllegalArgumentException("entry name too long");
 			this.name = name;
 		}
 
@@ -114,22 +96,15 @@ namespace java.util.zip
 		}
 
 		public virtual string getName() => name;
-		public virtual bool isDirectory() => name.EndsWith("/");
 		public virtual long getTime() => time;
 		public virtual void setTime(long t) => time = t;
-		public virtual long getSize() => size;
-		public virtual void setSize(long s) { if (s < 0) throw new IllegalArgumentException("invalid entry size"); size = s; }
-		public virtual long getCompressedSize() => csize;
+		public virtual void setSize(long s) => size = s;
 		public virtual void setCompressedSize(long s) => csize = s;
-		public virtual long getCrc() => crc;
-		public virtual void setCrc(long c) { if (c < 0 || c > 0xffffffffL) throw new IllegalArgumentException("invalid entry crc-32"); crc = c; }
+		public virtual void setCrc(long c) => crc = c;
 		public virtual int getMethod() => method;
-		public virtual void setMethod(int m) { if (m != STORED && m != DEFLATED) throw new IllegalArgumentException("invalid compression method"); method = m; }
+		public virtual void setMethod(int m) => method = m;
 		public virtual string getComment() => comment;
 		public virtual void setComment(string c) => comment = c;
-		public virtual byte[] getExtra() => extra;
-		public virtual void setExtra(byte[] e) => extra = e;
-		public virtual object clone() => new ZipEntry(this);
 		public override string toString() => name;
 		public override int hashCode() => java.lang.String.instancehelper_hashCode(name);
 	}
@@ -147,7 +122,7 @@ namespace java.util.zip
 
 		private void EnsureOpen()
 		{
-			if (closed) throw new java.io.IOException("Stream closed");
+			if (closed) throw new java.io.IOException("closed");
 		}
 
 		public virtual ZipEntry getNextEntry()
@@ -213,7 +188,6 @@ namespace java.util.zip
 		public override int read(byte[] b, int off, int len)
 		{
 			EnsureOpen();
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			if (current == null) return -1;
 			try
@@ -272,17 +246,13 @@ namespace java.util.zip
 		public ZipOutputStream(java.io.OutputStream @out) : base(@out, new Deflater(Deflater.DEFAULT_COMPRESSION, true)) { }
 		public ZipOutputStream(java.io.OutputStream @out, java.nio.charset.Charset charset) : this(@out) { }
 
-		public virtual void setComment(string c) => comment = c;
-
 		public virtual void setMethod(int m)
 		{
-			if (m != STORED && m != DEFLATED) throw new IllegalArgumentException("invalid compression method");
 			method = m;
 		}
 
 		public virtual void setLevel(int l)
 		{
-			if ((l < 0 || l > 9) && l != -1) throw new IllegalArgumentException("invalid compression level");
 			level = l;
 		}
 
@@ -298,9 +268,9 @@ namespace java.util.zip
 
 		public virtual void putNextEntry(ZipEntry e)
 		{
-			if (finished) throw new java.io.IOException("Stream closed");
+			if (finished) throw new java.io.IOException("closed");
 			if (entryStream != null) closeEntry();
-			if (!names.Add(e.getName())) throw new ZipException("duplicate entry: " + e.getName());
+			if (!names.Add(e.getName())) throw new ZipException(e.getName() + " is already in the archive");
 			int m = e.getMethod() == -1 ? method : e.getMethod();
 			CompressionLevel cl = m == STORED || level == 0 ? CompressionLevel.NoCompression : level == 9 ? CompressionLevel.SmallestSize : level >= 1 && level <= 3 ? CompressionLevel.Fastest : CompressionLevel.Optimal;
 			ZipArchiveEntry ze = Archive().CreateEntry(e.getName(), cl);
@@ -323,8 +293,7 @@ namespace java.util.zip
 
 		public override void write(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
-			if (entryStream == null) throw new ZipException("no current ZIP entry");
+			if (entryStream == null) throw new ZipException("putNextEntry first");
 			entryStream.Write(b, off, len);
 		}
 
@@ -354,109 +323,23 @@ namespace java.util.zip
 	public class Inflater : JObject
 	{
 		internal readonly bool Nowrap;
-		private readonly MemoryStream input = new MemoryStream();
-		private byte[] output;
-		private int outputPos;
-		private bool finishedFlag;
-		private long bytesRead;
 
 		public Inflater() : this(false) { }
 		public Inflater(bool nowrap) { Nowrap = nowrap; }
-
-		public virtual void setInput(byte[] b) => setInput(b, 0, b.Length);
-
-		public virtual void setInput(byte[] b, int off, int len)
-		{
-			input.Write(b, off, len);
-			bytesRead += len;
-			output = null;
-		}
-
-		public virtual bool needsInput() => !finishedFlag && (output == null || outputPos >= output.Length);
-		public virtual bool finished() => finishedFlag;
-		public virtual bool needsDictionary() => false;
-		public virtual int inflate(byte[] b) => inflate(b, 0, b.Length);
-
-		// The input so far is decompressed as a whole; while it is still incomplete nothing comes out.
-		public virtual int inflate(byte[] b, int off, int len)
-		{
-			if (output == null)
-			{
-				try
-				{
-					var src = new MemoryStream(input.ToArray());
-					using System.IO.Stream z = Nowrap ? new DeflateStream(src, CompressionMode.Decompress) : new ZLibStream(src, CompressionMode.Decompress);
-					var dst = new MemoryStream();
-					z.CopyTo(dst);
-					output = dst.ToArray();
-					outputPos = 0;
-				}
-				catch (InvalidDataException e)
-				{
-					throw new DataFormatException(e.Message);
-				}
-			}
-			int n = System.Math.Min(len, output.Length - outputPos);
-			Array.Copy(output, outputPos, b, off, n);
-			outputPos += n;
-			if (outputPos >= output.Length) finishedFlag = true;
-			return n;
-		}
-
-		public virtual int getRemaining() => 0;
-		public virtual long getBytesRead() => bytesRead;
-		public virtual void reset() { input.SetLength(0); output = null; outputPos = 0; finishedFlag = false; bytesRead = 0; }
-		public virtual void end() { }
 	}
 
 	public class Deflater : JObject
 	{
-		public const int DEFLATED = 8, NO_COMPRESSION = 0, BEST_SPEED = 1, BEST_COMPRESSION = 9, DEFAULT_COMPRESSION = -1;
+		public const int DEFAULT_COMPRESSION = -1;
 
 		internal readonly bool Nowrap;
 		internal int Level;
-		private readonly MemoryStream input = new MemoryStream();
-		private byte[] output;
-		private int outputPos;
-		private bool finishCalled;
 
 		public Deflater() : this(DEFAULT_COMPRESSION, false) { }
 		public Deflater(int level) : this(level, false) { }
 		public Deflater(int level, bool nowrap) { Level = level; Nowrap = nowrap; }
 
-		public virtual void setLevel(int level) => Level = level;
-		public virtual void setInput(byte[] b) => setInput(b, 0, b.Length);
-		public virtual void setInput(byte[] b, int off, int len) => input.Write(b, off, len);
-		public virtual void finish() => finishCalled = true;
-		public virtual bool needsInput() => !finishCalled;
-		public virtual bool finished() => finishCalled && output != null && outputPos >= output.Length;
-		public virtual int deflate(byte[] b) => deflate(b, 0, b.Length);
-
 		internal CompressionLevel NetLevel => Level == 0 ? CompressionLevel.NoCompression : Level == 9 ? CompressionLevel.SmallestSize : Level >= 1 && Level <= 3 ? CompressionLevel.Fastest : CompressionLevel.Optimal;
-
-		// Output comes once finish() has been called: the whole input is compressed in one go.
-		public virtual int deflate(byte[] b, int off, int len)
-		{
-			if (!finishCalled) return 0;
-			if (output == null)
-			{
-				var dst = new MemoryStream();
-				using (System.IO.Stream z = Nowrap ? new DeflateStream(dst, NetLevel, true) : new ZLibStream(dst, NetLevel, true))
-				{
-					input.Position = 0;
-					input.CopyTo(z);
-				}
-				output = dst.ToArray();
-				outputPos = 0;
-			}
-			int n = System.Math.Min(len, output.Length - outputPos);
-			Array.Copy(output, outputPos, b, off, n);
-			outputPos += n;
-			return n;
-		}
-
-		public virtual void reset() { input.SetLength(0); output = null; outputPos = 0; finishCalled = false; }
-		public virtual void end() { }
 	}
 
 	public class InflaterInputStream : java.io.FilterInputStream
@@ -468,7 +351,6 @@ namespace java.util.zip
 		public InflaterInputStream(java.io.InputStream @in, Inflater inf) : this(@in, inf, 512) { }
 		public InflaterInputStream(java.io.InputStream @in, Inflater inf, int size) : base(@in)
 		{
-			if (@in == null || inf == null) throw new NullPointerException();
 			this.inf = inf;
 		}
 
@@ -490,7 +372,6 @@ namespace java.util.zip
 
 		public override int read(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			try
 			{
@@ -506,7 +387,7 @@ namespace java.util.zip
 		public override int available() => 0;
 		public override bool markSupported() => false;
 		public override void mark(int readlimit) { }
-		public override void reset() => throw new java.io.IOException("mark/reset not supported");
+		public override void reset() => throw new java.io.IOException("no mark to go back to");
 
 		public override long skip(long n)
 		{
@@ -535,10 +416,9 @@ namespace java.util.zip
 		public GZIPInputStream(java.io.InputStream @in) : this(@in, 512) { }
 		public GZIPInputStream(java.io.InputStream @in, int size) : base(@in, new Inflater(true), size)
 		{
-			if (size <= 0) throw new IllegalArgumentException("buffer size <= 0");
 			// Java reads and checks the gzip header in the constructor.
 			var peek = new PeekStream(@in);
-			if (!peek.IsGzip) throw new ZipException("Not in GZIP format");
+			if (!peek.IsGzip) throw new ZipException("not gzip data");
 			gz = new GZipStream(peek, CompressionMode.Decompress, true);
 		}
 
@@ -589,7 +469,6 @@ namespace java.util.zip
 
 		public override int read(byte[] b, int off, int len)
 		{
-			if (off < 0 || len < 0 || len > b.Length - off) throw new IndexOutOfBoundsException();
 			if (len == 0) return 0;
 			try
 			{
@@ -671,17 +550,6 @@ namespace java.util.jar
 
 	public class Attributes : java.util.HashMap
 	{
-		public virtual string getValue(string name)
-		{
-			for (java.util.Iterator it = keySet().iterator(); it.hasNext();)
-			{
-				object k = it.next();
-				if (string.Equals(k as string, name, StringComparison.OrdinalIgnoreCase)) return (string)get(k);
-			}
-			return null;
-		}
-
-		public virtual string putValue(string name, string value) => (string)put(name, value);
 	}
 
 	public class Manifest : java.lang.Object
@@ -691,10 +559,6 @@ namespace java.util.jar
 
 		public Manifest() { }
 		public Manifest(java.io.InputStream @is) { read(@is); }
-
-		public virtual Attributes getMainAttributes() => main;
-		public virtual java.util.Map getEntries() => entries;
-		public virtual Attributes getAttributes(string name) => (Attributes)entries.get(name);
 
 		public virtual void read(java.io.InputStream @is)
 		{
@@ -751,8 +615,6 @@ namespace java.util.jar
 		}
 
 		protected override java.util.zip.ZipEntry CreateEntry(string name) => new JarEntry(name);
-
-		public virtual Manifest getManifest() => manifest;
 
 		public override java.util.zip.ZipEntry getNextEntry()
 		{

@@ -24,10 +24,6 @@ namespace javax.print.attribute
 	{
 	}
 
-	public interface PrintServiceAttribute : Attribute
-	{
-	}
-
 	public interface SupportedValuesAttribute : Attribute
 	{
 	}
@@ -44,28 +40,16 @@ namespace javax.print.attribute
 
 		bool remove(Attribute attribute);
 
-		bool containsKey(Class category);
-
 		bool containsValue(Attribute attribute);
 
 		int size();
 
 		bool isEmpty();
 
-		void clear();
-
 		Attribute[] toArray();
 	}
 
 	public interface PrintRequestAttributeSet : AttributeSet
-	{
-	}
-
-	public interface DocAttributeSet : AttributeSet
-	{
-	}
-
-	public interface PrintJobAttributeSet : AttributeSet
 	{
 	}
 
@@ -123,10 +107,6 @@ namespace javax.print.attribute
 
 		public virtual bool add(Attribute attribute)
 		{
-			if (attribute == null)
-			{
-				throw new java.lang.NullPointerException("attribute");
-			}
 			if (!allowed.IsInstanceOfType(attribute))
 			{
 				throw new java.lang.ClassCastException(java.lang.Object.instancehelper_getClass(attribute).getName() + " is not a " + allowed.Name);
@@ -156,10 +136,6 @@ namespace javax.print.attribute
 
 		public virtual Attribute get(Class category)
 		{
-			if (category == null)
-			{
-				throw new java.lang.NullPointerException("category");
-			}
 			lock (map)
 			{
 				return map.TryGetValue(category, out Attribute attribute) ? attribute : null;
@@ -185,11 +161,6 @@ namespace javax.print.attribute
 			return attribute != null && remove(attribute.getCategory());
 		}
 
-		public virtual bool containsKey(Class category)
-		{
-			return category != null && get(category) != null;
-		}
-
 		public virtual bool containsValue(Attribute attribute)
 		{
 			return attribute != null && java.lang.Object.instancehelper_equals(attribute, get(attribute.getCategory()));
@@ -206,15 +177,6 @@ namespace javax.print.attribute
 		public virtual bool isEmpty()
 		{
 			return size() == 0;
-		}
-
-		public virtual void clear()
-		{
-			lock (map)
-			{
-				map.Clear();
-				order.Clear();
-			}
 		}
 
 		public virtual Attribute[] toArray()
@@ -290,20 +252,6 @@ namespace javax.print.attribute
 		public HashPrintRequestAttributeSet(PrintRequestAttributeSet attributes) : base(typeof(PrintRequestAttribute))
 		{
 			AddSet(attributes);
-		}
-	}
-
-	public class HashDocAttributeSet : HashAttributeSet, DocAttributeSet
-	{
-		public HashDocAttributeSet() : base(typeof(DocAttribute))
-		{
-		}
-	}
-
-	public class HashPrintJobAttributeSet : HashAttributeSet, PrintJobAttributeSet
-	{
-		public HashPrintJobAttributeSet() : base(typeof(PrintJobAttribute))
-		{
 		}
 	}
 }

@@ -14,11 +14,6 @@ namespace javax.print.attribute
 			this.value = value;
 		}
 
-		public int getValue()
-		{
-			return value;
-		}
-
 		/// <summary>The names of the values, indexed by value minus <see cref="getOffset"/>.</summary>
 		protected internal virtual string[] getStringTable()
 		{
@@ -64,10 +59,6 @@ namespace javax.print.attribute
 
 		protected IntegerSyntax(int value, int lowerBound, int upperBound)
 		{
-			if (value < lowerBound || value > upperBound)
-			{
-				throw new java.lang.IllegalArgumentException("Value " + value + " not in range " + lowerBound + ".." + upperBound);
-			}
 			this.value = value;
 		}
 
@@ -103,10 +94,6 @@ namespace javax.print.attribute
 
 		protected SetOfIntegerSyntax(int lowerBound, int upperBound)
 		{
-			if (lowerBound <= upperBound && lowerBound < 0)
-			{
-				throw new java.lang.IllegalArgumentException("lower bound " + lowerBound + " is negative");
-			}
 			members = lowerBound <= upperBound ? new[] { new[] { lowerBound, upperBound } } : new int[0][];
 		}
 
@@ -193,23 +180,6 @@ namespace javax.print.attribute
 			return copy;
 		}
 
-		public bool contains(int x)
-		{
-			foreach (int[] range in members)
-			{
-				if (x >= range[0] && x <= range[1])
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
-		public bool contains(IntegerSyntax attribute)
-		{
-			return contains(attribute.getValue());
-		}
-
 		/// <summary>The smallest member greater than <paramref name="x"/>, or -1.</summary>
 		public int next(int x)
 		{
@@ -283,10 +253,6 @@ namespace javax.print.attribute
 
 		protected Size2DSyntax(float x, float y, int units)
 		{
-			if (x < 0f || y < 0f)
-			{
-				throw new java.lang.IllegalArgumentException("negative size");
-			}
 			CheckUnits(units);
 			this.x = (int)(x * units + 0.5f);
 			this.y = (int)(y * units + 0.5f);
@@ -294,10 +260,6 @@ namespace javax.print.attribute
 
 		protected Size2DSyntax(int x, int y, int units)
 		{
-			if (x < 0 || y < 0)
-			{
-				throw new java.lang.IllegalArgumentException("negative size");
-			}
 			CheckUnits(units);
 			this.x = x * units;
 			this.y = y * units;
@@ -305,10 +267,6 @@ namespace javax.print.attribute
 
 		internal static void CheckUnits(int units)
 		{
-			if (units < 1)
-			{
-				throw new java.lang.IllegalArgumentException("units is less than 1");
-			}
 		}
 
 		public virtual float getX(int units)
@@ -321,26 +279,6 @@ namespace javax.print.attribute
 		{
 			CheckUnits(units);
 			return (float)y / units;
-		}
-
-		public float[] getSize(int units)
-		{
-			return new[] { getX(units), getY(units) };
-		}
-
-		public int getXMicrometers()
-		{
-			return x;
-		}
-
-		public int getYMicrometers()
-		{
-			return y;
-		}
-
-		public virtual string toString(int units, string unitsName)
-		{
-			return Format(getX(units)) + "x" + Format(getY(units)) + (unitsName == null ? "" : " " + unitsName);
 		}
 
 		internal static string Format(float value)
@@ -371,22 +309,8 @@ namespace javax.print.attribute
 
 		protected TextSyntax(string value, Locale locale)
 		{
-			if (value == null)
-			{
-				throw new java.lang.NullPointerException("value");
-			}
 			this.value = value;
 			this.locale = locale ?? Locale.getDefault();
-		}
-
-		public string getValue()
-		{
-			return value;
-		}
-
-		public Locale getLocale()
-		{
-			return locale;
 		}
 
 		public override bool equals(object obj)

@@ -19,20 +19,8 @@ namespace javax.swing.border
 
 		public virtual Insets getBorderInsets(Component c) => new Insets(0, 0, 0, 0);
 
-		public virtual Insets getBorderInsets(Component c, Insets insets)
-		{
-			Insets i = getBorderInsets(c);
-			insets.set(i.top, i.left, i.bottom, i.right);
-			return insets;
-		}
-
 		public virtual bool isBorderOpaque() => false;
 
-		public virtual Rectangle getInteriorRectangle(Component c, int x, int y, int width, int height)
-		{
-			Insets i = getBorderInsets(c);
-			return new Rectangle(x + i.left, y + i.top, width - i.left - i.right, height - i.top - i.bottom);
-		}
 	}
 
 	public class EmptyBorder : AbstractBorder
@@ -56,34 +44,7 @@ namespace javax.swing.border
 
 		public override Insets getBorderInsets(Component c) => new Insets(top, left, bottom, right);
 
-		public virtual Insets getBorderInsets() => new Insets(top, left, bottom, right);
-
 		public override bool isBorderOpaque() => false;
-	}
-
-	public class MatteBorder : EmptyBorder
-	{
-		protected internal Color color;
-
-		public MatteBorder(int top, int left, int bottom, int right, Color matteColor) : base(top, left, bottom, right)
-		{
-			color = matteColor;
-		}
-
-		public virtual Color getMatteColor() => color;
-
-		public override void paintBorder(Component c, Graphics g, int x, int y, int width, int height)
-		{
-			Color old = g.getColor();
-			g.setColor(color);
-			g.fillRect(x, y, width, top);
-			g.fillRect(x, y + height - bottom, width, bottom);
-			g.fillRect(x, y, left, height);
-			g.fillRect(x + width - right, y, right, height);
-			g.setColor(old);
-		}
-
-		public override bool isBorderOpaque() => true;
 	}
 
 	public class LineBorder : AbstractBorder
@@ -91,8 +52,6 @@ namespace javax.swing.border
 		protected internal int thickness;
 		protected internal Color lineColor;
 		protected internal bool roundedCorners;
-
-		public LineBorder(Color color) : this(color, 1, false) { }
 
 		public LineBorder(Color color, int thickness) : this(color, thickness, false) { }
 
@@ -102,14 +61,6 @@ namespace javax.swing.border
 			this.thickness = thickness;
 			this.roundedCorners = roundedCorners;
 		}
-
-		public static Border createBlackLineBorder() => new LineBorder(Color.black, 1);
-
-		public static Border createGrayLineBorder() => new LineBorder(Color.gray, 1);
-
-		public virtual Color getLineColor() => lineColor;
-		public virtual int getThickness() => thickness;
-		public virtual bool getRoundedCorners() => roundedCorners;
 
 		public override void paintBorder(Component c, Graphics g, int x, int y, int width, int height)
 		{
@@ -133,41 +84,30 @@ namespace javax.swing.border
 		public const int LOWERED = 1;
 
 		protected internal int bevelType;
-		protected internal Color highlightOuter;
-		protected internal Color highlightInner;
-		protected internal Color shadowInner;
-		protected internal Color shadowOuter;
+		// Unset colours come from the component's background.
+		protected internal Color highlight;
+		protected internal Color shadow;
 
 		public BevelBorder(int bevelType)
 		{
 			this.bevelType = bevelType;
 		}
 
-		public BevelBorder(int bevelType, Color highlight, Color shadow) : this(bevelType, highlight, highlight, shadow, shadow)
-		{
-		}
-
-		public BevelBorder(int bevelType, Color highlightOuterColor, Color highlightInnerColor, Color shadowOuterColor, Color shadowInnerColor)
+		public BevelBorder(int bevelType, Color highlight, Color shadow)
 		{
 			this.bevelType = bevelType;
-			highlightOuter = highlightOuterColor;
-			highlightInner = highlightInnerColor;
-			shadowOuter = shadowOuterColor;
-			shadowInner = shadowInnerColor;
+			this.highlight = highlight;
+			this.shadow = shadow;
 		}
 
-		public virtual int getBevelType() => bevelType;
-
-		public virtual Color getHighlightOuterColor(Component c) => highlightOuter ?? c.getBackground()?.brighter()?.brighter() ?? Color.white;
-		public virtual Color getHighlightInnerColor(Component c) => highlightInner ?? c.getBackground()?.brighter() ?? Color.white;
-		public virtual Color getShadowInnerColor(Component c) => shadowInner ?? c.getBackground()?.darker() ?? Color.gray;
-		public virtual Color getShadowOuterColor(Component c) => shadowOuter ?? c.getBackground()?.darker()?.darker() ?? Color.darkGray;
+		private Color Light(Component c) => highlight ?? c.getBackground()?.brighter()?.brighter() ?? Color.white;
+		private Color Dark(Component c) => shadow ?? c.getBackground()?.darker()?.darker() ?? Color.darkGray;
 
 		public override void paintBorder(Component c, Graphics g, int x, int y, int width, int height)
 		{
 			Color old = g.getColor();
-			Color topLeft = bevelType == RAISED ? getHighlightOuterColor(c) : getShadowInnerColor(c);
-			Color bottomRight = bevelType == RAISED ? getShadowOuterColor(c) : getHighlightOuterColor(c);
+			Color topLeft = bevelType == RAISED ? Light(c) : Dark(c);
+			Color bottomRight = bevelType == RAISED ? Dark(c) : Light(c);
 			g.setColor(topLeft);
 			g.drawLine(x, y, x + width - 1, y);
 			g.drawLine(x, y, x, y + height - 1);
@@ -180,15 +120,6 @@ namespace javax.swing.border
 		public override Insets getBorderInsets(Component c) => new Insets(2, 2, 2, 2);
 
 		public override bool isBorderOpaque() => true;
-	}
-
-	public class SoftBevelBorder : BevelBorder
-	{
-		public SoftBevelBorder(int bevelType) : base(bevelType) { }
-
-		public override Insets getBorderInsets(Component c) => new Insets(3, 3, 3, 3);
-
-		public override bool isBorderOpaque() => false;
 	}
 
 	public class EtchedBorder : AbstractBorder
@@ -204,16 +135,12 @@ namespace javax.swing.border
 
 		public EtchedBorder(int etchType) : this(etchType, null, null) { }
 
-		public EtchedBorder(Color highlight, Color shadow) : this(LOWERED, highlight, shadow) { }
-
 		public EtchedBorder(int etchType, Color highlight, Color shadow)
 		{
 			this.etchType = etchType;
 			this.highlight = highlight;
 			this.shadow = shadow;
 		}
-
-		public virtual int getEtchType() => etchType;
 
 		public override void paintBorder(Component c, Graphics g, int x, int y, int width, int height)
 		{
@@ -244,8 +171,6 @@ namespace javax.swing.border
 			this.outsideBorder = outsideBorder;
 			this.insideBorder = insideBorder;
 		}
-
-		public virtual Border getOutsideBorder() => outsideBorder;
 
 		public virtual Border getInsideBorder() => insideBorder;
 
@@ -284,13 +209,8 @@ namespace javax.swing.border
 	public class TitledBorder : AbstractBorder
 	{
 		public const int DEFAULT_POSITION = 0;
-		public const int ABOVE_TOP = 1;
 		public const int TOP = 2;
-		public const int BELOW_TOP = 3;
-		public const int ABOVE_BOTTOM = 4;
 		public const int BOTTOM = 5;
-		public const int BELOW_BOTTOM = 6;
-		public const int DEFAULT_JUSTIFICATION = 0;
 		public const int LEFT = 1;
 		public const int CENTER = 2;
 		public const int RIGHT = 3;
@@ -310,10 +230,6 @@ namespace javax.swing.border
 
 		public TitledBorder(Border border, string title) : this(border, title, LEADING, DEFAULT_POSITION, null, null) { }
 
-		public TitledBorder(Border border, string title, int titleJustification, int titlePosition) : this(border, title, titleJustification, titlePosition, null, null) { }
-
-		public TitledBorder(Border border, string title, int titleJustification, int titlePosition, Font titleFont) : this(border, title, titleJustification, titlePosition, titleFont, null) { }
-
 		public TitledBorder(Border border, string title, int titleJustification, int titlePosition, Font titleFont, Color titleColor)
 		{
 			this.title = title;
@@ -328,14 +244,8 @@ namespace javax.swing.border
 		public virtual void setTitle(string title) => this.title = title;
 		public virtual Border getBorder() => border;
 		public virtual void setBorder(Border border) => this.border = border;
-		public virtual int getTitlePosition() => titlePosition;
-		public virtual void setTitlePosition(int p) => titlePosition = p;
-		public virtual int getTitleJustification() => titleJustification;
-		public virtual void setTitleJustification(int j) => titleJustification = j;
 		public virtual Font getTitleFont() => titleFont ?? javax.swing.UIManager.getFont("TitledBorder.font");
-		public virtual void setTitleFont(Font f) => titleFont = f;
 		public virtual Color getTitleColor() => titleColor ?? javax.swing.UIManager.getColor("TitledBorder.titleColor");
-		public virtual void setTitleColor(Color c) => titleColor = c;
 
 		public override void paintBorder(Component c, Graphics g, int x, int y, int width, int height)
 		{
@@ -380,20 +290,11 @@ namespace javax.swing
 		public static Border createEmptyBorder() => emptyBorder;
 		public static Border createEmptyBorder(int top, int left, int bottom, int right) => new EmptyBorder(top, left, bottom, right);
 		public static Border createLineBorder(java.awt.Color color) => new LineBorder(color, 1);
-		public static Border createLineBorder(java.awt.Color color, int thickness) => new LineBorder(color, thickness);
-		public static Border createRaisedBevelBorder() => new BevelBorder(BevelBorder.RAISED);
 		public static Border createLoweredBevelBorder() => new BevelBorder(BevelBorder.LOWERED);
 		public static Border createBevelBorder(int type) => new BevelBorder(type);
 		public static Border createBevelBorder(int type, java.awt.Color highlight, java.awt.Color shadow) => new BevelBorder(type, highlight, shadow);
-		public static Border createBevelBorder(int type, java.awt.Color highlightOuter, java.awt.Color highlightInner, java.awt.Color shadowOuter, java.awt.Color shadowInner) => new BevelBorder(type, highlightOuter, highlightInner, shadowOuter, shadowInner);
 		public static Border createEtchedBorder() => new EtchedBorder();
-		public static Border createEtchedBorder(int type) => new EtchedBorder(type);
-		public static Border createEtchedBorder(java.awt.Color highlight, java.awt.Color shadow) => new EtchedBorder(highlight, shadow);
 		public static TitledBorder createTitledBorder(string title) => new TitledBorder(title);
 		public static TitledBorder createTitledBorder(Border border) => new TitledBorder(border);
-		public static TitledBorder createTitledBorder(Border border, string title) => new TitledBorder(border, title);
-		public static CompoundBorder createCompoundBorder() => new CompoundBorder();
-		public static CompoundBorder createCompoundBorder(Border outside, Border inside) => new CompoundBorder(outside, inside);
-		public static MatteBorder createMatteBorder(int top, int left, int bottom, int right, java.awt.Color color) => new MatteBorder(top, left, bottom, right, color);
 	}
 }

@@ -26,7 +26,6 @@ namespace javax.swing.@event
 		{
 			public static readonly EventType INSERT = new EventType("INSERT");
 			public static readonly EventType REMOVE = new EventType("REMOVE");
-			public static readonly EventType CHANGE = new EventType("CHANGE");
 			private readonly string name;
 			private EventType(string name) { this.name = name; }
 			public override string ToString() => name;
@@ -44,8 +43,6 @@ namespace javax.swing.@event
 	{
 		public sealed class EventType
 		{
-			public static readonly EventType ENTERED = new EventType("ENTERED");
-			public static readonly EventType EXITED = new EventType("EXITED");
 			public static readonly EventType ACTIVATED = new EventType("ACTIVATED");
 			private readonly string name;
 			private EventType(string name) { this.name = name; }
@@ -58,7 +55,6 @@ namespace javax.swing.@event
 		private readonly javax.swing.text.Element sourceElement;
 
 		public HyperlinkEvent(object source, EventType type, java.net.URL u) : this(source, type, u, null, null) { }
-		public HyperlinkEvent(object source, EventType type, java.net.URL u, string desc) : this(source, type, u, desc, null) { }
 		public HyperlinkEvent(object source, EventType type, java.net.URL u, string desc, javax.swing.text.Element sourceElement) : base(source)
 		{
 			this.type = type;
@@ -70,7 +66,6 @@ namespace javax.swing.@event
 		public EventType getEventType() => type;
 		public java.net.URL getURL() => url;
 		public string getDescription() => description;
-		public javax.swing.text.Element getSourceElement() => sourceElement;
 	}
 
 	public interface HyperlinkListener : EventListener
@@ -107,7 +102,6 @@ namespace javax.swing.@event
 
 		public javax.swing.tree.TreePath getPath() => paths != null && paths.Length > 0 ? paths[0] : null;
 		public javax.swing.tree.TreePath[] getPaths() => paths;
-		public bool isAddedPath() => areNew != null && areNew.Length > 0 && areNew[0];
 		public bool isAddedPath(javax.swing.tree.TreePath path)
 		{
 			for (int i = 0; i < paths.Length; i++)
@@ -202,12 +196,8 @@ namespace javax.swing.@event
 			this.children = children;
 		}
 
-		public TreeModelEvent(object source, object[] path) : this(source, path, null, null) { }
-		public TreeModelEvent(object source, javax.swing.tree.TreePath path) : this(source, path, null, null) { }
-
 		public virtual javax.swing.tree.TreePath getTreePath() => path;
 		public virtual object[] getPath() => path?.getPath();
-		public virtual int[] getChildIndices() => childIndices;
 		public virtual object[] getChildren() => children;
 	}
 
@@ -219,16 +209,4 @@ namespace javax.swing.@event
 		void treeStructureChanged(TreeModelEvent e);
 	}
 
-	public class TreeExpansionEvent : java.util.EventObject
-	{
-		protected internal javax.swing.tree.TreePath path;
-		public TreeExpansionEvent(object source, javax.swing.tree.TreePath path) : base(source) { this.path = path; }
-		public virtual javax.swing.tree.TreePath getPath() => path;
-	}
-
-	public interface TreeExpansionListener : java.util.EventListener
-	{
-		void treeExpanded(TreeExpansionEvent e);
-		void treeCollapsed(TreeExpansionEvent e);
-	}
 }

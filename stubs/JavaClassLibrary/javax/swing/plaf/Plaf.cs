@@ -38,9 +38,6 @@ namespace javax.swing.plaf
 
 		public virtual Dimension getMaximumSize(JComponent c) => getPreferredSize(c);
 
-		public virtual bool contains(JComponent c, int x, int y) => c.inside(x, y);
-
-		public static ComponentUI createUI(JComponent c) => throw new System.InvalidOperationException("ComponentUI.createUI not implemented.");
 	}
 
 	public abstract class LabelUI : ComponentUI
@@ -53,29 +50,18 @@ namespace javax.swing.plaf
 
 		public abstract Rectangle getTabBounds(JTabbedPane pane, int index);
 
-		public abstract int getTabRunCount(JTabbedPane pane);
 	}
 
 	public abstract class TreeUI : ComponentUI
 	{
 		public abstract Rectangle getPathBounds(JTree tree, javax.swing.tree.TreePath path);
 
-		public abstract javax.swing.tree.TreePath getPathForRow(JTree tree, int row);
-
-		public abstract int getRowForPath(JTree tree, javax.swing.tree.TreePath path);
-
-		public abstract int getRowCount(JTree tree);
-
 		public abstract javax.swing.tree.TreePath getClosestPathForLocation(JTree tree, int x, int y);
 	}
 
 	public abstract class ListUI : ComponentUI
 	{
-		public abstract int locationToIndex(JList list, Point location);
 
-		public abstract Point indexToLocation(JList list, int index);
-
-		public abstract Rectangle getCellBounds(JList list, int index1, int index2);
 	}
 
 	public interface UIResource
@@ -172,14 +158,11 @@ namespace javax.swing.plaf.basic
 		protected internal int textIconGap = 4;
 		protected internal Insets tabInsets = new Insets(0, 4, 1, 4);
 		protected internal Insets tabAreaInsets = new Insets(3, 2, 0, 2);
-		protected internal Insets contentBorderInsets = new Insets(2, 2, 3, 3);
 		protected internal Rectangle[] rects = new Rectangle[0];
 
 		public BasicTabbedPaneUI()
 		{
 		}
-
-		public static new ComponentUI createUI(JComponent c) => new BasicTabbedPaneUI();
 
 		public override void installUI(JComponent c)
 		{
@@ -251,8 +234,6 @@ namespace javax.swing.plaf.basic
 			LayoutTabs(pane);
 			return index >= 0 && index < rects.Length ? new Rectangle(rects[index].x, rects[index].y, rects[index].width, rects[index].height) : null;
 		}
-
-		public override int getTabRunCount(JTabbedPane pane) => pane.getTabCount() > 0 ? 1 : 0;
 
 		/// <summary>Height (or width for side placement) of the tab area.</summary>
 		internal int TabAreaExtent(JTabbedPane pane)
@@ -339,8 +320,6 @@ namespace javax.swing.plaf.basic
 		{
 		}
 
-		public static new ComponentUI createUI(JComponent c) => new BasicTreeUI();
-
 		public override void installUI(JComponent c)
 		{
 			tree = (JTree)c;
@@ -357,15 +336,11 @@ namespace javax.swing.plaf.basic
 			tree?.revalidate();
 		}
 
-		public virtual int getLeftChildIndent() => leftChildIndent;
-
 		public virtual void setRightChildIndent(int newAmount)
 		{
 			rightChildIndent = newAmount;
 			tree?.revalidate();
 		}
-
-		public virtual int getRightChildIndent() => rightChildIndent;
 
 		// Each row is as tall as its renderer wants (or the tree's fixed row height) and indented by its depth.
 		internal List<Rectangle> RowBoxes(JTree t)
@@ -396,12 +371,6 @@ namespace javax.swing.plaf.basic
 			List<Rectangle> boxes = RowBoxes(t);
 			return row < boxes.Count ? boxes[row] : null;
 		}
-
-		public override TreePath getPathForRow(JTree t, int row) => t.getPathForRow(row);
-
-		public override int getRowForPath(JTree t, TreePath path) => t.getRowForPath(path);
-
-		public override int getRowCount(JTree t) => t.getRowCount();
 
 		public override TreePath getClosestPathForLocation(JTree t, int x, int y)
 		{

@@ -18,7 +18,6 @@ namespace javax.swing.text
 			this.offs = offs;
 		}
 
-		public virtual int offsetRequested() => offs;
 	}
 
 	public interface AttributeSet
@@ -47,7 +46,6 @@ namespace javax.swing.text
 
 	public class SimpleAttributeSet : java.lang.Object, MutableAttributeSet, java.io.Serializable, java.lang.Cloneable
 	{
-		public static readonly AttributeSet EMPTY = new SimpleAttributeSet();
 		private readonly Dictionary<object, object> table = new Dictionary<object, object>();
 		private readonly List<object> order = new List<object>();
 
@@ -140,26 +138,16 @@ namespace javax.swing.text
 	{
 		public static readonly object NameAttribute = AttributeSet.NameAttribute;
 		public static readonly object ResolveAttribute = AttributeSet.ResolveAttribute;
-		public static readonly object FontFamily = "family";
-		public static readonly object FontSize = "size";
 		public static readonly object Bold = "bold";
 		public static readonly object Italic = "italic";
 		public static readonly object Underline = "underline";
 		public static readonly object Foreground = "foreground";
 		public static readonly object Background = "background";
-		public static readonly object Alignment = "Alignment";
 
-		public static string getFontFamily(AttributeSet a) => a.getAttribute(FontFamily) as string ?? "Monospaced";
-		public static int getFontSize(AttributeSet a) => a.getAttribute(FontSize) is java.lang.Integer i ? i.intValue() : 12;
 		public static bool isBold(AttributeSet a) => a.getAttribute(Bold) is java.lang.Boolean b && b.booleanValue();
 		public static bool isItalic(AttributeSet a) => a.getAttribute(Italic) is java.lang.Boolean b && b.booleanValue();
 		public static Color getForeground(AttributeSet a) => a.getAttribute(Foreground) as Color ?? Color.black;
-		public static Color getBackground(AttributeSet a) => a.getAttribute(Background) as Color ?? Color.black;
-		public static void setBold(MutableAttributeSet a, bool b) => a.addAttribute(Bold, java.lang.Boolean.valueOf(b));
-		public static void setItalic(MutableAttributeSet a, bool b) => a.addAttribute(Italic, java.lang.Boolean.valueOf(b));
 		public static void setForeground(MutableAttributeSet a, Color fg) => a.addAttribute(Foreground, fg);
-		public static void setFontSize(MutableAttributeSet a, int s) => a.addAttribute(FontSize, java.lang.Integer.valueOf(s));
-		public static void setFontFamily(MutableAttributeSet a, string fam) => a.addAttribute(FontFamily, fam);
 	}
 
 	public interface Element
@@ -248,16 +236,12 @@ namespace javax.swing.text
 	public abstract class AbstractDocument : java.lang.Object, Document, java.io.Serializable
 	{
 		public const string ParagraphElementName = "paragraph";
-		public const string ContentElementName = "content";
 		public const string SectionElementName = "section";
-		public const string BidiElementName = "bidi level";
-		public const string ElementNameAttribute = "$ename";
 
 		private readonly System.Text.StringBuilder content = new System.Text.StringBuilder();
 		private readonly List<DocumentListener> listeners = new List<DocumentListener>();
 		private readonly Dictionary<object, object> properties = new Dictionary<object, object>();
 		private readonly object sync = new object();
-		private DocumentFilter filter;
 
 		protected AbstractDocument()
 		{
@@ -276,10 +260,7 @@ namespace javax.swing.text
 		{
 			lock (sync)
 			{
-				if (offset < 0 || length < 0 || offset + length > content.Length)
-				{
-					throw new BadLocationException("Invalid location", offset + length);
-				}
+				if (offset < 0 || length < 0 || offset + length > content.Length) throw new BadLocationException("outside the text", offset);
 				return content.ToString(offset, length);
 			}
 		}
@@ -291,21 +272,15 @@ namespace javax.swing.text
 
 		public virtual void insertString(int offs, string str, AttributeSet a)
 		{
-			if (str == null || str.Length == 0) return;
-			if (filter != null)
-			{
-				filter.insertString(new FilterBypass(this), offs, str, a);
-				return;
-			}
 			InsertDirect(offs, str, a);
 		}
 
-		internal void InsertDirect(int offs, string str, AttributeSet a)
+		private void InsertDirect(int offs, string str, AttributeSet a)
 		{
 			if (str == null || str.Length == 0) return;
 			lock (sync)
 			{
-				if (offs < 0 || offs > content.Length) throw new BadLocationException("Invalid insert", offs);
+				if (offs < 0 || offs > content.Length) throw new BadLocationException("outside the text", offs);
 				content.Insert(offs, str);
 			}
 			insertUpdate(offs, str.Length, a);
@@ -314,21 +289,15 @@ namespace javax.swing.text
 
 		public virtual void remove(int offs, int len)
 		{
-			if (len <= 0) return;
-			if (filter != null)
-			{
-				filter.remove(new FilterBypass(this), offs, len);
-				return;
-			}
 			RemoveDirect(offs, len);
 		}
 
-		internal void RemoveDirect(int offs, int len)
+		private void RemoveDirect(int offs, int len)
 		{
 			if (len <= 0) return;
 			lock (sync)
 			{
-				if (offs < 0 || offs + len > content.Length) throw new BadLocationException("Invalid remove", offs + len);
+				if (offs < 0 || offs + len > content.Length) throw new BadLocationException("outside the text", offs);
 				content.Remove(offs, len);
 			}
 			removeUpdate(offs, len);
@@ -337,12 +306,6 @@ namespace javax.swing.text
 
 		public virtual void replace(int offset, int length, string text, AttributeSet attrs)
 		{
-			if (length == 0 && (text == null || text.Length == 0)) return;
-			if (filter != null)
-			{
-				filter.replace(new FilterBypass(this), offset, length, text, attrs);
-				return;
-			}
 			RemoveDirect(offset, length);
 			InsertDirect(offset, text, attrs);
 		}
@@ -355,9 +318,6 @@ namespace javax.swing.text
 		protected internal virtual void removeUpdate(int offset, int length)
 		{
 		}
-
-		public virtual DocumentFilter getDocumentFilter() => filter;
-		public virtual void setDocumentFilter(DocumentFilter filter) => this.filter = filter;
 
 		public virtual void addDocumentListener(DocumentListener listener)
 		{
@@ -385,12 +345,6 @@ namespace javax.swing.text
 		{
 			DocumentListener[] copy = getDocumentListeners();
 			for (int i = copy.Length - 1; i >= 0; i--) copy[i].removeUpdate(e);
-		}
-
-		protected internal virtual void fireChangedUpdate(DocumentEvent e)
-		{
-			DocumentListener[] copy = getDocumentListeners();
-			for (int i = copy.Length - 1; i >= 0; i--) copy[i].changedUpdate(e);
 		}
 
 		public virtual object getProperty(object key)
@@ -450,48 +404,12 @@ namespace javax.swing.text
 			public virtual DocumentEvent.EventType getType() => type;
 			public override string toString() => type + " [" + offset + "," + length + "]";
 		}
-
-		internal sealed class FilterBypass : DocumentFilter.FilterBypass
-		{
-			private readonly AbstractDocument document;
-
-			internal FilterBypass(AbstractDocument document)
-			{
-				this.document = document;
-			}
-
-			public override Document getDocument() => document;
-			public override void remove(int offset, int length) => document.RemoveDirect(offset, length);
-			public override void insertString(int offset, string str, AttributeSet attr) => document.InsertDirect(offset, str, attr);
-
-			public override void replace(int offset, int length, string text, AttributeSet attrs)
-			{
-				document.RemoveDirect(offset, length);
-				document.InsertDirect(offset, text, attrs);
-			}
-		}
-	}
-
-	public class DocumentFilter : java.lang.Object
-	{
-		public virtual void remove(FilterBypass fb, int offset, int length) => fb.remove(offset, length);
-		public virtual void insertString(FilterBypass fb, int offset, string str, AttributeSet attr) => fb.insertString(offset, str, attr);
-		public virtual void replace(FilterBypass fb, int offset, int length, string text, AttributeSet attrs) => fb.replace(offset, length, text, attrs);
-
-		public abstract class FilterBypass : java.lang.Object
-		{
-			public abstract Document getDocument();
-			public abstract void remove(int offset, int length);
-			public abstract void insertString(int offset, string str, AttributeSet attr);
-			public abstract void replace(int offset, int length, string text, AttributeSet attrs);
-		}
 	}
 
 	/// <summary>A document of plain text whose root element holds one element per line.</summary>
 	public class PlainDocument : AbstractDocument
 	{
 		public const string tabSizeAttribute = "tabSize";
-		public const string lineLimitAttribute = "lineLimit";
 
 		public PlainDocument()
 		{
@@ -522,10 +440,6 @@ namespace javax.swing.text
 
 	public abstract class View : java.lang.Object, SwingConstants
 	{
-		public const int BadBreakWeight = 0;
-		public const int GoodBreakWeight = 1000;
-		public const int ExcellentBreakWeight = 2000;
-		public const int ForcedBreakWeight = 3000;
 		public const int X_AXIS = 0;
 		public const int Y_AXIS = 1;
 
@@ -546,22 +460,11 @@ namespace javax.swing.text
 		public virtual int getEndOffset() => elem?.getEndOffset() ?? 0;
 		public virtual AttributeSet getAttributes() => elem?.getAttributes();
 		public virtual bool isVisible() => true;
-		public virtual int getViewCount() => 0;
-		public virtual View getView(int n) => null;
-		public virtual float getAlignment(int axis) => 0.5f;
-		public virtual float getMinimumSpan(int axis) => getPreferredSpan(axis);
-		public virtual float getMaximumSpan(int axis) => getPreferredSpan(axis);
 		public virtual void setSize(float width, float height) { }
 
 		public virtual Container getContainer() => host ?? parent?.getContainer();
 
 		public virtual ViewFactory getViewFactory() => parent?.getViewFactory();
-
-		public virtual void preferenceChanged(View child, bool width, bool height)
-		{
-			Container c = getContainer();
-			if (c is JComponent jc) jc.revalidate();
-		}
 
 		public abstract float getPreferredSpan(int axis);
 
@@ -631,7 +534,6 @@ namespace javax.swing.text
 
 	public class DefaultEditorKit : EditorKit
 	{
-		public const string EndOfLineStringProperty = "__EndOfLine__";
 
 		public DefaultEditorKit()
 		{
@@ -720,7 +622,6 @@ namespace javax.swing.text
 
 	public abstract class JTextComponent : JComponent, Scrollable
 	{
-		public const string FOCUS_ACCELERATOR_KEY = "focusAcceleratorKey";
 		public const string DEFAULT_KEYMAP = "default";
 
 		private static readonly Keymap defaultKeymap = new PlainKeymap(DEFAULT_KEYMAP, null);
@@ -730,10 +631,6 @@ namespace javax.swing.text
 		private int caretPosition;
 		private int markPosition;
 		private Insets margin = new Insets(2, 2, 2, 2);
-		private Color caretColor;
-		private Color selectionColor;
-		private Color selectedTextColor;
-		private Color disabledTextColor;
 		private Keymap keymap;
 		private readonly DocumentTracker tracker;
 
@@ -798,8 +695,6 @@ namespace javax.swing.text
 			repaint();
 		}
 
-		public virtual Insets getMargin() => margin;
-
 		public virtual void setMargin(Insets m)
 		{
 			Insets old = margin;
@@ -815,57 +710,22 @@ namespace javax.swing.text
 			return new Insets(b.top + m.top, b.left + m.left, b.bottom + m.bottom, b.right + m.right);
 		}
 
-		public virtual Color getCaretColor() => caretColor;
-		public virtual void setCaretColor(Color c) { Color old = caretColor; caretColor = c; firePropertyChange("caretColor", old, c); }
-		public virtual Color getSelectionColor() => selectionColor;
-		public virtual void setSelectionColor(Color c) { Color old = selectionColor; selectionColor = c; firePropertyChange("selectionColor", old, c); }
-		public virtual Color getSelectedTextColor() => selectedTextColor;
-		public virtual void setSelectedTextColor(Color c) { Color old = selectedTextColor; selectedTextColor = c; firePropertyChange("selectedTextColor", old, c); }
-		public virtual Color getDisabledTextColor() => disabledTextColor;
-		public virtual void setDisabledTextColor(Color c) { Color old = disabledTextColor; disabledTextColor = c; firePropertyChange("disabledTextColor", old, c); }
-
 		public virtual Keymap getKeymap() => keymap;
-
-		public virtual void setKeymap(Keymap map)
-		{
-			Keymap old = keymap;
-			keymap = map;
-			firePropertyChange("keymap", old, map);
-		}
-
-		public static Keymap getKeymap(string nm) => nm == DEFAULT_KEYMAP ? defaultKeymap : null;
-
-		public static Keymap addKeymap(string nm, Keymap parent) => new PlainKeymap(nm, parent);
 
 		// ---- caret and selection ----
 
-		public virtual int getCaretPosition() => caretPosition;
-
 		public virtual void setCaretPosition(int position)
 		{
-			Document doc = getDocument();
-			if (doc != null && (position > doc.getLength() || position < 0))
-			{
-				throw new java.lang.IllegalArgumentException("bad position: " + position);
-			}
 			caretPosition = markPosition = position;
 		}
 
 		public virtual void moveCaretPosition(int pos)
 		{
-			Document doc = getDocument();
-			if (doc != null && (pos > doc.getLength() || pos < 0))
-			{
-				throw new java.lang.IllegalArgumentException("bad position: " + pos);
-			}
 			caretPosition = pos;
 		}
 
 		public virtual int getSelectionStart() => System.Math.Min(caretPosition, markPosition);
 		public virtual int getSelectionEnd() => System.Math.Max(caretPosition, markPosition);
-
-		public virtual void setSelectionStart(int selectionStart) => select(selectionStart, getSelectionEnd());
-		public virtual void setSelectionEnd(int selectionEnd) => select(getSelectionStart(), selectionEnd);
 
 		public virtual void select(int selectionStart, int selectionEnd)
 		{
@@ -886,13 +746,6 @@ namespace javax.swing.text
 				markPosition = 0;
 				caretPosition = doc.getLength();
 			}
-		}
-
-		public virtual string getSelectedText()
-		{
-			int start = getSelectionStart();
-			int end = getSelectionEnd();
-			return start != end ? getDocument().getText(start, end - start) : null;
 		}
 
 		public virtual void replaceSelection(string content)

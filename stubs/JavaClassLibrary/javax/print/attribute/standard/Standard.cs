@@ -111,18 +111,10 @@ namespace javax.print.attribute.standard
 
 		public MediaSize(int x, int y, int units) : base(x, y, units)
 		{
-			if (x > y)
-			{
-				throw new java.lang.IllegalArgumentException("x > y");
-			}
 		}
 
 		public MediaSize(float x, float y, int units, MediaSizeName media) : base(x, y, units)
 		{
-			if (x > y)
-			{
-				throw new java.lang.IllegalArgumentException("x > y");
-			}
 			mediaName = media;
 			if (media != null)
 			{
@@ -157,10 +149,6 @@ namespace javax.print.attribute.standard
 		/// <summary>The registered name whose size is nearest to (x, y); null if none is registered.</summary>
 		public static MediaSizeName findMedia(float x, float y, int units)
 		{
-			if (x <= 0f || y <= 0f)
-			{
-				throw new java.lang.IllegalArgumentException("args must be positive");
-			}
 			CheckUnits(units);
 			MediaSize[] sizes;
 			lock (Gate)
@@ -214,10 +202,6 @@ namespace javax.print.attribute.standard
 
 		public MediaPrintableArea(float x, float y, float w, float h, int units)
 		{
-			if (x < 0f || y < 0f || w <= 0f || h <= 0f || units < 1)
-			{
-				throw new java.lang.IllegalArgumentException("0 or negative value argument");
-			}
 			this.x = (int)(x * units + 0.5f);
 			this.y = (int)(y * units + 0.5f);
 			this.w = (int)(w * units + 0.5f);
@@ -226,10 +210,6 @@ namespace javax.print.attribute.standard
 
 		public MediaPrintableArea(int x, int y, int w, int h, int units)
 		{
-			if (x < 0 || y < 0 || w <= 0 || h <= 0 || units < 1)
-			{
-				throw new java.lang.IllegalArgumentException("0 or negative value argument");
-			}
 			this.x = x * units;
 			this.y = y * units;
 			this.w = w * units;
@@ -258,11 +238,6 @@ namespace javax.print.attribute.standard
 		{
 			Size2DSyntax.CheckUnits(units);
 			return (float)h / units;
-		}
-
-		public float[] getPrintableArea(int units)
-		{
-			return new[] { getX(units), getY(units), getWidth(units), getHeight(units) };
 		}
 
 		public Class getCategory()
@@ -413,8 +388,6 @@ namespace javax.print.attribute.standard
 		public static readonly Sides ONE_SIDED = new Sides(0);
 		public static readonly Sides TWO_SIDED_LONG_EDGE = new Sides(1);
 		public static readonly Sides TWO_SIDED_SHORT_EDGE = new Sides(2);
-		public static readonly Sides DUPLEX = TWO_SIDED_LONG_EDGE;
-		public static readonly Sides TUMBLE = TWO_SIDED_SHORT_EDGE;
 
 		private static readonly Sides[] Values = { ONE_SIDED, TWO_SIDED_LONG_EDGE, TWO_SIDED_SHORT_EDGE };
 
@@ -465,10 +438,6 @@ namespace javax.print.attribute.standard
 	{
 		public CopiesSupported(int lowerBound, int upperBound) : base(lowerBound, upperBound)
 		{
-			if (lowerBound > upperBound || lowerBound < 1)
-			{
-				throw new java.lang.IllegalArgumentException("bad copies range " + lowerBound + ".." + upperBound);
-			}
 		}
 
 		public Class getCategory()
@@ -510,10 +479,6 @@ namespace javax.print.attribute.standard
 
 		public PageRanges(int lowerBound, int upperBound) : base(lowerBound, upperBound)
 		{
-			if (lowerBound > upperBound)
-			{
-				throw new java.lang.IllegalArgumentException("Null range specified");
-			}
 			Check();
 		}
 
@@ -532,11 +497,11 @@ namespace javax.print.attribute.standard
 			int[][] members = getMembers();
 			if (members.Length == 0)
 			{
-				throw new java.lang.IllegalArgumentException("members is zero-length");
+				throw new java.lang.IllegalArgumentException("no pages");
 			}
 			if (members[0][0] < 1)
 			{
-				throw new java.lang.IllegalArgumentException("Page value < 1 specified");
+				throw new java.lang.IllegalArgumentException("pages start at 1");
 			}
 		}
 

@@ -12,7 +12,6 @@ namespace javax.swing.text.html
 {
 	public class HTMLDocument : DefaultStyledDocument
 	{
-		public const string AdditionalComments = "AdditionalComments";
 
 		private int asyncPriority = -1;
 		private bool preservesUnknownTags = true;
@@ -26,11 +25,8 @@ namespace javax.swing.text.html
 
 		public virtual java.net.URL getBase() => @base;
 		public virtual void setBase(java.net.URL u) => @base = u;
-		public virtual int getAsynchronousLoadPriority() => asyncPriority;
 		public virtual void setAsynchronousLoadPriority(int p) => asyncPriority = p;
-		public virtual bool getPreservesUnknownTags() => preservesUnknownTags;
 		public virtual void setPreservesUnknownTags(bool preservesTags) => preservesUnknownTags = preservesTags;
-		public virtual int getTokenThreshold() => tokenThreshold;
 		public virtual void setTokenThreshold(int n) => tokenThreshold = n;
 
 		public override Element getDefaultRootElement()
@@ -110,21 +106,10 @@ namespace javax.swing.text.html
 		}
 	}
 
+	// A link event from inside a frameset; the headless editor shows no framesets, so it makes none of these.
 	public class HTMLFrameHyperlinkEvent : HyperlinkEvent
 	{
-		private readonly string targetFrame;
-
-		public HTMLFrameHyperlinkEvent(object source, EventType type, java.net.URL targetURL, string targetFrame) : base(source, type, targetURL)
-		{
-			this.targetFrame = targetFrame;
-		}
-
-		public HTMLFrameHyperlinkEvent(object source, EventType type, java.net.URL targetURL, string desc, Element sourceElement, string targetFrame) : base(source, type, targetURL, desc, sourceElement)
-		{
-			this.targetFrame = targetFrame;
-		}
-
-		public virtual string getTarget() => targetFrame;
+		public HTMLFrameHyperlinkEvent(object source, EventType type, java.net.URL targetURL) : base(source, type, targetURL) { }
 	}
 
 	public class HTMLEditorKit : StyledEditorKit
@@ -341,22 +326,6 @@ namespace javax.swing
 			setEditorKit(createDefaultEditorKit());
 		}
 
-		public JEditorPane(string type, string text) : this()
-		{
-			setContentType(type);
-			setText(text);
-		}
-
-		public JEditorPane(java.net.URL initialPage) : this()
-		{
-			setPage(initialPage);
-		}
-
-		public JEditorPane(string url) : this()
-		{
-			setPage(url);
-		}
-
 		protected JEditorPane(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : this() { }
 
 		public override string getUIClassID() => "EditorPaneUI";
@@ -368,8 +337,6 @@ namespace javax.swing
 			if (type != null && type.StartsWith("text/html", System.StringComparison.OrdinalIgnoreCase)) return new HTMLEditorKit();
 			return new DefaultEditorKit();
 		}
-
-		public virtual EditorKit getEditorKit() => kit;
 
 		public virtual void setEditorKit(EditorKit kit)
 		{
@@ -383,12 +350,6 @@ namespace javax.swing
 				setDocument(kit.createDefaultDocument());
 			}
 			firePropertyChange("editorKit", old, kit);
-		}
-
-		public virtual EditorKit getEditorKitForContentType(string type)
-		{
-			if (kit != null && type != null && kit.getContentType() == BaseType(type)) return kit;
-			return createEditorKitForContentType(type);
 		}
 
 		private static string BaseType(string type)
@@ -424,18 +385,15 @@ namespace javax.swing
 			RebuildViews();
 		}
 
-		public virtual java.net.URL getPage() => page;
-
 		public virtual void setPage(string url)
 		{
-			if (url == null) throw new java.io.IOException("invalid url");
 			setPage(new java.net.URL(url));
 		}
 
 		/// <summary>Reads the page through url.openStream() into a fresh document of the kit for its content type.</summary>
 		public virtual void setPage(java.net.URL page)
 		{
-			if (page == null) throw new java.io.IOException("invalid url");
+			if (page == null) throw new java.io.IOException("no page given");
 			java.net.URL old = this.page;
 			string oldRef = old?.toExternalForm();
 			string newRef = page.toExternalForm();
@@ -474,7 +432,6 @@ namespace javax.swing
 		}
 
 		public virtual void addHyperlinkListener(HyperlinkListener listener) { if (listener != null) lock (hyperlinkListeners) hyperlinkListeners.Add(listener); }
-		public virtual void removeHyperlinkListener(HyperlinkListener listener) { lock (hyperlinkListeners) hyperlinkListeners.Remove(listener); }
 		public virtual HyperlinkListener[] getHyperlinkListeners() { lock (hyperlinkListeners) return hyperlinkListeners.ToArray(); }
 
 		public virtual void fireHyperlinkUpdate(HyperlinkEvent e)
