@@ -20,10 +20,8 @@ namespace IKVM.Attributes
 	public sealed class ModifiersAttribute : Attribute
 	{
 		public ModifiersAttribute(Modifiers modifiers) { Modifiers = modifiers; }
-		public ModifiersAttribute(Modifiers modifiers, bool isEnum) { Modifiers = modifiers; IsEnum = isEnum; }
 		public ModifiersAttribute(int modifiers) { Modifiers = (Modifiers)modifiers; }
 		public Modifiers Modifiers { get; }
-		public bool IsEnum { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
@@ -63,9 +61,7 @@ namespace IKVM.Attributes
 	public sealed class ThrowsAttribute : Attribute
 	{
 		public ThrowsAttribute(params string[] classes) { Classes = classes; }
-		public ThrowsAttribute(Type[] types) { Types = types; }
 		public string[] Classes { get; }
-		public Type[] Types { get; }
 	}
 
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
@@ -74,34 +70,4 @@ namespace IKVM.Attributes
 		public HideFromJavaAttribute() { }
 	}
 
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-	public sealed class SignatureAttribute : Attribute
-	{
-		public SignatureAttribute(string signature) { Signature = signature; }
-		public string Signature { get; }
-	}
-
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-	public sealed class EnclosingMethodAttribute : Attribute
-	{
-		public EnclosingMethodAttribute(string className, string methodName, string signature) { ClassName = className; MethodName = methodName; MethodSignature = signature; }
-		public string ClassName { get; }
-		public string MethodName { get; }
-		public string MethodSignature { get; }
-	}
-
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-	public sealed class ConstantPoolAttribute : Attribute
-	{
-		public ConstantPoolAttribute(object[] constantPool) { ConstantPool = constantPool; }
-		public object[] ConstantPool { get; }
-	}
-
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-	public sealed class NameSigAttribute : Attribute
-	{
-		public NameSigAttribute(string name, string sig) { Name = name; Sig = sig; }
-		public string Name { get; }
-		public string Sig { get; }
-	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for IKVM's Java class library (java.awt value types and small interfaces: AWTEvent, Shape, Dimension, Point,
-// Insets, Rectangle, Polygon, ItemSelectable, Adjustable, ActiveEvent, Transparency, HeadlessException, AWTException, AWTError), headless AWT.
+// Insets, Rectangle, Polygon, ItemSelectable, Adjustable, ActiveEvent, Transparency, HeadlessException, AWTException), headless AWT.
 namespace java.awt
 {
 	public abstract class AWTEvent : java.util.EventObject
@@ -70,17 +70,10 @@ namespace java.awt
 	public class HeadlessException : java.lang.UnsupportedOperationException
 	{
 		public HeadlessException() : base("headless") { }
-		public HeadlessException(string msg) : base(msg) { }
 	}
 
 	public class AWTException : java.lang.Exception
 	{
-		public AWTException(string msg) : base(msg) { }
-	}
-
-	public class AWTError : java.lang.Error
-	{
-		public AWTError(string msg) : base(msg) { }
 	}
 
 	public class IllegalComponentStateException : java.lang.IllegalStateException
@@ -112,7 +105,6 @@ namespace java.awt
 
 		public Point() { }
 		public Point(int x, int y) { this.x = x; this.y = y; }
-		public Point(Point p) : this(p.x, p.y) { }
 
 		public override double getX() { return x; }
 		public override double getY() { return y; }
@@ -153,8 +145,6 @@ namespace java.awt
 		public Rectangle() { }
 		public Rectangle(int x, int y, int width, int height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public Rectangle(int width, int height) : this(0, 0, width, height) { }
-		public Rectangle(Point p, Dimension d) : this(p.x, p.y, d.width, d.height) { }
-		public Rectangle(Point p) : this(p.x, p.y, 0, 0) { }
 		public Rectangle(Dimension d) : this(0, 0, d.width, d.height) { }
 		public Rectangle(Rectangle r) : this(r.x, r.y, r.width, r.height) { }
 

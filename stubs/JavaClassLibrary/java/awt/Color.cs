@@ -60,8 +60,6 @@ namespace java.awt
 		private readonly Color color1, color2;
 		private readonly bool cyclic;
 
-		public GradientPaint(float x1, float y1, Color c1, float x2, float y2, Color c2) : this(x1, y1, c1, x2, y2, c2, false) { }
-
 		public GradientPaint(float x1, float y1, Color c1, float x2, float y2, Color c2, bool cyclic)
 		{
 			p1 = new java.awt.geom.Point2D.Float(x1, y1); p2 = new java.awt.geom.Point2D.Float(x2, y2);

@@ -20,7 +20,6 @@ namespace java.awt
 		public BasicStroke() : this(1f, CAP_SQUARE, JOIN_MITER, 10f, null, 0f) { }
 		public BasicStroke(float width) : this(width, CAP_SQUARE, JOIN_MITER, 10f, null, 0f) { }
 		public BasicStroke(float width, int cap, int join) : this(width, cap, join, 10f, null, 0f) { }
-		public BasicStroke(float width, int cap, int join, float miterlimit) : this(width, cap, join, miterlimit, null, 0f) { }
 
 		public BasicStroke(float width, int cap, int join, float miterlimit, float[] dash, float dashPhase)
 		{
@@ -139,7 +138,7 @@ namespace java.awt
 
 	public class Cursor : java.lang.Object, java.io.Serializable
 	{
-		public const int DEFAULT_CURSOR = 0, CROSSHAIR_CURSOR = 1, TEXT_CURSOR = 2, WAIT_CURSOR = 3, HAND_CURSOR = 12, CUSTOM_CURSOR = -1;
+		public const int DEFAULT_CURSOR = 0, CROSSHAIR_CURSOR = 1, TEXT_CURSOR = 2, WAIT_CURSOR = 3, HAND_CURSOR = 12;
 
 		private static readonly string[] Names = { "Default Cursor", "Crosshair Cursor", "Text Cursor", "Wait Cursor",
 			"Southwest Resize Cursor", "Southeast Resize Cursor", "Northwest Resize Cursor", "Northeast Resize Cursor",
@@ -154,8 +153,6 @@ namespace java.awt
 			this.type = type;
 			name = Names[type];
 		}
-
-		protected Cursor(string name) { this.name = name; type = CUSTOM_CURSOR; }
 
 		public static Cursor getPredefinedCursor(int type)
 		{

@@ -25,14 +25,6 @@ namespace java.awt
 			pointSize = size;
 		}
 
-		private Font(string name, int style, float size)
-		{
-			this.name = name ?? "Default";
-			this.style = (style & ~0x03) == 0 ? style : 0;
-			pointSize = size;
-			this.size = (int)(size + 0.5);
-		}
-
 		public Font(java.util.Map attributes) : this("Default", PLAIN, 12)
 		{
 			Apply(attributes);

@@ -64,7 +64,6 @@ namespace java.awt
 	public class Robot : java.lang.Object
 	{
 		public Robot() { }
-		public Robot(GraphicsDevice screen) { }
 
 		public virtual java.awt.image.BufferedImage createScreenCapture(Rectangle screenRect)
 		{

@@ -29,15 +29,11 @@ namespace java.awt
 			setLayout(new BorderLayout());
 		}
 
-		public Window(Frame owner) : this((Window)owner) { }
-
 		public Window(Window owner) : this()
 		{
 			this.owner = owner;
 			if (owner != null) lock (owner.ownedWindows) owner.ownedWindows.Add(this);
 		}
-
-		public Window(Window owner, GraphicsConfiguration gc) : this(owner) { }
 
 		protected Window(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
@@ -313,14 +309,11 @@ namespace java.awt
 		private Image iconImage;
 
 		public Frame() : this("") { }
-		public Frame(GraphicsConfiguration gc) : this("") { }
 
 		public Frame(string title) : base()
 		{
 			this.title = title ?? "";
 		}
-
-		public Frame(string title, GraphicsConfiguration gc) : this(title) { }
 
 		protected Frame(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
@@ -346,17 +339,8 @@ namespace java.awt
 		private readonly object modalLock = new object();
 		private int shownGeneration;
 
-		public Dialog(Frame owner) : this(owner, "", false) { }
-		public Dialog(Frame owner, bool modal) : this(owner, "", modal) { }
-		public Dialog(Frame owner, string title) : this(owner, title, false) { }
 		public Dialog(Frame owner, string title, bool modal) : this((Window)owner, title, modal ? DEFAULT_MODALITY_TYPE : ModalityType.MODELESS) { }
-		public Dialog(Frame owner, string title, bool modal, GraphicsConfiguration gc) : this(owner, title, modal) { }
-		public Dialog(Dialog owner) : this(owner, "", false) { }
-		public Dialog(Dialog owner, string title) : this(owner, title, false) { }
 		public Dialog(Dialog owner, string title, bool modal) : this((Window)owner, title, modal ? DEFAULT_MODALITY_TYPE : ModalityType.MODELESS) { }
-		public Dialog(Window owner) : this(owner, "", ModalityType.MODELESS) { }
-		public Dialog(Window owner, string title) : this(owner, title, ModalityType.MODELESS) { }
-		public Dialog(Window owner, ModalityType modalityType) : this(owner, "", modalityType) { }
 
 		public Dialog(Window owner, string title, ModalityType modalityType) : base(owner)
 		{

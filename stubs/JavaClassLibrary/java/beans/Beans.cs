@@ -9,12 +9,6 @@ namespace java.beans
 		void propertyChange(PropertyChangeEvent evt);
 	}
 
-	public class PropertyVetoException : java.lang.Exception
-	{
-		private readonly PropertyChangeEvent evt;
-		public PropertyVetoException(string message, PropertyChangeEvent evt) : base(message) { this.evt = evt; }
-	}
-
 	public class PropertyChangeEvent : java.util.EventObject
 	{
 		private readonly string propertyName;

@@ -10,13 +10,11 @@ namespace java.io
 		public IOException() { }
 		public IOException(string message) : base(message) { }
 		public IOException(string message, System.Exception cause) : base(message, cause) { }
-		public IOException(System.Exception cause) : base(cause) { }
 	}
 
 	public class EOFException : IOException
 	{
 		public EOFException() { }
-		public EOFException(string message) : base(message) { }
 	}
 
 	public class FileNotFoundException : IOException
@@ -41,23 +39,6 @@ namespace java.io
 	{
 		public UTFDataFormatException() { }
 		public UTFDataFormatException(string message) : base(message) { }
-	}
-
-	public class ObjectStreamException : IOException
-	{
-		public ObjectStreamException() { }
-		public ObjectStreamException(string message) : base(message) { }
-	}
-
-	public class NotSerializableException : ObjectStreamException
-	{
-		public NotSerializableException() { }
-		public NotSerializableException(string message) : base(message) { }
-	}
-
-	public class UncheckedIOException : RuntimeException
-	{
-		public UncheckedIOException(string message, IOException cause) : base(message, cause) { }
 	}
 
 	public interface DataInput
@@ -208,11 +189,7 @@ namespace java.io
 		private readonly System.Text.Encoding encoding;
 		// Write errors are swallowed: printing never throws.
 
-		public PrintStream(OutputStream @out) : this(@out, false) { }
 		public PrintStream(OutputStream @out, bool autoFlush) : base(@out) { this.autoFlush = autoFlush; encoding = new System.Text.UTF8Encoding(false); }
-		public PrintStream(OutputStream @out, bool autoFlush, string encoding) : base(@out) { this.autoFlush = autoFlush; this.encoding = java.nio.charset.Charset.EncodingFor(encoding); }
-		public PrintStream(string fileName) : this(new FileOutputStream(fileName)) { }
-		public PrintStream(File file) : this(new FileOutputStream(file)) { }
 
 		public override void write(int b)
 		{
@@ -308,7 +285,6 @@ namespace java.io
 		private readonly StringBuffer buf;
 
 		public StringWriter() { buf = new StringBuffer(); @lock = buf; }
-		public StringWriter(int initialSize) { buf = new StringBuffer(initialSize); @lock = buf; }
 
 		public override void write(int c) => buf.append((char)c);
 		public override void write(char[] cbuf, int off, int len) => buf.append(cbuf, off, len);
@@ -323,8 +299,6 @@ namespace java.io
 	{
 		private string str;
 		private int next;
-
-		public StringReader(string s) { str = s; }
 
 		private void Open() { if (str == null) throw new IOException("closed"); }
 
@@ -356,9 +330,7 @@ namespace java.io
 		private bool eof;
 		private readonly string encodingName;
 
-		public InputStreamReader(InputStream @in) : this(@in, System.Text.Encoding.UTF8, "UTF8") { }
 		public InputStreamReader(InputStream @in, string charsetName) : this(@in, java.nio.charset.Charset.EncodingFor(charsetName), charsetName) { }
-		public InputStreamReader(InputStream @in, java.nio.charset.Charset cs) : this(@in, cs.Encoding, cs.name()) { }
 
 		private InputStreamReader(InputStream @in, System.Text.Encoding enc, string name) : base(@in)
 		{
@@ -415,8 +387,6 @@ namespace java.io
 		private readonly string encodingName;
 
 		public OutputStreamWriter(OutputStream @out) : this(@out, new System.Text.UTF8Encoding(false), "UTF8") { }
-		public OutputStreamWriter(OutputStream @out, string charsetName) : this(@out, java.nio.charset.Charset.EncodingFor(charsetName), charsetName) { }
-		public OutputStreamWriter(OutputStream @out, java.nio.charset.Charset cs) : this(@out, cs.Encoding, cs.name()) { }
 
 		private OutputStreamWriter(OutputStream @out, System.Text.Encoding enc, string name) : base(@out)
 		{
@@ -521,9 +491,6 @@ namespace java.io
 		private readonly Writer output;
 		private readonly System.Text.StringBuilder buf = new System.Text.StringBuilder();
 
-		public BufferedWriter(Writer @out) : base(@out) { output = @out; }
-		public BufferedWriter(Writer @out, int size) : base(@out) { output = @out; }
-
 		public override void write(char[] cbuf, int off, int len)
 		{
 			buf.Append(cbuf, off, len);
@@ -548,7 +515,6 @@ namespace java.io
 		public PrintWriter(Writer @out) : this(@out, false) { }
 		public PrintWriter(Writer @out, bool autoFlush) : base(@out) { this.@out = @out; this.autoFlush = autoFlush; }
 		public PrintWriter(OutputStream @out) : this(new OutputStreamWriter(@out), false) { }
-		public PrintWriter(OutputStream @out, bool autoFlush) : this(new OutputStreamWriter(@out), autoFlush) { }
 
 		public override void write(char[] cbuf, int off, int len)
 		{

@@ -17,17 +17,10 @@ namespace java.io
 			path = Normalize(pathname);
 		}
 
-		public File(string parent, string child)
-		{
-			path = parent == null ? Normalize(child) : Join(Normalize(parent), Normalize(child));
-		}
-
 		public File(File parent, string child)
 		{
 			path = parent == null ? Normalize(child) : Join(parent.path, Normalize(child));
 		}
-
-		public File(java.net.URI uri) : this(new Uri(uri.toString()).LocalPath) { }
 
 		private static string Join(string parent, string child)
 		{

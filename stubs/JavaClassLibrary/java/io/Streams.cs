@@ -143,8 +143,6 @@ namespace java.io
 	{
 		internal readonly SysStream Inner;
 
-		public DotNetOutputStream(SysStream inner) { Inner = inner; }
-
 		public override void write(int b)
 		{
 			try { Inner.WriteByte((byte)b); }
@@ -393,36 +391,6 @@ namespace java.io
 		}
 	}
 
-	public class BufferedOutputStream : FilterOutputStream
-	{
-		private readonly byte[] buffer;
-		private int count;
-
-		public BufferedOutputStream(OutputStream @out) : this(@out, 8192) { }
-		public BufferedOutputStream(OutputStream @out, int size) : base(@out) { buffer = new byte[size]; }
-
-		private void FlushBuffer()
-		{
-			if (count > 0) { @out.write(buffer, 0, count); count = 0; }
-		}
-
-		public override void write(int b)
-		{
-			if (count >= buffer.Length) FlushBuffer();
-			buffer[count++] = (byte)b;
-		}
-
-		public override void write(byte[] b, int off, int len)
-		{
-			if (len >= buffer.Length) { FlushBuffer(); @out.write(b, off, len); return; }
-			if (len > buffer.Length - count) FlushBuffer();
-			Buffer.BlockCopy(b, off, buffer, count, len);
-			count += len;
-		}
-
-		public override void flush() { FlushBuffer(); @out.flush(); }
-	}
-
 	public class FileInputStream : InputStream
 	{
 		private readonly System.IO.FileStream fs;
@@ -462,7 +430,6 @@ namespace java.io
 		private readonly System.IO.FileStream fs;
 
 		public FileOutputStream(string name) : this(new File(name), false) { }
-		public FileOutputStream(string name, bool append) : this(new File(name), append) { }
 		public FileOutputStream(File file) : this(file, false) { }
 		public FileOutputStream(File file, bool append)
 		{

@@ -176,12 +176,6 @@ namespace java.lang
 		public override int hashCode() => type.GetHashCode();
 	}
 
-	public class Package : Object
-	{
-		private readonly string name;
-		internal Package(string name) { this.name = name; }
-	}
-
 	public class ClassFormatError : LinkageError
 	{
 		public ClassFormatError() { }

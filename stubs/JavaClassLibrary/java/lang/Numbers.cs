@@ -61,10 +61,8 @@ namespace java.lang
 		private readonly long value;
 
 		public Long(long value) { this.value = value; }
-		public Long(string s) { value = parseLong(s); }
 
 		public static Long valueOf(long l) => new Long(l);
-		public static long parseLong(string s) => ParseRadix(s, 10, long.MinValue, long.MaxValue);
 
 		internal static long ParseRadix(string s, int radix, long min, long max)
 		{
@@ -108,7 +106,6 @@ namespace java.lang
 	{
 		private readonly short value;
 
-		public Short(short value) { this.value = value; }
 		public static string toString(short s) => s.ToString(CultureInfo.InvariantCulture);
 
 		public override int intValue() => value;
@@ -125,7 +122,6 @@ namespace java.lang
 	{
 		private readonly byte value;
 
-		public Byte(byte value) { this.value = value; }
 		public static string toString(byte b) => ((sbyte)b).ToString(CultureInfo.InvariantCulture);
 
 		public override int intValue() => (sbyte)value;
@@ -239,7 +235,6 @@ namespace java.lang
 		private readonly float value;
 
 		public Float(float value) { this.value = value; }
-		public Float(double value) { this.value = (float)value; }
 
 		public static Float valueOf(float f) => new Float(f);
 		public static float parseFloat(string s) => (float)Double.parseDouble(s);
@@ -291,8 +286,6 @@ namespace java.lang
 		public const int MIN_RADIX = 2;
 		public const int MAX_RADIX = 36;
 		private readonly char value;
-
-		public Character(char value) { this.value = value; }
 
 		public static bool isLetterOrDigit(char c) => char.IsLetterOrDigit(c);
 

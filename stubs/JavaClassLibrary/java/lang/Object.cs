@@ -103,12 +103,6 @@ namespace java.lang
 		}
 	}
 
-	public class IllegalMonitorStateException : RuntimeException
-	{
-		public IllegalMonitorStateException() { }
-		public IllegalMonitorStateException(string message) : base(message) { }
-	}
-
 	public interface Runnable
 	{
 		void run();

@@ -10,7 +10,6 @@ namespace java.lang
 		protected TextBuilder() { sb = new global::System.Text.StringBuilder(16); }
 		protected TextBuilder(int capacity) { sb = new global::System.Text.StringBuilder(capacity); }
 		protected TextBuilder(string s) { sb = new global::System.Text.StringBuilder(s); }
-		protected TextBuilder(CharSequence cs) { sb = new global::System.Text.StringBuilder(cs.toString()); }
 
 		public T append(object o) { sb.Append(String.valueOf(o)); return (T)this; }
 		public T append(string s) { sb.Append(s ?? "null"); return (T)this; }
@@ -59,14 +58,10 @@ namespace java.lang
 		public StringBuffer() { }
 		public StringBuffer(int capacity) : base(capacity) { }
 		public StringBuffer(string s) : base(s) { }
-		public StringBuffer(CharSequence cs) : base(cs) { }
 	}
 
 	public sealed class StringBuilder : TextBuilder<StringBuilder>
 	{
 		public StringBuilder() { }
-		public StringBuilder(int capacity) : base(capacity) { }
-		public StringBuilder(string s) : base(s) { }
-		public StringBuilder(CharSequence cs) : base(cs) { }
 	}
 }

@@ -134,10 +134,4 @@ namespace java.lang
 			return process.ExitCode;
 		}
 	}
-
-	public class IllegalThreadStateException : IllegalArgumentException
-	{
-		public IllegalThreadStateException() { }
-		public IllegalThreadStateException(string message) : base(message) { }
-	}
 }

@@ -32,9 +32,6 @@ namespace java.lang
 			Thread parent = current;
 			if (parent != null) daemon = parent.daemon;
 		}
-		public Thread(ThreadGroup group, Runnable target) : this(target, (string)null) { }
-		public Thread(ThreadGroup group, Runnable target, string name) : this(target, name) { }
-		public Thread(ThreadGroup group, string name) : this((Runnable)null, name) { }
 
 		private Thread(SysThread existing)
 		{
@@ -161,12 +158,6 @@ namespace java.lang
 		{
 			void uncaughtException(Thread t, global::System.Exception e);
 		}
-	}
-
-	public class ThreadGroup : Object
-	{
-		private readonly string name;
-		public ThreadGroup(string name) { this.name = name; }
 	}
 
 	public class ThreadLocal : Object

@@ -12,11 +12,6 @@ namespace java.lang
 		public Throwable() { }
 		public Throwable(string message) { text = message; }
 		public Throwable(string message, SysException cause) : base(message, cause) { text = message; this.cause = cause; }
-		public Throwable(SysException cause) : base(cause == null ? null : cause.ToString(), cause)
-		{
-			text = cause == null ? null : instancehelper_toString(cause);
-			this.cause = cause;
-		}
 		protected Throwable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 
 		public virtual string getMessage() => text;
@@ -99,11 +94,6 @@ namespace java.lang
 		private readonly string declaringClass, methodName, fileName;
 		private readonly int lineNumber;
 
-		public StackTraceElement(string declaringClass, string methodName, string fileName, int lineNumber)
-		{
-			this.declaringClass = declaringClass; this.methodName = methodName; this.fileName = fileName; this.lineNumber = lineNumber;
-		}
-
 		public override string toString() => declaringClass + "." + methodName + "(" + (fileName ?? "Unknown Source") + (lineNumber >= 0 && fileName != null ? ":" + lineNumber : "") + ")";
 	}
 
@@ -112,7 +102,6 @@ namespace java.lang
 		public Exception() { }
 		public Exception(string message) : base(message) { }
 		public Exception(string message, SysException cause) : base(message, cause) { }
-		public Exception(SysException cause) : base(cause) { }
 		protected Exception(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 	}
 
@@ -120,8 +109,6 @@ namespace java.lang
 	{
 		public Error() { }
 		public Error(string message) : base(message) { }
-		public Error(string message, SysException cause) : base(message, cause) { }
-		public Error(SysException cause) : base(cause) { }
 		protected Error(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 	}
 
@@ -130,7 +117,6 @@ namespace java.lang
 		public RuntimeException() { }
 		public RuntimeException(string message) : base(message) { }
 		public RuntimeException(string message, SysException cause) : base(message, cause) { }
-		public RuntimeException(SysException cause) : base(cause) { }
 		protected RuntimeException(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 	}
 
@@ -138,8 +124,6 @@ namespace java.lang
 	{
 		public IllegalArgumentException() { }
 		public IllegalArgumentException(string message) : base(message) { }
-		public IllegalArgumentException(string message, SysException cause) : base(message, cause) { }
-		public IllegalArgumentException(SysException cause) : base(cause) { }
 	}
 
 	public class NumberFormatException : IllegalArgumentException
@@ -153,8 +137,6 @@ namespace java.lang
 	{
 		public IllegalStateException() { }
 		public IllegalStateException(string message) : base(message) { }
-		public IllegalStateException(string message, SysException cause) : base(message, cause) { }
-		public IllegalStateException(SysException cause) : base(cause) { }
 	}
 
 	public class NullPointerException : RuntimeException
@@ -185,20 +167,12 @@ namespace java.lang
 	{
 		public ArrayIndexOutOfBoundsException() { }
 		public ArrayIndexOutOfBoundsException(string message) : base(message) { }
-		public ArrayIndexOutOfBoundsException(int index) : base(index + " is outside the array") { }
 	}
 
 	public class StringIndexOutOfBoundsException : IndexOutOfBoundsException
 	{
 		public StringIndexOutOfBoundsException() { }
-		public StringIndexOutOfBoundsException(string message) : base(message) { }
 		public StringIndexOutOfBoundsException(int index) : base(index + " is outside the string") { }
-	}
-
-	public class NegativeArraySizeException : RuntimeException
-	{
-		public NegativeArraySizeException() { }
-		public NegativeArraySizeException(string message) : base(message) { }
 	}
 
 	public class ArrayStoreException : RuntimeException
@@ -217,13 +191,6 @@ namespace java.lang
 	{
 		public SecurityException() { }
 		public SecurityException(string message) : base(message) { }
-		public SecurityException(string message, SysException cause) : base(message, cause) { }
-	}
-
-	public class CloneNotSupportedException : Exception
-	{
-		public CloneNotSupportedException() { }
-		public CloneNotSupportedException(string message) : base(message) { }
 	}
 
 	public class InterruptedException : Exception
@@ -243,7 +210,6 @@ namespace java.lang
 	{
 		public ClassNotFoundException() { }
 		public ClassNotFoundException(string message) : base(message) { }
-		public ClassNotFoundException(string message, SysException cause) : base(message, cause) { }
 	}
 
 	public class InstantiationException : ReflectiveOperationException
@@ -262,12 +228,6 @@ namespace java.lang
 	{
 		public NoSuchMethodException() { }
 		public NoSuchMethodException(string message) : base(message) { }
-	}
-
-	public class NoSuchFieldException : ReflectiveOperationException
-	{
-		public NoSuchFieldException() { }
-		public NoSuchFieldException(string message) : base(message) { }
 	}
 
 	public class LinkageError : Error
@@ -304,17 +264,5 @@ namespace java.lang
 	{
 		public StackOverflowError() { }
 		public StackOverflowError(string message) : base(message) { }
-	}
-
-	public class InternalError : VirtualMachineError
-	{
-		public InternalError() { }
-		public InternalError(string message) : base(message) { }
-	}
-
-	public class AssertionError : Error
-	{
-		public AssertionError() { }
-		public AssertionError(object detail) : base(detail == null ? "null" : detail.ToString()) { }
 	}
 }

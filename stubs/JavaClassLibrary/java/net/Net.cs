@@ -43,12 +43,6 @@ namespace java.net
 		public UnknownHostException(string message) : base(message) { }
 	}
 
-	public class ProtocolException : java.io.IOException
-	{
-		public ProtocolException() { }
-		public ProtocolException(string message) : base(message) { }
-	}
-
 	public sealed class URL : JObject, java.io.Serializable
 	{
 		private readonly string protocol, host, file, @ref, authority, userInfo;
@@ -56,23 +50,10 @@ namespace java.net
 
 		public URL(string spec) : this(null, spec) { }
 
-		public URL(string protocol, string host, int port, string file)
-		{
-			this.protocol = protocol.ToLowerInvariant();
-			this.host = host;
-			this.port = port;
-			int h = file.IndexOf('#');
-			this.file = h < 0 ? file : file.Substring(0, h);
-			@ref = h < 0 ? null : file.Substring(h + 1);
-			authority = port == -1 ? host : host + ":" + port;
-			CheckProtocol(this.protocol);
-		}
-
-		public URL(string protocol, string host, string file) : this(protocol, host, -1, file) { }
-
 		public URL(URL context, string spec)
 		{
-						string s = spec.Trim();
+			if (spec == null) throw new MalformedURLException("no URL given");
+			string s = spec.Trim();
 			if (s.StartsWith("url:", StringComparison.OrdinalIgnoreCase)) s = s.Substring(4);
 			string proto = SchemeOf(s);
 			if (proto == null)
@@ -838,7 +819,7 @@ namespace java.net
 	{
 		public static string decode(string s, string enc)
 		{
-						System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
+			System.Text.Encoding e = java.nio.charset.Charset.EncodingFor(enc);
 			var sb = new System.Text.StringBuilder(s.Length);
 			int i = 0;
 			while (i < s.Length)

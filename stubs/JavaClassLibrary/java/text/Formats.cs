@@ -224,7 +224,6 @@ namespace java.text
 			c.add(Calendar.YEAR, -80);
 			defaultCenturyStartYear = c.get(Calendar.YEAR);
 		}
-		public SimpleDateFormat(string pattern, DateFormatSymbols symbols) : this(pattern, Locale.getDefault()) { this.symbols = symbols; }
 
 		public virtual void applyPattern(string p)
 		{
@@ -979,14 +978,6 @@ namespace java.text
 		private readonly int begin, end;
 		private int pos;
 
-		public StringCharacterIterator(string text) : this(text, 0, text.Length, 0) { }
-		public StringCharacterIterator(string text, int pos) : this(text, 0, text.Length, pos) { }
-		public StringCharacterIterator(string text, int begin, int end, int pos)
-		{
-			this.text = text;
-			this.begin = begin; this.end = end; this.pos = pos;
-		}
-
 		public char first() { pos = begin; return current(); }
 		public char current() => pos >= begin && pos < end ? text[pos] : CharacterIterator.DONE;
 		public char next() { if (pos < end - 1) { pos++; return text[pos]; } pos = end; return CharacterIterator.DONE; }
@@ -999,15 +990,6 @@ namespace java.text
 		private readonly List<(AttributedCharacterIterator.Attribute key, object value, int begin, int end)> runs = new List<(AttributedCharacterIterator.Attribute, object, int, int)>();
 
 		public AttributedString(string text) { this.text = text; }
-
-		public AttributedString(string text, Map attributes) : this(text)
-		{
-			for (Iterator it = attributes.entrySet().iterator(); it.hasNext();)
-			{
-				var e = (Map.Entry)it.next();
-				addAttribute((AttributedCharacterIterator.Attribute)e.getKey(), e.getValue());
-			}
-		}
 
 		public virtual void addAttribute(AttributedCharacterIterator.Attribute attribute, object value) => addAttribute(attribute, value, 0, text.Length);
 

@@ -1,4 +1,4 @@
-// Stand-in for IKVM's Java class library (java.util collections: interfaces, ArrayList, Vector, LinkedList, Stack,
+// Stand-in for IKVM's Java class library (java.util collections: interfaces, ArrayList, Vector, LinkedList,
 // HashMap, Hashtable, WeakHashMap, TreeMap, HashSet, Collections, Arrays), which no registry here serves.
 // Built on .NET collections; keys compare with Java's equals/hashCode (java.lang.Object bridges them to Equals/GetHashCode).
 using System;
@@ -99,7 +99,6 @@ namespace java.util
 	public class NoSuchElementException : RuntimeException
 	{
 		public NoSuchElementException() { }
-		public NoSuchElementException(string message) : base(message) { }
 	}
 
 	internal static class Util
@@ -293,14 +292,6 @@ namespace java.util
 			private readonly int offset;
 			private int count;
 
-			internal SubList(AbstractList parent, int from, int to)
-			{
-				if (from < 0 || to > parent.size() || from > to) throw new IndexOutOfBoundsException(from + ".." + to + " is not in the list");
-				this.parent = parent;
-				offset = from;
-				count = to - from;
-			}
-
 			private void Range(int i, int max)
 			{
 				if (i < 0 || i > max) throw new IndexOutOfBoundsException(i + " is not in 0.." + count);
@@ -375,9 +366,6 @@ namespace java.util
 		private System.Collections.Generic.List<object> items;
 
 		public Vector() { items = new System.Collections.Generic.List<object>(); }
-		public Vector(int initialCapacity) { items = new System.Collections.Generic.List<object>(initialCapacity); }
-		public Vector(int initialCapacity, int capacityIncrement) : this(initialCapacity) { }
-		public Vector(Collection c) { items = new System.Collections.Generic.List<object>(c.toArray()); }
 
 		private void Range(int index, int last)
 		{
@@ -469,7 +457,6 @@ namespace java.util
 		private System.Collections.Generic.List<object> items = new System.Collections.Generic.List<object>();
 
 		public LinkedList() { }
-		public LinkedList(Collection c) { items.AddRange(c.toArray()); }
 
 		public override int size() => items.Count;
 		public override object get(int index) { Range(index); return items[index]; }

@@ -11,11 +11,6 @@ namespace java.util
 		public IllegalFormatException(string message) : base(message) { }
 	}
 
-	public class MissingFormatArgumentException : IllegalFormatException
-	{
-		public MissingFormatArgumentException(string spec) : base("Format specifier '" + spec + "'") { }
-	}
-
 	public class UnknownFormatConversionException : IllegalFormatException
 	{
 		public UnknownFormatConversionException(string conv) : base("Conversion = '" + conv + "'") { }
@@ -27,7 +22,6 @@ namespace java.util
 		private readonly Locale locale;
 
 		public Formatter() { locale = Locale.getDefault(); }
-		public Formatter(Locale l) { locale = l; }
 
 		public override string toString() => sb.ToString();
 

@@ -1,4 +1,4 @@
-// Stand-in for IKVM's Java class library (java.util maps and sets: HashMap, LinkedHashMap, Hashtable, WeakHashMap,
+// Stand-in for IKVM's Java class library (java.util maps and sets: HashMap, Hashtable, WeakHashMap,
 // TreeMap, HashSet, TreeSet, Dictionary), which no registry here serves. Keys compare with Java's equals/hashCode.
 using System;
 using System.Collections.Generic;
@@ -170,8 +170,6 @@ namespace java.util
 		private LinkedList<KeyValuePair<object, object>> order = new LinkedList<KeyValuePair<object, object>>();
 
 		public HashMap() { }
-		public HashMap(int initialCapacity) { }
-		public HashMap(int initialCapacity, float loadFactor) : this(initialCapacity) { }
 		public HashMap(Map m) { putAll(m); }
 
 		private static object K(object key) => key ?? NullKey;
@@ -212,13 +210,6 @@ namespace java.util
 		public override void clear() { dict.Clear(); order.Clear(); }
 	}
 
-	public class LinkedHashMap : HashMap
-	{
-		public LinkedHashMap() { }
-		public LinkedHashMap(int initialCapacity) : base(initialCapacity) { }
-		public LinkedHashMap(Map m) : base(m) { }
-	}
-
 	public class TreeMap : AbstractMap, SortedMap, Cloneable, java.io.Serializable
 	{
 		private readonly Comparator comparator;
@@ -226,7 +217,6 @@ namespace java.util
 
 		public TreeMap() { }
 		public TreeMap(Comparator c) { comparator = c; }
-		public TreeMap(Map m) { putAll(m); }
 
 		private int Cmp(object a, object b) => comparator != null ? comparator.compare(a, b) : Util.CompareNatural(a, b);
 
@@ -289,8 +279,6 @@ namespace java.util
 
 		public Hashtable() { }
 		public Hashtable(int initialCapacity) { }
-		public Hashtable(int initialCapacity, float loadFactor) : this(initialCapacity) { }
-		public Hashtable(Map m) { putAll(m); }
 
 		public override int size() { lock (this) return map.size(); }
 		public virtual bool isEmpty() { lock (this) return map.isEmpty(); }
@@ -335,7 +323,6 @@ namespace java.util
 		private readonly List<KeyValuePair<WeakReference, object>> items = new List<KeyValuePair<WeakReference, object>>();
 
 		public WeakHashMap() { }
-		public WeakHashMap(int initialCapacity) { }
 
 		private void DropCollected() => items.RemoveAll(kv => kv.Key.Target == null && !ReferenceEquals(kv.Key, NullRef));
 		private static readonly WeakReference NullRef = new WeakReference(null);
@@ -411,8 +398,6 @@ namespace java.util
 		private HashMap map = new HashMap();
 
 		public HashSet() { }
-		public HashSet(int initialCapacity) { }
-		public HashSet(Collection c) { addAll(c); }
 
 		public override Iterator iterator() => map.keySet().iterator();
 		public override int size() => map.size();
@@ -422,19 +407,11 @@ namespace java.util
 		public override void clear() => map.clear();
 	}
 
-	public class LinkedHashSet : HashSet
-	{
-		public LinkedHashSet() { }
-		public LinkedHashSet(Collection c) : base(c) { }
-	}
-
 	public class TreeSet : AbstractSet, SortedSet, Cloneable, java.io.Serializable
 	{
 		private readonly TreeMap map;
 
 		public TreeSet() { map = new TreeMap(); }
-		public TreeSet(Comparator c) { map = new TreeMap(c); }
-		public TreeSet(Collection c) : this() { addAll(c); }
 
 		public override Iterator iterator() => map.keySet().iterator();
 		public override int size() => map.size();

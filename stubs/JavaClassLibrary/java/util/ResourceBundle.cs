@@ -121,13 +121,6 @@ namespace java.util
 			Fill(p);
 		}
 
-		public PropertyResourceBundle(java.io.Reader reader)
-		{
-			var p = new Properties();
-			p.load(reader);
-			Fill(p);
-		}
-
 		private void Fill(Properties p)
 		{
 			for (Enumeration e = p.keys(); e.hasMoreElements();)

@@ -1,4 +1,4 @@
-// Stand-in for IKVM's Java class library (java.util Date, Calendar, GregorianCalendar, TimeZone, SimpleTimeZone, Locale),
+// Stand-in for IKVM's Java class library (java.util Date, Calendar, GregorianCalendar, TimeZone, Locale),
 // which no registry here serves. Calendar does Java's field arithmetic over epoch days (proleptic Gregorian, any year);
 // zones hand on to System.TimeZoneInfo and locales to System.Globalization.CultureInfo.
 using System;
@@ -177,11 +177,6 @@ namespace java.util
 		public override string toString() => GetType().FullName + "[id=\"" + id + "\",offset=" + getRawOffset() + "]";
 	}
 
-	public class SimpleTimeZone : TimeZone
-	{
-		public SimpleTimeZone(int rawOffset, string id) : base(id, rawOffset) { }
-	}
-
 	public class Date : JObject, Cloneable, Comparable, java.io.Serializable
 	{
 		private long fastTime;
@@ -189,8 +184,6 @@ namespace java.util
 		public Date() : this(java.lang.System.currentTimeMillis()) { }
 		public Date(long date) { fastTime = date; }
 
-		public Date(int year, int month, int date) : this(year, month, date, 0, 0, 0) { }
-		public Date(int year, int month, int date, int hrs, int min) : this(year, month, date, hrs, min, 0) { }
 		public Date(int year, int month, int date, int hrs, int min, int sec)
 		{
 			var c = Calendar.getInstance();
@@ -285,8 +278,6 @@ namespace java.util
 		private int minimalDays;
 
 		public GregorianCalendar() : this(TimeZone.getDefault(), Locale.getDefault()) { }
-		public GregorianCalendar(TimeZone zone) : this(zone, Locale.getDefault()) { }
-		public GregorianCalendar(Locale locale) : this(TimeZone.getDefault(), locale) { }
 		public GregorianCalendar(TimeZone zone, Locale locale)
 		{
 			this.zone = zone;
@@ -294,13 +285,6 @@ namespace java.util
 			firstDayOfWeek = locale != null && locale.getCountry() == "" ? SUNDAY : (int)dtf.FirstDayOfWeek + 1;
 			minimalDays = dtf.CalendarWeekRule == System.Globalization.CalendarWeekRule.FirstFourDayWeek ? 4 : dtf.CalendarWeekRule == System.Globalization.CalendarWeekRule.FirstFullWeek ? 7 : 1;
 			setTimeInMillis(java.lang.System.currentTimeMillis());
-		}
-		public GregorianCalendar(int year, int month, int dayOfMonth) : this(year, month, dayOfMonth, 0, 0, 0) { }
-		public GregorianCalendar(int year, int month, int dayOfMonth, int hourOfDay, int minute) : this(year, month, dayOfMonth, hourOfDay, minute, 0) { }
-		public GregorianCalendar(int year, int month, int dayOfMonth, int hourOfDay, int minute, int second) : this()
-		{
-			clear();
-			set(year, month, dayOfMonth, hourOfDay, minute, second);
 		}
 
 		// ---- day arithmetic (proleptic Gregorian) ----

@@ -45,7 +45,6 @@ namespace java.util
 		private sealed class ReadOnlyList : AbstractList
 		{
 			private readonly List inner;
-			internal ReadOnlyList(List inner) { this.inner = inner; }
 			public override int size() => inner.size();
 			public override object get(int index) => inner.get(index);
 		}
@@ -80,7 +79,6 @@ namespace java.util
 		protected Properties defaults;
 
 		public Properties() { }
-		public Properties(Properties defaults) { this.defaults = defaults; }
 
 		public virtual object setProperty(string key, string value) => put(key, value);
 
@@ -219,7 +217,6 @@ namespace java.util
 		private int pos;
 
 		public StringTokenizer(string str) : this(str, " \t\n\r\f", false) { }
-		public StringTokenizer(string str, string delim) : this(str, delim, false) { }
 		public StringTokenizer(string str, string delim, bool returnDelims)
 		{
 			this.str = str;

@@ -1,4 +1,4 @@
-// Stand-in for IKVM's Java class library (javax.imageio.ImageIO, IIOException), which no registry here serves.
+// Stand-in for IKVM's Java class library (javax.imageio.ImageIO), which no registry here serves.
 // Headless: read takes the image size from the PNG, GIF, JPEG or BMP header and returns a BufferedImage of that
 // size that keeps the original bytes (no pixels are decoded); unknown data gives null, as with no reader.
 // write gives back the kept bytes when the format is the one read; otherwise it encodes the image's ARGB
@@ -8,13 +8,6 @@ using RenderedImage = java.awt.image.RenderedImage;
 
 namespace javax.imageio
 {
-	public class IIOException : java.io.IOException
-	{
-		public IIOException(string message) : base(message)
-		{
-		}
-	}
-
 	public sealed class ImageIO : java.lang.Object
 	{
 		private sealed class Source

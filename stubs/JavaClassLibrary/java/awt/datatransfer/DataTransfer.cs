@@ -48,29 +48,6 @@ namespace java.awt.datatransfer
 
 		public DataFlavor() : this("application/x-java-serialized-object", null, typeof(object)) { }
 
-		public DataFlavor(java.lang.Class representationClass, string humanPresentableName)
-			: this("application/x-java-serialized-object; class=" + representationClass.getName(), humanPresentableName, representationClass.ToType()) { }
-
-		public DataFlavor(string mimeType, string humanPresentableName) : this(mimeType, humanPresentableName, RepresentationOf(mimeType)) { }
-
-		public DataFlavor(string mimeType) : this(mimeType, null, RepresentationOf(mimeType)) { }
-
-		private static System.Type RepresentationOf(string mimeType)
-		{
-			int i = mimeType.IndexOf("class=");
-			if (i < 0) return typeof(java.io.InputStream);
-			string cls = mimeType.Substring(i + 6).Split(';')[0].Trim();
-			if (cls == "java.lang.String") return typeof(string);
-			try
-			{
-				return java.lang.Class.forName(cls).ToType();
-			}
-			catch (System.Exception)
-			{
-				return typeof(object);
-			}
-		}
-
 		private string BaseType() { return mimeType.Split(';')[0].Trim(); }
 		public virtual string getHumanPresentableName() { return humanName ?? BaseType(); }
 		public virtual java.lang.Class getRepresentationClass() { return java.lang.Class.FromType(representation); }

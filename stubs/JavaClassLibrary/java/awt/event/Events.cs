@@ -43,8 +43,6 @@ namespace java.awt.@event
 		private readonly bool temporary;
 		private readonly java.awt.Component opposite;
 
-		public FocusEvent(java.awt.Component source, int id) : this(source, id, false, null) { }
-		public FocusEvent(java.awt.Component source, int id, bool temporary) : this(source, id, temporary, null) { }
 		public FocusEvent(java.awt.Component source, int id, bool temporary, java.awt.Component opposite) : base(source, id)
 		{
 			this.temporary = temporary; this.opposite = opposite;
@@ -70,7 +68,6 @@ namespace java.awt.@event
 
 		public WindowEvent(java.awt.Window source, int id) : this(source, id, null, 0, 0) { }
 		public WindowEvent(java.awt.Window source, int id, java.awt.Window opposite) : this(source, id, opposite, 0, 0) { }
-		public WindowEvent(java.awt.Window source, int id, int oldState, int newState) : this(source, id, null, oldState, newState) { }
 		public WindowEvent(java.awt.Window source, int id, java.awt.Window opposite, int oldState, int newState) : base(source, id)
 		{
 			this.opposite = opposite; this.oldState = oldState; this.newState = newState;
@@ -310,7 +307,6 @@ namespace java.awt.@event
 		private readonly int modifiers;
 
 		public ActionEvent(object source, int id, string command) : this(source, id, command, 0L, 0) { }
-		public ActionEvent(object source, int id, string command, int modifiers) : this(source, id, command, 0L, modifiers) { }
 		public ActionEvent(object source, int id, string command, long when, int modifiers) : base(source, id)
 		{
 			this.command = command; this.when = when; this.modifiers = modifiers;
@@ -345,23 +341,10 @@ namespace java.awt.@event
 		private readonly int type, value;
 		private readonly bool adjusting;
 
-		public AdjustmentEvent(java.awt.Adjustable source, int id, int type, int value) : this(source, id, type, value, false) { }
 		public AdjustmentEvent(java.awt.Adjustable source, int id, int type, int value, bool isAdjusting) : base(source, id)
 		{
 			this.type = type; this.value = value; this.adjusting = isAdjusting;
 		}
-	}
-
-	public class TextEvent : java.awt.AWTEvent
-	{
-		public TextEvent(object source, int id) : base(source, id) { }
-	}
-
-	public class PaintEvent : ComponentEvent
-	{
-		private java.awt.Rectangle rect;
-
-		public PaintEvent(java.awt.Component source, int id, java.awt.Rectangle updateRect) : base(source, id) { rect = updateRect; }
 	}
 
 	public class InvocationEvent : java.awt.AWTEvent, java.awt.ActiveEvent

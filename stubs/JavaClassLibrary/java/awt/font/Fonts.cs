@@ -1,4 +1,4 @@
-// Stand-in for IKVM's Java class library (java.awt.font: TextAttribute, FontRenderContext, LineMetrics, GlyphVector,
+// Stand-in for IKVM's Java class library (java.awt.font: TextAttribute, FontRenderContext, LineMetrics,
 // TextLayout, TextHitInfo), headless AWT. Plain sizes from the font size: advance 0.6*size per char,
 // ascent 0.8*size, descent 0.2*size, no leading. TextLayout.draw records its text in the Graphics.
 namespace java.awt.font
@@ -36,9 +36,6 @@ namespace java.awt.font
 			fractionalMetrics = usesFractionalMetrics;
 		}
 
-		public FontRenderContext(java.awt.geom.AffineTransform tx, object aaHint, object fmHint)
-			: this(tx, aaHint == java.awt.RenderingHints.VALUE_TEXT_ANTIALIAS_ON, fmHint == java.awt.RenderingHints.VALUE_FRACTIONALMETRICS_ON) { }
-
 		public virtual java.awt.geom.AffineTransform getTransform() { return tx == null ? new java.awt.geom.AffineTransform() : new java.awt.geom.AffineTransform(tx); }
 
 		public override bool equals(object obj)
@@ -67,20 +64,6 @@ namespace java.awt.font
 		public override float getDescent() { return size * 0.2f; }
 	}
 
-	public abstract class GlyphVector : java.lang.Object
-	{
-		protected GlyphVector() { }
-	}
-
-	internal sealed class PlainGlyphVector : GlyphVector
-	{
-		private readonly java.awt.Font font;
-		private readonly string text;
-		private readonly FontRenderContext frc;
-
-		internal PlainGlyphVector(java.awt.Font font, string text, FontRenderContext frc) { this.font = font; this.text = text ?? ""; this.frc = frc; }
-	}
-
 	public sealed class TextHitInfo : java.lang.Object
 	{
 		private readonly int charIndex;
@@ -107,19 +90,6 @@ namespace java.awt.font
 			this.text = text;
 			this.font = font;
 			this.frc = frc;
-		}
-
-		public TextLayout(string text, java.util.Map attributes, FontRenderContext frc) : this(text, new java.awt.Font(attributes), frc) { }
-
-		public TextLayout(java.text.AttributedCharacterIterator text, FontRenderContext frc) : this(Read(text, out java.awt.Font f), f, frc) { }
-
-		private static string Read(java.text.AttributedCharacterIterator it, out java.awt.Font font)
-		{
-			var sb = new System.Text.StringBuilder();
-			for (char c = it.first(); c != java.text.CharacterIterator.DONE; c = it.next()) sb.Append(c);
-			it.first();
-			font = it.getAttribute(TextAttribute.FONT) as java.awt.Font ?? new java.awt.Font(it.getAttributes());
-			return sb.ToString();
 		}
 
 		private float CharWidth => font.getSize2D() * 0.6f;

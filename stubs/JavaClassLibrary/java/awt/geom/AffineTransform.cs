@@ -8,35 +8,28 @@ namespace java.awt.geom
 
 	public class AffineTransform : java.lang.Object, java.lang.Cloneable, java.io.Serializable
 	{
-		// x' = m00*x + m01*y + m02 ; y' = m10*x + m11*y + m12
-		private double m00 = 1, m10, m01, m11 = 1, m02, m12;
+		// x' = scaleX*x + shearX*y + moveX ; y' = shearY*x + scaleY*y + moveY
+		private double scaleX = 1, shearY, shearX, scaleY = 1, moveX, moveY;
 
 		public AffineTransform() { }
 		public AffineTransform(AffineTransform t) { setTransform(t); }
-		public AffineTransform(double m00, double m10, double m01, double m11, double m02, double m12) { setTransform(m00, m10, m01, m11, m02, m12); }
-		public AffineTransform(float m00, float m10, float m01, float m11, float m02, float m12) { setTransform(m00, m10, m01, m11, m02, m12); }
-
-		public AffineTransform(double[] m)
-		{
-			m00 = m[0]; m10 = m[1]; m01 = m[2]; m11 = m[3];
-			if (m.Length > 5) { m02 = m[4]; m12 = m[5]; }
-		}
+		public AffineTransform(double scaleX, double shearY, double shearX, double scaleY, double moveX, double moveY) { setTransform(scaleX, shearY, shearX, scaleY, moveX, moveY); }
 
 		public static AffineTransform getTranslateInstance(double tx, double ty) { var t = new AffineTransform(); t.setToTranslation(tx, ty); return t; }
 		public static AffineTransform getScaleInstance(double sx, double sy) { var t = new AffineTransform(); t.setToScale(sx, sy); return t; }
 		public static AffineTransform getRotateInstance(double theta) { var t = new AffineTransform(); t.setToRotation(theta); return t; }
 		public static AffineTransform getRotateInstance(double theta, double ax, double ay) { var t = new AffineTransform(); t.setToRotation(theta, ax, ay); return t; }
 
-		public virtual double getScaleX() { return m00; }
-		public virtual double getScaleY() { return m11; }
-		public virtual double getShearX() { return m01; }
-		public virtual double getShearY() { return m10; }
-		public virtual double getDeterminant() { return m00 * m11 - m01 * m10; }
+		public virtual double getScaleX() { return scaleX; }
+		public virtual double getScaleY() { return scaleY; }
+		public virtual double getShearX() { return shearX; }
+		public virtual double getShearY() { return shearY; }
+		public virtual double getDeterminant() { return scaleX * scaleY - shearX * shearY; }
 
 		public virtual void getMatrix(double[] m)
 		{
-			m[0] = m00; m[1] = m10; m[2] = m01; m[3] = m11;
-			if (m.Length > 5) { m[4] = m02; m[5] = m12; }
+			m[0] = scaleX; m[1] = shearY; m[2] = shearX; m[3] = scaleY;
+			if (m.Length > 5) { m[4] = moveX; m[5] = moveY; }
 		}
 
 		public virtual void setToTranslation(double tx, double ty) { setTransform(1, 0, 0, 1, tx, ty); }
@@ -53,26 +46,26 @@ namespace java.awt.geom
 		public virtual void setToRotation(double theta, double ax, double ay)
 		{
 			setToRotation(theta);
-			m02 = ax - (m00 * ax + m01 * ay);
-			m12 = ay - (m10 * ax + m11 * ay);
+			moveX = ax - (scaleX * ax + shearX * ay);
+			moveY = ay - (shearY * ax + scaleY * ay);
 		}
 
-		public virtual void setTransform(AffineTransform t) { setTransform(t.m00, t.m10, t.m01, t.m11, t.m02, t.m12); }
+		public virtual void setTransform(AffineTransform t) { setTransform(t.scaleX, t.shearY, t.shearX, t.scaleY, t.moveX, t.moveY); }
 
-		public virtual void setTransform(double m00, double m10, double m01, double m11, double m02, double m12)
+		public virtual void setTransform(double scaleX, double shearY, double shearX, double scaleY, double moveX, double moveY)
 		{
-			this.m00 = m00; this.m10 = m10; this.m01 = m01; this.m11 = m11; this.m02 = m02; this.m12 = m12;
+			this.scaleX = scaleX; this.shearY = shearY; this.shearX = shearX; this.scaleY = scaleY; this.moveX = moveX; this.moveY = moveY;
 		}
 
 		public virtual void translate(double tx, double ty)
 		{
-			m02 += m00 * tx + m01 * ty;
-			m12 += m10 * tx + m11 * ty;
+			moveX += scaleX * tx + shearX * ty;
+			moveY += shearY * tx + scaleY * ty;
 		}
 
 		public virtual void scale(double sx, double sy)
 		{
-			m00 *= sx; m10 *= sx; m01 *= sy; m11 *= sy;
+			scaleX *= sx; shearY *= sx; shearX *= sy; scaleY *= sy;
 		}
 
 		public virtual void rotate(double theta) { concatenate(getRotateInstance(theta)); }
@@ -81,8 +74,8 @@ namespace java.awt.geom
 		// this = this x t (t applied first)
 		public virtual void concatenate(AffineTransform t)
 		{
-			double n00 = m00 * t.m00 + m01 * t.m10, n01 = m00 * t.m01 + m01 * t.m11, n02 = m00 * t.m02 + m01 * t.m12 + m02;
-			double n10 = m10 * t.m00 + m11 * t.m10, n11 = m10 * t.m01 + m11 * t.m11, n12 = m10 * t.m02 + m11 * t.m12 + m12;
+			double n00 = scaleX * t.scaleX + shearX * t.shearY, n01 = scaleX * t.shearX + shearX * t.scaleY, n02 = scaleX * t.moveX + shearX * t.moveY + moveX;
+			double n10 = shearY * t.scaleX + scaleY * t.shearY, n11 = shearY * t.shearX + scaleY * t.scaleY, n12 = shearY * t.moveX + scaleY * t.moveY + moveY;
 			setTransform(n00, n10, n01, n11, n02, n12);
 		}
 
@@ -98,15 +91,15 @@ namespace java.awt.geom
 		{
 			double det = getDeterminant();
 			if (det == 0 || double.IsNaN(det) || double.IsInfinity(det)) throw new NoninvertibleTransformException("no inverse (determinant " + det + ")");
-			return new AffineTransform(m11 / det, -m10 / det, -m01 / det, m00 / det,
-				(m01 * m12 - m11 * m02) / det, (m10 * m02 - m00 * m12) / det);
+			return new AffineTransform(scaleY / det, -shearY / det, -shearX / det, scaleX / det,
+				(shearX * moveY - scaleY * moveX) / det, (shearY * moveX - scaleX * moveY) / det);
 		}
 
 		public virtual Point2D transform(Point2D src, Point2D dst)
 		{
 			double x = src.getX(), y = src.getY();
 			if (dst == null) dst = src is Point2D.Float ? new Point2D.Float() : (Point2D)new Point2D.Double();
-			dst.setLocation(m00 * x + m01 * y + m02, m10 * x + m11 * y + m12);
+			dst.setLocation(scaleX * x + shearX * y + moveX, shearY * x + scaleY * y + moveY);
 			return dst;
 		}
 
@@ -118,8 +111,8 @@ namespace java.awt.geom
 
 		internal void Apply(ref double x, ref double y)
 		{
-			double nx = m00 * x + m01 * y + m02;
-			y = m10 * x + m11 * y + m12;
+			double nx = scaleX * x + shearX * y + moveX;
+			y = shearY * x + scaleY * y + moveY;
 			x = nx;
 		}
 
@@ -127,17 +120,17 @@ namespace java.awt.geom
 
 		public override bool equals(object obj)
 		{
-			return obj is AffineTransform t && t.m00 == m00 && t.m01 == m01 && t.m02 == m02 && t.m10 == m10 && t.m11 == m11 && t.m12 == m12;
+			return obj is AffineTransform t && t.scaleX == scaleX && t.shearX == shearX && t.moveX == moveX && t.shearY == shearY && t.scaleY == scaleY && t.moveY == moveY;
 		}
 
 		public override int hashCode()
 		{
-			return m00.GetHashCode() ^ m01.GetHashCode() * 3 ^ m02.GetHashCode() * 7 ^ m10.GetHashCode() * 11 ^ m11.GetHashCode() * 13 ^ m12.GetHashCode() * 17;
+			return scaleX.GetHashCode() ^ shearX.GetHashCode() * 3 ^ moveX.GetHashCode() * 7 ^ shearY.GetHashCode() * 11 ^ scaleY.GetHashCode() * 13 ^ moveY.GetHashCode() * 17;
 		}
 
 		public override string toString()
 		{
-			return "AffineTransform[[" + m00 + ", " + m01 + ", " + m02 + "], [" + m10 + ", " + m11 + ", " + m12 + "]]";
+			return "AffineTransform[[" + scaleX + ", " + shearX + ", " + moveX + "], [" + shearY + ", " + scaleY + ", " + moveY + "]]";
 		}
 	}
 }

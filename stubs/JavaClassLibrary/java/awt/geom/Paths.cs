@@ -174,8 +174,6 @@ namespace java.awt.geom
 		{
 			public Double() { }
 			public Double(int rule) { windingRule = rule; }
-			public Double(int rule, int initialCapacity) { windingRule = rule; }
-			public Double(java.awt.Shape s) : this(s, null) { }
 			public Double(java.awt.Shape s, AffineTransform at)
 			{
 				var pi = s.getPathIterator(at);
@@ -188,14 +186,6 @@ namespace java.awt.geom
 		{
 			public Float() { }
 			public Float(int rule) { windingRule = rule; }
-			public Float(int rule, int initialCapacity) { windingRule = rule; }
-			public Float(java.awt.Shape s) : this(s, null) { }
-			public Float(java.awt.Shape s, AffineTransform at)
-			{
-				var pi = s.getPathIterator(at);
-				windingRule = pi.getWindingRule();
-				path.Append(pi, false);
-			}
 			public virtual void moveTo(float x, float y) { path.MoveTo(x, y); }
 			public virtual void lineTo(float x, float y) { path.LineTo(x, y); }
 		}
@@ -205,8 +195,6 @@ namespace java.awt.geom
 	{
 		public GeneralPath() { }
 		public GeneralPath(int rule) : base(rule) { }
-		public GeneralPath(int rule, int initialCapacity) : base(rule, initialCapacity) { }
-		public GeneralPath(java.awt.Shape s) : base(s) { }
 	}
 
 	public class Area : java.lang.Object, java.awt.Shape, java.lang.Cloneable

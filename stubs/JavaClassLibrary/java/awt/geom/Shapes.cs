@@ -322,7 +322,6 @@ namespace java.awt.geom
 		{
 			public double x, y, width, height;
 			public Double() { }
-			public Double(double x, double y, double w, double h) { setFrame(x, y, w, h); }
 			public override double getX() { return x; }
 			public override double getY() { return y; }
 			public override double getWidth() { return width; }
@@ -353,8 +352,6 @@ namespace java.awt.geom
 		public abstract double getY2();
 		public abstract void setLine(double x1, double y1, double x2, double y2);
 		public abstract Rectangle2D getBounds2D();
-
-		public virtual void setLine(Point2D p1, Point2D p2) { setLine(p1.getX(), p1.getY(), p2.getX(), p2.getY()); }
 
 		// Which side of the line through (x1,y1)-(x2,y2) the point is on, by the sign of the cross product.
 		// A point on that line gives -1 before the start, 1 past the end and 0 on the segment.
@@ -401,7 +398,6 @@ namespace java.awt.geom
 			public double x1, y1, x2, y2;
 			public Double() { }
 			public Double(double x1, double y1, double x2, double y2) { setLine(x1, y1, x2, y2); }
-			public Double(Point2D p1, Point2D p2) { setLine(p1, p2); }
 			public override double getX1() { return x1; }
 			public override double getY1() { return y1; }
 			public override double getX2() { return x2; }
@@ -417,7 +413,6 @@ namespace java.awt.geom
 		{
 			public float x1, y1, x2, y2;
 			public Float() { }
-			public Float(float x1, float y1, float x2, float y2) { setLine(x1, y1, x2, y2); }
 			public override double getX1() { return x1; }
 			public override double getY1() { return y1; }
 			public override double getX2() { return x2; }

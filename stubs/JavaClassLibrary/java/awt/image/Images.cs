@@ -1,5 +1,5 @@
 // Stand-in for IKVM's Java class library (java.awt.Image, java.awt.image: ImageObserver, BufferedImage, ImageProducer/
-// ImageConsumer/ImageFilter/RGBImageFilter/FilteredImageSource, ColorModel, BufferedImageOp), headless AWT.
+// ImageConsumer/ImageFilter/RGBImageFilter/FilteredImageSource, ColorModel), headless AWT.
 // A BufferedImage keeps the strings (and shapes) drawn into it through its recording Graphics, so drawing the image
 // hands them on; its ARGB pixels exist only when asked for (setRGB/getRGB/filters) and start transparent/black.
 using System.Collections.Generic;
@@ -49,8 +49,6 @@ namespace java.awt.image
 	public class DirectColorModel : ColorModel
 	{
 		private readonly int rmask, gmask, bmask, amask;
-
-		public DirectColorModel(int bits, int rmask, int gmask, int bmask) : this(bits, rmask, gmask, bmask, 0) { }
 
 		public DirectColorModel(int bits, int rmask, int gmask, int bmask, int amask) : base(bits)
 		{
@@ -168,8 +166,6 @@ namespace java.awt.image
 		private readonly ImageFilter filter;
 		private readonly Dictionary<ImageConsumer, ImageFilter> proxies = new Dictionary<ImageConsumer, ImageFilter>();
 
-		public FilteredImageSource(ImageProducer orig, ImageFilter imgf) { src = orig; filter = imgf; }
-
 		internal ImageProducer Source => src;
 
 		private ImageFilter Proxy(ImageConsumer ic)
@@ -203,8 +199,6 @@ namespace java.awt.image
 	{
 		private readonly BufferedImage image;
 		private readonly List<ImageConsumer> consumers = new List<ImageConsumer>();
-
-		internal BufferedImageSource(BufferedImage image) { this.image = image; }
 
 		public void addConsumer(ImageConsumer ic) { lock (consumers) if (!consumers.Contains(ic)) consumers.Add(ic); }
 		public void removeConsumer(ImageConsumer ic) { lock (consumers) consumers.Remove(ic); }

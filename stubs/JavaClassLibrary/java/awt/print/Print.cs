@@ -32,12 +32,6 @@ namespace java.awt.print
 		public PrinterAbortException(string message) : base(message) { }
 	}
 
-	public class PrinterIOException : PrinterException
-	{
-		private readonly java.io.IOException ioException;
-		public PrinterIOException(java.io.IOException exception) : base(exception?.getMessage()) { ioException = exception; }
-	}
-
 	public class Paper : java.lang.Object, java.lang.Cloneable
 	{
 		// US Letter in points, one-inch margins.

@@ -13,15 +13,9 @@ namespace java.lang.reflect
 
 		public InvocationTargetException() { }
 		public InvocationTargetException(SysException target) : base(null, target) { this.target = target; }
-		public InvocationTargetException(SysException target, string message) : base(message, target) { this.target = target; }
 
 		public SysException getTargetException() => target;
 		public override Throwable getCause() => target == null ? null : IKVM.Runtime.ByteCodeHelper.MapException<Throwable>(target, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-	}
-
-	public class UndeclaredThrowableException : RuntimeException
-	{
-		public UndeclaredThrowableException(SysException cause) : base(cause) { }
 	}
 
 	public interface Member
@@ -96,8 +90,6 @@ namespace java.lang.reflect
 	public sealed class Field : AccessibleObject, Member
 	{
 		private readonly FieldInfo field;
-
-		internal Field(FieldInfo field) { this.field = field; }
 
 		public string getName() => field.Name;
 	}

@@ -5,23 +5,6 @@ using java.lang;
 
 namespace java.util.concurrent
 {
-	public class ExecutionException : java.lang.Exception
-	{
-		public ExecutionException(System.Exception cause) : base(cause) { }
-		public ExecutionException(string message, System.Exception cause) : base(message, cause) { }
-	}
-
-	public class CancellationException : IllegalStateException
-	{
-		public CancellationException() { }
-		public CancellationException(string message) : base(message) { }
-	}
-
-	public class TimeoutException : java.lang.Exception
-	{
-		public TimeoutException() { }
-		public TimeoutException(string message) : base(message) { }
-	}
 }
 
 namespace java.util.concurrent.atomic
@@ -30,7 +13,6 @@ namespace java.util.concurrent.atomic
 	{
 		private int value;
 		public AtomicInteger() { }
-		public AtomicInteger(int initialValue) { value = initialValue; }
 		public int get() => Volatile.Read(ref value);
 		public override int intValue() => get();
 		public override long longValue() => get();
@@ -43,7 +25,6 @@ namespace java.util.concurrent.atomic
 	{
 		private long value;
 		public AtomicLong() { }
-		public AtomicLong(long initialValue) { value = initialValue; }
 		public long get() => Interlocked.Read(ref value);
 		public override int intValue() => (int)get();
 		public override long longValue() => get();
@@ -56,7 +37,6 @@ namespace java.util.concurrent.atomic
 	{
 		private int value;
 		public AtomicBoolean() { }
-		public AtomicBoolean(bool initialValue) { value = initialValue ? 1 : 0; }
 		public bool get() => Volatile.Read(ref value) != 0;
 		public override string toString() => get() ? "true" : "false";
 	}
@@ -65,7 +45,6 @@ namespace java.util.concurrent.atomic
 	{
 		private object value;
 		public AtomicReference() { }
-		public AtomicReference(object initialValue) { value = initialValue; }
 		public object get() => Volatile.Read(ref value);
 		public override string toString() => java.lang.String.valueOf(get());
 	}

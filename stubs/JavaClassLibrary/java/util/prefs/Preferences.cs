@@ -5,11 +5,6 @@ using java.lang;
 
 namespace java.util.prefs
 {
-	public class BackingStoreException : java.lang.Exception
-	{
-		public BackingStoreException(string message) : base(message) { }
-	}
-
 	public class Preferences : java.lang.Object
 	{
 		private static readonly Preferences userRootNode = new Preferences(null, "");
@@ -61,7 +56,6 @@ namespace java.util.prefs
 		}
 
 		public virtual string absolutePath() => parentNode == null ? "/" : (parentNode.parentNode == null ? "" : parentNode.absolutePath()) + "/" + nodeName;
-		public virtual bool isUserNode() => Root() == userRootNode;
 
 		public virtual void put(string key, string value)
 		{

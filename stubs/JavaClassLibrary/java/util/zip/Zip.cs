@@ -14,12 +14,6 @@ namespace java.util.zip
 		public ZipException(string message) : base(message) { }
 	}
 
-	public class DataFormatException : java.lang.Exception
-	{
-		public DataFormatException() { }
-		public DataFormatException(string message) : base(message) { }
-	}
-
 	public interface Checksum
 	{
 		void update(byte[] b, int off, int len);
@@ -118,7 +112,6 @@ namespace java.util.zip
 		private bool closed;
 
 		public ZipInputStream(java.io.InputStream @in) : base(@in, new Inflater(true)) { }
-		public ZipInputStream(java.io.InputStream @in, java.nio.charset.Charset charset) : this(@in) { }
 
 		private void EnsureOpen()
 		{
@@ -244,7 +237,6 @@ namespace java.util.zip
 		private readonly System.Collections.Generic.HashSet<string> names = new System.Collections.Generic.HashSet<string>();
 
 		public ZipOutputStream(java.io.OutputStream @out) : base(@out, new Deflater(Deflater.DEFAULT_COMPRESSION, true)) { }
-		public ZipOutputStream(java.io.OutputStream @out, java.nio.charset.Charset charset) : this(@out) { }
 
 		public virtual void setMethod(int m)
 		{
@@ -336,7 +328,6 @@ namespace java.util.zip
 		internal int Level;
 
 		public Deflater() : this(DEFAULT_COMPRESSION, false) { }
-		public Deflater(int level) : this(level, false) { }
 		public Deflater(int level, bool nowrap) { Level = level; Nowrap = nowrap; }
 
 		internal CompressionLevel NetLevel => Level == 0 ? CompressionLevel.NoCompression : Level == 9 ? CompressionLevel.SmallestSize : Level >= 1 && Level <= 3 ? CompressionLevel.Fastest : CompressionLevel.Optimal;
@@ -347,7 +338,6 @@ namespace java.util.zip
 		protected Inflater inf;
 		private System.IO.Stream z;
 
-		public InflaterInputStream(java.io.InputStream @in) : this(@in, new Inflater()) { }
 		public InflaterInputStream(java.io.InputStream @in, Inflater inf) : this(@in, inf, 512) { }
 		public InflaterInputStream(java.io.InputStream @in, Inflater inf, int size) : base(@in)
 		{
@@ -413,7 +403,6 @@ namespace java.util.zip
 	{
 		private readonly GZipStream gz;
 
-		public GZIPInputStream(java.io.InputStream @in) : this(@in, 512) { }
 		public GZIPInputStream(java.io.InputStream @in, int size) : base(@in, new Inflater(true), size)
 		{
 			// Java reads and checks the gzip header in the constructor.
@@ -493,7 +482,6 @@ namespace java.util.zip
 		protected Deflater def;
 		private System.IO.Stream z;
 
-		public DeflaterOutputStream(java.io.OutputStream @out) : this(@out, new Deflater()) { }
 		public DeflaterOutputStream(java.io.OutputStream @out, Deflater def) : base(@out) { this.def = def; }
 
 		private System.IO.Stream Z()
@@ -524,20 +512,6 @@ namespace java.util.zip
 		}
 	}
 
-	public class GZIPOutputStream : DeflaterOutputStream
-	{
-		private readonly GZipStream gz;
-
-		public GZIPOutputStream(java.io.OutputStream @out) : this(@out, 512) { }
-		public GZIPOutputStream(java.io.OutputStream @out, int size) : base(@out)
-		{
-			gz = new GZipStream(new java.io.OutputStreamAdapter(@out) { LeaveOpen = true }, CompressionLevel.Optimal, true);
-		}
-
-		public override void write(byte[] b, int off, int len) => gz.Write(b, off, len);
-		public override void finish() { gz.Dispose(); @out.flush(); }
-		public override void flush() { gz.Flush(); @out.flush(); }
-	}
 }
 
 namespace java.util.jar
@@ -545,7 +519,6 @@ namespace java.util.jar
 	public class JarEntry : java.util.zip.ZipEntry
 	{
 		public JarEntry(string name) : base(name) { }
-		public JarEntry(java.util.zip.ZipEntry e) : base(e) { }
 	}
 
 	public class Attributes : java.util.HashMap

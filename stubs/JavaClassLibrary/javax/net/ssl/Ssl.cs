@@ -23,7 +23,6 @@ namespace javax.net.ssl
 	public class SSLException : java.io.IOException
 	{
 		public SSLException(string message) : base(message) { }
-		public SSLException(string message, System.Exception cause) : base(message, cause) { }
 	}
 
 	public class SSLHandshakeException : SSLException

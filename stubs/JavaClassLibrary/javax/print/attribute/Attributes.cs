@@ -64,37 +64,10 @@ namespace javax.print.attribute
 		{
 		}
 
-		public HashAttributeSet(Attribute attribute) : this(typeof(Attribute))
-		{
-			add(attribute);
-		}
-
-		public HashAttributeSet(Attribute[] attributes) : this(typeof(Attribute))
-		{
-			AddArray(attributes);
-		}
-
-		public HashAttributeSet(AttributeSet attributes) : this(typeof(Attribute))
-		{
-			AddSet(attributes);
-		}
-
 		/// <summary>For the typed sets: only attributes implementing <paramref name="allowedInterface"/> may be added.</summary>
 		protected HashAttributeSet(global::System.Type allowedInterface)
 		{
 			allowed = allowedInterface;
-		}
-
-		protected void AddArray(Attribute[] attributes)
-		{
-			if (attributes == null)
-			{
-				return;
-			}
-			foreach (Attribute attribute in attributes)
-			{
-				add(attribute);
-			}
 		}
 
 		protected void AddSet(AttributeSet attributes)
@@ -237,16 +210,6 @@ namespace javax.print.attribute
 	{
 		public HashPrintRequestAttributeSet() : base(typeof(PrintRequestAttribute))
 		{
-		}
-
-		public HashPrintRequestAttributeSet(PrintRequestAttribute attribute) : base(typeof(PrintRequestAttribute))
-		{
-			add(attribute);
-		}
-
-		public HashPrintRequestAttributeSet(PrintRequestAttribute[] attributes) : base(typeof(PrintRequestAttribute))
-		{
-			AddArray(attributes);
 		}
 
 		public HashPrintRequestAttributeSet(PrintRequestAttributeSet attributes) : base(typeof(PrintRequestAttribute))

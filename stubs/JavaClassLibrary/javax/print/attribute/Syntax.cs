@@ -52,11 +52,6 @@ namespace javax.print.attribute
 	{
 		private readonly int value;
 
-		protected IntegerSyntax(int value)
-		{
-			this.value = value;
-		}
-
 		protected IntegerSyntax(int value, int lowerBound, int upperBound)
 		{
 			this.value = value;
@@ -88,10 +83,6 @@ namespace javax.print.attribute
 	{
 		private readonly int[][] members;
 
-		protected SetOfIntegerSyntax(int member) : this(member, member)
-		{
-		}
-
 		protected SetOfIntegerSyntax(int lowerBound, int upperBound)
 		{
 			members = lowerBound <= upperBound ? new[] { new[] { lowerBound, upperBound } } : new int[0][];
@@ -100,34 +91,6 @@ namespace javax.print.attribute
 		protected SetOfIntegerSyntax(int[][] ranges)
 		{
 			members = Normalize(ranges);
-		}
-
-		/// <summary>Parses "1-3,5,7:9" (ranges with '-' or ':', separated by commas or spaces).</summary>
-		protected SetOfIntegerSyntax(string text)
-		{
-			global::System.Collections.Generic.List<int[]> ranges = new global::System.Collections.Generic.List<int[]>();
-			if (text != null)
-			{
-				foreach (string part in text.Split(new[] { ',', ' ', '\t' }, global::System.StringSplitOptions.RemoveEmptyEntries))
-				{
-					int dash = part.IndexOfAny(new[] { '-', ':' });
-					try
-					{
-						int lower = int.Parse(dash < 0 ? part : part.Substring(0, dash), global::System.Globalization.CultureInfo.InvariantCulture);
-						int upper = dash < 0 ? lower : int.Parse(part.Substring(dash + 1), global::System.Globalization.CultureInfo.InvariantCulture);
-						ranges.Add(new[] { lower, upper });
-					}
-					catch (global::System.FormatException)
-					{
-						throw new java.lang.IllegalArgumentException("not a set of integers: " + text);
-					}
-					catch (global::System.OverflowException)
-					{
-						throw new java.lang.IllegalArgumentException("not a set of integers: " + text);
-					}
-				}
-			}
-			members = Normalize(ranges.ToArray());
 		}
 
 		private static int[][] Normalize(int[][] ranges)
@@ -256,13 +219,6 @@ namespace javax.print.attribute
 			CheckUnits(units);
 			this.x = (int)(x * units + 0.5f);
 			this.y = (int)(y * units + 0.5f);
-		}
-
-		protected Size2DSyntax(int x, int y, int units)
-		{
-			CheckUnits(units);
-			this.x = x * units;
-			this.y = y * units;
 		}
 
 		internal static void CheckUnits(int units)

@@ -109,10 +109,6 @@ namespace javax.print.attribute.standard
 		{
 		}
 
-		public MediaSize(int x, int y, int units) : base(x, y, units)
-		{
-		}
-
 		public MediaSize(float x, float y, int units, MediaSizeName media) : base(x, y, units)
 		{
 			mediaName = media;
@@ -206,14 +202,6 @@ namespace javax.print.attribute.standard
 			this.y = (int)(y * units + 0.5f);
 			this.w = (int)(w * units + 0.5f);
 			this.h = (int)(h * units + 0.5f);
-		}
-
-		public MediaPrintableArea(int x, int y, int w, int h, int units)
-		{
-			this.x = x * units;
-			this.y = y * units;
-			this.w = w * units;
-			this.h = h * units;
 		}
 
 		public float getX(int units)
@@ -472,22 +460,12 @@ namespace javax.print.attribute.standard
 	/// <summary>The pages to print, numbered from 1.</summary>
 	public sealed class PageRanges : SetOfIntegerSyntax, DocAttribute, PrintRequestAttribute, PrintJobAttribute
 	{
-		public PageRanges(int member) : base(member)
-		{
-			Check();
-		}
-
 		public PageRanges(int lowerBound, int upperBound) : base(lowerBound, upperBound)
 		{
 			Check();
 		}
 
 		public PageRanges(int[][] members) : base(members)
-		{
-			Check();
-		}
-
-		public PageRanges(string members) : base(members)
 		{
 			Check();
 		}
