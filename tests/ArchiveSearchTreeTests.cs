@@ -253,17 +253,21 @@ namespace ViewerTests
 			PageLayer page = null;
 			Assert.True(ScreenOutput.Wait(() => (page = OpenViewer.Find<PageLayer>(open.Frame, p => p.isShowing())) != null));
 			// The pointer goes down the page until it is over the link (the link's tooltip shows), then clicks.
+			// The page may still be rendering again (its links come back with it), so the pointer tries again.
 			java.awt.Point over = null;
-			OpenViewer.OnEventThread(() =>
+			Assert.True(ScreenOutput.Wait(() =>
 			{
-				int x = page.getWidth() / 2;
-				for (int y = 0; y < page.getHeight() && over == null; y += 2)
+				OpenViewer.OnEventThread(() =>
 				{
-					page.dispatchEvent(new java.awt.@event.MouseEvent(page, java.awt.@event.MouseEvent.MOUSE_MOVED, 0, 0, x, y, 0, false));
-					if (page.getToolTipText() != null) over = new java.awt.Point(x, y);
-				}
-			});
-			Assert.True(over != null, "no link on page 3");
+					int x = page.getWidth() / 2;
+					for (int y = 0; y < page.getHeight() && over == null; y += 2)
+					{
+						page.dispatchEvent(new java.awt.@event.MouseEvent(page, java.awt.@event.MouseEvent.MOUSE_MOVED, 0, 0, x, y, 0, false));
+						if (page.getToolTipText() != null) over = new java.awt.Point(x, y);
+					}
+				});
+				return over != null;
+			}, 10), "no link on page 3");
 			mark = ScreenOutput.Mark();
 			OpenViewer.OnEventThread(() =>
 			{
