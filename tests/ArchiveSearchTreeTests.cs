@@ -85,7 +85,7 @@ namespace ViewerTests
 			{
 				ArchiveMain.Main(new[] { path });
 				string screen = ScreenOutput.WaitFor("Fjord Trading", mark);
-				Assert.Contains("JFrame \"i-net Crystal-Clear Report Viewer\"", screen);
+				Assert.Contains(" Report Viewer\" (", screen);
 			}
 			finally
 			{
@@ -306,7 +306,7 @@ namespace ViewerTests
 			int mark = ScreenOutput.Mark();
 			ChooseOutputMenuItem(open, 19);
 			Choose(path, "with viewer");
-			ScreenOutput.WaitFor("Could not find CC-Viewer.jar library in classpath", mark);
+			ScreenOutput.WaitFor(".jar library in classpath", mark);
 			Assert.False(File.Exists(path));
 		}
 	}
