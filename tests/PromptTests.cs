@@ -79,6 +79,25 @@ namespace ViewerTests
 			Press(dialog, "Cancel");
 		}
 
+		// Issue 14: Refresh with promptonrefresh=true asks again; the value entered then reaches
+		// the page, and the dialog does not come back.
+		[Fact]
+		public void RefreshAsksAgainAndNewValueReachesPage()
+		{
+			int mark = ScreenOutput.Mark();
+			using var open = new OpenViewer(new URLRenderData(server.Url("prompts.rpt") + "&promptonrefresh=true"));
+			JDialog dialog = OpenViewer.WaitForWindow<JDialog>(d => OpenViewer.Find<SwingPromptDialog>(d, p => true) != null);
+			Enter(dialog, 0, new[] { "Nordic Ltd" });
+			Press(dialog, "OK");
+			ScreenOutput.WaitFor("Customer: 'Nordic Ltd'", mark);
+			open.Click(ActionPool.REFRESH);
+			dialog = OpenViewer.WaitForWindow<JDialog>(d => OpenViewer.Find<SwingPromptDialog>(d, p => true) != null);
+			Enter(dialog, 0, new[] { "Baltic AB" });
+			Press(dialog, "OK");
+			ScreenOutput.WaitFor("Customer: 'Baltic AB'", mark);
+			Assert.False(ScreenOutput.Wait(() => dialog.isShowing(), 1));
+		}
+
 		// Cancel closes the dialog and leaves the report unopened: no page is fetched.
 		[Fact]
 		public void CancelLeavesReportUnopened()

@@ -581,7 +581,8 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 
 	/// <summary>
 	/// The server asks for prompt values: the context shows the prompt dialog; OK reloads the
-	/// report and its group tree with the new values, cancel stops loading.
+	/// report and its group tree with the new values (a load that is no refresh, so the server
+	/// does not ask again), cancel stops loading.
 	/// </summary>
 	internal virtual void ApplyPromptValues(PromptData[] prompts) {
 		bool accepted;
@@ -592,6 +593,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 			promptShowing = false;
 		}
 		if (accepted) {
+			refreshRequested = false;
 			Reload();
 		} else {
 			int oldStatus = GetLoadingStatus();
