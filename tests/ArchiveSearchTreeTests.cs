@@ -243,17 +243,16 @@ namespace ViewerTests
 			Assert.Contains("<South>", screen);
 		}
 
-		[Fact]
-		public void AHyperlinkOnAPageOpensItsPage()
+		// Shows page 3, moves the pointer down the page until it is over the link that isOver looks for,
+		// then clicks there. The page may still be rendering again (its links come back with it), so
+		// the pointer tries again.
+		private static void ClickLinkOnPage3(OpenViewer open, Func<PageLayer, bool> isOver)
 		{
-			using var open = OpenReport1();
 			int mark = ScreenOutput.Mark();
 			open.Click(6);
 			ScreenOutput.WaitFor("More about this report", mark);
 			PageLayer page = null;
 			Assert.True(ScreenOutput.Wait(() => (page = OpenViewer.Find<PageLayer>(open.Frame, p => p.isShowing())) != null));
-			// The pointer goes down the page until it is over the link (the link's tooltip shows), then clicks.
-			// The page may still be rendering again (its links come back with it), so the pointer tries again.
 			java.awt.Point over = null;
 			Assert.True(ScreenOutput.Wait(() =>
 			{
@@ -263,19 +262,41 @@ namespace ViewerTests
 					for (int y = 0; y < page.getHeight() && over == null; y += 2)
 					{
 						page.dispatchEvent(new java.awt.@event.MouseEvent(page, java.awt.@event.MouseEvent.MOUSE_MOVED, 0, 0, x, y, 0, false));
-						if (page.getToolTipText() != null) over = new java.awt.Point(x, y);
+						if (isOver(page)) over = new java.awt.Point(x, y);
 					}
 				});
 				return over != null;
-			}, 10), "no link on page 3");
-			mark = ScreenOutput.Mark();
+			}, 10), "no such link on page 3");
 			OpenViewer.OnEventThread(() =>
 			{
 				foreach (int id in new[] { java.awt.@event.MouseEvent.MOUSE_PRESSED, java.awt.@event.MouseEvent.MOUSE_RELEASED, java.awt.@event.MouseEvent.MOUSE_CLICKED })
 					page.dispatchEvent(new java.awt.@event.MouseEvent(page, id, 0, java.awt.@event.InputEvent.BUTTON1_MASK, over.x, over.y, 1, false, 1));
 			});
+		}
+
+		// The link's tooltip shows under the pointer; the click opens its page.
+		[Fact]
+		public void AHyperlinkOnAPageOpensItsPage()
+		{
+			using var open = OpenReport1();
+			int mark = ScreenOutput.Mark();
+			ClickLinkOnPage3(open, page => page.getToolTipText() != null);
 			OpenViewer.WaitForWindow<HtmlViewerFrame>();
 			ScreenOutput.WaitFor("This page is a plain file", mark);
+		}
+
+		// Issue 15: the status bar shows an on-demand subreport link's tooltip under the pointer; the
+		// click opens a tab titled with the link's text that shows the subreport's first page.
+		[Fact]
+		public void AnOnDemandSubreportLinkOpensItInANewTab()
+		{
+			using var open = OpenReport1();
+			int mark = ScreenOutput.Mark();
+			ClickLinkOnPage3(open, page => "Orders in detail".Equals(open.View.GetStatusBar().GetStatusMessage()));
+			Assert.True(ScreenOutput.Wait(() => open.Viewer.GetReportViewCount() == 2), "the link opened no tab");
+			var tabs = OpenViewer.Find<JTabbedPane>(open.Frame, t => true);
+			Assert.True(ScreenOutput.Wait(() => tabs.getTitleAt(1) == "Orders in detail"), $"the tab is titled \"{tabs.getTitleAt(1)}\"");
+			ScreenOutput.WaitFor("1003    Tejo Imports", mark);
 		}
 
 		[Fact]

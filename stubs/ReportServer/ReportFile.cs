@@ -21,6 +21,10 @@
 //                          the node as a drill-down (subreport) node, style 3.
 //   @link <target> <text>  a hyperlink row. A target without "scheme:" names a file in the
 //                          server's folder and becomes http://127.0.0.1:<port>/<target>.
+//   @subreport <file> <text>   an on-demand subreport link row, drawn like a @link row. <file>
+//                          names another .rpt file in the server's folder; a click opens it in a
+//                          new tab titled <text>. Requests carrying subreport_ondemand=<file> are
+//                          answered from that file instead of the report= one.
 //   @line                  a horizontal rule row
 //   \<text>                a text row that starts with '@', '#' or '\' (the '\' is dropped)
 //   <text>                 any other line is a text row
@@ -50,6 +54,7 @@ namespace ReportServer
 		public int Level;
 		public bool DrillDown;
 		public string Target;
+		public bool OnDemand;
 		public int LineNumber;
 	}
 
@@ -193,13 +198,14 @@ namespace ReportServer
 						break;
 					}
 					case "link":
+					case "subreport":
 					{
 						string target = FirstWord(rest, out string text);
 						if (target.Length == 0)
 						{
-							throw new ReportFormatException(fileName, lineNumber, "@link needs a target");
+							throw new ReportFormatException(fileName, lineNumber, "@" + keyword + " needs a target");
 						}
-						report.Rows.Add(new ReportRow { Kind = RowKind.Link, Target = target, Text = text.Length > 0 ? text : target, LineNumber = lineNumber });
+						report.Rows.Add(new ReportRow { Kind = RowKind.Link, Target = target, OnDemand = keyword == "subreport", Text = text.Length > 0 ? text : target, LineNumber = lineNumber });
 						break;
 					}
 					default:

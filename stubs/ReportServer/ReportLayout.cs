@@ -24,6 +24,7 @@ namespace ReportServer
 		public int GroupId;
 		public bool DrillDown;
 		public string Target;
+		public bool OnDemand;
 		public List<int> GroupPath = new List<int>();
 	}
 
@@ -116,7 +117,8 @@ namespace ReportServer
 				placed.Width = right - placed.X;
 				if (row.Kind == RowKind.Link)
 				{
-					placed.Target = ResolveTarget(row.Target, serverPort);
+					placed.OnDemand = row.OnDemand;
+					placed.Target = row.OnDemand ? row.Target : ResolveTarget(row.Target, serverPort);
 				}
 				page.Rows.Add(placed);
 				slot++;

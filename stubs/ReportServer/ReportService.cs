@@ -146,6 +146,11 @@ namespace ReportServer
 				failure = Error(10, "no report given (report=file:<path>/<name>.rpt)");
 				return null;
 			}
+			// An on-demand subreport link's request names the subreport's file beside the report.
+			if (p.TryGetValue("subreport_ondemand", out string onDemand) && onDemand.Trim().Length > 0)
+			{
+				name = onDemand;
+			}
 			string fileName = ReportFileName(name);
 			string path = Path.Combine(folder, fileName);
 			if (fileName.Length == 0 || !fileName.EndsWith(".rpt", StringComparison.OrdinalIgnoreCase) || !File.Exists(path))
@@ -303,8 +308,10 @@ namespace ReportServer
 						int underline = Math.Min(row.Width, Math.Max(200, row.Text.Length * 110));
 						packet.Token(TokenDrawLine, new TokenBuilder().Int(row.X).Int(row.Y + 30).Int(row.X + underline).Int(row.Y + 30));
 						packet.Token(TokenSetDrawColor, new TokenBuilder().Int32(Black));
-						// Type 1 = URL link; the viewer URL-decodes the target, so it goes out URL-encoded.
-						packet.Token(TokenHyperlink, new TokenBuilder().Int(row.X).Int(row.Top).Int(row.Width).Int(ReportView.RowHeight).Int(1).String(System.Net.WebUtility.UrlEncode(row.Target)).String(row.Target));
+						// Type 1 = URL link with its URL as tooltip, type 0 = on-demand subreport link with its
+						// text as tooltip; the viewer URL-decodes the target, so it goes out URL-encoded.
+						packet.Token(TokenHyperlink, new TokenBuilder().Int(row.X).Int(row.Top).Int(row.Width).Int(ReportView.RowHeight).Int(row.OnDemand ? 0 : 1)
+							.String(System.Net.WebUtility.UrlEncode(row.Target)).String(row.OnDemand ? row.Text : row.Target));
 						break;
 					case RowKind.Line:
 						packet.Token(TokenDrawLine, new TokenBuilder().Int(row.X).Int(row.Top + ReportView.RowHeight / 2).Int(row.X + row.Width).Int(row.Top + ReportView.RowHeight / 2));
