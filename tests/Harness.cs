@@ -84,7 +84,8 @@ namespace ViewerTests
 			javax.swing.Action a = Viewer.GetActionPool().GetViewerAction(action);
 			var button = Find<AbstractButton>(Frame, b => b.getAction() == a && b.isShowing());
 			Assert.True(button != null, $"no toolbar button for action {action}");
-			Assert.True(a.isEnabled(), $"action {action} is disabled");
+			// An action may still wait for what it needs (the page count, for the last page).
+			Assert.True(ScreenOutput.Wait(() => a.isEnabled()), $"action {action} is disabled");
 			OnEventThread(() => button.doClick());
 		}
 
