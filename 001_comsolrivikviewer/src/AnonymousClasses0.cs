@@ -189,10 +189,11 @@ namespace com.solrivik.viewer {
                         {
                             name = name.Substring(0, name.LastIndexOf(ExtensionSeparator)) + path.Substring(path.LastIndexOf(ExtensionSeparator));
                         }
-                        path = path.Substring(0, path.LastIndexOf(PathSeparator) + 1) + name;
+                        string chosenDirectory = path.Substring(0, path.LastIndexOf(PathSeparator) + 1);
+                        path = chosenDirectory + name;
                         // Stops a name containing path parts from resolving outside the target
                         // folder.
-                        this.CheckInside(path.Substring(0, path.LastIndexOf(PathSeparator) + 1), path);
+                        this.CheckInside(chosenDirectory, path);
                     }
                     mainFile = new java.io.File(path);
                     output = new java.io.FileOutputStream(mainFile);
