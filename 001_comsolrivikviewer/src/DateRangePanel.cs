@@ -848,7 +848,7 @@ namespace com.solrivik.viewer
 					if (!range.IsStartExclusive())
 					{
 						bound = range.GetStart();
-						date = (Date)bound.GetValue();
+						date = ((Calendar)bound.GetValue()).getTime();
 						this.calendar.setTime(date);
 						if (this.promptType == 9)
 						{
@@ -858,13 +858,13 @@ namespace com.solrivik.viewer
 						{
 							this.calendar.add(14, 1);
 						}
-						bound.SetValue(this.calendar.getTime());
+						((Calendar)bound.GetValue()).setTime(this.calendar.getTime());
 						range.SetStartExclusive(true);
 					}
 					if (!range.IsEndExclusive())
 					{
 						bound = range.GetEnd();
-						date = (Date)bound.GetValue();
+						date = ((Calendar)bound.GetValue()).getTime();
 						this.calendar.setTime(date);
 						if (this.promptType == 9)
 						{
@@ -874,7 +874,7 @@ namespace com.solrivik.viewer
 						{
 							this.calendar.add(14, -1);
 						}
-						bound.SetValue(this.calendar.getTime());
+						((Calendar)bound.GetValue()).setTime(this.calendar.getTime());
 						range.SetEndExclusive(true);
 					}
 				}
@@ -919,7 +919,7 @@ namespace com.solrivik.viewer
 					RangePromptValue range = this.GetContent();
 					// For type 9 the stored end becomes the last included day, one day before the
 					// exclusive end.
-					if (this.promptData.GetType() == 9)
+					if (this.promptType == 9)
 					{
 						Calendar end = (Calendar)range.GetEnd().GetValue();
 						end.add(6, -1);
@@ -1392,8 +1392,14 @@ namespace com.solrivik.viewer
 					}
 					DateRangePanel.RefreshSelection(this.owner);
 				}
-				DateRangePanel.ApplyTimeFormat(this.owner, DateRangePanel.GetRangeStart(this.owner));
-				DateRangePanel.ApplyTimeFormat(this.owner, DateRangePanel.GetRangeEnd(this.owner));
+				if (DateRangePanel.GetRangeStart(this.owner) != null)
+				{
+					DateRangePanel.ApplyTimeFormat(this.owner, DateRangePanel.GetRangeStart(this.owner));
+				}
+				if (DateRangePanel.GetRangeEnd(this.owner) != null)
+				{
+					DateRangePanel.ApplyTimeFormat(this.owner, DateRangePanel.GetRangeEnd(this.owner));
+				}
 				DateRangePanel.RefreshSummary(this.owner);
 			}
 
