@@ -252,10 +252,10 @@ namespace com.solrivik.viewer
 
             if ((i & 8) == 0)
             {
-                // Field 10 is HOUR (the 12-hour field), not HOUR_OF_DAY. Clearing it leaves AM_PM
-                // alone, so afternoon times still differ by 12 hours unless the mask covers this.
-                calendar.set(10, 0);
-                calendar1.set(10, 0);
+                // Field 11 is HOUR_OF_DAY (the 24-hour field), so clearing it also clears the
+                // AM_PM half of the day.
+                calendar.set(11, 0);
+                calendar1.set(11, 0);
             }
 
             if ((i & 16) == 0)
