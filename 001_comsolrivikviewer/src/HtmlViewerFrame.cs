@@ -385,7 +385,7 @@ namespace com.solrivik.viewer
 					// reloads. These clicks never enter the back and forward history.
 					if (hyperlinkEvent is HTMLFrameHyperlinkEvent)
 					{
-						HtmlViewerFrame.GetDocument(frame).processHTMLFrameHyperlinkEvent((HTMLFrameHyperlinkEvent)hyperlinkEvent);
+						((HTMLDocument)((JEditorPane)hyperlinkEvent.getSource()).getDocument()).processHTMLFrameHyperlinkEvent((HTMLFrameHyperlinkEvent)hyperlinkEvent);
 					}
 					else
 					{
@@ -460,7 +460,7 @@ namespace com.solrivik.viewer
 			URL url = (URL)forwardHistory.elementAt(forwardHistory.size() - 1);
 			// The page re-enters history before loading, so a later GoBack returns from it.
 			history.add(url);
-			forwardHistory.removeElement(url);
+			forwardHistory.removeElementAt(forwardHistory.size() - 1);
 			// Forward stays enabled only while pages remain on the forward list.
 			forwardButton.setEnabled(forwardHistory.size() > 0);
 			backButton.setEnabled(true);
