@@ -394,6 +394,7 @@ namespace com.solrivik.viewer
 			}
 			byte[] array = new byte[length];
 			java.lang.System.arraycopy(this.data, this.offset, array, 0, length);
+			this.offset += length;
 			return array;
 		}
 
