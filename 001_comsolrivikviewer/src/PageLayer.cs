@@ -751,7 +751,8 @@ namespace com.solrivik.viewer
 					// would never run the queued task.
 					if (GetReportController().GetRenderTask() == null || GetReportController().GetRenderTask().IsFinished())
 					{
-						GetReportController().SetPaintWorker(DocumentView.CreatePaintWorker((ReportView)GetReportController().GetReportView(), GetReportController().GetRenderTask().ownerComponent));
+						TaskQueueWorker oldWorker = GetReportController().GetRenderTask();
+						GetReportController().SetPaintWorker(DocumentView.CreatePaintWorker((ReportView)GetReportController().GetReportView(), oldWorker != null ? oldWorker.ownerComponent : (JComponent)GetReportController().GetReportView()));
 					}
 					GetReportController().GetRenderTask().Enqueue(renderRunnable);
 				}
