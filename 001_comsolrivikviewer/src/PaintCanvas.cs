@@ -835,6 +835,7 @@ namespace com.solrivik.viewer
 				{
 					this.DrawShadow(box, lineWidth);
 				}
+				this.graphics.setStroke(this.defaultStroke);
 				return;
 			}
 			int left = x;
