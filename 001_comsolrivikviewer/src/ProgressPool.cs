@@ -16,7 +16,16 @@ namespace com.solrivik.viewer
 
         internal virtual void RegisterProgress(ProgressTask task)
         {
-            GetTaskList(task.GetType()).add(task);
+            ArrayList taskList = GetTaskList(task.GetType());
+            System.Threading.Monitor.Enter(taskList);
+            try
+            {
+                taskList.add(task);
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(taskList);
+            }
             // Every pool subscriber is attached to each new task, so subscribers also get that
             // task's own events, not just the LastRunning events.
             task.addPropertyChangeListener(new ProgressStateListener(this));
