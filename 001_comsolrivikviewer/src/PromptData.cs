@@ -176,12 +176,12 @@ namespace com.solrivik.viewer
             description = value;
         }
 
-        // Wraps a chosen value from the caller. A java.util.Date is turned into a Calendar,
-        // because date bounds and comparisons in IsValueValid cast to Calendar. An existing range
+        // Wraps a chosen value from the caller. A java.util.Date other than a Time is turned into
+        // a Calendar, because date bounds and comparisons in IsValueValid cast to Calendar. An existing range
         // option is kept as is, and a Range becomes a range option of this prompt's type.
         private PromptValue ToPromptValue(object value)
         {
-            if (value is java.util.Date)
+            if (value is java.util.Date && !(value is Time))
             {
                 Calendar calendar = Calendar.getInstance();
                 calendar.setTime((java.util.Date) value);
@@ -1000,7 +1000,7 @@ namespace com.solrivik.viewer
                 Iterator iterator = ((AbstractList) GetDefaultValueList()).iterator();
                 while (iterator.hasNext())
                 {
-                    valuesBuffer.append(java.lang.Object.instancehelper_toString(iterator.next()));
+                    valuesBuffer.append(java.lang.String.valueOf(iterator.next()));
                 }
             }
 
