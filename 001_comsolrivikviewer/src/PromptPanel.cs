@@ -26,7 +26,8 @@ namespace com.solrivik.viewer
 			// multiple values. The password mask is matched ignoring case.
 			editor = (global::com.solrivik.viewer.PromptInputPanel)(new global::com.solrivik.viewer.PromptInputPanel(mux != 0, global::java.lang.String.instancehelper_equalsIgnoreCase(promptData.GetEditMask(), "password"), promptData.GetType(), ((promptData.minValue != null || promptData.isRange || promptData.IsMultipleAllowed() || promptData.GetType() != 11) ? 0 : 1) != 0, optionFlag));
 			// Defaults are added as options before the initial value is chosen.
-			this.SetValues(promptData.GetDefaultValueList());
+			if (promptData.GetDefaultValueList() != null)
+				this.SetValues(promptData.GetDefaultValueList());
 			editor.SetColumns(15);
 			((global::javax.swing.JComponent)editor).setToolTipText(global::com.solrivik.viewer.i18n.Localizer.GetString("prompt.enter_prompt"));
 			this.@add((global::java.awt.Component)editor, (object)"Center");
