@@ -89,8 +89,9 @@ namespace com.solrivik.viewer
         public RealtimeValidationPopup(JTextComponent jtc, JComboBox jcb, int i, bool b) : 
             this(i)
         {
-            // Runs before useUsLocale is assigned, so the format is chosen with useUsLocale still
-            // false.
+            useUsLocale = b;
+            // Runs after useUsLocale is assigned, so the format is chosen with the given locale
+            // flag.
             this.ConfigureFormat();
             // Prompt types with no format get no listeners, and component stays null; Unregister
             // checks for that.
@@ -98,7 +99,6 @@ namespace com.solrivik.viewer
             {
                 return;
             }
-            useUsLocale = b;
             jtc.getDocument().addDocumentListener(this);
             if (jcb != null)
             {
