@@ -49,7 +49,7 @@ namespace com.solrivik.viewer
 			// one page sends no event.
 			if (DocumentView.GetCurrentPageOf(this.view) != num)
 			{
-				((javax.swing.JComponent)this.view.GetReportView()).firePropertyChange("CurrentPage", DocumentView.GetCurrentPageOf(this.view), num);
+				((javax.swing.JComponent)this.view.GetReportView()).firePropertyChange("CurrentPage", num, DocumentView.GetCurrentPageOf(this.view));
 			}
 		}
 	}
