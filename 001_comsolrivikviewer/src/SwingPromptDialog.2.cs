@@ -749,8 +749,8 @@ namespace com.solrivik.viewer
                 string str = !((object)this.inlineEditor is PromptPanel) ? "Center" : "North";
                 ((Container)this.editorPanel).add((Component)(JPanel)this.inlineEditor, (object)str);
             }
-            ((JComponent)this.descriptionPanel).setVisible(String.instancehelper_length(this.currentPrompt.GetDescription()) > 0);
-            if (String.instancehelper_length(this.currentPrompt.GetDescription()) > 0)
+            ((JComponent)this.descriptionPanel).setVisible(this.currentPrompt.GetDescription() != null && String.instancehelper_length(this.currentPrompt.GetDescription()) > 0);
+            if (this.currentPrompt.GetDescription() != null && String.instancehelper_length(this.currentPrompt.GetDescription()) > 0)
             {
                 string description = this.currentPrompt.GetDescription();
                 // Plain text is wrapped in html tags so the label wraps lines. Text already
