@@ -575,6 +575,7 @@ namespace com.solrivik.viewer {
             if (viewCpr != null && viewCpr.Items.size() > 0 && !documentView.GetRenderInfo().Items.contains(format))
             {
                 ShowError(new ViewerException(com.solrivik.viewer.i18n.Localizer.GetString("export.ExportFormat_not_enabled")));
+                return null;
             }
             // The export runs in a progress task that is started here and returned so the caller
             // can follow it.
