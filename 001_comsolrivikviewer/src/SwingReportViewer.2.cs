@@ -622,7 +622,7 @@ namespace com.solrivik.viewer
 
 		private void ShowNextReportView()
 		{
-			if (tabbedPane != null)
+			if (tabbedPane != null && tabbedPane.getTabCount() > 0)
 			{
 				global::System.Int32 index = tabbedPane.indexOfComponent(currentView);
 				global::com.solrivik.viewer.ReportTabbedPane tabs = tabbedPane;
@@ -637,7 +637,7 @@ namespace com.solrivik.viewer
 
 		private void ShowPreviousReportView()
 		{
-			if (tabbedPane != null)
+			if (tabbedPane != null && tabbedPane.getTabCount() > 0)
 			{
 				global::System.Int32 index = tabbedPane.indexOfComponent(currentView);
 				// The first tab wraps to the last. With 3 tabs and index 0, index becomes 3 and
@@ -711,6 +711,7 @@ namespace com.solrivik.viewer
 			this.add(toolBar, "North");
 			tabbedPane = new global::com.solrivik.viewer.ReportTabbedPane(this);
 			this.add(tabbedPane, "Center");
+			tabbedPane.addChangeListener(changeListener);
 			this.repaint();
 		}
 
