@@ -190,7 +190,7 @@ namespace com.solrivik.viewer
 			{
 				this.owner.DefaultButton = SwingPromptDialog.GetNextButton(this.owner);
 			}
-			if (num != rowForPath)
+			if (num != rowForPath && num >= 0)
 			{
 				PromptData promptData = null;
 				DefaultMutableTreeNode defaultMutableTreeNode = null;
