@@ -568,7 +568,7 @@ namespace com.solrivik.viewer
                         {
                             return new StringBuffer().append("Invalid date range: unknown date type: ").append(obj1).toString();
                         }
-                        if (calendar.before(obj2) || Object.instancehelper_equals(obj1, obj2))
+                        if (calendar.before(obj2) || Object.instancehelper_equals(calendar, obj2))
                         {
                             return null;
                         }
