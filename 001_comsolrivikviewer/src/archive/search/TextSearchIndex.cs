@@ -134,15 +134,15 @@ namespace com.solrivik.viewer.archive.search
 					// at the hit where that match began, one word after its first word.
 					if (MatchToken(token, hit2, j))
 					{
-						j = matchStartIndex;
-						hit2 = hits[j];
-						token = SearchHit.GetTokenIndex(hit2);
 						// Clears the recorded substrings of the abandoned hits so the next attempt
 						// records fresh start positions.
 						for (int reset = matchStartIndex; reset <= j; reset++)
 						{
 							SearchHit.SetSubstringStart(hits[reset], -1);
 						}
+						j = matchStartIndex;
+						hit2 = hits[j];
+						token = SearchHit.GetTokenIndex(hit2);
 					}
 					token++;
 				}
@@ -325,6 +325,11 @@ namespace com.solrivik.viewer.archive.search
 						}
 						textPos++;
 					}
+					if (!retry && patternPos >= patternChars.Length && textPos < textChars.Length)
+					{
+						patternPos = restart;
+						retry = true;
+					}
 					if (!retry)
 					{
 						afterStar = false;
@@ -399,7 +404,7 @@ namespace com.solrivik.viewer.archive.search
 						{
 							suffix.append(' ');
 						}
-						hit = hits[i++];
+						hit = hits[++i];
 					}
 					suffix.append((string)tokens.get(j));
 					j++;
