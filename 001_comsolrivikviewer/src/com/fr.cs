@@ -506,10 +506,13 @@ namespace com
 					{
 						global::java.awt.Insets insets = target.getInsets();
 						// Width available for rows inside the insets and one horizontal gap on
-						// each side; the returned width is this value, not the widest row.
-						int maxWidth = target.getWidth() - (insets.left + insets.right + getHgap() * 2);
+						// each side; once laid out the returned width is this value, not the
+						// widest row. Before layout the width is zero, so rows are unbounded and
+						// the widest row is returned.
+						int maxWidth = target.getWidth() == 0 ? int.MaxValue : target.getWidth() - (insets.left + insets.right + getHgap() * 2);
 						int count = target.getComponentCount();
 						int rowWidth = 0;
+						int widestRow = 0;
 						int height = insets.top + getVgap();
 						int rowHeight = 0;
 						for (int i = 0; i < count; i++)
@@ -544,11 +547,13 @@ namespace com
 								height += getVgap() + rowHeight;
 								rowHeight = size.height;
 							}
+
+							widestRow = global::java.lang.Math.max(widestRow, rowWidth);
 						}
 
 						// The last row is still open here, so its height and the bottom gap are
 						// added once at the end.
-						return new global::java.awt.Dimension(maxWidth, height + rowHeight + getVgap() + insets.bottom);
+						return new global::java.awt.Dimension(target.getWidth() == 0 ? widestRow + insets.left + insets.right + getHgap() * 2 : maxWidth, height + rowHeight + getVgap() + insets.bottom);
 					}
 				}
 
