@@ -13,12 +13,12 @@ namespace com.solrivik.viewer.exportdlg {
         }
 
         public void run() {
-            // Only the typed text is lowered, so items with upper-case letters never match.
+            // The typed text and each item are lowered, so matching ignores case.
             string value = global::java.lang.String.instancehelper_toLowerCase(AutoCompleteListener.GetEditor(this.listener).getText());
             for (int i = 0; i < AutoCompleteListener.GetComboBox(this.listener).getItemCount(); i++) {
                 object item = AutoCompleteListener.GetComboBox(this.listener).getItemAt(i);
                 string text = global::java.lang.String.valueOf(item);
-                if (global::java.lang.String.instancehelper_startsWith(text, value)) {
+                if (global::java.lang.String.instancehelper_startsWith(global::java.lang.String.instancehelper_toLowerCase(text), value)) {
                     AutoCompleteListener.GetComboBox(this.listener).setSelectedItem(item);
                     AutoCompleteListener.GetEditor(this.listener).setText(text);
                     // Selecting the added tail lets the next keystroke overwrite the completion.
