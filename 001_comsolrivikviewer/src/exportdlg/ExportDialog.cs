@@ -1164,7 +1164,7 @@ namespace com.solrivik.viewer.exportdlg
             }
             availableExtensions = new object[size];
             availableNames = new object[size];
-            for (int i = 0; i < formatExtensions.size(); i++)
+            for (int i = 0; i < formatNames.size(); i++)
             {
                 // Index i in formatExtensions goes with index i in formatNames. A kept extension
                 // always carries the name at the same position.
@@ -1174,6 +1174,11 @@ namespace com.solrivik.viewer.exportdlg
                     availableNames[count] = formatNames.get(i);
                     count++;
                 }
+            }
+            if (count < availableExtensions.Length)
+            {
+                availableExtensions = Arrays.copyOf(availableExtensions, count);
+                availableNames = Arrays.copyOf(availableNames, count);
             }
         }
 

@@ -62,6 +62,13 @@ namespace java.util
 
 		public static List asList(params object[] a) => new ArrayView(a);
 
+		public static object[] copyOf(object[] a, int newLength)
+		{
+			object[] copy = new object[newLength];
+			System.Array.Copy(a, copy, System.Math.Min(a.Length, newLength));
+			return copy;
+		}
+
 		// A fixed-size list writing through to the array, as Arrays.asList gives.
 		private sealed class ArrayView : AbstractList, RandomAccess
 		{
