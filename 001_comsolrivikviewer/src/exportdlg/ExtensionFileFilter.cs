@@ -81,9 +81,9 @@ namespace com.solrivik.viewer.exportdlg {
                     return true;
                 }
                 string extension = this.getExtension(f);
-                // When ext was null the table is still null, so a file with an extension throws
-                // here.
-                if (extension != null && (object)this.filters.@get((object)this.getExtension(f)) != null) {
+                // When ext was null the table is still null, so a file with an extension is
+                // rejected here.
+                if (extension != null && (object)this.filters != null && (object)this.filters.@get((object)this.getExtension(f)) != null) {
                     return true;
                 }
             }
@@ -99,7 +99,7 @@ namespace com.solrivik.viewer.exportdlg {
                     // Example: description "CSV" with csv and txt gives "CSV (.csv, .txt)"; the
                     // order follows the hash table, not insertion.
                     this.fullDescription = this.description == null ? "(" : new global::java.lang.StringBuffer().append(this.description).append(" (").toString();
-                    global::java.util.Enumeration keys = this.filters.keys();
+                    global::java.util.Enumeration keys = (object)this.filters != null ? this.filters.keys() : null;
                     // keys() never returns null, so an empty table makes nextElement throw; at
                     // least one extension must be added.
                     if ((object)keys != null) {
