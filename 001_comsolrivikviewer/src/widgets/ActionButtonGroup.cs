@@ -62,6 +62,10 @@ namespace com.solrivik.viewer.widgets
 			if (changed)
 			{
 				actionButton.setAction(action);
+				if (action == null)
+				{
+					return;
+				}
 				actionButton.setName((string)action.getValue("ActionCommandKey"));
 				// The invocation icon replaces the action's own icon only when that value is an
 				// Icon.
@@ -205,6 +209,9 @@ namespace com.solrivik.viewer.widgets
 			int prefHeight = 0;
 			int width = 0;
 			int height = 0;
+			actionButton.setMinimumSize(null);
+			actionButton.setPreferredSize(null);
+			actionButton.setSize(new Dimension(0, 0));
 			for (int index = 0; index < actions.Length; index++)
 			{
 				SetButtonAction(actions[index]);
