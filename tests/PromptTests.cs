@@ -79,6 +79,18 @@ namespace ViewerTests
 			Press(dialog, "Cancel");
 		}
 
+		// A date range whose default leaves both bounds out: its editor is built, and OK sends the
+		// default as the range of the days it holds.
+		[Fact]
+		public void DateRangeDefaultWithExcludedBoundsIsSent()
+		{
+			int mark = ScreenOutput.Mark();
+			using var open = Open(out JDialog dialog);
+			OpenViewer.OnEventThread(() => OpenViewer.Find<JTree>(dialog, t => true).setSelectionRow(6));
+			Press(dialog, "OK");
+			ScreenOutput.WaitFor("Period: Date(2024,1,5) to Date(2024,1,20)", mark);
+		}
+
 		// Issue 14: Refresh with promptonrefresh=true asks again; the value entered then reaches
 		// the page, and the dialog does not come back.
 		[Fact]
