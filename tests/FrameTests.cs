@@ -150,6 +150,22 @@ namespace ViewerTests
 			Assert.Null(added.GetComponent().getParent());
 		}
 
+		// Reports opened again after every report was closed still switch when their tabs are clicked.
+		[Fact]
+		public void TabsOpenedAfterClosingAllReportsSwitchTheReport()
+		{
+			using var open = new OpenViewer(new URLRenderData(server.Url("report1.rpt")));
+			OpenViewer.OnEventThread(() =>
+			{
+				open.Viewer.CloseAllReportViews();
+				open.Viewer.AddNewReportView(new URLRenderData(server.Url("report1.rpt")));
+			});
+			var (first, added, tabs) = OpenSecondTab(open);
+			Rectangle tab = tabs.getBoundsAt(0);
+			PressAndRelease(tabs, tab.x + 10, tab.y + tab.height / 2, 0, MouseEvent.BUTTON1);
+			Assert.Same(first, open.View);
+		}
+
 		// A drag off the glyph doesn't close; a middle click closes a tab that has a glyph, anywhere on it; the first tab has none.
 		[Theory]
 		[InlineData(1, 12, 8, 1, 2)]
