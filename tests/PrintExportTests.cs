@@ -73,7 +73,7 @@ namespace ViewerTests
 		}
 
 		// Chooses the format in the export dialog's list as a person would, types the file name and presses OK.
-		private static void ExportThroughDialog(OpenViewer open, string formatName, string file, string option = null)
+		private static ExportDialog ExportThroughDialog(OpenViewer open, string formatName, string file, string option = null)
 		{
 			open.Click(14);
 			var dialog = OpenViewer.WaitForWindow<ExportDialog>();
@@ -87,6 +87,7 @@ namespace ViewerTests
 				Named<JTextField>(dialog, "Vtf_SaveAs").setText(file);
 				OpenViewer.Find<JButton>(dialog, b => "OK".Equals(b.getText())).doClick();
 			});
+			return dialog;
 		}
 
 		[Theory]
@@ -102,6 +103,18 @@ namespace ViewerTests
 			string text = File.ReadAllText(file);
 			Assert.Contains(row, text);
 			Assert.Contains("Tejo Imports", text);
+		}
+
+		// orders.rpt allows txt, csv, ps2 and html: the list offers the two that have a name, in its
+		// own order, and the export runs.
+		[Fact]
+		public void ExportDialogListsTheFormatsTheReportAllows()
+		{
+			using var open = new OpenViewer(new URLRenderData(server.Url("orders.rpt")));
+			string file = Path.Combine(folder, "orders.txt");
+			var list = Named<JList>(ExportThroughDialog(open, "Text", file), "Vlst_ExportFormats");
+			Assert.Equal(new object[] { "CSV (Comma Separated Values)", "Text" }, Enumerable.Range(0, list.getModel().getSize()).Select(i => list.getModel().getElementAt(i)));
+			Assert.True(ScreenOutput.Wait(() => File.Exists(file) && File.ReadAllText(file).Contains("Tejo Imports")), $"{file} was not written");
 		}
 
 		[Fact]

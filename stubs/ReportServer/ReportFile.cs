@@ -5,6 +5,8 @@
 //   (empty line)           an empty row: it takes a row's height and draws nothing
 //   @title <text>          the report title (page header, token 5 title, group tree root)
 //   @comment <text>        the report comment (token 5 comment)
+//   @export <ext> <ext> ...    the export formats the report allows (token 5 items); without
+//                          this row every format is allowed
 //   @paper letter|a4       paper size, default letter (12240 x 15840 twips)
 //   @orientation portrait|landscape   default portrait (landscape swaps width and height)
 //   @margin <twips>        the same margin on all four sides, default 720 (half an inch)
@@ -78,6 +80,7 @@ namespace ReportServer
 		public bool Landscape;
 		public int Margin = 720;
 		public List<PromptDefinition> Prompts = new List<PromptDefinition>();
+		public List<string> ExportFormats = new List<string>();
 		public List<ReportRow> Rows = new List<ReportRow>();
 
 		public int PageWidth => Landscape ? PaperHeight : PaperWidth;
@@ -136,6 +139,9 @@ namespace ReportServer
 						break;
 					case "comment":
 						report.Comment = rest;
+						break;
+					case "export":
+						report.ExportFormats.AddRange(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 						break;
 					case "paper":
 						switch (rest.ToLowerInvariant())

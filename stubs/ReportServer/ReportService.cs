@@ -276,7 +276,7 @@ namespace ReportServer
 			ReportDefinition report = view.Report;
 			int margin = report.Margin;
 			PacketWriter packet = Start();
-			packet.Token(TokenReportInfo, new TokenBuilder().Int(1 | 2 | 8).Int(0).String(view.Title).String(report.Comment));
+			packet.Token(TokenReportInfo, new TokenBuilder().Int(1 | 2 | 8).Strings(report.ExportFormats).String(view.Title).String(report.Comment));
 			packet.Token(TokenPageInfo, new TokenBuilder().Int(number).Int(report.ContentWidth).Int(report.ContentHeight)
 				.Int(margin).Int(margin).Int(margin).Int(margin).Int(report.Landscape ? 2 : 1).Int64(PageTimestamp));
 			// One font record: ignored field, record length, family, style, size, embedded index, revision.
