@@ -193,6 +193,21 @@ namespace ViewerTests
 			Assert.Equal(live, Hits(Search(archive, "total")));
 		}
 
+		// An archive is searched by the viewer itself, where "*" stands for any run of letters: "*s"
+		// finds the words that end in s, and only those.
+		[Fact]
+		public void AWildcardSearchInAnArchiveFindsWordsByTheirEnd()
+		{
+			var bytes = new java.io.ByteArrayOutputStream();
+			com.solrivik.viewer.archive.ArchiveFactory.Store(bytes, new URLRenderData(server.Url("report1.rpt")));
+			int mark = ScreenOutput.Mark();
+			using var archive = new OpenViewer(com.solrivik.viewer.archive.ArchiveFactory.Load(new java.io.ByteArrayInputStream(bytes.toByteArray())));
+			ScreenOutput.WaitFor("Fjord Trading", mark);
+			string[] hits = Hits(Search(archive, "*s"));
+			Assert.Contains("Page 1: <b>Sales</b>", hits);
+			Assert.All(hits, hit => Assert.EndsWith("s</b>", hit, StringComparison.OrdinalIgnoreCase));
+		}
+
 		// The group tree, once it has loaded, with every node expanded.
 		private static JTree GroupTree(OpenViewer open)
 		{
