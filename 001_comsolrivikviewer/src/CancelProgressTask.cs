@@ -25,7 +25,7 @@ namespace com.solrivik.viewer
 					this.owner.worker.interrupt();
 					this.owner.worker = null;
 				}
-				this.owner.loader.bB();
+				this.owner.loader.NotifyLoadCanceled();
 			}
 			catch (ViewerException)
 			{

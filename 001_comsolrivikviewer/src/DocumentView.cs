@@ -553,7 +553,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Auto-refresh timer tick: refreshes unless a load is still running.</summary>
-	internal virtual void cA() {
+	internal virtual void AutoRefresh() {
 		if (GetLoadingStatus() != ReportView.STATUS_LOADING) {
 			Refresh();
 		}
@@ -622,21 +622,11 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		return true;
 	}
 
-	/// <summary>The report info read by OptionsLoader.</summary>
-	internal virtual void b(ViewerOptions options) {
-		ApplyRenderInfo(options);
-	}
-
 	internal virtual ViewerOptions GetRenderInfo() {
 		return renderInfo;
 	}
 
 	internal virtual ViewerOptions GetOptions() {
-		return renderInfo;
-	}
-
-	/// <summary>The report info (null before the first page arrived).</summary>
-	internal virtual ViewerOptions cb() {
 		return renderInfo;
 	}
 
@@ -663,7 +653,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The report view that holds this page area.</summary>
-	internal virtual SwingReportView bU() {
+	internal virtual SwingReportView GetSwingReportView() {
 		return reportView;
 	}
 
@@ -684,17 +674,17 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Marks the load as canceled by the user.</summary>
-	internal virtual void x(bool canceled) {
+	internal virtual void SetLoadCanceled(bool canceled) {
 		loadCanceled = canceled;
 	}
 
 	/// <summary>Sets whether the first page is in (see GetLoadingStatus).</summary>
-	internal virtual void B(bool value) {
+	internal virtual void SetPendingFlag(bool value) {
 		pendingFlag = value;
 	}
 
 	/// <summary>After a canceled load: tells the listeners the new loading status and repaints.</summary>
-	internal virtual void bB() {
+	internal virtual void NotifyLoadCanceled() {
 		((javax.swing.JComponent)reportView).firePropertyChange("LoadingStatus", ReportView.STATUS_LOADING, GetLoadingStatus());
 		viewportPanel.repaint();
 	}
@@ -752,7 +742,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	/// Search results of the given report timestamp arrived: true when they are newer than the
 	/// report shown, so results found before are stale.
 	/// </summary>
-	internal virtual bool b(long searchTimestamp) {
+	internal virtual bool IsOlderThanSearch(long searchTimestamp) {
 		return timestamp != 0L && searchTimestamp > timestamp;
 	}
 
@@ -780,11 +770,6 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		context.ShowStatusMessage(reportView, text, false);
 	}
 
-	/// <summary>Shows a status text (a link target under the mouse); null clears it.</summary>
-	internal virtual void m(string text) {
-		ShowMessage(text);
-	}
-
 	// ---- pages ----
 
 	internal virtual int GetCurrentPage() {
@@ -798,7 +783,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	/// <summary>
 	/// The layer of the page in the list, or else the cached or a new layer for it.
 	/// </summary>
-	internal virtual PageLayer a(int page, java.util.ArrayList list) {
+	internal virtual PageLayer GetPageInListOrCreate(int page, java.util.ArrayList list) {
 		PageLayer layer = FindPageInList(page, list);
 		return layer != null ? layer : GetOrCreatePage(page);
 	}
@@ -820,11 +805,6 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 			java.util.Collections.sort(list);
 			return list;
 		}
-	}
-
-	/// <summary>All cached layers.</summary>
-	internal virtual java.util.ArrayList bQ() {
-		return GetCachedPages();
 	}
 
 	internal virtual PageLayer GetOrCreateCurrentPage() {
@@ -863,17 +843,8 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		return viewMode == 2 || viewMode == 8 ? 2 : 1;
 	}
 
-	/// <summary>Pages per row.</summary>
-	internal virtual int bI() {
-		return GetPagesPerRow();
-	}
-
 	internal virtual bool IsContinuousView() {
 		return viewMode == 4 || viewMode == 8;
-	}
-
-	internal virtual bool bG() {
-		return IsContinuousView();
 	}
 
 	/// <summary>The first page of the row that holds the page.</summary>
@@ -902,27 +873,27 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The size of one page cell: the page with its border and the gap.</summary>
-	internal virtual java.awt.Dimension cn() {
+	internal virtual java.awt.Dimension GetPageCellSize() {
 		java.awt.Dimension page = GetPageSize();
 		return new java.awt.Dimension(page.width + 3 + Gap, page.height + 3 + Gap);
 	}
 
 	/// <summary>The y of the page's row in the page panel.</summary>
-	internal virtual int D(int page) {
+	internal virtual int GetRowY(int page) {
 		if (!IsContinuousView()) {
 			return Gap;
 		}
-		return Gap + (RowStart(page) - 1) / GetPagesPerRow() * cn().height;
+		return Gap + (RowStart(page) - 1) / GetPagesPerRow() * GetPageCellSize().height;
 	}
 
 	private java.awt.Point GetPageLocation(int page) {
 		int column = (page - 1) % GetPagesPerRow();
-		return new java.awt.Point(Gap + column * cn().width, D(page));
+		return new java.awt.Point(Gap + column * GetPageCellSize().width, GetRowY(page));
 	}
 
 	/// <summary>The page under the point (view coordinates of the page area).</summary>
 	internal virtual int GetPageAtPoint(int px, int py) {
-		java.awt.Dimension cell = cn();
+		java.awt.Dimension cell = GetPageCellSize();
 		int perRow = GetPagesPerRow();
 		int column = java.lang.Math.min(java.lang.Math.max(px - pagesPanel.getX(), 0) / cell.width, perRow - 1);
 		int page;
@@ -940,11 +911,6 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		return RowStart(GetPageAtPoint(0, py));
 	}
 
-	/// <summary>The first page to look at for the scroll position.</summary>
-	internal virtual int d(int px, int py) {
-		return GetPageAtScroll(px, py);
-	}
-
 	private int ClampPage(int page) {
 		if (pageCount != ReportView.TOTAL_PAGE_COUNT_UNKNOWN && page > pageCount) {
 			page = pageCount;
@@ -953,14 +919,14 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	public virtual void GoToPage(int page) {
-		b(page, true);
+		ShowPage(page, true);
 	}
 
 	/// <summary>
 	/// Makes the page the current page and shows it; with scroll, a continuous view also
 	/// scrolls to it.
 	/// </summary>
-	internal virtual void b(int page, bool scroll) {
+	internal virtual void ShowPage(int page, bool scroll) {
 		page = ClampPage(page);
 		int oldPage = currentPage;
 		currentPage = page;
@@ -970,7 +936,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 			scrollingProgram = true;
 			RebuildPanel(true);
 			if (scroll) {
-				getViewport().setViewPosition(new java.awt.Point(getViewport().getViewPosition().x, IsContinuousView() ? D(page) - Gap : 0));
+				getViewport().setViewPosition(new java.awt.Point(getViewport().getViewPosition().x, IsContinuousView() ? GetRowY(page) - Gap : 0));
 			}
 			scrollingProgram = false;
 			RefreshLayout();
@@ -995,7 +961,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Whether the last page is shown.</summary>
-	internal virtual bool cs() {
+	internal virtual bool IsLastPageShown() {
 		return pageCount != ReportView.TOTAL_PAGE_COUNT_UNKNOWN && RowStart(currentPage) + GetPagesPerRow() - 1 >= pageCount;
 	}
 
@@ -1006,7 +972,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The component the pages are shown in (the viewport's view).</summary>
-	internal virtual javax.swing.JComponent cf() {
+	internal virtual javax.swing.JComponent GetPagePanel() {
 		return viewportPanel;
 	}
 
@@ -1046,7 +1012,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	/// follow right away.
 	/// </summary>
 	internal virtual void RebuildPanel(bool validateNow) {
-		java.awt.Dimension cell = cn();
+		java.awt.Dimension cell = GetPageCellSize();
 		int perRow = GetPagesPerRow();
 		int first = IsContinuousView() ? 1 : RowStart(currentPage);
 		int last = java.lang.Math.max(LastLaidOutPage(), first);
@@ -1145,12 +1111,12 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The scroll point for the wanted position, kept inside the view.</summary>
-	internal virtual java.awt.Point c(int px, int py) {
+	internal virtual java.awt.Point GetScrollPoint(int px, int py) {
 		return ComputeScrollPoint(this, new java.awt.Rectangle(px, py, 1, 1));
 	}
 
 	/// <summary>Scrolls to the point; with updatePage the current page follows.</summary>
-	internal virtual void b(java.awt.Point point, bool updatePage) {
+	internal virtual void ScrollTo(java.awt.Point point, bool updatePage) {
 		scrollingProgram = true;
 		getViewport().setViewPosition(point);
 		scrollingProgram = false;
@@ -1161,7 +1127,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Scrolls so that the rectangle (view coordinates) is shown.</summary>
-	internal virtual void b(java.awt.Rectangle target) {
+	internal virtual void ScrollToRect(java.awt.Rectangle target) {
 		scrollingProgram = true;
 		scrolling = true;
 		fitting = true;
@@ -1180,28 +1146,23 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		fitting = value;
 	}
 
-	/// <summary>Sets the fitting flag (a programmatic scroll is under way).</summary>
-	internal virtual void y(bool value) {
-		fitting = value;
-	}
-
 	/// <summary>Page tracking by the scroll listeners: off while a search hit is being shown.</summary>
-	internal virtual void v(bool enabled) {
+	internal virtual void SetPageTracking(bool enabled) {
 		scrolling = !enabled;
 	}
 
 	/// <summary>Sets whether a search hit is being highlighted.</summary>
-	internal virtual void A(bool value) {
+	internal virtual void SetHighlighting(bool value) {
 		highlighting = value;
 	}
 
 	/// <summary>Whether the view is ready for the next search hit (no highlighting under way).</summary>
-	internal virtual bool ca() {
+	internal virtual bool IsReadyForHit() {
 		return !highlighting;
 	}
 
 	/// <summary>Repaints the pages (after highlighting).</summary>
-	internal virtual void ci() {
+	internal virtual void RepaintPages() {
 		for (int i = 0; i < pagesList.size(); i++) {
 			((PageLayer)pagesList.get(i)).repaint();
 		}
@@ -1231,7 +1192,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		if (javax.swing.SwingUtilities.isEventDispatchThread()) {
 			RebuildPanel(true);
 			if (IsContinuousView()) {
-				getViewport().setViewPosition(new java.awt.Point(getViewport().getViewPosition().x, D(currentPage) - Gap));
+				getViewport().setViewPosition(new java.awt.Point(getViewport().getViewPosition().x, GetRowY(currentPage) - Gap));
 			}
 		} else {
 			javax.swing.SwingUtilities.invokeLater(scrollTask);
@@ -1309,7 +1270,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		viewMode = newMode;
 		ApplyAutomaticZoom();
 		if (currentPage >= 1) {
-			b(currentPage, true);
+			ShowPage(currentPage, true);
 		}
 		((javax.swing.JComponent)reportView).firePropertyChange("ViewMode", oldMode, newMode);
 	}
@@ -1322,7 +1283,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	internal virtual void SetMode(int newMode) {
 		mode = newMode;
 		selectionRect = new java.awt.Rectangle();
-		bx();
+		ClearTextSelection();
 		setCursor(GetCursorForMode());
 		viewportPanel.setCursor(GetCursorForMode());
 	}
@@ -1339,7 +1300,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The cursor over a page: the wait cursor until the first page is in, else the mode's cursor.</summary>
-	internal virtual java.awt.Cursor bK() {
+	internal virtual java.awt.Cursor GetPageCursor() {
 		if (GetLoadingStatus() == ReportView.STATUS_INITIALIZED && renderData != null) {
 			return java.awt.Cursor.getPredefinedCursor(java.awt.Cursor.WAIT_CURSOR);
 		}
@@ -1353,7 +1314,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The drag handler (selection, snapshot, panning).</summary>
-	internal virtual SelectionDragHandler cu() {
+	internal virtual SelectionDragHandler GetDragHandler() {
 		return motionHandler;
 	}
 
@@ -1369,45 +1330,25 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		return pressedY;
 	}
 
-	/// <summary>Sets the pressed x (view coordinates).</summary>
-	internal virtual void G(int value) {
-		pressedX = value;
-	}
-
-	/// <summary>Sets the pressed y (view coordinates).</summary>
-	internal virtual void H(int value) {
-		pressedY = value;
-	}
-
 	/// <summary>The pressed x (view coordinates).</summary>
-	internal virtual int cd() {
+	internal virtual int GetPressedX() {
 		return pressedX;
-	}
-
-	/// <summary>The pressed y (view coordinates).</summary>
-	internal virtual int ce() {
-		return pressedY;
 	}
 
 	internal virtual void SetPanMode(bool value) {
 		panMode = value;
 	}
 
-	/// <summary>Sets the pan mode (left button held on a page).</summary>
-	internal virtual void z(bool value) {
-		panMode = value;
-	}
-
 	/// <summary>Hand tool: scrolls by the distance the mouse moved since the last point.</summary>
-	internal virtual void a(java.awt.@event.MouseEvent e, int lastX, int lastY) {
+	internal virtual void PanBy(java.awt.@event.MouseEvent e, int lastX, int lastY) {
 		int px = e.getX() + viewportPanel.getX();
 		int py = e.getY() + viewportPanel.getY();
 		java.awt.Point position = getViewport().getViewPosition();
-		getViewport().setViewPosition(c(position.x + lastX - px, position.y + lastY - py));
+		getViewport().setViewPosition(GetScrollPoint(position.x + lastX - px, position.y + lastY - py));
 	}
 
 	/// <summary>Clears the text selection of every page.</summary>
-	internal virtual void bx() {
+	internal virtual void ClearTextSelection() {
 		java.util.ArrayList layers = GetCachedPages();
 		for (int i = 0; i < layers.size(); i++) {
 			PageLayer layer = (PageLayer)layers.get(i);
@@ -1425,7 +1366,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		markFirstPage = 0;
 		markLastPage = 0;
 		selectionRect = new java.awt.Rectangle();
-		bx();
+		ClearTextSelection();
 		java.util.ArrayList layers = GetCachedPages();
 		for (int i = 0; i < layers.size(); i++) {
 			javax.swing.SwingUtilities.invokeLater(new DeferredActionTask(this, (PageLayer)layers.get(i)));
@@ -1436,7 +1377,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	/// Moves the view to a group of the group tree and marks its area. The node's top and height
 	/// are twips from the top of the report, whose pages follow one another.
 	/// </summary>
-	internal virtual void d(GroupTreeNode node) {
+	internal virtual void ShowGroup(GroupTreeNode node) {
 		if (node == null) {
 			return;
 		}
@@ -1449,12 +1390,12 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		markStartY = (top - (markFirstPage - 1) * pageHeight) / 15f;
 		markLastPage = (int)(bottom / pageHeight) + 1;
 		markEndY = (bottom - (markLastPage - 1) * pageHeight) / 15f;
-		b(markFirstPage, false);
+		ShowPage(markFirstPage, false);
 		java.awt.Point page = GetPageLocation(markFirstPage);
 		java.awt.Dimension extent = getViewport().getExtentSize();
 		int targetX = pagesPanel.getX() + page.x + (int)(node.GetLeft() / 15f * zoomFactor) - Gap;
 		int targetY = page.y + (int)(markStartY * zoomFactor) - Gap;
-		b(new java.awt.Rectangle(targetX, targetY, extent.width, extent.height));
+		ScrollToRect(new java.awt.Rectangle(targetX, targetY, extent.width, extent.height));
 		java.util.ArrayList layers = GetCachedPages();
 		for (int i = 0; i < layers.size(); i++) {
 			javax.swing.SwingUtilities.invokeLater(new DeferredActionTask(this, (PageLayer)layers.get(i)));
@@ -1462,7 +1403,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>The group whose area is marked.</summary>
-	internal virtual GroupTreeNode co() {
+	internal virtual GroupTreeNode GetSelectedGroup() {
 		return selectedNode;
 	}
 
@@ -1487,7 +1428,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Shows the search hits: the first hit's page is highlighted and scrolled to, on a thread of its own.</summary>
-	internal virtual void a(SearchHit[] hits) {
+	internal virtual void ShowSearchHits(SearchHit[] hits) {
 		new java.lang.Thread(new SearchHighlighter(this, hits)).start();
 	}
 
@@ -1578,22 +1519,12 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 		return view.pageCache;
 	}
 
-	/// <summary>The page cache.</summary>
-	internal static java.util.HashMap d(DocumentView view) {
-		return view.pageCache;
-	}
-
 	internal static java.util.ArrayList GetPagesList(DocumentView view) {
 		return view.pagesList;
 	}
 
-	/// <summary>The layers placed in the page panel.</summary>
-	internal static java.util.ArrayList b(DocumentView view) {
-		return view.pagesList;
-	}
-
-	/// <summary>How many pages a selection can reach: the pages placed in the page panel (they follow the first one, see d(int, int)).</summary>
-	internal static int c(DocumentView view) {
+	/// <summary>How many pages a selection can reach: the pages placed in the page panel (they follow the first one, see GetPageAtScroll).</summary>
+	internal static int GetPagesListSize(DocumentView view) {
 		return view.pagesList.size();
 	}
 
@@ -1610,11 +1541,6 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	internal static ReportLoader GetReportLoaderOf(DocumentView view) {
-		return view.GetLiveLoader();
-	}
-
-	/// <summary>The report loader, for the keep-alive task.</summary>
-	internal static ReportLoader n(DocumentView view) {
 		return view.GetLiveLoader();
 	}
 
@@ -1707,14 +1633,14 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Sets the selection rectangle (view coordinates, size may be negative).</summary>
-	internal static void a(DocumentView view, java.awt.Rectangle rect) {
+	internal static void SetSelectionRectAfterDrag(DocumentView view, java.awt.Rectangle rect) {
 		view.selectionRect = rect;
 		view.mouseDragging = false;
 	}
 
 	/// <summary>Clears the text selection of every page before it is built again.</summary>
-	internal static void a(DocumentView view) {
-		view.bx();
+	internal static void ClearTextSelectionOf(DocumentView view) {
+		view.ClearTextSelection();
 	}
 
 	internal static void SetCustomWheel(DocumentView view, bool value) {
@@ -1726,11 +1652,11 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 	}
 
 	/// <summary>Whether listeners were last told that the end of the report is shown.</summary>
-	internal static bool s(DocumentView view) {
+	internal static bool IsAtEnd(DocumentView view) {
 		return view.atEnd;
 	}
 
-	internal static void d(DocumentView view, bool value) {
+	internal static void SetAtEnd(DocumentView view, bool value) {
 		view.atEnd = value;
 	}
 
@@ -1768,20 +1694,12 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 
 	/// <summary>
 	/// The report loader: runs the PageLoader, page fetches and the keep-alive task one after
-	/// another; na is the page count it found.
+	/// another; pageCount is the page count it found.
 	/// </summary>
 	internal sealed class ReportLoader : DataFetchWorker {
-		internal int na;
+		internal int pageCount;
 
 		internal ReportLoader(DocumentView view, javax.swing.JComponent owner) : base(view, owner) {
-		}
-
-		internal void a(java.lang.Runnable task) {
-			Enqueue(task);
-		}
-
-		internal java.util.List du() {
-			return GetPendingTasks();
 		}
 	}
 
@@ -1843,7 +1761,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 				if (view.IsLoading() || view.IsLoadCanceled()) {
 					return;
 				}
-				view.GetLiveLoader().na = count;
+				view.GetLiveLoader().pageCount = count;
 				int oldStatus = view.GetLoadingStatus();
 				DocumentView.SetPageCount(view, count);
 				view.finishedLoading = true;

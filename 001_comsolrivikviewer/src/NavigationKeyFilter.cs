@@ -14,10 +14,10 @@ internal sealed class NavigationKeyFilter : KeyAdapter
 
     public override void keyPressed(KeyEvent e)
     {
-        // Page Down, Page Up, Down and Up (AWT codes 34, 33, 40, 38) are consumed whenever ca() is
+        // Page Down, Page Up, Down and Up (AWT codes 34, 33, 40, 38) are consumed whenever IsReadyForHit() is
         // false; otherwise they pass on.
         if ((e.getKeyCode() == 34 || e.getKeyCode() == 33 || e.getKeyCode() == 40 || e.getKeyCode() == 38)
-            && !SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().ca())
+            && !SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().IsReadyForHit())
         {
             e.consume();
             return;

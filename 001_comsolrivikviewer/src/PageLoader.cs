@@ -138,10 +138,10 @@ namespace com.solrivik.viewer {
             if (!this.view.IsLoading() && !global::java.lang.Thread.currentThread().isInterrupted() && !this.view.IsLoadCanceled()) {
                 // The page count is replaced only once the loader reports it has finished.
                 if (DocumentView.GetReportLoaderOf(this.view).IsFinished()) {
-                    DocumentView.SetPageCount(this.view, this.view.ApplyPromptValues(DocumentView.GetReportLoaderOf(this.view).na));
+                    DocumentView.SetPageCount(this.view, this.view.ApplyPromptValues(DocumentView.GetReportLoaderOf(this.view).pageCount));
                 }
 
-                DocumentView.GetReportLoaderOf(this.view).a(new WorkerStarter(this));
+                DocumentView.GetReportLoaderOf(this.view).Enqueue(new WorkerStarter(this));
             }
         }
 

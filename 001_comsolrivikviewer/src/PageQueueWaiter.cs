@@ -17,7 +17,7 @@ namespace com.solrivik.viewer {
         public void Run() {
             if (!DocumentView.IsFinishedLoadingOf(view)) {
                 try {
-                    global::java.util.List list = DocumentView.GetReportLoaderOf(view).du();
+                    global::java.util.List list = DocumentView.GetReportLoaderOf(view).GetPendingTasks();
                     // With an empty list, waits up to one second on this object's monitor before
                     // requeueing the update task.
                     if (list.size() == 0) {
@@ -27,7 +27,7 @@ namespace com.solrivik.viewer {
                     }
 
                     if (!DocumentView.IsLoadingOf(view)) {
-                        DocumentView.GetReportLoaderOf(view).a(DocumentView.GetUpdateTask(view));
+                        DocumentView.GetReportLoaderOf(view).Enqueue(DocumentView.GetUpdateTask(view));
                     }
                 } catch (global::java.lang.InterruptedException) {
                 }

@@ -19,7 +19,7 @@ namespace com.solrivik.viewer
 		/// </summary>
 		public void actionPerformed(ActionEvent e)
 		{
-			DocumentView.n(view).a((Runnable)new KeepAliveTask(this));
+			DocumentView.GetReportLoaderOf(view).Enqueue((Runnable)new KeepAliveTask(this));
 		}
 
 		/// <summary>

@@ -36,7 +36,7 @@ namespace com.solrivik.viewer
         })]
         public void actionPerformed(java.awt.@event.ActionEvent _event)
         {
-            SwingReportView.AccessViewerCore(this.view).cA();
+            SwingReportView.AccessViewerCore(this.view).AutoRefresh();
         }
     }
 }

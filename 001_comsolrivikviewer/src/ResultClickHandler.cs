@@ -22,7 +22,7 @@ internal sealed class ResultClickHandler : MouseAdapter
             object elementAt = SwingSearchView.GetResultList(searchView).getModel().getElementAt(index);
             if (elementAt != null && elementAt is SearchResultItem)
             {
-                SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().a(((SearchResultItem)elementAt).hits);
+                SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().ShowSearchHits(((SearchResultItem)elementAt).hits);
             }
             base.mouseClicked(e);
         }

@@ -70,7 +70,7 @@ namespace com.solrivik.viewer
             ExtensionFileFilter fileFilter = new ExtensionFileFilter("jra", "java report archive (*.jra)");
             ExtensionFileFilter fileFilter2 = new ExtensionFileFilter("jar", "java report archive with viewer (*.jar)");
             fileChooser.removeChoosableFileFilter(fileChooser.getAcceptAllFileFilter());
-            ViewerOptions exportInfo = ((SwingReportView)View).GetCore().cb();
+            ViewerOptions exportInfo = ((SwingReportView)View).GetCore().GetRenderInfo();
             ExtensionFileFilter currentF = fileFilter2;
             // An empty Items list places no restriction, so both filters are offered. jra is
             // preselected when it is allowed, and jar otherwise.
@@ -132,7 +132,7 @@ namespace com.solrivik.viewer
                 setEnabled(false);
                 return;
             }
-            ViewerOptions exportInfo = ((SwingReportView)View).GetCore().cb();
+            ViewerOptions exportInfo = ((SwingReportView)View).GetCore().GetRenderInfo();
             if (exportInfo == null)
             {
                 setEnabled(false);

@@ -36,17 +36,17 @@ namespace com.solrivik.viewer
                 // time.
                 lock (syncLock)
                 {
-                    view.v(false);
+                    view.SetPageTracking(false);
                     float zoom = view.GetZoomFactor();
                     JScrollBar verticalBar = view.getVerticalScrollBar();
                     JScrollBar horizontalBar = view.getHorizontalScrollBar();
-                    int tabIndex = view.bU().GetNavigationView().GetNavigationTabIndex(SearchView.TAB_SEARCH);
+                    int tabIndex = view.GetSwingReportView().GetNavigationView().GetNavigationTabIndex(SearchView.TAB_SEARCH);
                     if (tabIndex == -1)
                     {
                         return;
                     }
 
-                    SwingSearchView searchView = (SwingSearchView)view.bU().GetSwingNavigationView().GetNavigationTab(tabIndex);
+                    SwingSearchView searchView = (SwingSearchView)view.GetSwingReportView().GetSwingNavigationView().GetNavigationTab(tabIndex);
                     // Stops when the search tab now holds a different hit array, so a stale pass
                     // cannot overwrite newer results.
                     if (searchView != null && hits != searchView.GetSelectedResults())
@@ -54,8 +54,8 @@ namespace com.solrivik.viewer
                         return;
                     }
 
-                    view.A(true);
-                    ArrayList layers = view.bQ();
+                    view.SetHighlighting(true);
+                    ArrayList layers = view.GetCachedPages();
                     // Every layer's highlight area and highlighted runs are cleared before any new
                     // ones are added, even when hits is null.
                     for (int i = 0; i < layers.size(); i++)
@@ -70,10 +70,10 @@ namespace com.solrivik.viewer
                         // Only the first hit's page is highlighted; hits on other pages are
                         // skipped by the page check below. An empty array would throw here.
                         int page = hits[0].PageNumber;
-                        PageLayer pageLayer = view.a(page, layers);
+                        PageLayer pageLayer = view.GetPageInListOrCreate(page, layers);
                         if (pageLayer != null && hits != null)
                         {
-                            view.b(page, false);
+                            view.ShowPage(page, false);
                             try
                             {
                                 pageLayer.WaitForRender();
@@ -157,21 +157,21 @@ namespace com.solrivik.viewer
                                     {
                                         // Vertical offset that centres the match: its top minus
                                         // half the visible height plus half its height.
-                                        int offset = area.getBounds().y / 15 - view.cf().getVisibleRect().height / 2 + area.getBounds().height / 15 / 2;
-                                        if (view.bG())
+                                        int offset = area.getBounds().y / 15 - view.GetPagePanel().getVisibleRect().height / 2 + area.getBounds().height / 15 / 2;
+                                        if (view.IsContinuousView())
                                         {
-                                            scrollY = Math.min(view.D(page) + offset, verticalBar.getMaximum());
+                                            scrollY = Math.min(view.GetRowY(page) + offset, verticalBar.getMaximum());
                                         }
                                         else
                                         {
                                             scrollY = Math.min(offset, verticalBar.getMaximum());
                                         }
                                         int left = area.getBounds().x / 15;
-                                        int columns = view.bI();
+                                        int columns = view.GetPagesPerRow();
                                         // When the column count is -1, column 0 is used; otherwise
                                         // e.g. page 5 with 2 columns lands in column 0.
                                         int column = columns == -1 ? 0 : (page - 1) % columns;
-                                        scrollX = left + column * view.cn().width - view.cf().getVisibleRect().width / 2 + area.getBounds().width / 15 / 2;
+                                        scrollX = left + column * view.GetPageCellSize().width - view.GetPagePanel().getVisibleRect().width / 2 + area.getBounds().width / 15 / 2;
                                     }
 
                                     pageLayer.GetListeners().add(highlighted);
@@ -181,25 +181,25 @@ namespace com.solrivik.viewer
 
                             if (scrollY != NotSet)
                             {
-                                Rectangle visible = view.cf().getVisibleRect();
+                                Rectangle visible = view.GetPagePanel().getVisibleRect();
                                 // Moves the visible rectangle by the same amount as the scroll so
                                 // it matches the new viewport.
                                 visible.translate(scrollX - horizontalBar.getValue(), scrollY - verticalBar.getValue());
-                                view.b(view.c(scrollX, scrollY), false);
-                                view.b(visible);
+                                view.ScrollTo(view.GetScrollPoint(scrollX, scrollY), false);
+                                view.ScrollToRect(visible);
                             }
                         }
 
-                        view.y(false);
+                        view.SetFitting(false);
                     }
 
-                    view.A(false);
-                    view.ci();
+                    view.SetHighlighting(false);
+                    view.RepaintPages();
                 }
             }
             finally
             {
-                view.v(true);
+                view.SetPageTracking(true);
             }
         }
     }

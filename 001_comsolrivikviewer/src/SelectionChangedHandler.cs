@@ -25,7 +25,7 @@ internal sealed class SelectionChangedHandler : Object, java.util.EventListener,
                 // An empty selection gives -1, which passes the size check and sends null instead
                 // of hits.
                 SearchResultItem item = (index != -1) ? ((SearchResultItem)SwingSearchView.GetResults(searchView).get(index)) : null;
-                SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().a((item != null) ? item.hits : null);
+                SwingSearchView.GetNavigationView(searchView).GetReportView().GetCore().ShowSearchHits((item != null) ? item.hits : null);
             }
         }
     }

@@ -27,34 +27,34 @@ namespace com.solrivik.viewer
 			{
 				return;
 			}
-			// Event coordinates are relative to the component returned by cf(), so its location is
+			// Event coordinates are relative to the component returned by GetPagePanel(), so its location is
 			// added to get view coordinates.
-			int x = mouseEvent.getX() + ((Component)view.cf()).getLocation().x;
-			int y = mouseEvent.getY() + ((Component)view.cf()).getLocation().y;
+			int x = mouseEvent.getX() + ((Component)view.GetPagePanel()).getLocation().x;
+			int y = mouseEvent.getY() + ((Component)view.GetPagePanel()).getLocation().y;
 			if (view.GetMode() == 1)
 			{
-				view.a(mouseEvent, view.cd(), view.ce());
-				view.G(x);
-				view.H(y);
+				view.PanBy(mouseEvent, view.GetPressedX(), view.GetPressedY());
+				view.SetPressedX(x);
+				view.SetPressedY(y);
 				((Component)view).repaint();
 			}
 			else if (view.GetMode() == 3)
 			{
-				int left = view.cd();
-				int top = view.ce();
+				int left = view.GetPressedX();
+				int top = view.GetPressedY();
 				// Width and height may be negative when dragging up or left from the start point.
-				int width = x - view.cd();
-				int height = y - view.ce();
-				DocumentView.a(view, new Rectangle(left, top, width, height));
-				((Component)view.cf()).repaint();
+				int width = x - view.GetPressedX();
+				int height = y - view.GetPressedY();
+				DocumentView.SetSelectionRectAfterDrag(view, new Rectangle(left, top, width, height));
+				((Component)view.GetPagePanel()).repaint();
 			}
 			else if (view.GetMode() == 2)
 			{
-				int left = view.cd();
-				int top = view.ce();
-				int width = x - view.cd();
-				int height = y - view.ce();
-				DocumentView.a(view, new Rectangle(left, top, width, height));
+				int left = view.GetPressedX();
+				int top = view.GetPressedY();
+				int width = x - view.GetPressedX();
+				int height = y - view.GetPressedY();
+				DocumentView.SetSelectionRectAfterDrag(view, new Rectangle(left, top, width, height));
 				// The stored rectangle keeps the signed size, but intersection tests need a
 				// normalized one: start (100,50) dragged to (60,50) gives left 60, width 40, and
 				// height 0 becomes 1.
@@ -73,15 +73,15 @@ namespace com.solrivik.viewer
 					height = 1;
 				}
 				Rectangle selection = new Rectangle(left, top, width, height);
-				DocumentView.a(view);
-				ArrayList pages = DocumentView.b(view);
-				int firstPage = view.d(view.getHorizontalScrollBar().getValue(), view.getVerticalScrollBar().getValue());
+				DocumentView.ClearTextSelectionOf(view);
+				ArrayList pages = DocumentView.GetPagesList(view);
+				int firstPage = view.GetPageAtScroll(view.getHorizontalScrollBar().getValue(), view.getVerticalScrollBar().getValue());
 				// Only the pages currently visible are scanned, starting at the page under the
 				// scroll position; pages missing from the map are looked up in the page list by
 				// number.
-				for (int pageNumber = firstPage; pageNumber < firstPage + DocumentView.c(view); pageNumber++)
+				for (int pageNumber = firstPage; pageNumber < firstPage + DocumentView.GetPagesListSize(view); pageNumber++)
 				{
-					PageLayer page = (PageLayer)DocumentView.d(view).get((object)new Integer(pageNumber));
+					PageLayer page = (PageLayer)DocumentView.GetPageCache(view).get((object)new Integer(pageNumber));
 					if (page == null)
 					{
 						for (int j = 0; j < pages.size(); j++)
@@ -146,7 +146,7 @@ namespace com.solrivik.viewer
 								int end = 0;
 								Area selectionArea = new Area((Shape)selection);
 								AffineTransform selectionTransform = AffineTransform.getScaleInstance(15.0, 15.0);
-								selectionTransform.translate(-((JComponent)view.cf()).getX() - offsetX / 15.0, -((JComponent)view.cf()).getY() - offsetY / 15.0);
+								selectionTransform.translate(-((JComponent)view.GetPagePanel()).getX() - offsetX / 15.0, -((JComponent)view.GetPagePanel()).getY() - offsetY / 15.0);
 								selectionArea.transform(selectionTransform);
 								Rectangle scaledSelection = selectionArea.getBounds();
 								Area hitArea = new Area((Shape)scaledSelection);
@@ -213,7 +213,7 @@ namespace com.solrivik.viewer
 						}
 					}
 				}
-				((Component)view.cf()).repaint();
+				((Component)view.GetPagePanel()).repaint();
 			}
 		}
 	}

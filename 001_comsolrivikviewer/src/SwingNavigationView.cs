@@ -33,7 +33,7 @@ namespace com.solrivik.viewer
         {
             if (reportView.GetCore() != null)
             {
-                reportView.GetCore().d(node);
+                reportView.GetCore().ShowGroup(node);
             }
         }
 

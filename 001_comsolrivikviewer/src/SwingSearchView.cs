@@ -563,7 +563,7 @@ namespace com.solrivik.viewer
 				timestamp = l;
 				// When this check on the report view returns true, earlier results are dropped
 				// before the pending hits are appended.
-				if (navigationView.GetReportView().GetCore().b(l))
+				if (navigationView.GetReportView().GetCore().IsOlderThanSearch(l))
 					results.clear();
 			}
 			finally

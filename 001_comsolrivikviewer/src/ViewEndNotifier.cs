@@ -18,12 +18,12 @@ namespace com.solrivik.viewer
 
 		public void run()
 		{
-			bool wasAtEnd = DocumentView.s(view);
-			bool isAtEnd = view.cs();
+			bool wasAtEnd = DocumentView.IsAtEnd(view);
+			bool isAtEnd = view.IsLastPageShown();
 			if (wasAtEnd != isAtEnd)
 			{
-				((JComponent)view.bU()).firePropertyChange("ViewIsAtEndOfReport", wasAtEnd, isAtEnd);
-				DocumentView.d(view, isAtEnd);
+				((JComponent)view.GetSwingReportView()).firePropertyChange("ViewIsAtEndOfReport", wasAtEnd, isAtEnd);
+				DocumentView.SetAtEnd(view, isAtEnd);
 			}
 		}
 	}

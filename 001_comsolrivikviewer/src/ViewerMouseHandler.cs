@@ -47,23 +47,23 @@ namespace com.solrivik.viewer
 
                 if (pageLayer.GetReportController().GetMode() == 2)
                 {
-                    pageLayer.GetReportController().bx();
+                    pageLayer.GetReportController().ClearTextSelection();
                 }
 
                 pageLayer.invalidate();
 
                 var pt = pageLayer.getLocation();
                 var pt2 = pageLayer.getParent().getLocation();
-                var pt3 = pageLayer.GetReportController().cf().getLocation();
-                // The press point is this layer's offset plus its parent's and cf()'s locations.
+                var pt3 = pageLayer.GetReportController().GetPagePanel().getLocation();
+                // The press point is this layer's offset plus its parent's and GetPagePanel()'s locations.
                 // mouseReleased builds the release point the same way so the two can be compared.
                 var x = pt.x + e.getX() + pt2.x + pt3.x;
                 var y = pt.y + e.getY() + pt2.y + pt3.y;
                 pressPoint = new java.awt.geom.Point2D.Double(x, y);
 
-                pageLayer.GetReportController().G(ByteCodeHelper.d2i(pressPoint.x));
-                pageLayer.GetReportController().H(ByteCodeHelper.d2i(pressPoint.y));
-                pageLayer.GetReportController().z(true);
+                pageLayer.GetReportController().SetPressedX(ByteCodeHelper.d2i(pressPoint.x));
+                pageLayer.GetReportController().SetPressedY(ByteCodeHelper.d2i(pressPoint.y));
+                pageLayer.GetReportController().SetPanMode(true);
             }
         }
 
@@ -86,8 +86,8 @@ namespace com.solrivik.viewer
                     var parentLoc = pageLayer.getParent().getLocation();
                     x += parentLoc.x;
                     y += parentLoc.y;
-                    x += pageLayer.GetReportController().cf().getX();
-                    y += pageLayer.GetReportController().cf().getY();
+                    x += pageLayer.GetReportController().GetPagePanel().getX();
+                    y += pageLayer.GetReportController().GetPagePanel().getY();
 
                     var releasePoint = new java.awt.Point(x, y);
 
@@ -102,22 +102,22 @@ namespace com.solrivik.viewer
 
                         if (PageLayer.IsLoaded(pageLayer))
                         {
-                            pageLayer.GetReportController().bU().GetSwingReportViewer().OpenSubreport(pageLayer.GetReportController().co(), PageLayer.GetRenderData(pageLayer));
+                            pageLayer.GetReportController().GetSwingReportView().GetSwingReportViewer().OpenSubreport(pageLayer.GetReportController().GetSelectedGroup(), PageLayer.GetRenderData(pageLayer));
                         }
                     }
                 }
 
                 // The stored press coordinates are reset to 0 after every left release, whether or
                 // not a link fired.
-                pageLayer.GetReportController().G(0);
-                pageLayer.GetReportController().H(0);
+                pageLayer.GetReportController().SetPressedX(0);
+                pageLayer.GetReportController().SetPressedY(0);
                 pageLayer.GetReportController().GetMouseListener().mouseReleased(e);
             }
         }
 
         public override void mouseEntered(java.awt.@event.MouseEvent e)
         {
-            PageLayer.GetController(pageLayer).setCursor(PageLayer.GetController(pageLayer).bK());
+            PageLayer.GetController(pageLayer).setCursor(PageLayer.GetController(pageLayer).GetPageCursor());
         }
     }
 }

@@ -98,23 +98,23 @@ namespace com.solrivik.viewer
                             PageLayer.GetController(pageLayer).setCursor(PageLayer.HandCursor);
                             if (item.url != null)
                             {
-                                pageLayer.GetReportController().m(item.url.toString());
+                                pageLayer.GetReportController().ShowMessage(item.url.toString());
                             }
                             // When cF is set, the cH text replaces the URL just passed to m.
                             if (item.cF == null)
                             {
                                 break;
                             }
-                            pageLayer.GetReportController().m(item.cH);
+                            pageLayer.GetReportController().ShowMessage(item.cH);
                             break;
                         }
                         index += -1;
                     }
-                    // If no scaled item was hit, the cursor goes back to bK() and m is cleared.
+                    // If no scaled item was hit, the cursor goes back to GetPageCursor() and the status text is cleared.
                     if (PageLayer.GetQueuedLink(pageLayer) == null)
                     {
-                        PageLayer.GetController(pageLayer).setCursor(PageLayer.GetController(pageLayer).bK());
-                        pageLayer.GetReportController().m((string)null);
+                        PageLayer.GetController(pageLayer).setCursor(PageLayer.GetController(pageLayer).GetPageCursor());
+                        pageLayer.GetReportController().ShowMessage((string)null);
                     }
                 }
             }
@@ -130,7 +130,7 @@ namespace com.solrivik.viewer
             }
             else if (!overLink)
             {
-                PageLayer.GetController(pageLayer).setCursor(PageLayer.GetController(pageLayer).bK());
+                PageLayer.GetController(pageLayer).setCursor(PageLayer.GetController(pageLayer).GetPageCursor());
                 PageLayer.SetLoadCompleted(pageLayer, false);
             }
         }
@@ -142,7 +142,7 @@ namespace com.solrivik.viewer
             // before the event is forwarded.
             java.awt.Point offset = new java.awt.Point(location.x + pageLayer.getParent().getLocation().x, location.y + pageLayer.getParent().getLocation().y);
             java.awt.@event.MouseEvent translated = new java.awt.@event.MouseEvent((java.awt.Component)e.getSource(), e.getID(), e.getWhen(), e.getModifiers(), e.getX() + offset.x, e.getY() + offset.y, e.getClickCount(), e.isPopupTrigger());
-            pageLayer.GetReportController().cu().mouseDragged(translated);
+            pageLayer.GetReportController().GetDragHandler().mouseDragged(translated);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace com.solrivik.viewer {
             }
 
             new global::java.lang.Thread(DocumentView.GetLayoutTask(PageLoader.GetModel(pageLoader))).start();
-            DocumentView.GetReportLoaderOf(PageLoader.GetModel(pageLoader)).a(DocumentView.GetUpdateTask(PageLoader.GetModel(pageLoader)));
+            DocumentView.GetReportLoaderOf(PageLoader.GetModel(pageLoader)).Enqueue(DocumentView.GetUpdateTask(PageLoader.GetModel(pageLoader)));
         }
     }
 }

@@ -11,7 +11,7 @@ namespace com.solrivik.viewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 157, 112, 103 })]
 		internal DataFetchWorker(DocumentView documentView, javax.swing.JComponent jComponent)
-			: base(documentView.bU(), jComponent, 0)
+			: base(documentView.GetSwingReportView(), jComponent, 0)
 		{
 			loader = documentView;
 		}
@@ -35,10 +35,10 @@ namespace com.solrivik.viewer
 		{
 			try
 			{
-				loader.x(true);
-				loader.B(false);
+				loader.SetLoadCanceled(true);
+				loader.SetPendingFlag(false);
 				Status = 3;
-				SwingReportView swingReportView = loader.bU();
+				SwingReportView swingReportView = loader.GetSwingReportView();
 				swingReportView.GetReportViewer().ViewerContext.ShowStatusMessage(swingReportView, com.solrivik.viewer.i18n.Localizer.GetString("error.loading.canceled"), true);
 				new java.lang.Thread(new CancelProgressTask(this)).start();
 				base.Cancel();

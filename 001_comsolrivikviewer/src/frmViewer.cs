@@ -177,7 +177,7 @@ namespace com.solrivik.viewer
                 hk.title = ReadString();
                 hk.Comment = ReadString();
                 // The options reach the document view only after every field has been read.
-                Owner.b(hk);
+                Owner.ApplyRenderInfo(hk);
                 result = false;
             }
             else
