@@ -216,7 +216,7 @@ namespace com.solrivik.viewer
 			((Component)this.selectAllCheckBox).setName("chkAll");
 			((Component)this.infoLabel).setName("lInfo");
 			((Component)this.dropDownButton).setFocusable(false);
-			this.dropDownButton.N(4);
+			this.dropDownButton.SetArrowSize(4);
 			((JComponent)this.dropDownButton).setPreferredSize(new Dimension(((JComponent)this.dropDownButton).getPreferredSize().width, this.getPreferredSize().height));
 		}
 

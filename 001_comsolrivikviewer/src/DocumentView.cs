@@ -1447,7 +1447,7 @@ public class DocumentView : javax.swing.JScrollPane, IReportViewController {
 				if (text.length() > 0) {
 					text.append(run.y == lastY ? " " : "\n");
 				}
-				text.append(run.cw);
+				text.append(run.text);
 				lastY = run.y;
 			}
 		}

@@ -15,16 +15,16 @@ namespace com.solrivik.viewer
         internal int height;
 
         /// <summary>The link type: 0 subreport on demand, 1 URL; -1 for a tooltip.</summary>
-        internal int cE;
+        internal int linkType;
 
         /// <summary>The subreport-on-demand target.</summary>
-        internal string cF;
+        internal string subreportTarget;
 
         /// <summary>The tooltip of a subreport link, used as the title of the new report view.</summary>
-        internal string cG;
+        internal string subreportTitle;
 
         /// <summary>The text shown for the item: the tooltip text, the URL or the subreport tooltip.</summary>
-        internal string cH;
+        internal string text;
 
         internal java.net.URL url;
 
@@ -35,8 +35,8 @@ namespace com.solrivik.viewer
             this.y = y;
             this.width = width;
             this.height = height;
-            this.cE = -1;
-            this.cH = text;
+            this.linkType = -1;
+            this.text = text;
         }
 
         /// <summary>A subreport-on-demand link.</summary>
@@ -46,10 +46,10 @@ namespace com.solrivik.viewer
             this.y = y;
             this.width = width;
             this.height = height;
-            this.cE = type;
-            this.cF = target;
-            this.cG = tooltip;
-            this.cH = tooltip;
+            this.linkType = type;
+            this.subreportTarget = target;
+            this.subreportTitle = tooltip;
+            this.text = tooltip;
         }
 
         /// <summary>A URL link.</summary>
@@ -59,9 +59,9 @@ namespace com.solrivik.viewer
             this.y = y;
             this.width = width;
             this.height = height;
-            this.cE = type;
+            this.linkType = type;
             this.url = url;
-            this.cH = url.toString();
+            this.text = url.toString();
         }
 
         private DrawItem(DrawItem item, float zoom)
@@ -70,17 +70,17 @@ namespace com.solrivik.viewer
             this.y = (int)(item.y * zoom);
             this.width = (int)(item.width * zoom);
             this.height = (int)(item.height * zoom);
-            this.cE = item.cE;
-            this.cF = item.cF;
-            this.cG = item.cG;
-            this.cH = item.cH;
+            this.linkType = item.linkType;
+            this.subreportTarget = item.subreportTarget;
+            this.subreportTitle = item.subreportTitle;
+            this.text = item.text;
             this.url = item.url;
         }
 
         /// <summary>
         /// A copy with the area multiplied by the zoom factor.
         /// </summary>
-        internal virtual DrawItem a(float zoom)
+        internal virtual DrawItem Scale(float zoom)
         {
             return new DrawItem(this, zoom);
         }

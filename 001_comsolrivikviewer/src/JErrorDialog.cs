@@ -444,7 +444,7 @@ namespace com.solrivik.viewer
 		[LineNumberTable(new byte[] { 5, 113, 113, 113, 107 })]
 		public void run()
 		{
-			ReportProgressPanel.GetProgressBar(progressPanel).O(0);
+			ReportProgressPanel.GetProgressBar(progressPanel).SetMaximum(0);
 			((Component)ReportProgressPanel.GetStatusLabel(progressPanel)).setEnabled(false);
 			((Component)ReportProgressPanel.GetCancelButton(progressPanel)).setEnabled(false);
 			((Component)progressPanel).repaint();
@@ -468,7 +468,7 @@ namespace com.solrivik.viewer
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 17, 115, 159, 13 })]
-		public override void actionPerformed(ActionEvent hk)
+		public override void actionPerformed(ActionEvent e)
 		{
 			// Only the most recently added running task is cancelled. With no running tasks,
 			// nothing happens.
@@ -505,7 +505,7 @@ namespace com.solrivik.viewer
 		[LineNumberTable(new byte[] { 73, 118, 121, 121 })]
 		public void run()
 		{
-			ReportProgressPanel.GetProgressBar(progressPanel).O(progress);
+			ReportProgressPanel.GetProgressBar(progressPanel).SetMaximum(progress);
 			((Component)ReportProgressPanel.GetStatusLabel(progressPanel)).setEnabled(progress > 0);
 			((Component)ReportProgressPanel.GetCancelButton(progressPanel)).setEnabled(progress > 0);
 		}

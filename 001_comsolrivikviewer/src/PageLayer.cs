@@ -699,13 +699,13 @@ namespace com.solrivik.viewer
 		{
 			// The value 1 opens the link through the viewer context. Any other value opens a new
 			// report view on a copy of renderData.
-			if (link.cE == 1)
+			if (link.linkType == 1)
 			{
 				try
 				{
 					SwingReportView swingReportView = GetReportController().GetReportView();
 					SwingReportViewer swingReportViewer = swingReportView.GetSwingReportViewer();
-					swingReportViewer.ViewerContext.ShowUrl(link.cH, null);
+					swingReportViewer.ViewerContext.ShowUrl(link.text, null);
 				}
 				catch (System.Exception ex)
 				{
@@ -721,8 +721,8 @@ namespace com.solrivik.viewer
 			{
 				RenderData copy = renderData.GetCopy();
 				((Hashtable)copy.GetProperties()).remove("subreport");
-				copy.SetReportProperty("subreport_ondemand", link.cF);
-				copy.ReportTitle = link.cG;
+				copy.SetReportProperty("subreport_ondemand", link.subreportTarget);
+				copy.ReportTitle = link.subreportTitle;
 				if (GetReportController().GetReportView().GetSwingReportViewer() != null)
 				{
 					GetReportController().GetReportView().GetSwingReportViewer().AddNewReportView(copy);
@@ -987,23 +987,23 @@ namespace com.solrivik.viewer
 		public virtual bool CanDraw(RotationProvider info)
 		{
 			pageInfo = info;
-			pageNumber = info.R();
+			pageNumber = info.GetPageNumber();
 			Insets insets = GetPageMargins();
-			insets.right = info.W();
-			insets.left = info.U();
-			insets.top = info.V();
-			insets.bottom = info.X();
+			insets.right = info.GetRightMargin();
+			insets.left = info.GetLeftMargin();
+			insets.top = info.GetTopMargin();
+			insets.bottom = info.GetBottomMargin();
 			// The page size adds the left and right margins and divides by 15 to get pixels.
 			// Example: 9000 + 300 + 300 gives 640.
-			int num = (int)((info.S() + info.U() + info.W()) / 15.0f);
-			int num2 = (int)((info.T() + info.V() + info.X()) / 15.0f);
+			int num = (int)((info.GetContentWidth() + info.GetLeftMargin() + info.GetRightMargin()) / 15.0f);
+			int num2 = (int)((info.GetContentHeight() + info.GetTopMargin() + info.GetBottomMargin()) / 15.0f);
 			Dimension dimension = new Dimension(num, num2);
 			GetReportController().ResizeCells(dimension);
 			// The buffer depends on GetScaledPageSize, so it is created after ResizeCells.
 			CreatePageBuffer();
 			// A newer timestamp triggers a reload, unless SetSkipReload(true) was called. That
 			// flag covers one reload only and is then reset.
-			if (GetReportController().GetTimestamp() < info.Z())
+			if (GetReportController().GetTimestamp() < info.GetTimestamp())
 			{
 				if (!skipReload)
 				{
@@ -1014,7 +1014,7 @@ namespace com.solrivik.viewer
 					skipReload = false;
 				}
 				GetReportController().RefreshGroupTree(true);
-				GetReportController().SetTimestamp(info.Z());
+				GetReportController().SetTimestamp(info.GetTimestamp());
 			}
 			// This always returns true.
 			return true;

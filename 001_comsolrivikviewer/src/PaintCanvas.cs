@@ -481,7 +481,7 @@ namespace com.solrivik.viewer
 		
 		public void DrawRecord(global::com.solrivik.viewer.RotationProvider provider)
 		{
-			this.rotation = provider.R();
+			this.rotation = provider.GetPageNumber();
 		}
 		
 		public void DrawSegment(global::com.solrivik.viewer.DrawItem item)
@@ -1050,7 +1050,7 @@ namespace com.solrivik.viewer
 			if (this.recording)
 			{
 				// Items are scaled by the zoom in force when they are recorded.
-				this.scaledItems.add(item.a(this.zoomFactor));
+				this.scaledItems.add(item.Scale(this.zoomFactor));
 			}
 		}
 		
@@ -1058,7 +1058,7 @@ namespace com.solrivik.viewer
 		{
 			if (this.recording)
 			{
-				this.scaledItems.add(item.a(this.zoomFactor));
+				this.scaledItems.add(item.Scale(this.zoomFactor));
 			}
 		}
 		

@@ -837,12 +837,12 @@ namespace com.solrivik.viewer
 					SwingReportView.ApplyPageAttributes(provider, PrinterJobProgress.AttributesOf(this.owner));
 					return false;
 				}
-				double widthScale = PrinterJobProgress.ImageableWidthOf(this.owner) / provider.S() * 15.0;
-				double heightScale = PrinterJobProgress.ImageableHeightOf(this.owner) / provider.T() * 15.0;
+				double widthScale = PrinterJobProgress.ImageableWidthOf(this.owner) / provider.GetContentWidth() * 15.0;
+				double heightScale = PrinterJobProgress.ImageableHeightOf(this.owner) / provider.GetContentHeight() * 15.0;
 				// The smaller ratio is used for both axes so the page keeps its proportions. The
 				// same factor also scales the offset.
 				double scale = java.lang.Math.min(widthScale, heightScale);
-				PrinterJobProgress.RendererOf(this.owner).GetGraphics().translate(PrinterJobProgress.ImageableXOf(this.owner) * 15.0 - provider.U() * scale, PrinterJobProgress.ImageableYOf(this.owner) * 15.0 - provider.V() * scale);
+				PrinterJobProgress.RendererOf(this.owner).GetGraphics().translate(PrinterJobProgress.ImageableXOf(this.owner) * 15.0 - provider.GetLeftMargin() * scale, PrinterJobProgress.ImageableYOf(this.owner) * 15.0 - provider.GetTopMargin() * scale);
 				PrinterJobProgress.RendererOf(this.owner).SetZoomFactor((float)scale);
 				return true;
 			}

@@ -175,15 +175,15 @@ namespace com.solrivik.viewer
 		{
 			// Returns null once the value is valid and saved. Otherwise it returns the message to
 			// show.
-			TypedPromptValue hj;
+			TypedPromptValue value;
 			try
 			{
-				hj = (TypedPromptValue)GetPromptValue();
-				if (!promptData.IsValueValid(hj))
+				value = (TypedPromptValue)GetPromptValue();
+				if (!promptData.IsValueValid(value))
 				{
 					// An empty entry asks for input and an invalid one reports the limits. Both
 					// are followed by the min/max text.
-					string xm = (hj == null ? com.solrivik.viewer.i18n.Localizer.GetString("prompt.enter_prompt") : com.solrivik.viewer.i18n.Localizer.GetString("prompt.isnt_within_limits"));
+					string xm = (value == null ? com.solrivik.viewer.i18n.Localizer.GetString("prompt.enter_prompt") : com.solrivik.viewer.i18n.Localizer.GetString("prompt.isnt_within_limits"));
 					string mh = promptData.GetMinMaxText();
 					return xm + mh;
 				}
@@ -204,7 +204,7 @@ namespace com.solrivik.viewer
 			// message.
 			try
 			{
-				promptData.AssignSetValues(hj);
+				promptData.AssignSetValues(value);
 			}
 			catch (Exception E)
 			{

@@ -27,7 +27,7 @@ namespace com.solrivik.viewer
 		/// Empty on purpose. Calling it runs the class initialization before the first instance.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void xu()
+		public static void InitializeStatics()
 		{
 		}
 
@@ -59,20 +59,20 @@ namespace com.solrivik.viewer
 		/// Shows the null box when the prompt may stay without a value. Otherwise the box is hidden
 		/// and cleared.
 		/// </summary>
-		internal virtual void e(bool nullable)
+		internal virtual void SetNullable(bool nullable)
 		{
 			this.nullable = nullable;
 			((JComponent)nullCheckBox).setVisible(nullable);
 			if (!nullable)
 			{
-				f(false);
+				SetNull(false);
 			}
 		}
 
 		/// <summary>
 		/// Ticks or clears the null box; the editor follows through itemStateChanged.
 		/// </summary>
-		internal virtual void f(bool isNull)
+		internal virtual void SetNull(bool isNull)
 		{
 			((AbstractButton)nullCheckBox).setSelected(isNull && nullable);
 			UpdateEditor();

@@ -23,7 +23,7 @@ namespace com.solrivik.viewer
 
         private JButton cancelButton;
 
-        private com.solrivik.viewer.widgets.b progressBar;
+        private com.solrivik.viewer.widgets.Gauge progressBar;
 
         private ReportView reportView;
 
@@ -40,7 +40,7 @@ namespace com.solrivik.viewer
 
         // These static accessors give the nested RunningTaskListener access to the private fields.
         [LineNumberTable(34)]
-        internal static com.solrivik.viewer.widgets.b GetProgressBar(ReportProgressPanel panel)
+        internal static com.solrivik.viewer.widgets.Gauge GetProgressBar(ReportProgressPanel panel)
         {
             return panel.progressBar;
         }
@@ -145,7 +145,7 @@ namespace com.solrivik.viewer
             // type. Calling it any earlier would install a null action and a zero type.
             statusLabel = new JLabel();
             cancelButton = new JButton();
-            progressBar = new com.solrivik.viewer.widgets.b();
+            progressBar = new com.solrivik.viewer.widgets.Gauge();
             taskListener = new ReportProgressPanel.RunningTaskListener(this);
             runningTasks = new ArrayList();
             refreshTask = new DisableControlsTask(this);
@@ -162,7 +162,7 @@ namespace com.solrivik.viewer
         })]
         public virtual void SetProgress(int i)
         {
-            progressBar.l(i);
+            progressBar.SetValue(i);
         }
 
         [LineNumberTable(new byte[] {
@@ -173,7 +173,7 @@ namespace com.solrivik.viewer
         {
             // This pairs with Register. Until it runs, the progress pool keeps sending events to
             // this panel.
-            progressBar.em();
+            progressBar.StopTimer();
             reportView.GetReportViewer().GetProgressPool().RemoveStateChangeListener(this);
         }
 

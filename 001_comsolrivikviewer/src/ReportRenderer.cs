@@ -289,15 +289,15 @@ namespace com.solrivik.viewer
 				case 6:
 				{
 					RotationProvider record = new RotationProvider();
-					record.o(ReadInt());
-					record.p(ReadInt());
-					record.q(ReadInt());
-					record.r(ReadInt());
-					record.t(ReadInt());
-					record.s(ReadInt());
-					record.u(ReadInt());
-					record.v(ReadInt());
-					record.a(Read8ByteLong());
+					record.SetPageNumber(ReadInt());
+					record.SetContentWidth(ReadInt());
+					record.SetContentHeight(ReadInt());
+					record.SetLeftMargin(ReadInt());
+					record.SetRightMargin(ReadInt());
+					record.SetTopMargin(ReadInt());
+					record.SetBottomMargin(ReadInt());
+					record.SetOrientation(ReadInt());
+					record.SetTimestamp(Read8ByteLong());
 					// The record is fully read before the host check, so refusing it still leaves
 					// the offset past this token's fields.
 					if (!host.CanDraw(record))

@@ -3,8 +3,7 @@ namespace com.solrivik.viewer
     /// <summary>
     /// The page information of token 6: page number, content size and margins in twips, the
     /// orientation (2 is landscape) and the report timestamp. The setters are called in stream
-    /// order by ReportRenderer; each setter fills the getter of the same letter position
-    /// (o-R, p-S, q-T, r-U, s-V, t-W, u-X, v-Y, a-Z).
+    /// order by ReportRenderer.
     /// </summary>
     public class RotationProvider : java.lang.Object
     {
@@ -30,101 +29,101 @@ namespace com.solrivik.viewer
         {
         }
 
-        internal virtual void o(int value)
+        internal virtual void SetPageNumber(int value)
         {
             pageNumber = value;
         }
 
-        internal virtual void p(int value)
+        internal virtual void SetContentWidth(int value)
         {
             contentWidth = value;
         }
 
-        internal virtual void q(int value)
+        internal virtual void SetContentHeight(int value)
         {
             contentHeight = value;
         }
 
-        internal virtual void r(int value)
+        internal virtual void SetLeftMargin(int value)
         {
             leftMargin = value;
         }
 
-        internal virtual void s(int value)
+        internal virtual void SetTopMargin(int value)
         {
             topMargin = value;
         }
 
-        internal virtual void t(int value)
+        internal virtual void SetRightMargin(int value)
         {
             rightMargin = value;
         }
 
-        internal virtual void u(int value)
+        internal virtual void SetBottomMargin(int value)
         {
             bottomMargin = value;
         }
 
-        internal virtual void v(int value)
+        internal virtual void SetOrientation(int value)
         {
             orientation = value;
         }
 
-        internal virtual void a(long value)
+        internal virtual void SetTimestamp(long value)
         {
             timestamp = value;
         }
 
         /// <summary>The page number.</summary>
-        public virtual int R()
+        public virtual int GetPageNumber()
         {
             return pageNumber;
         }
 
         /// <summary>The content width in twips, without margins.</summary>
-        public virtual int S()
+        public virtual int GetContentWidth()
         {
             return contentWidth;
         }
 
         /// <summary>The content height in twips, without margins.</summary>
-        public virtual int T()
+        public virtual int GetContentHeight()
         {
             return contentHeight;
         }
 
         /// <summary>The left margin in twips.</summary>
-        public virtual int U()
+        public virtual int GetLeftMargin()
         {
             return leftMargin;
         }
 
         /// <summary>The top margin in twips.</summary>
-        public virtual int V()
+        public virtual int GetTopMargin()
         {
             return topMargin;
         }
 
         /// <summary>The right margin in twips.</summary>
-        public virtual int W()
+        public virtual int GetRightMargin()
         {
             return rightMargin;
         }
 
         /// <summary>The bottom margin in twips.</summary>
-        public virtual int X()
+        public virtual int GetBottomMargin()
         {
             return bottomMargin;
         }
 
         /// <summary>The orientation: 2 is landscape, anything else portrait.</summary>
-        public virtual int Y()
+        public virtual int GetOrientation()
         {
             return orientation;
         }
 
         /// <summary>The report timestamp; a newer one makes the view reload.</summary>
-        public virtual long Z()
+        public virtual long GetTimestamp()
         {
             return timestamp;
         }

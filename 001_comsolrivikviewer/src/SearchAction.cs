@@ -17,14 +17,14 @@ namespace com.solrivik.viewer
 	internal sealed class SearchAction : AbstractAction
 	{
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
-		private SwingSearchView ls;
+		private SwingSearchView searchView;
 
 		[LineNumberTable(167)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal SearchAction(SwingSearchView hk, string hl)
-			: base(hl)
+		internal SearchAction(SwingSearchView view, string name)
+			: base(name)
 		{
-			ls = hk;
+			searchView = view;
 		}
 
 		[LineNumberTable(new byte[]
@@ -34,9 +34,9 @@ namespace com.solrivik.viewer
 			124, 127, 5, 112, 107
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void actionPerformed(ActionEvent hk)
+		public override void actionPerformed(ActionEvent e)
 		{
-			string text = (string)SwingSearchView.GetSearchInput(ls).getEditor()
+			string text = (string)SwingSearchView.GetSearchInput(searchView).getEditor()
 				.getItem();
 			// A null or empty term returns early, leaving previous results and any running search
 			// untouched.
@@ -44,14 +44,14 @@ namespace com.solrivik.viewer
 			{
 				return;
 			}
-			bool flag = SwingSearchView.GetWholeWordBox(ls).isSelected();
-			SwingSearchView.GetResults(ls).clear();
-			SwingSearchView.GetPendingResults(ls).clear();
-			ls.repaint();
+			bool flag = SwingSearchView.GetWholeWordBox(searchView).isSelected();
+			SwingSearchView.GetResults(searchView).clear();
+			SwingSearchView.GetPendingResults(searchView).clear();
+			searchView.repaint();
 			// A still running search is cancelled before the new one starts.
-			if (SwingSearchView.GetSearchTask(ls) != null && !SwingSearchView.GetSearchTask(ls).IsFinished())
+			if (SwingSearchView.GetSearchTask(searchView) != null && !SwingSearchView.GetSearchTask(searchView).IsFinished())
 			{
-				SwingSearchView.GetSearchTask(ls).Cancel();
+				SwingSearchView.GetSearchTask(searchView).Cancel();
 			}
 			// Only new terms enter the shared history. Past 50 entries the oldest, at index 0, is
 			// dropped, so adding a 51st term removes the first.
@@ -64,15 +64,15 @@ namespace com.solrivik.viewer
 				}
 				SwingSearchView.GetSharedComboModel().setSelectedItem(text);
 			}
-			SwingSearchView.SetSearchText(ls, text);
+			SwingSearchView.SetSearchText(searchView, text);
 			// Reset to 0 so the new term is searched from the start.
-			SwingSearchView.SetSearchOffset(ls, 0);
-			SwingSearchView.SetWholeWordFlag(ls, flag);
-			SwingSearchView.SetRegExFlag(ls, SwingSearchView.GetRegExBox(ls).isSelected());
-			SwingSearchView.SetCaseSensitiveFlag(ls, SwingSearchView.GetCaseSensitiveBox(ls).isSelected());
-			SwingSearchView.GetNavigationView(ls).GetReportView().GetStatusBar().InfoMessage = Localizer.GetString("search.searching");
-			SwingSearchView.GetResultList(ls).clearSelection();
-			SwingSearchView.InvokeStartSearch(ls);
+			SwingSearchView.SetSearchOffset(searchView, 0);
+			SwingSearchView.SetWholeWordFlag(searchView, flag);
+			SwingSearchView.SetRegExFlag(searchView, SwingSearchView.GetRegExBox(searchView).isSelected());
+			SwingSearchView.SetCaseSensitiveFlag(searchView, SwingSearchView.GetCaseSensitiveBox(searchView).isSelected());
+			SwingSearchView.GetNavigationView(searchView).GetReportView().GetStatusBar().InfoMessage = Localizer.GetString("search.searching");
+			SwingSearchView.GetResultList(searchView).clearSelection();
+			SwingSearchView.InvokeStartSearch(searchView);
 		}
 
 		[HideFromJava]

@@ -96,7 +96,7 @@ namespace com.solrivik.viewer
                             while (runs.hasNext())
                             {
                                 TextRun run = (TextRun)runs.next();
-                                if (run.aK != page)
+                                if (run.page != page)
                                 {
                                     continue;
                                 }
@@ -112,17 +112,17 @@ namespace com.solrivik.viewer
 
                                     Area area = new Area(run.GetLogicalHighlightShape(hits[i].startIndex, hits[i].endIndex));
                                     // Substring takes a length, so endIndex must not be less than
-                                    // startIndex and must lie within run.cw.
-                                    TextRun highlighted = new TextRun(run.Q(), (AffineTransform)run.GetTransform().clone(), run.x, run.y, run.aK, run.cw.Substring(hits[i].startIndex, hits[i].endIndex - hits[i].startIndex), run.cv, run.P());
+                                    // startIndex and must lie within run.text.
+                                    TextRun highlighted = new TextRun(run.GetLayout(), (AffineTransform)run.GetTransform().clone(), run.x, run.y, run.page, run.text.Substring(hits[i].startIndex, hits[i].endIndex - hits[i].startIndex), run.angle, run.GetDirection());
                                     AffineTransform transform = AffineTransform.getTranslateInstance(run.x * zoom, run.y * zoom);
                                     // The 15f factor appears again when bounds are divided by 15
                                     // below; changing one without the other would misplace the
                                     // scroll target.
                                     transform.scale(zoom * 15f, zoom * 15f);
                                     area.transform(transform);
-                                    // cv holds the run's rotation in degrees; zero means unrotated
+                                    // angle holds the run's rotation in degrees; zero means unrotated
                                     // text, which needs no rotation.
-                                    if (run.cv != 0)
+                                    if (run.angle != 0)
                                     {
                                         Rectangle bounds = new Rectangle();
                                         bounds.width = ByteCodeHelper.f2i(run.GetAdvance() * zoom);
@@ -140,7 +140,7 @@ namespace com.solrivik.viewer
                                         bounds.x = ByteCodeHelper.f2i(run.x * zoom);
                                         bounds.y = ByteCodeHelper.f2i(run.y * zoom - bounds.height + run.GetDescent());
                                         float centerX = bounds.x;
-                                        if (run.cv == 180)
+                                        if (run.angle == 180)
                                         {
                                             // For 180 degrees the pivot moves to mid-width, e.g. x
                                             // 100 and width 40 give a pivot x of 120.
@@ -149,7 +149,7 @@ namespace com.solrivik.viewer
                                         float centerY = bounds.y + bounds.height - run.GetDescent();
                                         // Negative angle: 90 degrees becomes -PI/2 around the
                                         // pivot.
-                                        AffineTransform rotation = AffineTransform.getRotateInstance(-(float)run.cv / 180f * Math.PI, centerX, centerY);
+                                        AffineTransform rotation = AffineTransform.getRotateInstance(-(float)run.angle / 180f * Math.PI, centerX, centerY);
                                         area.transform(rotation);
                                     }
 

@@ -18,39 +18,39 @@ namespace com.solrivik.viewer
 	internal sealed class SearchTextListener : java.lang.Object, DocumentListener
 	{
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
-		private SwingSearchView ls;
+		private SwingSearchView searchView;
 
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
-		private JTextComponent lt;
+		private JTextComponent textComponent;
 
 		[LineNumberTable(437)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal SearchTextListener(SwingSearchView hk, JTextComponent hl)
+		internal SearchTextListener(SwingSearchView view, JTextComponent component)
 		{
-			ls = hk;
-			lt = hl;
+			searchView = view;
+			textComponent = component;
 		}
 
 		[LineNumberTable(new byte[] { 161, 57, 108, 127, 1 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void removeUpdate(DocumentEvent hk)
+		public void removeUpdate(DocumentEvent e)
 		{
 			// Insert and remove both recompute from the whole text, so deleting the last character
 			// disables the button.
-			string text = lt.getText();
-			SwingSearchView.GetSearchButton(ls).setEnabled(text != null && text.Length > 0);
+			string text = textComponent.getText();
+			SwingSearchView.GetSearchButton(searchView).setEnabled(text != null && text.Length > 0);
 		}
 
 		[LineNumberTable(new byte[] { 161, 62, 108, 159, 1 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void insertUpdate(DocumentEvent hk)
+		public void insertUpdate(DocumentEvent e)
 		{
-			string text = lt.getText();
-			SwingSearchView.GetSearchButton(ls).setEnabled(text != null && text.Length > 0);
+			string text = textComponent.getText();
+			SwingSearchView.GetSearchButton(searchView).setEnabled(text != null && text.Length > 0);
 		}
 
 		// Attribute changes leave the text unchanged, so nothing is recomputed.
-		public void changedUpdate(DocumentEvent hk)
+		public void changedUpdate(DocumentEvent e)
 		{
 		}
 	}

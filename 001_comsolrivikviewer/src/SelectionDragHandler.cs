@@ -112,7 +112,7 @@ namespace com.solrivik.viewer
 							for (int j = 0; j < runs.size(); j++)
 							{
 								TextRun run = (TextRun)runs.get(j);
-								if (run.aK != pageNumber)
+								if (run.page != pageNumber)
 								{
 									continue;
 								}
@@ -129,16 +129,16 @@ namespace com.solrivik.viewer
 								double scaleY = transform.getScaleY();
 								double unitWidth = 15.0 * scaleX;
 								double unitHeight = 15.0 * scaleY;
-								Area textArea = new Area(run.GetLogicalHighlightShape(0, run.cw.Length));
+								Area textArea = new Area(run.GetLogicalHighlightShape(0, run.text.Length));
 								AffineTransform zoomTransform = AffineTransform.getTranslateInstance((double)(float)(run.x * view.GetZoomFactor()), (double)(float)(run.y * view.GetZoomFactor()));
 								zoomTransform.scale((double)(float)(view.GetZoomFactor() * 15f), (double)(float)(view.GetZoomFactor() * 15f));
 								textArea.transform(zoomTransform);
 								Rectangle textBounds = textArea.getBounds();
-								if (run.cv != 0)
+								if (run.angle != 0)
 								{
 									// Rotated runs are turned about their origin; at 180 degrees
 									// the pivot moves half the text width to the right.
-									AffineTransform rotation = AffineTransform.getRotateInstance((float)(-(float)run.cv / 180f) * Math.PI, (double)(float)((float)(run.x * view.GetZoomFactor()) + ((run.cv != 180) ? 0 : (textBounds.width / 2))), (double)(float)(run.y * view.GetZoomFactor()));
+									AffineTransform rotation = AffineTransform.getRotateInstance((float)(-(float)run.angle / 180f) * Math.PI, (double)(float)((float)(run.x * view.GetZoomFactor()) + ((run.angle != 180) ? 0 : (textBounds.width / 2))), (double)(float)(run.y * view.GetZoomFactor()));
 									textArea.transform(rotation);
 								}
 								textBounds = textArea.getBounds();
@@ -158,23 +158,23 @@ namespace com.solrivik.viewer
 										// The hit area is rotated back into the run's unrotated
 										// frame so its left and right edges map to character
 										// indexes.
-										AffineTransform unrotate = AffineTransform.getRotateInstance(-AffineAngleCalculator.GetRotationAngle(run.GetTransform()) + (float)(run.cv / 180f) * Math.PI, (double)(float)((float)(run.x * view.GetZoomFactor()) + ((run.cv != 180) ? 0 : (textBounds.width / 2))), (double)(float)(run.y * view.GetZoomFactor()));
+										AffineTransform unrotate = AffineTransform.getRotateInstance(-AffineAngleCalculator.GetRotationAngle(run.GetTransform()) + (float)(run.angle / 180f) * Math.PI, (double)(float)((float)(run.x * view.GetZoomFactor()) + ((run.angle != 180) ? 0 : (textBounds.width / 2))), (double)(float)(run.y * view.GetZoomFactor()));
 										hitArea = new Area(unrotate.createTransformedShape((Shape)hitArea));
 										Rectangle2D.Double hitBounds = new Rectangle2D.Double();
 										hitBounds.setRect(((Shape)hitArea).getBounds2D());
 										float startX = (float)((hitBounds.x - (float)(run.x * view.GetZoomFactor())) / unitWidth / view.GetZoomFactor());
 										float startY = (float)((hitBounds.y - (float)(run.y * view.GetZoomFactor())) / unitHeight / view.GetZoomFactor());
-										start = run.a(startX, startY);
+										start = run.GetCharIndexAt(startX, startY);
 										float endX = (float)((hitBounds.x - (float)(run.x * view.GetZoomFactor()) + hitBounds.width) / unitWidth / view.GetZoomFactor());
 										float endY = (float)((hitBounds.y - (float)(run.y * view.GetZoomFactor()) + hitBounds.height) / unitHeight / view.GetZoomFactor());
-										end = run.a(endX, endY);
+										end = run.GetCharIndexAt(endX, endY);
 										Area selectedArea = new Area(run.GetLogicalHighlightShape(start, end));
 										zoomTransform = AffineTransform.getTranslateInstance((double)(float)(run.x * view.GetZoomFactor()), (double)(float)(run.y * view.GetZoomFactor()));
 										zoomTransform.scale((double)(float)(view.GetZoomFactor() * 15f), (double)(float)(view.GetZoomFactor() * 15f));
 										selectedArea.transform(zoomTransform);
-										if (run.cv != 0)
+										if (run.angle != 0)
 										{
-											AffineTransform rotation = AffineTransform.getRotateInstance((float)(-(float)run.cv / 180f) * Math.PI, (double)(float)((float)(run.x * view.GetZoomFactor()) + ((run.cv != 180) ? 0 : (textBounds.width / 2))), (double)(float)(run.y * view.GetZoomFactor()));
+											AffineTransform rotation = AffineTransform.getRotateInstance((float)(-(float)run.angle / 180f) * Math.PI, (double)(float)((float)(run.x * view.GetZoomFactor()) + ((run.angle != 180) ? 0 : (textBounds.width / 2))), (double)(float)(run.y * view.GetZoomFactor()));
 											selectedArea.transform(rotation);
 										}
 										// Dragging right to left can give start after end; they
@@ -186,7 +186,7 @@ namespace com.solrivik.viewer
 											start = end;
 											end = swap;
 										}
-										TextRun selectedRun = new TextRun(run.Q(), (AffineTransform)run.GetTransform().clone(), run.x, run.y, run.aK, java.lang.String.instancehelper_substring(run.cw, start, end), run.cv, run.P());
+										TextRun selectedRun = new TextRun(run.GetLayout(), (AffineTransform)run.GetTransform().clone(), run.x, run.y, run.page, java.lang.String.instancehelper_substring(run.text, start, end), run.angle, run.GetDirection());
 										page.GetListeners().add((object)selectedRun);
 										page.GetClipArea().add(selectedArea);
 									}

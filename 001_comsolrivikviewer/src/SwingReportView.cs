@@ -217,7 +217,7 @@ namespace com.solrivik.viewer {
             }
             // Any rotation value other than 2 is treated as portrait. Only 2 selects landscape,
             // which also switches the area and size arithmetic below.
-            bool portrait = page.Y() != 2;
+            bool portrait = page.GetOrientation() != 2;
 
             // The attribute classes are looked up once and cached in statics shared by every view.
             if (orientationClass == null)
@@ -244,13 +244,13 @@ namespace com.solrivik.viewer {
                     // Page values are in units of 1/1440 inch, so 720 becomes 0.5 inch. In
                     // portrait, U and V are passed as the area's x and y, and S and T as its width
                     // and height.
-                    attributes.add(new javax.print.attribute.standard.MediaPrintableArea(page.U() / 1440f, page.V() / 1440f, page.S() / 1440f, page.T() / 1440f, javax.print.attribute.standard.MediaPrintableArea.INCH));
+                    attributes.add(new javax.print.attribute.standard.MediaPrintableArea(page.GetLeftMargin() / 1440f, page.GetTopMargin() / 1440f, page.GetContentWidth() / 1440f, page.GetContentHeight() / 1440f, javax.print.attribute.standard.MediaPrintableArea.INCH));
                 }
                 else
                 {
                     // In landscape, V and W are passed as x and y, and T and S swap into width and
                     // height.
-                    attributes.add(new javax.print.attribute.standard.MediaPrintableArea(page.V() / 1440f, page.W() / 1440f, page.T() / 1440f, page.S() / 1440f, javax.print.attribute.standard.MediaPrintableArea.INCH));
+                    attributes.add(new javax.print.attribute.standard.MediaPrintableArea(page.GetTopMargin() / 1440f, page.GetRightMargin() / 1440f, page.GetContentHeight() / 1440f, page.GetContentWidth() / 1440f, javax.print.attribute.standard.MediaPrintableArea.INCH));
                 }
             }
 
@@ -263,8 +263,8 @@ namespace com.solrivik.viewer {
             {
                 // The sheet size is the sum of U, W and S across and V, X and T down, in units of
                 // 1/1440 inch. For example, 720 + 720 + 10800 = 12240 units, or 8.5 inches.
-                float width = (page.U() + page.W() + page.S()) / 1440f;
-                float height = (page.V() + page.X() + page.T()) / 1440f;
+                float width = (page.GetLeftMargin() + page.GetRightMargin() + page.GetContentWidth()) / 1440f;
+                float height = (page.GetTopMargin() + page.GetBottomMargin() + page.GetContentHeight()) / 1440f;
 
                 // For landscape the two sums are exchanged before the media lookup, so the lookup
                 // and any custom size use the swapped order.

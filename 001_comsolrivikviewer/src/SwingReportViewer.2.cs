@@ -417,17 +417,17 @@ namespace com.solrivik.viewer
 			}
 			this.add(toolBar, "North");
 			this.setPreferredSize(DefaultSize);
-			global::com.solrivik.viewer.RefreshReportAction refreshAction = new global::com.solrivik.viewer.RefreshReportAction(this);
-			refreshAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)84, (global::System.Int32)global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask()));
-			this.RegisterKeyAction(refreshAction);
-			global::com.solrivik.viewer.ReloadReportAction reloadAction = new global::com.solrivik.viewer.ReloadReportAction(this);
-			// Same key code as refresh, with bit 64 added to the menu shortcut mask as an extra
-			// modifier.
-			reloadAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)84, (global::System.Int32)(global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask() | 64)));
-			this.RegisterKeyAction(reloadAction);
-			global::com.solrivik.viewer.ToggleGroupingAction groupingAction = new global::com.solrivik.viewer.ToggleGroupingAction(this);
-			groupingAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)77, (global::System.Int32)(global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask() | 64)));
-			this.RegisterKeyAction(groupingAction);
+			global::com.solrivik.viewer.NextReportViewAction nextViewAction = new global::com.solrivik.viewer.NextReportViewAction(this);
+			nextViewAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)84, (global::System.Int32)global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask()));
+			this.RegisterKeyAction(nextViewAction);
+			global::com.solrivik.viewer.PreviousReportViewAction previousViewAction = new global::com.solrivik.viewer.PreviousReportViewAction(this);
+			// Same key code as the next-view key, with bit 64 (Shift) added to the menu shortcut
+			// mask as an extra modifier.
+			previousViewAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)84, (global::System.Int32)(global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask() | 64)));
+			this.RegisterKeyAction(previousViewAction);
+			global::com.solrivik.viewer.ToggleStatusBarAction statusBarAction = new global::com.solrivik.viewer.ToggleStatusBarAction(this);
+			statusBarAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)77, (global::System.Int32)(global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask() | 64)));
+			this.RegisterKeyAction(statusBarAction);
 			global::com.solrivik.viewer.CloseCurrentReportAction closeAction = new global::com.solrivik.viewer.CloseCurrentReportAction(this);
 			closeAction.putValue("AcceleratorKey", global::javax.swing.KeyStroke.getKeyStroke((global::System.Int32)115, (global::System.Int32)global::com.solrivik.viewer.ViewerUtils.GetMenuShortcutMask()));
 			this.RegisterKeyAction(closeAction);

@@ -2,36 +2,36 @@ namespace com.solrivik.viewer
 {
 	internal sealed class ReportTabChangeListener : global::java.lang.Object, global::java.util.EventListener, global::javax.swing.@event.ChangeListener
 	{
-		private global::com.solrivik.viewer.SwingReportViewer kJ;
+		private global::com.solrivik.viewer.SwingReportViewer viewer;
 
-		internal ReportTabChangeListener(global::com.solrivik.viewer.SwingReportViewer hk)
+		internal ReportTabChangeListener(global::com.solrivik.viewer.SwingReportViewer viewer)
 		{
-			kJ = hk;
+			this.viewer = viewer;
 		}
 
-		public void stateChanged(global::javax.swing.@event.ChangeEvent hk)
+		public void stateChanged(global::javax.swing.@event.ChangeEvent e)
 		{
-			global::javax.swing.JTabbedPane hl;
-			int hm;
-			hl = (global::javax.swing.JTabbedPane) hk.getSource();
-			hm = hl.getSelectedIndex();
+			global::javax.swing.JTabbedPane tabs;
+			int index;
+			tabs = (global::javax.swing.JTabbedPane) e.getSource();
+			index = tabs.getSelectedIndex();
 			// getSelectedIndex returns -1 when no tab is selected, for example after the last tab
 			// is removed; returning here keeps getComponent from being called with -1.
-			if (hm == -1) {
+			if (index == -1) {
 				return;
 			}
 			// The cast assumes every tab component in this pane is a SwingReportView.
-			kJ.CurrentReportView = (global::com.solrivik.viewer.SwingReportView) hl.getComponent(hm);
-			kJ.repaint();
+			viewer.CurrentReportView = (global::com.solrivik.viewer.SwingReportView) tabs.getComponent(index);
+			viewer.repaint();
 		}
 	}
 
 	internal sealed class IconPreloader : global::java.lang.Object, global::java.lang.Runnable
 	{
-		internal IconPreloader(global::com.solrivik.viewer.SwingReportViewer hk)
+		internal IconPreloader(global::com.solrivik.viewer.SwingReportViewer viewer)
 		{
-			kJ = hk;
-			kK = new string[] {
+			this.viewer = viewer;
+			iconNames = new string[] {
 			"notfound.gif", 
 			"rootnode.gif", 
 			"groupnode_magnifier.gif", 
@@ -44,93 +44,93 @@ namespace com.solrivik.viewer
 			// Each call loads one icon and queues itself again with invokeLater until all five are
 			// loaded, so other queued UI events can run between loads instead of waiting for the
 			// whole set.
-			string hr = kK[count];
+			string iconName = iconNames[count];
 			count++;
-			global::com.solrivik.viewer.ViewerUtils.GetImageIcon(hr);
-			if (count < kK.Length) {
+			global::com.solrivik.viewer.ViewerUtils.GetImageIcon(iconName);
+			if (count < iconNames.Length) {
 				global::javax.swing.SwingUtilities.invokeLater((global::java.lang.Runnable) this);
 			}
 		}
 
 		private int count;
 
-		private global::com.solrivik.viewer.SwingReportViewer kJ;
+		private global::com.solrivik.viewer.SwingReportViewer viewer;
 
-		private string[] kK;
+		private string[] iconNames;
 	}
 
 	[global::System.Serializable]
-	internal sealed class RefreshReportAction : global::javax.swing.AbstractAction
+	internal sealed class NextReportViewAction : global::javax.swing.AbstractAction
 	{
-		private global::com.solrivik.viewer.SwingReportViewer kJ;
+		private global::com.solrivik.viewer.SwingReportViewer viewer;
 
-		internal RefreshReportAction(global::com.solrivik.viewer.SwingReportViewer hk)
+		internal NextReportViewAction(global::com.solrivik.viewer.SwingReportViewer viewer)
 		{
-			kJ = hk;
+			this.viewer = viewer;
 		}
 
-		public override void actionPerformed(global::java.awt.@event.ActionEvent hk)
+		public override void actionPerformed(global::java.awt.@event.ActionEvent e)
 		{
-			global::com.solrivik.viewer.SwingReportViewer.SelectNext(kJ);
+			global::com.solrivik.viewer.SwingReportViewer.SelectNext(viewer);
 		}
 
 		[global::IKVM.Attributes.HideFromJava]
-		protected RefreshReportAction(global::System.Runtime.Serialization.SerializationInfo y, global::System.Runtime.Serialization.StreamingContext z) : base(y, z)
+		protected NextReportViewAction(global::System.Runtime.Serialization.SerializationInfo y, global::System.Runtime.Serialization.StreamingContext z) : base(y, z)
 		{
 		}
 	}
 
 	[global::System.Serializable]
-	internal sealed class ReloadReportAction : global::javax.swing.AbstractAction
+	internal sealed class PreviousReportViewAction : global::javax.swing.AbstractAction
 	{
-		private global::com.solrivik.viewer.SwingReportViewer kJ;
+		private global::com.solrivik.viewer.SwingReportViewer viewer;
 
-		internal ReloadReportAction(global::com.solrivik.viewer.SwingReportViewer hk)
+		internal PreviousReportViewAction(global::com.solrivik.viewer.SwingReportViewer viewer)
 		{
-			kJ = hk;
+			this.viewer = viewer;
 		}
 
-		public override void actionPerformed(global::java.awt.@event.ActionEvent hk)
+		public override void actionPerformed(global::java.awt.@event.ActionEvent e)
 		{
-			global::com.solrivik.viewer.SwingReportViewer.SelectPrevious(kJ);
+			global::com.solrivik.viewer.SwingReportViewer.SelectPrevious(viewer);
 		}
 
 		[global::IKVM.Attributes.HideFromJava]
-		protected ReloadReportAction(global::System.Runtime.Serialization.SerializationInfo y, global::System.Runtime.Serialization.StreamingContext z) : base(y, z)
+		protected PreviousReportViewAction(global::System.Runtime.Serialization.SerializationInfo y, global::System.Runtime.Serialization.StreamingContext z) : base(y, z)
 		{
 		}
 	}
 
 	[global::System.Serializable]
-	internal sealed class ToggleGroupingAction : global::javax.swing.AbstractAction
+	internal sealed class ToggleStatusBarAction : global::javax.swing.AbstractAction
 	{
-		private global::com.solrivik.viewer.SwingReportViewer kJ;
+		private global::com.solrivik.viewer.SwingReportViewer viewer;
 
-		internal ToggleGroupingAction(global::com.solrivik.viewer.SwingReportViewer hk)
+		internal ToggleStatusBarAction(global::com.solrivik.viewer.SwingReportViewer viewer)
 		{
-			kJ = hk;
+			this.viewer = viewer;
 		}
 
-		public override void actionPerformed(global::java.awt.@event.ActionEvent hk)
+		public override void actionPerformed(global::java.awt.@event.ActionEvent e)
 		{
-			int hl;
+			int index;
 			// The viewer's flag is flipped first, and the loop then pushes the new value to the
 			// status bar of every open report, so all reports end up with the same setting.
-			global::com.solrivik.viewer.SwingReportViewer.SetStatusBarVisibleFlag(kJ, !global::com.solrivik.viewer.SwingReportViewer.GetStatusBarVisibleFlag(kJ));
-			hl = 0;
+			global::com.solrivik.viewer.SwingReportViewer.SetStatusBarVisibleFlag(viewer, !global::com.solrivik.viewer.SwingReportViewer.GetStatusBarVisibleFlag(viewer));
+			index = 0;
 			while (true)
 			{
 				// The entry count is read again on every pass rather than cached.
-				if (hl >= global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(kJ).size()) {
+				if (index >= global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(viewer).size()) {
 					break;
 				}
-				global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry.GetReportView2((global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry) global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(kJ).get(hl)).SetStatusBarVisible(global::com.solrivik.viewer.SwingReportViewer.GetStatusBarVisibleFlag(kJ));
-				hl++;
+				global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry.GetReportView2((global::com.solrivik.viewer.SwingReportViewer.ReportViewEntry) global::com.solrivik.viewer.SwingReportViewer.GetReportViewEntries(viewer).get(index)).SetStatusBarVisible(global::com.solrivik.viewer.SwingReportViewer.GetStatusBarVisibleFlag(viewer));
+				index++;
 			}
 		}
 
 		[global::IKVM.Attributes.HideFromJava]
-		protected ToggleGroupingAction(global::System.Runtime.Serialization.SerializationInfo y, global::System.Runtime.Serialization.StreamingContext z) : base(y, z)
+		protected ToggleStatusBarAction(global::System.Runtime.Serialization.SerializationInfo y, global::System.Runtime.Serialization.StreamingContext z) : base(y, z)
 		{
 		}
 	}
@@ -138,19 +138,19 @@ namespace com.solrivik.viewer
 	[global::System.Serializable]
 	internal sealed class CloseCurrentReportAction : global::javax.swing.AbstractAction
 	{
-		private global::com.solrivik.viewer.SwingReportViewer kJ;
+		private global::com.solrivik.viewer.SwingReportViewer viewer;
 
-		internal CloseCurrentReportAction(global::com.solrivik.viewer.SwingReportViewer hk)
+		internal CloseCurrentReportAction(global::com.solrivik.viewer.SwingReportViewer viewer)
 		{
-			kJ = hk;
+			this.viewer = viewer;
 		}
 
-		public override void actionPerformed(global::java.awt.@event.ActionEvent hk)
+		public override void actionPerformed(global::java.awt.@event.ActionEvent e)
 		{
 			// Index 0 is excluded, so the first tab is never closed by this action; -1, when the
 			// current view is not in the pane, is excluded too.
-			if ((object) global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(kJ) != null && global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(kJ).indexOfComponent((global::java.awt.Component) global::com.solrivik.viewer.SwingReportViewer.GetCurrentSwingView(kJ)) > 0) {
-				kJ.CloseReportView((global::com.solrivik.viewer.ReportView) global::com.solrivik.viewer.SwingReportViewer.GetCurrentSwingView(kJ));
+			if ((object) global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(viewer) != null && global::com.solrivik.viewer.SwingReportViewer.GetTabbedPane(viewer).indexOfComponent((global::java.awt.Component) global::com.solrivik.viewer.SwingReportViewer.GetCurrentSwingView(viewer)) > 0) {
+				viewer.CloseReportView((global::com.solrivik.viewer.ReportView) global::com.solrivik.viewer.SwingReportViewer.GetCurrentSwingView(viewer));
 			}
 		}
 

@@ -19,13 +19,13 @@ namespace com.solrivik.viewer
         internal int y;
 
         /// <summary>The page number of the run.</summary>
-        internal int aK;
+        internal int page;
 
         /// <summary>The text of the run.</summary>
-        internal string cw;
+        internal string text;
 
         /// <summary>The rotation of the run in degrees.</summary>
-        internal int cv;
+        internal int angle;
 
         private readonly int direction;
 
@@ -35,20 +35,20 @@ namespace com.solrivik.viewer
             this.transform = transform;
             this.x = x;
             this.y = y;
-            this.aK = page;
-            this.cw = text;
-            this.cv = angle;
+            this.page = page;
+            this.text = text;
+            this.angle = angle;
             this.direction = direction;
         }
 
         /// <summary>The text direction the run was drawn with.</summary>
-        internal virtual int P()
+        internal virtual int GetDirection()
         {
             return direction;
         }
 
         /// <summary>The layout: a TextLayout or an ArrayList of them.</summary>
-        internal virtual object Q()
+        internal virtual object GetLayout()
         {
             return layout;
         }
@@ -135,7 +135,7 @@ namespace com.solrivik.viewer
         /// <summary>
         /// The index of the character boundary nearest to the point given in layout units.
         /// </summary>
-        internal virtual int a(float px, float py)
+        internal virtual int GetCharIndexAt(float px, float py)
         {
             java.awt.font.TextLayout[] layouts = GetLayouts();
             if (layouts.Length == 1)
@@ -165,12 +165,12 @@ namespace com.solrivik.viewer
                 return false;
             }
             TextRun other = (TextRun)obj;
-            return other.x == x && other.y == y && other.aK == aK && other.cv == cv && string.Equals(other.cw, cw);
+            return other.x == x && other.y == y && other.page == page && other.angle == angle && string.Equals(other.text, text);
         }
 
         public override int hashCode()
         {
-            return ((x * 31 + y) * 31 + aK) * 31 + (cw == null ? 0 : cw.GetHashCode());
+            return ((x * 31 + y) * 31 + page) * 31 + (text == null ? 0 : text.GetHashCode());
         }
     }
 }

@@ -67,7 +67,7 @@ namespace com.solrivik.viewer
                     }
                     else
                     {
-                        pageLayer.setToolTipText(PageLayer.GetActiveLink(pageLayer).cH);
+                        pageLayer.setToolTipText(PageLayer.GetActiveLink(pageLayer).text);
                     }
                 }
             }
@@ -100,12 +100,12 @@ namespace com.solrivik.viewer
                             {
                                 pageLayer.GetReportController().ShowMessage(item.url.toString());
                             }
-                            // When cF is set, the cH text replaces the URL just passed to m.
-                            if (item.cF == null)
+                            // When subreportTarget is set, the item's text replaces the URL just passed to ShowMessage.
+                            if (item.subreportTarget == null)
                             {
                                 break;
                             }
-                            pageLayer.GetReportController().ShowMessage(item.cH);
+                            pageLayer.GetReportController().ShowMessage(item.text);
                             break;
                         }
                         index += -1;

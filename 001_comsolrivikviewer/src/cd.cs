@@ -114,9 +114,9 @@ namespace com.solrivik.viewer
 				keymap.removeKeyStrokeBinding(keyStroke2);
 				keymap.removeKeyStrokeBinding(keyStroke3);
 				keymap.removeKeyStrokeBinding(keyStroke4);
-				PromptTextHelper.xu();
+				PromptTextHelper.InitializeStatics();
 				textHelper = new PromptTextHelper(textField, editorComponent);
-				textHelper.e(nullable);
+				textHelper.SetNullable(nullable);
 				add(textHelper, "Center");
 			}
 			textField.setName("promptDialog.inputBox");
@@ -237,10 +237,10 @@ namespace com.solrivik.viewer
 			// editor is left as it is.
 			if ((value == null || value.GetValue() == null) && nullable)
 			{
-				textHelper.f(true);
+				textHelper.SetNull(true);
 				return;
 			}
-			textHelper.f(false);
+			textHelper.SetNull(false);
 			if (type == 0)
 			{
 				((JComboBox)editorComponent).setSelectedItem(value);

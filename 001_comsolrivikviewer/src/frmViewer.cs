@@ -93,9 +93,9 @@ namespace com.solrivik.viewer
             103
         })]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public OptionsLoader(DocumentView hk)
+        public OptionsLoader(DocumentView view)
         {
-            Owner = hk;
+            Owner = view;
         }
 
         internal DocumentView Owner;
@@ -144,40 +144,40 @@ namespace com.solrivik.viewer
             // other type returns true without reading anything from the stream.
             if (i == 5)
             {
-                ViewerOptions hk = new ViewerOptions();
+                ViewerOptions options = new ViewerOptions();
                 // The flag word is read first; bits 1 through 64 map to Option1..Option64, and
                 // higher bits are ignored. For example, 37 sets Option1, Option4 and Option32.
-                int hl = ReadInt();
-                hk.Option1 = (hl & 1) > 0;
-                hk.Option2 = (hl & 2) > 0;
-                hk.Option4 = (hl & 4) > 0;
-                hk.Option8 = (hl & 8) > 0;
-                hk.Option16 = (hl & 16) > 0;
-                hk.Option32 = (hl & 32) > 0;
-                hk.Option64 = (hl & 64) > 0;
+                int flags = ReadInt();
+                options.Option1 = (flags & 1) > 0;
+                options.Option2 = (flags & 2) > 0;
+                options.Option4 = (flags & 4) > 0;
+                options.Option8 = (flags & 8) > 0;
+                options.Option16 = (flags & 16) > 0;
+                options.Option32 = (flags & 32) > 0;
+                options.Option64 = (flags & 64) > 0;
                 // The entry count comes before the entries and also sizes the list. A count of
                 // zero or less skips the loop and leaves Items empty.
-                int hm = ReadInt();
-                hk.Items = new ArrayList(hm);
-                int hn = 0;
-                // Exactly hm strings are read, so the count must match what the server wrote or
+                int count = ReadInt();
+                options.Items = new ArrayList(count);
+                int index = 0;
+                // Exactly count strings are read, so the count must match what the server wrote or
                 // the title and comment reads fall out of step.
                 for (; ; )
                 {
-                    if (hn >= hm)
+                    if (index >= count)
                     {
                         break;
                     }
-                    hk.Items.add(ReadString());
-                    hn++;
+                    options.Items.add(ReadString());
+                    index++;
                 }
 
                 // Title is read before Comment; the order follows the stream layout, so swapping
                 // these lines would swap the values.
-                hk.title = ReadString();
-                hk.Comment = ReadString();
+                options.title = ReadString();
+                options.Comment = ReadString();
                 // The options reach the document view only after every field has been read.
-                Owner.ApplyRenderInfo(hk);
+                Owner.ApplyRenderInfo(options);
                 result = false;
             }
             else

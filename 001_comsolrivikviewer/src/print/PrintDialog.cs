@@ -161,7 +161,7 @@ namespace com.solrivik.viewer.print
 				this.printService = this.services[0];
 			}
 			this.BuildLayout();
-			this.ef();
+			this.UpdatePanels();
 			getRootPane().setDefaultButton(this.okButton);
 			// 27 is Escape; map 2 is WHEN_IN_FOCUSED_WINDOW, so it works from every control.
 			((JComponent)getRootPane()).getInputMap(2).put(KeyStroke.getKeyStroke(27, 0), "cancel");
@@ -291,7 +291,7 @@ namespace com.solrivik.viewer.print
 		/// Brings every panel in line with the chosen printer and the request attributes. Without
 		/// a printer there is nothing to ask, so the panels and "OK" are disabled.
 		/// </summary>
-		internal void ef()
+		internal void UpdatePanels()
 		{
 			bool hasService = this.printService != null;
 			((JComponent)this.mediaPanel).setEnabled(hasService);

@@ -16,7 +16,7 @@ namespace com.solrivik.viewer.print
 
 		public void run()
 		{
-			owner.ef();
+			owner.UpdatePanels();
 		}
 	}
 }

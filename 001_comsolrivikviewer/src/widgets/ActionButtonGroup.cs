@@ -284,7 +284,7 @@ namespace com.solrivik.viewer.widgets
 			actionButton.addActionListener(toolBarListener);
 			expandButton.addActionListener(toolBarListener);
 			expandButton.addMouseListener(toolBarListener);
-			expandButton.N(4);
+			expandButton.SetArrowSize(4);
 			actionButton.setRolloverEnabled(false);
 			expandButton.setRolloverEnabled(true);
 			add(actionButton, "Center");

@@ -26,7 +26,7 @@ namespace com.solrivik.viewer.widgets
 		/// Sets the arrow size: the triangle is 2 * size - 1 pixels wide and size pixels high. The
 		/// button's preferred size follows it.
 		/// </summary>
-		public virtual void N(int size)
+		public virtual void SetArrowSize(int size)
 		{
 			arrowSize = java.lang.Math.max(1, size);
 			UpdateSize();

@@ -2,7 +2,7 @@ namespace com.solrivik.viewer.widgets
 {
     [global::System.Serializable()]
     [global::IKVM.Attributes.SourceFile("SourceFile")]
-    public class MemoryBar : b
+    public class MemoryBar : Gauge
     {
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -35,9 +35,9 @@ namespace com.solrivik.viewer.widgets
             // 1572863 bytes gives 1, so anything under 1 MB reads as 0.
             int totalMb = (int)(runtime.totalMemory() / 1048576);
             // Called only when the allocated total has changed, so most ticks make no call.
-            if (totalMb != en())
+            if (totalMb != GetMaximum())
             {
-                O(totalMb);
+                SetMaximum(totalMb);
             }
             // Working memory in use is allocated minus free. For example, 256 MB total with 100 MB
             // free gives 156.
@@ -56,12 +56,12 @@ namespace com.solrivik.viewer.widgets
             111, 111, 111})]
         internal override void SetupComponents()
         {
-            a(new global::java.awt.Color(255, 255, 230), new global::java.awt.Color(200, 200, 0));
-            A("M");
-            B(new global::java.lang.StringBuffer().append(" ").append(com.solrivik.viewer.i18n.Localizer.GetString("MemoryBar.of")).append(" ").toString());
+            SetColors(new global::java.awt.Color(255, 255, 230), new global::java.awt.Color(200, 200, 0));
+            SetUnit("M");
+            SetSeparator(new global::java.lang.StringBuffer().append(" ").append(com.solrivik.viewer.i18n.Localizer.GetString("MemoryBar.of")).append(" ").toString());
             setBorder(global::javax.swing.BorderFactory.createLoweredBevelBorder());
             // Fires every 1000 ms. It is created stopped and is only started in addNotify.
-            rz = new global::javax.swing.Timer(1000, new global::com.solrivik.viewer.widgets.ActionRelay(this));
+            timer = new global::javax.swing.Timer(1000, new global::com.solrivik.viewer.widgets.ActionRelay(this));
             // Minimum, preferred and maximum are all 100x25, so layout managers keep the gauge at
             // this fixed size.
             setMinimumSize(new global::java.awt.Dimension(100, 25));
@@ -74,9 +74,9 @@ namespace com.solrivik.viewer.widgets
         public override void addNotify()
         {
             // The guard avoids restarting a timer that is already running if addNotify runs again.
-            if (!rz.isRunning())
+            if (!timer.isRunning())
             {
-                rz.start();
+                timer.start();
             }
             base.addNotify();
         }
@@ -87,15 +87,15 @@ namespace com.solrivik.viewer.widgets
         {
             // Stopping here ends the updates once the gauge leaves the screen. addNotify starts
             // them again if it is shown later.
-            if (rz.isRunning())
+            if (timer.isRunning())
             {
-                rz.stop();
+                timer.stop();
             }
             base.removeNotify();
         }
 
         [global::IKVM.Attributes.HideFromJava()]
-        static MemoryBar() => global::com.solrivik.viewer.widgets.b.ahl();
+        static MemoryBar() => global::com.solrivik.viewer.widgets.Gauge.InitializeStatics();
 
         [global::IKVM.Attributes.HideFromJava()]
         protected MemoryBar(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)

@@ -105,7 +105,7 @@ namespace com.solrivik.viewer.archive.search
 		/// <summary>
 		/// Appends a compressed int.
 		/// </summary>
-		public void K(int value)
+		public void WriteCompressedInt(int value)
 		{
 			byte[] bytes = EncodeCompressedInt(value);
 			write(bytes, 0, bytes.Length);
@@ -115,10 +115,10 @@ namespace com.solrivik.viewer.archive.search
 		/// Appends a string as BinaryBufferReader.ReadString reads it: its char count as a
 		/// compressed int, then each char as two bytes, high byte first.
 		/// </summary>
-		public void a(CharSequence text)
+		public void WriteString(CharSequence text)
 		{
 			string s = text.toString();
-			K(s.Length);
+			WriteCompressedInt(s.Length);
 			EnsureCapacity(s.Length * 2);
 			for (int i = 0; i < s.Length; i++)
 			{
@@ -130,7 +130,7 @@ namespace com.solrivik.viewer.archive.search
 		/// <summary>
 		/// Inserts a compressed int at position, moving the bytes from there on back.
 		/// </summary>
-		public void g(int position, int value)
+		public void InsertCompressedInt(int position, int value)
 		{
 			byte[] bytes = EncodeCompressedInt(value);
 			EnsureCapacity(bytes.Length);

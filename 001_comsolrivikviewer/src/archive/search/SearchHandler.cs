@@ -56,16 +56,16 @@ namespace com.solrivik.viewer.archive.search
 				index.BuildIndex();
 				timestamp = index.GetTimeStamp();
 			}
-			body.K(TokenSearchEnd);
+			body.WriteCompressedInt(TokenSearchEnd);
 			int recordStart = body.Size();
-			body.K(StatusFinished);
+			body.WriteCompressedInt(StatusFinished);
 			byte[] time = new byte[8];
 			for (int i = 0; i < 8; i++)
 			{
 				time[i] = (byte)(timestamp >> (56 - 8 * i));
 			}
 			body.write(time, 0, 8);
-			body.g(recordStart, body.Size() - recordStart);
+			body.InsertCompressedInt(recordStart, body.Size() - recordStart);
 			return Wrap(body.ToByteArray());
 		}
 

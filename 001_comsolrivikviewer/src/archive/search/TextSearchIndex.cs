@@ -412,27 +412,27 @@ namespace com.solrivik.viewer.archive.search
 			}
 			// The marker goes before the start is taken, so the length stored at recordStart
 			// counts only the record body.
-			output.K(RecordMarkerEnd);
+			output.WriteCompressedInt(RecordMarkerEnd);
 			int recordStart = output.Size();
-			output.K(pageNumber);
-			output.a(CharSequence.Cast(prefix));
-			output.a(CharSequence.Cast(matched.toString()));
-			output.a(CharSequence.Cast(suffix));
+			output.WriteCompressedInt(pageNumber);
+			output.WriteString(CharSequence.Cast(prefix));
+			output.WriteString(CharSequence.Cast(matched.toString()));
+			output.WriteString(CharSequence.Cast(suffix));
 			// The count must equal the number of position groups written below, so both loops use
 			// the same empty-hit test.
-			output.K(hitCount);
+			output.WriteCompressedInt(hitCount);
 			for (int k = first; k <= last; k++)
 			{
 				SearchHit hit2 = hits[k];
 				if (SearchHit.GetTokenStart(hit2) < SearchHit.GetTokenEnd(hit2))
 				{
-					output.K(SearchHit.GetSubstringStart(hit2));
-					output.K(SearchHit.GetSubstringEnd(hit2));
-					output.K(SearchHit.GetX(hit2));
-					output.K(SearchHit.GetY(hit2));
+					output.WriteCompressedInt(SearchHit.GetSubstringStart(hit2));
+					output.WriteCompressedInt(SearchHit.GetSubstringEnd(hit2));
+					output.WriteCompressedInt(SearchHit.GetX(hit2));
+					output.WriteCompressedInt(SearchHit.GetY(hit2));
 				}
 			}
-			output.g(recordStart, output.Size() - recordStart);
+			output.InsertCompressedInt(recordStart, output.Size() - recordStart);
 		}
 
 		[Modifiers(Modifiers.Final | Modifiers.Private)]

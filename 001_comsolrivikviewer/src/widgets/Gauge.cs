@@ -7,16 +7,16 @@ namespace com.solrivik.viewer.widgets
 	/// <summary>
 	/// A gauge: a bar filled in proportion to value / maximum, with the text
 	/// "value unit separator maximum unit" on it, for example "156M of 256M". In indeterminate mode
-	/// a block runs across the bar, moved by the timer rz while it runs.
+	/// a block runs across the bar, moved by the timer while it runs.
 	/// </summary>
 	[System.Serializable]
-	public class b : JComponent
+	public class Gauge : JComponent
 	{
 		/// <summary>
 		/// The gauge's timer. The base class uses it for the indeterminate animation; a subclass
 		/// may set its own in SetupComponents.
 		/// </summary>
-		protected internal javax.swing.Timer rz;
+		protected internal javax.swing.Timer timer;
 
 		private int value;
 
@@ -32,16 +32,16 @@ namespace com.solrivik.viewer.widgets
 
 		private Color barColor;
 
-		public static void ahl()
+		public static void InitializeStatics()
 		{
 		}
 
-		public b()
+		public Gauge()
 		{
 			unit = "";
 			separator = " / ";
 			setOpaque(true);
-			a(Color.white, new Color(90, 130, 200));
+			SetColors(Color.white, new Color(90, 130, 200));
 			SetupComponents();
 		}
 
@@ -50,7 +50,7 @@ namespace com.solrivik.viewer.widgets
 		/// </summary>
 		internal virtual void SetupComponents()
 		{
-			rz = new javax.swing.Timer(100, new GaugeAnimator(this));
+			timer = new javax.swing.Timer(100, new GaugeAnimator(this));
 			setBorder(BorderFactory.createEtchedBorder());
 			setPreferredSize(new Dimension(60, 14));
 			setMinimumSize(new Dimension(20, 10));
@@ -59,7 +59,7 @@ namespace com.solrivik.viewer.widgets
 		/// <summary>
 		/// Background and bar colours.
 		/// </summary>
-		public virtual void a(Color background, Color bar)
+		public virtual void SetColors(Color background, Color bar)
 		{
 			setBackground(background);
 			barColor = bar;
@@ -69,7 +69,7 @@ namespace com.solrivik.viewer.widgets
 		/// <summary>
 		/// The unit written after each number.
 		/// </summary>
-		public virtual void A(string str)
+		public virtual void SetUnit(string str)
 		{
 			unit = str == null ? "" : str;
 			repaint();
@@ -78,7 +78,7 @@ namespace com.solrivik.viewer.widgets
 		/// <summary>
 		/// The text between value and maximum.
 		/// </summary>
-		public virtual void B(string str)
+		public virtual void SetSeparator(string str)
 		{
 			separator = str == null ? "" : str;
 			repaint();
@@ -96,22 +96,14 @@ namespace com.solrivik.viewer.widgets
 		}
 
 		/// <summary>
-		/// Sets the value, as SetValue does.
-		/// </summary>
-		public virtual void l(int i)
-		{
-			SetValue(i);
-		}
-
-		/// <summary>
 		/// The maximum; 0 shows an empty bar without text.
 		/// </summary>
-		public virtual int en()
+		public virtual int GetMaximum()
 		{
 			return maximum;
 		}
 
-		public virtual void O(int i)
+		public virtual void SetMaximum(int i)
 		{
 			maximum = i;
 			repaint();
@@ -131,20 +123,20 @@ namespace com.solrivik.viewer.widgets
 
 		public virtual void StartTimer()
 		{
-			if (!rz.isRunning())
+			if (!timer.isRunning())
 			{
-				rz.start();
+				timer.start();
 			}
 		}
 
 		/// <summary>
 		/// Stops the timer.
 		/// </summary>
-		public virtual void em()
+		public virtual void StopTimer()
 		{
-			if (rz.isRunning())
+			if (timer.isRunning())
 			{
-				rz.stop();
+				timer.stop();
 			}
 		}
 
@@ -202,7 +194,7 @@ namespace com.solrivik.viewer.widgets
 			g.drawString(text, x + (width - metrics.stringWidth(text)) / 2, y + (height - metrics.getHeight()) / 2 + metrics.getAscent());
 		}
 
-		protected b(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		protected Gauge(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
 		}
 
@@ -211,9 +203,9 @@ namespace com.solrivik.viewer.widgets
 		/// </summary>
 		internal sealed class GaugeAnimator : java.lang.Object, ActionListener
 		{
-			private readonly b gauge;
+			private readonly Gauge gauge;
 
-			internal GaugeAnimator(b gauge)
+			internal GaugeAnimator(Gauge gauge)
 			{
 				this.gauge = gauge;
 			}
