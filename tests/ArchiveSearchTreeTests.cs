@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ViewerTests
 {
-	// Issue 11: report archives, text search, group tree and hyperlinks, on the report server stand-in.
+	// Report archives, text search, group tree and hyperlinks, on the report server stand-in.
 	[Collection("server")]
 	public class ArchiveSearchTreeTests
 	{
@@ -300,7 +300,7 @@ namespace ViewerTests
 			ScreenOutput.WaitFor("This page is a plain file", mark);
 		}
 
-		// Issue 15: the status bar shows an on-demand subreport link's tooltip under the pointer; the
+		// The status bar shows an on-demand subreport link's tooltip under the pointer; the
 		// click opens a tab titled with the link's text that shows the subreport's first page.
 		[Fact]
 		public void AnOnDemandSubreportLinkOpensItInANewTab()

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ViewerTests
 {
-	// Issue 8: DocumentView and the page display chain, on the report server stand-in.
+	// DocumentView and the page display chain, on the report server stand-in.
 	[Collection("server")]
 	public class DisplayTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ViewerTests
 {
-	// Issue 7: the viewer's own frame parts (toolbar, version dialog, error dialog, report tabs).
+	// The viewer's own frame parts (toolbar, version dialog, error dialog, report tabs).
 	[Collection("server")]
 	public class FrameTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ViewerTests
 {
-	// Issue 10: printing and export from the toolbar, on the report server stand-in and its printer.
+	// Printing and export from the toolbar, on the report server stand-in and its printer.
 	[Collection("server")]
 	public class PrintExportTests : IDisposable
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ViewerTests
 {
-	// Issue 9: parameter prompts of prompts.rpt, entered through the prompt dialog's own editors.
+	// Parameter prompts of prompts.rpt, entered through the prompt dialog's own editors.
 	[Collection("server")]
 	public class PromptTests
 	{
@@ -91,7 +91,7 @@ namespace ViewerTests
 			ScreenOutput.WaitFor("Period: Date(2024,1,5) to Date(2024,1,20)", mark);
 		}
 
-		// Issue 14: Refresh with promptonrefresh=true asks again; the value entered then reaches
+		// Refresh with promptonrefresh=true asks again; the value entered then reaches
 		// the page, and the dialog does not come back.
 		[Fact]
 		public void RefreshAsksAgainAndNewValueReachesPage()
