@@ -311,14 +311,14 @@ namespace com.solrivik.viewer
 			try
 			{
 				this.calendar.setTime(this.rangeStart);
-				int startYear = this.calendar.get(1);
-				int month = this.calendar.get(2);
+				int startYear = this.calendar.get(Calendar.YEAR);
+				int month = this.calendar.get(Calendar.MONTH);
 				int quarter = month / 3;
-				int weekIndex = this.calendar.get(3) - 1;
+				int weekIndex = this.calendar.get(Calendar.WEEK_OF_YEAR) - 1;
 				this.calendar.setTime(this.rangeEnd);
 				// Week 1 can lie partly in the previous year, so for index 0 the year comes from
 				// the end.
-				int year = (weekIndex != 0) ? startYear : this.calendar.get(1);
+				int year = (weekIndex != 0) ? startYear : this.calendar.get(Calendar.YEAR);
 				this.yearCombo.setSelectedItem(new Integer(year));
 				this.quarterCombo.setSelectedIndex(quarter);
 				this.monthCombo.setSelectedIndex(month);
@@ -364,7 +364,7 @@ namespace com.solrivik.viewer
 					// shown. For example, Jan 1 to Feb 1 shows Jan 31.
 					if (this.promptType == 9)
 					{
-						this.calendar.add(6, -1);
+						this.calendar.add(Calendar.DAY_OF_YEAR, -1);
 						shownEnd = this.calendar.getTime();
 					}
 					string editText2 = this.editFormat.format(shownEnd);
@@ -462,46 +462,46 @@ namespace com.solrivik.viewer
 			case ModeQuarter:
 			{
 				year = this.GetSelectedYear();
-				this.calendar.set(1, year);
+				this.calendar.set(Calendar.YEAR, year);
 				this.ScheduleWeekRefresh(year);
 				int quarter = this.quarterCombo.getSelectedIndex();
 				// The day is set to 1 before the month so that a day such as the 31st cannot roll
 				// the calendar into the next month.
-				this.calendar.set(5, 1);
-				this.calendar.set(2, quarter * 3);
+				this.calendar.set(Calendar.DATE, 1);
+				this.calendar.set(Calendar.MONTH, quarter * 3);
 				this.rangeStart = this.calendar.getTime();
 				// Exclusive end at the start of the next quarter. For example, Q2 gives Apr 1 to
 				// Jul 1.
-				this.calendar.add(2, 3);
-				this.calendar.set(5, 1);
+				this.calendar.add(Calendar.MONTH, 3);
+				this.calendar.set(Calendar.DATE, 1);
 				this.rangeEnd = this.calendar.getTime();
 				break;
 			}
 			case ModeMonth:
 			{
 				year = this.GetSelectedYear();
-				this.calendar.set(1, year);
+				this.calendar.set(Calendar.YEAR, year);
 				this.ScheduleWeekRefresh(year);
 				int month = this.monthCombo.getSelectedIndex();
-				this.calendar.set(5, 1);
-				this.calendar.set(2, month);
+				this.calendar.set(Calendar.DATE, 1);
+				this.calendar.set(Calendar.MONTH, month);
 				this.rangeStart = this.calendar.getTime();
-				this.calendar.add(2, 1);
+				this.calendar.add(Calendar.MONTH, 1);
 				this.rangeEnd = this.calendar.getTime();
 				break;
 			}
 			case ModeWeek:
 			{
 				year = this.GetSelectedYear();
-				this.calendar.set(1, year);
+				this.calendar.set(Calendar.YEAR, year);
 				this.ScheduleWeekRefresh(year);
 				int week = this.weekCombo.getSelectedIndex() + 1;
 				// The day of the week is set before the week number, so the week starts on the
 				// locale's first day. The end is 7 days later.
-				this.calendar.set(7, this.calendar.getFirstDayOfWeek());
-				this.calendar.set(3, week);
+				this.calendar.set(Calendar.DAY_OF_WEEK, this.calendar.getFirstDayOfWeek());
+				this.calendar.set(Calendar.WEEK_OF_YEAR, week);
 				this.rangeStart = this.calendar.getTime();
-				this.calendar.add(6, 7);
+				this.calendar.add(Calendar.DAY_OF_YEAR, 7);
 				this.rangeEnd = this.calendar.getTime();
 				break;
 			}
@@ -517,7 +517,7 @@ namespace com.solrivik.viewer
 				if (this.promptType == 9)
 				{
 					this.calendar.setTime(this.rangeEnd);
-					this.calendar.add(6, 1);
+					this.calendar.add(Calendar.DAY_OF_YEAR, 1);
 					this.rangeEnd = this.calendar.getTime();
 				}
 				break;
@@ -535,7 +535,7 @@ namespace com.solrivik.viewer
 					this.calendar.setTime(date);
 					if (this.promptType == 9)
 					{
-						this.calendar.add(6, 1);
+						this.calendar.add(Calendar.DAY_OF_YEAR, 1);
 					}
 					this.rangeEnd = this.calendar.getTime();
 				}
@@ -590,7 +590,7 @@ namespace com.solrivik.viewer
 			}
 			long savedTime = this.calendar.getTimeInMillis();
 			this.calendar.setTime(this.rangeStart);
-			int fallbackYear = this.calendar.get(1);
+			int fallbackYear = this.calendar.get(Calendar.YEAR);
 			this.yearCombo.setSelectedItem(new Integer(fallbackYear));
 			this.calendar.setTimeInMillis(savedTime);
 			return fallbackYear;
@@ -639,7 +639,7 @@ namespace com.solrivik.viewer
 		{
 			Calendar check = this.calendarFactory.CreateCalendar();
 			check.setTime(date);
-			if (check.get(13) > 0)
+			if (check.get(Calendar.SECOND) > 0)
 			{
 				this.displayFormat = this.secondsDisplayFormat;
 				PromptValue.DATETIMEFORMAT.SetOutputFormat(PromptValue.DATETIME_FOUR_DIGIT_YEAR_WITH_SECONDS);
@@ -683,7 +683,7 @@ namespace com.solrivik.viewer
 			new RealtimeValidationPopup(this.toField, (JComboBox)null, this.promptType, false);
 			new RealtimeValidationPopup(this.fromField, (JComboBox)null, this.promptType, false);
 			this.RegisterButtonMap();
-			int currentYear = this.calendar.get(1);
+			int currentYear = this.calendar.get(Calendar.YEAR);
 			this.weekCombo.setModel(new DefaultComboBoxModel(DateRanges.GetWeekNumbers(currentYear)));
 			this.weekCombo.setEditable(false);
 			this.monthCombo.setModel(new DefaultComboBoxModel(DateRangePanel.monthNames));
@@ -852,11 +852,11 @@ namespace com.solrivik.viewer
 						this.calendar.setTime(date);
 						if (this.promptType == 9)
 						{
-							this.calendar.add(6, 1);
+							this.calendar.add(Calendar.DAY_OF_YEAR, 1);
 						}
 						else if (this.promptType == 15)
 						{
-							this.calendar.add(14, 1);
+							this.calendar.add(Calendar.MILLISECOND, 1);
 						}
 						((Calendar)bound.GetValue()).setTime(this.calendar.getTime());
 						range.SetStartExclusive(true);
@@ -868,11 +868,11 @@ namespace com.solrivik.viewer
 						this.calendar.setTime(date);
 						if (this.promptType == 9)
 						{
-							this.calendar.add(6, -1);
+							this.calendar.add(Calendar.DAY_OF_YEAR, -1);
 						}
 						else if (this.promptType == 15)
 						{
-							this.calendar.add(14, -1);
+							this.calendar.add(Calendar.MILLISECOND, -1);
 						}
 						((Calendar)bound.GetValue()).setTime(this.calendar.getTime());
 						range.SetEndExclusive(true);

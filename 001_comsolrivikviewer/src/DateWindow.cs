@@ -104,32 +104,31 @@ namespace com.solrivik.viewer
             // Turns the selector back to its two labels, replacing any combo box or text field
             // that was swapped in for editing.
             this.ShowSelector(this.monthLabel, this.yearLabel);
-            // Field 5 is DAY_OF_MONTH. Jumping to the 1st, adding one month (field 2) and then
-            // subtracting one day gives the last day of the month, e.g. 1 Feb plus one month minus
-            // one day is 28 or 29 Feb.
-            calendar.set(5, 1);
+            // Jumping to the 1st, adding one month and then subtracting one day gives the last
+            // day of the month, e.g. 1 Feb plus one month minus one day is 28 or 29 Feb.
+            calendar.set(Calendar.DATE, 1);
             this.firstOfMonth = calendar.getTime();
-            calendar.add(2, 1);
-            calendar.add(5, -1);
+            calendar.add(Calendar.MONTH, 1);
+            calendar.add(Calendar.DATE, -1);
             this.lastOfMonth = calendar.getTime();
             // The calendar is reset to the 1st of the month so that calendar1 is cloned from the
             // month start.
-            calendar.set(5, 1);
+            calendar.set(Calendar.DATE, 1);
             Calendar calendar1 = (Calendar)calendar.clone();
             // Calendar.DAY_OF_WEEK runs Sunday=1 to Saturday=7; Sunday is remapped to 8 so the
             // grid starts on Monday. Stepping back (i - 2) days lands on the Monday on or before
             // the 1st, e.g. a month starting Wednesday (4) steps back 2 days.
-            int i = calendar.get(7);
+            int i = calendar.get(Calendar.DAY_OF_WEEK);
             if (i == 1)
                 i = 8;
             if (i > 2)
-                calendar1.add(5, -1 * (i - 2));
+                calendar1.add(Calendar.DATE, -1 * (i - 2));
             // Forty-two cells (six weeks of seven) always hold every month, since a 31-day month
             // starting on Sunday needs 6 + 31 = 37 cells.
             for (int j = 0; j < 42; j++)
             {
                 this.dayDates[j] = calendar1.getTime();
-                calendar1.add(5, 1);
+                calendar1.add(Calendar.DATE, 1);
             }
 
             // This is a fresh calendar, used only to read the day-of-month number for each cell
@@ -167,7 +166,7 @@ namespace com.solrivik.viewer
                 }
 
                 calendar.setTime(this.dayDates[j1]);
-                int i1 = calendar.get(5);
+                int i1 = calendar.get(Calendar.DATE);
                 this.dayLabels[j1].setText(java.lang.String.valueOf(i1));
             }
         }
@@ -234,46 +233,46 @@ namespace com.solrivik.viewer
         {
             if ((i & 1) == 0)
             {
-                calendar.set(1, 0);
-                calendar1.set(1, 0);
+                calendar.set(Calendar.YEAR, 0);
+                calendar1.set(Calendar.YEAR, 0);
             }
 
             if ((i & 2) == 0)
             {
-                calendar.set(2, 0);
-                calendar1.set(2, 0);
+                calendar.set(Calendar.MONTH, 0);
+                calendar1.set(Calendar.MONTH, 0);
             }
 
             if ((i & 4) == 0)
             {
-                calendar.set(5, 0);
-                calendar1.set(5, 0);
+                calendar.set(Calendar.DATE, 0);
+                calendar1.set(Calendar.DATE, 0);
             }
 
             if ((i & 8) == 0)
             {
-                // Field 11 is HOUR_OF_DAY (the 24-hour field), so clearing it also clears the
-                // AM_PM half of the day.
-                calendar.set(11, 0);
-                calendar1.set(11, 0);
+                // HOUR_OF_DAY is the 24-hour field, so clearing it also clears the AM_PM half of
+                // the day.
+                calendar.set(Calendar.HOUR_OF_DAY, 0);
+                calendar1.set(Calendar.HOUR_OF_DAY, 0);
             }
 
             if ((i & 16) == 0)
             {
-                calendar.set(12, 0);
-                calendar1.set(12, 0);
+                calendar.set(Calendar.MINUTE, 0);
+                calendar1.set(Calendar.MINUTE, 0);
             }
 
             if ((i & 32) == 0)
             {
-                calendar.set(13, 0);
-                calendar1.set(13, 0);
+                calendar.set(Calendar.SECOND, 0);
+                calendar1.set(Calendar.SECOND, 0);
             }
 
             if ((i & DateWindow.CompareMillisecond) == 0)
             {
-                calendar.set(14, 0);
-                calendar1.set(14, 0);
+                calendar.set(Calendar.MILLISECOND, 0);
+                calendar1.set(Calendar.MILLISECOND, 0);
             }
 
             return calendar.getTimeInMillis() - calendar1.getTimeInMillis();
@@ -554,18 +553,17 @@ namespace com.solrivik.viewer
                 Calendar calendar1 = Calendar.getInstance();
                 calendar1.setTime(this.initialTime);
                 // The date part is pinned to 1 Jan 1970 so the value falls within the spinner
-                // bounds of 00:00:00 to 23:59:59 on that same day. Field 13 sets the step to
-                // seconds.
-                calendar1.set(1, 1970);
-                calendar1.set(2, 0);
-                calendar1.set(5, 1);
-                calendar1.set(14, 0);
+                // bounds of 00:00:00 to 23:59:59 on that same day. The step is one second.
+                calendar1.set(Calendar.YEAR, 1970);
+                calendar1.set(Calendar.MONTH, 0);
+                calendar1.set(Calendar.DATE, 1);
+                calendar1.set(Calendar.MILLISECOND, 0);
 
                 java.sql.Time time = new java.sql.Time(calendar1.getTime().getTime());
                 java.sql.Time time1 = java.sql.Time.valueOf("00:00:00");
                 java.sql.Time time2 = java.sql.Time.valueOf("23:59:59");
 
-                SpinnerDateModel spinnerDateModel = new SpinnerDateModel(time, time1, time2, 13);
+                SpinnerDateModel spinnerDateModel = new SpinnerDateModel(time, time1, time2, Calendar.SECOND);
 
                 this.timeSpinner = new JSpinner(spinnerDateModel);
                 SimpleDateFormat simpleDateFormat1 = (SimpleDateFormat)DateFormat.getTimeInstance(2);
@@ -692,11 +690,11 @@ namespace com.solrivik.viewer
 
                     Calendar calendar1 = Calendar.getInstance();
                     calendar1.setTime((Date)this.timeSpinner.getValue());
-                    // Field 11 is HOUR_OF_DAY, so a 24-hour value is copied across regardless of
-                    // AM_PM.
-                    calendar.set(11, calendar1.get(11));
-                    calendar.set(12, calendar1.get(12));
-                    calendar.set(13, calendar1.get(13));
+                    // HOUR_OF_DAY is the 24-hour field, so a 24-hour value is copied across
+                    // regardless of AM_PM.
+                    calendar.set(Calendar.HOUR_OF_DAY, calendar1.get(Calendar.HOUR_OF_DAY));
+                    calendar.set(Calendar.MINUTE, calendar1.get(Calendar.MINUTE));
+                    calendar.set(Calendar.SECOND, calendar1.get(Calendar.SECOND));
 
                     return new java.sql.Timestamp(calendar.getTime().getTime());
                 }
