@@ -97,8 +97,7 @@ namespace com.solrivik.viewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void ShowStatusMessage(ReportView reportView, string text, bool b)
 		{
-			int enqueueMessages = b ? 1 : 0;
-			innerContext.ShowStatusMessage(reportView, text, enqueueMessages != 0);
+			innerContext.ShowStatusMessage(reportView, text, b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -216,9 +216,8 @@ namespace com.solrivik.viewer
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void StartRendering(bool fullLoad)
 		{
-			int num = fullLoad ? 1 : 0;
 			ViewerUtils.Debug(new StringBuffer().append("load ").append((object)this).toString());
-			renderer = new ReportRenderer(canvas, (IReportHost)(object)this, num != 0, false);
+			renderer = new ReportRenderer(canvas, (IReportHost)(object)this, fullLoad, false);
 			renderer.run();
 		}
 
@@ -613,8 +612,7 @@ namespace com.solrivik.viewer
 		[LineNumberTable(new byte[] { 158, 59, 99, 108 }), MethodImpl(MethodImplOptions.NoInlining)]
 		internal virtual void SetCanvasActive(bool flag)
 		{
-			int num = flag ? 1 : 0;
-			canvas.SetFitText(num != 0);
+			canvas.SetFitText(flag);
 		}
 
 		[LineNumberTable(new byte[]
@@ -739,10 +737,9 @@ namespace com.solrivik.viewer
 		{
 			// Rendering needs the page to be active, a renderer and page data. A non-forced
 			// request is ignored once an image exists.
-			int num = force ? 1 : 0;
 			if (active && renderer != null && pageData != null)
 			{
-				if (num != 0 || pageImage == null)
+				if (force || pageImage == null)
 				{
 					// Replacing renderRunnable invalidates any runnable already queued for this
 					// page.
@@ -768,9 +765,8 @@ namespace com.solrivik.viewer
 		{
 			// Activating syncs the zoom first, so the render uses the controller's current zoom.
 			// Deactivating frees both images to save memory.
-			int num = isActive ? 1 : 0;
-			active = (num != 0);
-			if (num != 0)
+			active = isActive;
+			if (isActive)
 			{
 				if (pageImage == null && canvas != null)
 				{
@@ -1114,8 +1110,7 @@ namespace com.solrivik.viewer
 
 		internal virtual void SetSkipReload(bool skip)
 		{
-			int num = skip ? 1 : 0;
-			skipReload = (num != 0);
+			skipReload = skip;
 		}
 
 		[LineNumberTable(new byte[] { 164, 197, 136, 184, 2, 97, 166 }), MethodImpl(MethodImplOptions.NoInlining)]

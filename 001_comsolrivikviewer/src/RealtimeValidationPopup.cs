@@ -502,8 +502,7 @@ namespace com.solrivik.viewer
 
         public virtual void SetCheckClassType(bool b, Class c)
         {
-            int hk = b ? 1 : 0;
-            checkClassType = hk != 0;
+            checkClassType = b;
             classType = c;
         }
 

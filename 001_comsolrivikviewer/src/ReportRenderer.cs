@@ -107,13 +107,11 @@ namespace com.solrivik.viewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ReportRenderer(com.solrivik.viewer.IGraphicsSurface graphicsSurface, com.solrivik.viewer.IReportHost reportHost, bool flag, bool suppressRuns)
 		{
-			int flagValue = flag ? 1 : 0;
-			int suppressValue = suppressRuns ? 1 : 0;
 			Commands = new Vector();
 			surface = graphicsSurface;
 			host = reportHost;
-			renderFlag = flagValue != 0;
-			suppressTextRuns = suppressValue != 0;
+			renderFlag = flag;
+			suppressTextRuns = suppressRuns;
 		}
 
 		[LineNumberTable(new byte[] { 20, 107, 99, 103, 102, 139 })]

@@ -54,13 +54,12 @@ namespace com.solrivik.viewer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void AddTabWithIcon(string str, Component c, Icon i, bool b)
         {
-            int num = b ? 1 : 0;
             if (str == null)
             {
                 str = "";
             }
             // The icon is added only when b is true. A null or empty title produces no tooltip.
-            addTab(str, (num != 0) ? new StatusIcon(i, num != 0) : null, c, (java.lang.String.instancehelper_length(str) > 0) ? str : null);
+            addTab(str, (b) ? new StatusIcon(i, b) : null, c, (java.lang.String.instancehelper_length(str) > 0) ? str : null);
         }
 
         [LineNumberTable(new byte[]
@@ -86,8 +85,7 @@ namespace com.solrivik.viewer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void AddTab(string str, Component c, bool b)
         {
-            int flag = b ? 1 : 0;
-            AddTabWithIcon(str, c, null, flag != 0);
+            AddTabWithIcon(str, c, null, b);
         }
 
         public virtual void mouseClicked(MouseEvent me)

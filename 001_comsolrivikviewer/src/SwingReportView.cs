@@ -202,8 +202,7 @@ namespace com.solrivik.viewer {
 
         internal virtual void SetCoreFlag(bool enabled)
         {
-            int flag = enabled ? 1 : 0;
-            documentView.StepZoom(flag != 0);
+            documentView.StepZoom(enabled);
         }
 
         /// <summary>
@@ -382,8 +381,7 @@ namespace com.solrivik.viewer {
             }
             set
             {
-                int flag = value ? 1 : 0;
-                drilldownEnabled = flag != 0;
+                drilldownEnabled = value;
             }
         }
 
@@ -393,13 +391,11 @@ namespace com.solrivik.viewer {
         /// </summary>
         internal virtual void SetNavigationVisible(bool visible)
         {
-            int flag = visible ? 1 : 0;
-
-            navigationVisible = flag != 0;
+            navigationVisible = visible;
 
             // Once the navigation view was extracted or replaced, this falls to the else branch
             // even for visible = true and shows the document view alone.
-            if (flag != 0 && !navigationReplaced)
+            if (visible && !navigationReplaced)
             {
                 // The document view leaves this panel and goes into a freshly built split pane,
                 // which then takes the content cell.
@@ -435,8 +431,7 @@ namespace com.solrivik.viewer {
         {
             set
             {
-                int flag = value ? 1 : 0;
-                pageLimitExceeded = flag != 0;
+                pageLimitExceeded = value;
             }
             get
             {
@@ -482,8 +477,7 @@ namespace com.solrivik.viewer {
         /// </summary>
         internal virtual void SetExportEnabled(bool enabled)
         {
-            int flag = enabled ? 1 : 0;
-            exportEnabled = flag != 0;
+            exportEnabled = enabled;
         }
 
         /// <summary>
@@ -492,18 +486,17 @@ namespace com.solrivik.viewer {
         /// </summary>
         internal virtual void SetGroupTreeEnabled(bool enabled)
         {
-            int flag = enabled ? 1 : 0;
-            groupTreeEnabled = flag != 0;
+            groupTreeEnabled = enabled;
 
             if (GetNavigationView() != null)
             {
                 // Showing or hiding runs later on the event dispatch thread, so isVisible does not
                 // reflect this call until then.
-                if ((flag == 0 || !HasGroupTree()) && GetNavigationView().isVisible())
+                if ((!enabled || !HasGroupTree()) && GetNavigationView().isVisible())
                 {
                     javax.swing.SwingUtilities.invokeLater(new TreeTabRemover(this));
                 }
-                else if (flag != 0 && HasGroupTree() && !GetNavigationView().isVisible())
+                else if (enabled && HasGroupTree() && !GetNavigationView().isVisible())
                 {
                     javax.swing.SwingUtilities.invokeLater(new NavigationShower(this));
                 }
@@ -1070,10 +1063,9 @@ namespace com.solrivik.viewer {
         /// </summary>
         public virtual void SetHasGroupTree(bool b)
         {
-            int flag = b ? 1 : 0;
             // A Boolean object is stored so HasGroupTree can tell "set to false" from "never set".
-            groupTreeAvailable = (flag == 0) ? java.lang.Boolean.FALSE : java.lang.Boolean.TRUE;
-            SetGroupTreeEnabled(flag != 0);
+            groupTreeAvailable = !b ? java.lang.Boolean.FALSE : java.lang.Boolean.TRUE;
+            SetGroupTreeEnabled(b);
         }
 
         /// <summary>
@@ -1083,14 +1075,12 @@ namespace com.solrivik.viewer {
         /// </summary>
         internal virtual void SetStatusBarVisible(bool visible)
         {
-            int flag = visible ? 1 : 0;
-
             // The isAncestorOf checks make repeated calls with the same value do nothing.
-            if (flag == 0 && this.isAncestorOf(statusBar))
+            if (!visible && this.isAncestorOf(statusBar))
             {
                 ExtractStatusBar();
             }
-            else if (flag != 0 && !this.isAncestorOf(statusBar))
+            else if (visible && !this.isAncestorOf(statusBar))
             {
                 ReplaceStatusBar(statusBar);
             }

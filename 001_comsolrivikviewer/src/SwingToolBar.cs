@@ -398,48 +398,47 @@ namespace com.solrivik.viewer
 		})]
 		public virtual void SetButtonsVisible(int i, bool b)
 		{
-			int visible = b ? 1 : 0;
 			ActionPool actionPool = ((SwingReportViewer)this.reportViewer).GetActionPool();
 			switch (i)
 			{
 			case 0:
-				this.generalToolBar.setVisible(visible != 0);
+				this.generalToolBar.setVisible(b);
 				break;
 			case 1:
-				this.navigationToolBar.setVisible(visible != 0);
+				this.navigationToolBar.setVisible(b);
 				break;
 			case 2:
-				this.viewToolBar.setVisible(visible != 0);
+				this.viewToolBar.setVisible(b);
 				break;
 			case 3:
-				this.zoomToolBar.setVisible(visible != 0);
+				this.zoomToolBar.setVisible(b);
 				break;
 			case 4:
-				this.reportToolBar.setVisible(visible != 0);
-				this.secondReportToolBar.setVisible(visible != 0);
+				this.reportToolBar.setVisible(b);
+				this.secondReportToolBar.setVisible(b);
 				break;
 			case 5:
-				this.printButton.setVisible(visible != 0);
+				this.printButton.setVisible(b);
 				break;
 			case 6:
-				this.firstReportButton.setVisible(visible != 0);
+				this.firstReportButton.setVisible(b);
 				break;
 			case 7:
-				this.outputGroup.setVisible(visible != 0);
+				this.outputGroup.setVisible(b);
 				break;
 			case 8:
-				this.secondReportButton.setVisible(visible != 0);
+				this.secondReportButton.setVisible(b);
 				break;
 			case 9:
-				this.thirdReportButton.setVisible(visible != 0);
+				this.thirdReportButton.setVisible(b);
 				break;
 			case 10:
 				// HIDE holds the inverse of the visible flag.
-				actionPool.GetViewerAction(18).putValue("HIDE", java.lang.Boolean.valueOf(visible == 0));
+				actionPool.GetViewerAction(18).putValue("HIDE", java.lang.Boolean.valueOf(!b));
 				this.outputGroup.RebuildPopupMenu();
 				break;
 			case 11:
-				actionPool.GetViewerAction(19).putValue("HIDE", java.lang.Boolean.valueOf(visible == 0));
+				actionPool.GetViewerAction(19).putValue("HIDE", java.lang.Boolean.valueOf(!b));
 				this.outputGroup.RebuildPopupMenu();
 				break;
 			}

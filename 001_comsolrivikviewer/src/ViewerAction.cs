@@ -154,10 +154,9 @@ namespace com.solrivik.viewer
 		}
 		internal virtual void SetActive(bool active)
 		{
-			int num = active ? 1 : 0;
 			// Calls the base setEnabled, not the override, so the user flag in enabled is not
 			// overwritten; the action is enabled only when both the state and that flag allow it.
-			base.setEnabled((num != 0 && this.enabled));
+			base.setEnabled((active && this.enabled));
 		}
 		public ViewerAction()
 		{
@@ -240,9 +239,8 @@ namespace com.solrivik.viewer
 		/// </summary>
 		public override void setEnabled(bool b)
 		{
-			int num = b ? 1 : 0;
-			this.enabled = (num != 0);
-			this.SetActive(num != 0);
+			this.enabled = b;
+			this.SetActive(b);
 		}
 		internal virtual int GetActionMode()
 		{

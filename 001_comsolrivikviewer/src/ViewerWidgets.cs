@@ -41,21 +41,20 @@ namespace com.solrivik.viewer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static PromptPanel CreatePromptDialog(javax.swing.JDialog jDialog, PromptData promptData, bool flag)
         {
-            int num = flag ? 1 : 0;
             switch (promptData.GetType())
             {
                 case 8:
                     return new BooleanPromptDialog(jDialog, promptData);
                 case 6:
                 case 7:
-                    return new PromptPanel(jDialog, promptData, (num != 0));
+                    return new PromptPanel(jDialog, promptData, flag);
                 case 9:
-                    return new DateControl(jDialog, promptData, (num != 0));
+                    return new DateControl(jDialog, promptData, flag);
                 case 10:
                 case 15:
-                    return new DateControl(jDialog, promptData, (num != 0));
+                    return new DateControl(jDialog, promptData, flag);
                 default:
-                    return new PromptPanel(jDialog, promptData, (num != 0));
+                    return new PromptPanel(jDialog, promptData, flag);
             }
         }
 
@@ -92,19 +91,8 @@ namespace com.solrivik.viewer
             {
                 // Only the remainder mod 128 picks the panel, so higher bits of the type are
                 // ignored. For example, 137 % 128 = 9.
-                int num = promptData.GetType();
-                int num2 = 128;
-                int num3;
-                if (128 == -1)
-                {
-                    num3 = 0;
-                }
-                else
-                {
-                    num3 = num % num2;
-                }
-                int num4 = num3;
-                if (num4 == 9 || num4 == 15)
+                int type = promptData.GetType() % 128;
+                if (type == 9 || type == 15)
                 {
                     // A non-changeable date range falls through to the generic RangePromptPanel.
                     if (promptData.IsChangeable())

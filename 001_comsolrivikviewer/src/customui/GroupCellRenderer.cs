@@ -55,22 +55,18 @@ namespace com.solrivik.viewer.customui {
         }
 
         public override java.awt.Component getTreeCellRendererComponent(javax.swing.JTree jtree, object obj, bool selected, bool isExpanded, bool isLeaf, int position, bool focus) {
-            int num = selected ? 1 : 0;
-            int num2 = isExpanded ? 1 : 0;
-            int num3 = isLeaf ? 1 : 0;
-            int num4 = focus ? 1 : 0;
-            base.getTreeCellRendererComponent(jtree, obj, num != 0, num2 != 0, num3 != 0, position, num4 != 0);
+            base.getTreeCellRendererComponent(jtree, obj, selected, isExpanded, isLeaf, position, focus);
             // A hovered row that is not selected keeps normal colors and only gains the dashed
             // border; a selected row never shows the hover border.
-            if (num == 0 && this.selectLineIndex == position) {
+            if (!selected && this.selectLineIndex == position) {
                 this.setBorder(this.highlitBorder);
                 this.setBackground(this.normalNodeBg);
                 this.setForeground(this.normalNodeText);
             }
             else {
                 this.setBorder((javax.swing.border.Border)null);
-                this.setBackground(num != 0 ? this.selectedNodeBg : this.normalNodeBg);
-                this.setForeground(num != 0 ? this.selectedNodeText : this.normalNodeText);
+                this.setBackground(selected ? this.selectedNodeBg : this.normalNodeBg);
+                this.setForeground(selected ? this.selectedNodeText : this.normalNodeText);
             }
             // Opaque is forced so the background colors set above are actually painted.
             this.setOpaque(true);
@@ -83,7 +79,7 @@ namespace com.solrivik.viewer.customui {
                     this.setIcon((javax.swing.Icon)SwingGroupView.ICON_MAGNIFIER);
                 }
                 else {
-                    if (num2 != 0) {
+                    if (isExpanded) {
                         this.setIcon((javax.swing.Icon)SwingGroupView.ICON_GROUP_EXPANDED);
                     }
                     else {

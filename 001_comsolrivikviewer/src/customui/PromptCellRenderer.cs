@@ -13,11 +13,7 @@ namespace com.solrivik.viewer.customui {
         }
 
         public override java.awt.Component getTreeCellRendererComponent(javax.swing.JTree jtree, object obj, bool selected, bool expanded, bool leaf, int position, bool focusLost) {
-            int num = selected ? 1 : 0;
-            int num2 = expanded ? 1 : 0;
-            int num3 = leaf ? 1 : 0;
-            int num4 = focusLost ? 1 : 0;
-            base.getTreeCellRendererComponent(jtree, obj, num != 0, num2 != 0, num3 != 0, position, num4 != 0);
+            base.getTreeCellRendererComponent(jtree, obj, selected, expanded, leaf, position, focusLost);
             javax.swing.tree.DefaultMutableTreeNode defaultMutableTreeNode = (javax.swing.tree.DefaultMutableTreeNode)obj;
             PromptData value = (PromptData)(object)defaultMutableTreeNode.getUserObject();
             // Nodes with no PromptData keep the default icon and text set by the base call.
