@@ -125,10 +125,9 @@ namespace com.solrivik.viewer
 			
 			set
 			{
-				int i = (value?1:0);
-				int i_1_ = (this.indeterminate?1:0);
-				this.indeterminate = i != 0;
-				this.propertySupporter.firePropertyChange(PROP_PROGRESS_INDETERMINATE, i_1_ != 0, i != 0);
+				bool wasIndeterminate = this.indeterminate;
+				this.indeterminate = value;
+				this.propertySupporter.firePropertyChange(PROP_PROGRESS_INDETERMINATE, wasIndeterminate, value);
 			}
 		}
 		

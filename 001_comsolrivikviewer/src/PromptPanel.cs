@@ -21,10 +21,10 @@ namespace com.solrivik.viewer
 			this.setLayout((global::java.awt.LayoutManager)(new global::java.awt.BorderLayout(5, 5)));
 			// The editor offers a choice list when default values exist, or always for a boolean
 			// prompt.
-			int mux = (promptData.GetDefaultValueList() != null && promptData.GetDefaultValueList().size() > 0 || promptData.type == 8 ? 1 : 0);
+			bool hasChoices = promptData.GetDefaultValueList() != null && promptData.GetDefaultValueList().size() > 0 || promptData.type == 8;
 			// The fourth argument is true only for a text prompt with no minimum, no range and no
 			// multiple values. The password mask is matched ignoring case.
-			editor = (global::com.solrivik.viewer.PromptInputPanel)(new global::com.solrivik.viewer.PromptInputPanel(mux != 0, global::java.lang.String.instancehelper_equalsIgnoreCase(promptData.GetEditMask(), "password"), promptData.GetType(), ((promptData.minValue != null || promptData.isRange || promptData.IsMultipleAllowed() || promptData.GetType() != 11) ? 0 : 1) != 0, optionFlag));
+			editor = new global::com.solrivik.viewer.PromptInputPanel(hasChoices, global::java.lang.String.instancehelper_equalsIgnoreCase(promptData.GetEditMask(), "password"), promptData.GetType(), !(promptData.minValue != null || promptData.isRange || promptData.IsMultipleAllowed() || promptData.GetType() != 11), optionFlag);
 			// Defaults are added as options before the initial value is chosen.
 			if (promptData.GetDefaultValueList() != null)
 				this.SetValues(promptData.GetDefaultValueList());
@@ -75,30 +75,29 @@ namespace com.solrivik.viewer
 			// Range bounds are only matched when the prompt is changeable, the start before the
 			// end. A plain entry with a null value never matches. values is only read when value
 			// is not null, and must then not be null.
-			int mux = (changeable ? 1 : 0);
 			if (value != null && values.size() > 0)
 			{
-				int fst = values.size();
-				for (int xtc = 0; xtc < fst; xtc++)
+				int count = values.size();
+				for (int index = 0; index < count; index++)
 				{
-					object published;
-					if (values.@get(xtc) is global::com.solrivik.viewer.RangePromptValue)
+					object start;
+					if (values.@get(index) is global::com.solrivik.viewer.RangePromptValue)
 					{
-						if (mux != 0)
+						if (changeable)
 						{
-							published = ((global::com.solrivik.viewer.RangePromptValue)values.@get(xtc)).GetStart();
-							global::com.solrivik.viewer.TypedPromptValue retrn = ((global::com.solrivik.viewer.RangePromptValue)values.@get(xtc)).GetEnd();
-							if (global::java.lang.Object.instancehelper_equals(((global::com.solrivik.viewer.TypedPromptValue)published).GetValue(), value.GetValue()))
-								return (com.solrivik.viewer.TypedPromptValue)published;
-							if (global::java.lang.Object.instancehelper_equals(retrn.GetValue(), value.GetValue()))
-								return retrn;
+							start = ((global::com.solrivik.viewer.RangePromptValue)values.@get(index)).GetStart();
+							global::com.solrivik.viewer.TypedPromptValue end = ((global::com.solrivik.viewer.RangePromptValue)values.@get(index)).GetEnd();
+							if (global::java.lang.Object.instancehelper_equals(((global::com.solrivik.viewer.TypedPromptValue)start).GetValue(), value.GetValue()))
+								return (com.solrivik.viewer.TypedPromptValue)start;
+							if (global::java.lang.Object.instancehelper_equals(end.GetValue(), value.GetValue()))
+								return end;
 						}
 					}
-					else if (values.@get(xtc) is global::com.solrivik.viewer.TypedPromptValue)
+					else if (values.@get(index) is global::com.solrivik.viewer.TypedPromptValue)
 					{
-						com.solrivik.viewer.TypedPromptValue mkpt = (com.solrivik.viewer.TypedPromptValue)values.@get(xtc);
-						if (mkpt.GetValue() != null && global::java.lang.Object.instancehelper_equals(mkpt.GetValue(), value.GetValue()))
-							return mkpt;
+						com.solrivik.viewer.TypedPromptValue entry = (com.solrivik.viewer.TypedPromptValue)values.@get(index);
+						if (entry.GetValue() != null && global::java.lang.Object.instancehelper_equals(entry.GetValue(), value.GetValue()))
+							return entry;
 					}
 				}
 			}
@@ -156,10 +155,9 @@ namespace com.solrivik.viewer
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public PromptPanel(global::javax.swing.JDialog jd, global::com.solrivik.viewer.PromptData pd, bool b) : base()
 		{
-			int mux = (b ? 1 : 0);
 			promptData = pd;
 			// Must be set before BuildLayout, which passes it to the editor.
-			optionFlag = mux != 0;
+			optionFlag = b;
 			this.BuildLayout();
 		}
 

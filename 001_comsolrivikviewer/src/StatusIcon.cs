@@ -10,13 +10,12 @@ namespace com.solrivik.viewer
 	{
 		public StatusIcon(javax.swing.Icon icon, bool showIcon):base()
 		{
-			int i = (showIcon?1:0);
 			this.status = 1;
 			this.visible = true;
 			this.fileIcon = icon;
 			this.width = 16;
 			this.height = 16;
-			this.visible = i != 0;
+			this.visible = showIcon;
 		}
 		
 		public void  paintIcon(java.awt.Component c, java.awt.Graphics g, int x, int y)

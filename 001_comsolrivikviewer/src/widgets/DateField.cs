@@ -59,7 +59,6 @@ namespace com.solrivik.viewer.widgets
 		public DateField(Format f, bool b)
 			: base(f)
 		{
-			int num = (b ? 1 : 0);
 			noDateColor = new Color(255, 179, 179);
 			validateBackground = true;
 			validate = false;
@@ -71,7 +70,7 @@ namespace com.solrivik.viewer.widgets
 				com.solrivik.viewer.DateRanges.EnsureTwoDigitYear((DateFormat)f);
 			}
 			// The constructor flag is stored here, and GetShowTime passes it to DateWindow.
-			validateBackground = num != 0;
+			validateBackground = b;
 			setColumns(10);
 			addMouseListener(mouseListener);
 			addMouseMotionListener(mouseListener);
@@ -123,11 +122,10 @@ namespace com.solrivik.viewer.widgets
 
 		public virtual void SetBackgroundValidate(bool b)
 		{
-			int num = (b ? 1 : 0);
 			// The background is repainted only when the setting actually changes.
-			if (validate != (num != 0))
+			if (validate != (b))
 			{
-				validate = num != 0;
+				validate = b;
 				UpdateBackground();
 			}
 		}
@@ -182,8 +180,7 @@ namespace com.solrivik.viewer.widgets
 
 		public virtual void SetPrepareToNullTime(bool b)
 		{
-			int num = (b ? 1 : 0);
-			prepareToNullTime = num != 0;
+			prepareToNullTime = b;
 		}
 
 		internal static bool HitTestIcon(DateField field, Point point)
