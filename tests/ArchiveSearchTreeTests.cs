@@ -179,16 +179,23 @@ namespace ViewerTests
 			Assert.DoesNotContain("Searching", ScreenOutput.Since(mark));
 		}
 
-		[Fact]
-		public void SearchInALoadedArchiveFindsTheSameHits()
+		// report1.rpt stored as an archive in memory and opened from it, once its first page shows.
+		private OpenViewer OpenArchiveOfReport1()
 		{
 			var bytes = new java.io.ByteArrayOutputStream();
 			com.solrivik.viewer.archive.ArchiveFactory.Store(bytes, new URLRenderData(server.Url("report1.rpt")));
+			int mark = ScreenOutput.Mark();
+			var archive = new OpenViewer(com.solrivik.viewer.archive.ArchiveFactory.Load(new java.io.ByteArrayInputStream(bytes.toByteArray())));
+			ScreenOutput.WaitFor("Fjord Trading", mark);
+			return archive;
+		}
+
+		[Fact]
+		public void SearchInALoadedArchiveFindsTheSameHits()
+		{
 			string[] live;
 			using (var open = OpenReport1()) live = Hits(Search(open, "total"));
-			int mark = ScreenOutput.Mark();
-			using var archive = new OpenViewer(com.solrivik.viewer.archive.ArchiveFactory.Load(new java.io.ByteArrayInputStream(bytes.toByteArray())));
-			ScreenOutput.WaitFor("Fjord Trading", mark);
+			using var archive = OpenArchiveOfReport1();
 			Assert.Equal(3, live.Length);
 			Assert.Equal(live, Hits(Search(archive, "total")));
 		}
@@ -198,11 +205,7 @@ namespace ViewerTests
 		[Fact]
 		public void AWildcardSearchInAnArchiveFindsWordsByTheirEnd()
 		{
-			var bytes = new java.io.ByteArrayOutputStream();
-			com.solrivik.viewer.archive.ArchiveFactory.Store(bytes, new URLRenderData(server.Url("report1.rpt")));
-			int mark = ScreenOutput.Mark();
-			using var archive = new OpenViewer(com.solrivik.viewer.archive.ArchiveFactory.Load(new java.io.ByteArrayInputStream(bytes.toByteArray())));
-			ScreenOutput.WaitFor("Fjord Trading", mark);
+			using var archive = OpenArchiveOfReport1();
 			string[] hits = Hits(Search(archive, "*s"));
 			Assert.Contains("Page 1: <b>Sales</b>", hits);
 			Assert.All(hits, hit => Assert.EndsWith("s</b>", hit, StringComparison.OrdinalIgnoreCase));
