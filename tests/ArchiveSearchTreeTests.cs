@@ -96,7 +96,7 @@ namespace ViewerTests
 
 		// Opens the search tab (toolbar 15), types the phrase, sets the options and clicks Search;
 		// returns the result list once the status bar says the search finished.
-		private static JList Search(OpenViewer open, string phrase, int options = 0)
+		private static JList Search(OpenViewer open, string phrase, int options = 0, bool finish = true)
 		{
 			if (OpenViewer.Find<SwingSearchView>(open.Frame, v => v.isShowing()) == null) open.Click(15);
 			SwingSearchView view = null;
@@ -111,7 +111,7 @@ namespace ViewerTests
 				for (int i = 0; i < 3; i++) if (boxes[i].isSelected() != ((options & (1 << i)) != 0)) boxes[i].doClick();
 				button.doClick();
 			});
-			if (phrase.Length > 0) ScreenOutput.WaitFor("Search finished for", mark);
+			if (phrase.Length > 0 && finish) ScreenOutput.WaitFor("Search finished for", mark);
 			return OpenViewer.Find<JList>(view, l => "Vli_resultList".Equals(l.getName()));
 		}
 
@@ -177,6 +177,43 @@ namespace ViewerTests
 			Thread.Sleep(300);
 			Assert.Equal(3, results.getModel().getSize());
 			Assert.DoesNotContain("Searching", ScreenOutput.Since(mark));
+		}
+
+		// report1.rpt, whose first search waits on the server until the search is interrupted.
+		private sealed class SlowFirstSearch : URLRenderData
+		{
+			private int searches;
+			public SlowFirstSearch(string location) : base(location) { }
+			public override byte[] Search(string phrase, int page, int flags)
+			{
+				if (Interlocked.Increment(ref searches) == 1) java.lang.Thread.sleep(60000);
+				return base.Search(phrase, page, flags);
+			}
+		}
+
+		private sealed class SearchTaskCatcher : java.lang.Object, java.beans.PropertyChangeListener
+		{
+			public volatile SearchTask First;
+			public void propertyChange(java.beans.PropertyChangeEvent e)
+			{
+				if (First == null && e.getSource() is SearchTask task) First = task;
+			}
+		}
+
+		// A new search cancels the one still waiting on the server: the old one ends canceled, not failed.
+		[Fact]
+		public void ASearchReplacedByANewOneEndsCanceled()
+		{
+			int mark = ScreenOutput.Mark();
+			using var open = new OpenViewer(new SlowFirstSearch(server.Url("report1.rpt")));
+			ScreenOutput.WaitFor("Fjord Trading", mark);
+			var catcher = new SearchTaskCatcher();
+			open.Viewer.GetProgressPool().AddStateChangeListener(catcher);
+			Search(open, "total", finish: false);
+			Assert.True(ScreenOutput.Wait(() => catcher.First != null), "no search started");
+			Assert.Equal(3, Search(open, "total").getModel().getSize());
+			Assert.True(ScreenOutput.Wait(() => catcher.First.IsFinished()), "the first search never ended");
+			Assert.True(catcher.First.IsCanceled(), $"the first search ended with status {catcher.First.Status}");
 		}
 
 		// report1.rpt stored as an archive in memory and opened from it, once its first page shows.

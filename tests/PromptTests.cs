@@ -91,6 +91,14 @@ namespace ViewerTests
 			ScreenOutput.WaitFor("Period: Date(2024,1,5) to Date(2024,1,20)", mark);
 		}
 
+		// A range that a host program builds from two times of day keeps its bounds as times.
+		[Fact]
+		public void ARangeOfTimesKeepsItsBoundsAsTimes()
+		{
+			var range = new RangePromptValue(new com.solrivik.viewer.Range(new java.sql.Time(9, 30, 0), new java.sql.Time(17, 0, 0), false, false), 10);
+			Assert.Equal("Time(9,30,0) _to_ Time(17,0,0)", range.GetStringRepresentation());
+		}
+
 		// Refresh with promptonrefresh=true asks again; the value entered then reaches
 		// the page, and the dialog does not come back.
 		[Fact]

@@ -374,13 +374,13 @@ namespace com.solrivik.viewer
 			{
 				return 6;
 			}
-			if (obj is java.util.Date)
-			{
-				return 9;
-			}
 			if (obj is java.sql.Time)
 			{
 				return 10;
+			}
+			if (obj is java.util.Date)
+			{
+				return 9;
 			}
 			if (obj is byte[])
 			{

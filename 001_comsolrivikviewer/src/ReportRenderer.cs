@@ -434,9 +434,9 @@ namespace com.solrivik.viewer
 					// aligned.
 					if (imageData != null)
 					{
-						// For example, x 100, width 500, inset1 10 and inset2 20 give x 110 and
-						// width 470.
-						surface.DrawImageData(imageData, x + inset1, y + inset2, width - inset1 - inset2, height - inset4 - inset3, 0, mode);
+						// The insets are left, top, right and bottom. For example, x 100, width
+						// 500, inset1 10 and inset3 20 give x 110 and width 470.
+						surface.DrawImageData(imageData, x + inset1, y + inset2, width - inset1 - inset3, height - inset4 - inset2, 0, mode);
 					}
 					break;
 				}

@@ -89,6 +89,8 @@ namespace com.solrivik.viewer
                             int scrollX = NotSet;
                             if (pageLayer.GetRenderer() == null)
                             {
+                                view.SetHighlighting(false);
+                                view.RepaintPages();
                                 return;
                             }
 

@@ -56,9 +56,9 @@ namespace com.solrivik.viewer {
 					if (!loader.IsCanceled()) {
 						searchView.ShowError(error);
 						searchView.CancelSearch();
+						ErrorMessage = Throwable.instancehelper_getMessage(error);
+						Status = 4;
 					}
-					ErrorMessage = Throwable.instancehelper_getMessage(error);
-					Status = 4;
 					return;
 				}
 				// A canceled search keeps the status that Cancel set.
