@@ -12,10 +12,10 @@ namespace ViewerTests
 
 		public ArchiveSearchTreeTests(ReportServerFixture server) => this.server = server;
 
-		private OpenViewer OpenReport1()
+		private OpenViewer OpenReport1(URLRenderData data = null)
 		{
 			int mark = ScreenOutput.Mark();
-			var open = new OpenViewer(new URLRenderData(server.Url("report1.rpt")));
+			var open = new OpenViewer(data ?? new URLRenderData(server.Url("report1.rpt")));
 			ScreenOutput.WaitFor("Fjord Trading", mark);
 			return open;
 		}
@@ -95,7 +95,7 @@ namespace ViewerTests
 		}
 
 		// Opens the search tab (toolbar 15), types the phrase, sets the options and clicks Search;
-		// returns the result list once the status bar says the search finished.
+		// returns the result list, unless told not to, once the status bar says the search finished.
 		private static JList Search(OpenViewer open, string phrase, int options = 0, bool finish = true)
 		{
 			if (OpenViewer.Find<SwingSearchView>(open.Frame, v => v.isShowing()) == null) open.Click(15);
@@ -204,9 +204,7 @@ namespace ViewerTests
 		[Fact]
 		public void ASearchReplacedByANewOneEndsCanceled()
 		{
-			int mark = ScreenOutput.Mark();
-			using var open = new OpenViewer(new SlowFirstSearch(server.Url("report1.rpt")));
-			ScreenOutput.WaitFor("Fjord Trading", mark);
+			using var open = OpenReport1(new SlowFirstSearch(server.Url("report1.rpt")));
 			var catcher = new SearchTaskCatcher();
 			open.Viewer.GetProgressPool().AddStateChangeListener(catcher);
 			Search(open, "total", finish: false);
